@@ -1,0 +1,17 @@
+namespace App.Screens
+{
+	using App.MathQuiz;
+	using App.Strings;
+
+	/// <summary>
+	/// Supplies the category text for the inherited question.
+	/// </summary>
+	internal class TitleTextResources
+		: RoundingQuestion
+	{
+		public TitleTextResources()
+		{
+			category = StringTable.RoundingCategory();
+		}
+	}
+}

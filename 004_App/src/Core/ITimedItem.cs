@@ -1,0 +1,33 @@
+namespace Core
+{
+	#region Namespaces
+	using System;
+	#endregion
+	
+	/// <summary>
+	/// Timed item with a run count and a limit. Clone returns a separate instance of the item.
+	/// </summary>
+	public interface ITimedItem
+	{
+		#region Properties
+		TimeSpan Duration();
+		int Count();
+		bool IsRunning();
+		ContentItem Owner();
+		int Limit();
+		bool IsDone();
+		#endregion
+		#region Methods
+		/// <summary>
+		/// Start, Pause, Resume and Stop drive IsRunning. Elapsed reports the time run so far.
+		/// </summary>
+		void Start();
+		ITimedItem Clone();
+		void Stop();
+		TimeSpan Elapsed();
+		void Pause();
+		void Resume();
+		bool IsReset();
+		#endregion
+	}
+}

@@ -1,0 +1,10 @@
+namespace Core
+{
+	#region Namespaces
+	#endregion
+	
+	/// <summary>
+	/// Uses the same PageChangedArgs payload as page-change events.
+	/// </summary>
+	internal delegate void ItemSelectedHandler(object sender, PageChangedArgs e);
+}

@@ -1,0 +1,52 @@
+using System;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using App.Strings;
+
+namespace Core
+{
+    /// <summary>
+    /// Owns a temporary AppDomain named after the probed assembly; Dispose unloads it and is safe
+    /// to call twice.
+    /// </summary>
+    internal class ProbeDomain : IDisposable
+    {
+        private static readonly string AssemblyNameFormat = StringTable.Text078();
+        private static readonly string ProbeTypeName = StringTable.Text079();
+        private AppDomain domain;
+        private string assemblyName;
+
+        public ProbeDomain(string name)
+        {
+            domain = AppDomain.CreateDomain(name);
+            assemblyName = name;
+        }
+
+        /// <summary>
+        /// True only if the named type can be created in the probe domain; any exception means the
+        /// assembly counts as unavailable.
+        /// </summary>
+        public bool TryLoad()
+        {
+            try
+            {
+                var name = new AssemblyName(string.Format(AssemblyNameFormat, assemblyName));
+                domain.CreateInstanceAndUnwrap(name.ToString(), ProbeTypeName).ToString();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public void Dispose()
+        {
+            if (domain != null)
+            {
+                AppDomain.Unload(domain);
+                domain = null;
+            }
+        }
+    }
+}

@@ -1,0 +1,22 @@
+namespace Core2
+{
+	#region Namespaces
+	#endregion
+	
+	/// <summary>
+	/// Tree node. SetParent links a node to its parent and Count returns the child nodes as an
+	/// array.
+	/// </summary>
+	internal interface INode
+	{
+		#region Properties
+		string Duration();
+
+		INode Parent();
+
+		void SetParent(INode value);
+
+		INode[] Count();
+		#endregion
+	}
+}

@@ -1,0 +1,11 @@
+namespace Dutch.Formatting
+{
+    using Exercises3;
+
+    /// <summary>
+    /// Adds no overrides; the base difference-table exercise is used unchanged.
+    /// </summary>
+    internal class EmptyEntryFive : DifferenceTableExercise
+    {
+    }
+}

@@ -1,0 +1,383 @@
+using System.Collections.Generic;
+using System.Linq;
+using System;
+using System.Collections;
+using System.Diagnostics;
+
+namespace Exercises3
+{
+	/// <summary>
+	/// Serves a random set of up to twenty multiple-choice questions; a question answered with
+	/// neither flag is queued again, so it keeps coming back until resolved or the set ends.
+	/// </summary>
+	internal class ShuffleStrategy : Core2.ResultScreenBase
+	{
+		private Queue<NumberWords.QuizContent> pending;
+		private static List<NumberWords.QuizContent> questions;
+		public ShuffleStrategy()
+		{
+			this.pending = new Queue<NumberWords.QuizContent>();
+			this.FillQueue();
+		}
+		public override void Start()
+		{
+			if (this.pending.Count > 0)
+			{
+				// Answers are reshuffled each time a question is dequeued, so a retried question
+				// shows its choices in a new order.
+				base.Model(this.pending.Dequeue());
+				this.ShuffleAnswers();
+				return;
+			}
+			// An empty queue hands the base a null question, which is the signal that the set is
+			// over.
+			base.Model((NumberWords.QuizContent)null);
+		}
+		public override void SetFlip(bool p, bool q)
+		{
+			// The two flags are mutually exclusive; passing both is rejected before any counter
+			// changes.
+			if (p && q)
+			{
+				throw new InvalidOperationException(App.Strings.StringTable.Text1440());
+			}
+			// The step count rises on every call, whichever way the answer went.
+			int num = base.Limit();
+			((NumberWords.Stopwatch<NumberWords.QuizContent>)this).StepCount(num + 1);
+			if (p)
+			{
+				num = base.Owner();
+				base.Model(num + 1);
+			}
+			else
+			{
+				if (q)
+				{
+					num = base.Value();
+					base.StepCount(num + 1);
+				}
+				else
+				{
+					// With neither flag set the current question goes to the back of the queue for
+					// another try.
+					this.pending.Enqueue(((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner());
+				}
+			}
+			// Once either tally reaches the target count the rest of the queue is dropped, so the
+			// next Start yields null and the set ends early.
+			if (base.Owner() == base.Count() || base.Value() == base.Count())
+			{
+				this.pending.Clear();
+			}
+		}
+		private void FillQueue()
+		{
+			// Ordering by a fresh random double per element gives a shuffled copy; the static list
+			// itself keeps its order.
+			IEnumerable<NumberWords.QuizContent> enumerable = ShuffleStrategy.questions.OrderBy((NumberWords.QuizContent p) => StrategyFactory.Rng.NextDouble());
+			// Take caps the set at twenty but yields fewer when the pool is smaller; the pool
+			// below holds ten.
+			IEnumerable<NumberWords.QuizContent> enumerable2 = enumerable.Take(20);
+			foreach (NumberWords.QuizContent current in enumerable2)
+			{
+				this.pending.Enqueue(current);
+			}
+			((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model((this.pending.Count + 1) / 2);
+		}
+		/// <summary>
+		/// Swaps each position with a random one over the whole list, in place, so the shared
+		/// static question objects are reordered for later sets too.
+		/// </summary>
+		private void ShuffleAnswers()
+		{
+			int num = 0;
+			for (int i = 0; i < ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers.Count; i++)
+			{
+				num = StrategyFactory.Rng.Next(((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers.Count);
+				Core.Answer value = ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers[i];
+				((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers[i] = ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers[num];
+				((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers[num] = value;
+			}
+		}
+		/// <summary>
+		/// Each question has four answers with exactly one marked correct; the correct one sits at
+		/// different positions, and ShuffleAnswers moves it again at play time.
+		/// </summary>
+		static ShuffleStrategy()
+		{
+			List<NumberWords.QuizContent> list = new List<NumberWords.QuizContent>();
+			
+			list.Add(new NumberWords.QuizContent
+			{
+				Content = App.Strings.StringTable.Text1441(),
+				Answers = new List<Core.Answer>
+				{
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1442(),
+						IsCorrect = true
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1443(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1390(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1444(),
+						IsCorrect = false
+					}
+				}
+			});
+			list.Add(new NumberWords.QuizContent
+			{
+				Content = App.Strings.StringTable.Text1445(),
+				Answers = new List<Core.Answer>
+				{
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1446(),
+						IsCorrect = true
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1447(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1448(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1449(),
+						IsCorrect = false
+					}
+				}
+			});
+			list.Add(new NumberWords.QuizContent
+			{
+				Content = App.Strings.StringTable.Text1450(),
+				Answers = new List<Core.Answer>
+				{
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1451(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1452(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1453(),
+						IsCorrect = true
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1454(),
+						IsCorrect = false
+					}
+				}
+			});
+			list.Add(new NumberWords.QuizContent
+			{
+				Content = App.Strings.StringTable.Text1455(),
+				Answers = new List<Core.Answer>
+				{
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1456(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1457(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1458(),
+						IsCorrect = true
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1459(),
+						IsCorrect = false
+					}
+				}
+			});
+			list.Add(new NumberWords.QuizContent
+			{
+				Content = App.Strings.StringTable.Text1460(),
+				Answers = new List<Core.Answer>
+				{
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1461(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1462(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1463(),
+						IsCorrect = true
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1464(),
+						IsCorrect = false
+					}
+				}
+			});
+			list.Add(new NumberWords.QuizContent
+			{
+				Content = App.Strings.StringTable.Text1465(),
+				Answers = new List<Core.Answer>
+				{
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1466(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1467(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1468(),
+						IsCorrect = true
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1469(),
+						IsCorrect = false
+					}
+				}
+			});
+			list.Add(new NumberWords.QuizContent
+			{
+				Content = App.Strings.StringTable.Text1470(),
+				Answers = new List<Core.Answer>
+				{
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1471(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1472(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1473(),
+						IsCorrect = true
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1474(),
+						IsCorrect = false
+					}
+				}
+			});
+			list.Add(new NumberWords.QuizContent
+			{
+				Content = App.Strings.StringTable.Text1475(),
+				Answers = new List<Core.Answer>
+				{
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1476(),
+						IsCorrect = true
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1477(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1478(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1479(),
+						IsCorrect = false
+					}
+				}
+			});
+			list.Add(new NumberWords.QuizContent
+			{
+				Content = App.Strings.StringTable.Text1480(),
+				Answers = new List<Core.Answer>
+				{
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1481(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1482(),
+						IsCorrect = true
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1483(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1484(),
+						IsCorrect = false
+					}
+				}
+			});
+			list.Add(new NumberWords.QuizContent
+			{
+				Content = App.Strings.StringTable.Text1485(),
+				Answers = new List<Core.Answer>
+				{
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1486(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1487(),
+						IsCorrect = true
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1488(),
+						IsCorrect = false
+					},
+					new Core.Answer
+					{
+						Text = App.Strings.StringTable.Text1489(),
+						IsCorrect = false
+					}
+				}
+			});
+			ShuffleStrategy.questions = list;
+		}
+	}
+}

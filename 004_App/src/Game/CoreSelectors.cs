@@ -1,0 +1,457 @@
+using Core;
+using Core2;
+using NumberWords;
+
+namespace Game
+{
+    /// <summary>
+    /// Shared base for Active games: a leaf in the tree whose level comes from an optional
+    /// AdaptiveLevel.
+    /// </summary>
+    [System.Diagnostics.DebuggerDisplay("CoreBalloons {name}")]
+    abstract class CoreBalloonSelector : QuizScreenBase, IDescribedItem, ITimedItem, INode
+    {
+        protected string leafName;
+        protected string category;
+        protected AdaptiveLevel range;
+        protected int minimum;
+        protected int maximum;
+        private INode parent;
+
+        public abstract void SetValue(int value);
+
+        /// <summary>
+        /// Value returns the maximum and Maximum returns the minimum. Both have the same crossed
+        /// pairing in every selector here and in the rotators.
+        /// </summary>
+        public new int Value
+        {
+            get { return maximum; }
+        }
+
+        public int Maximum
+        {
+            get { return minimum; }
+        }
+
+        public Phase Descriptor
+        {
+            get { return Phase.Active; }
+        }
+
+        public INode Parent
+        {
+            get { return parent; }
+        }
+
+        public void SetParent(INode parent)
+        {
+            this.parent = parent;
+        }
+
+        public string Caption
+        {
+            get { return category; }
+        }
+
+        public string Label
+        {
+            get { return leafName; }
+        }
+
+        public virtual string Title
+        {
+            get { return category; }
+        }
+
+        string INode.Duration
+        {
+            // Path key made from category and leaf name joined by a dot.
+            get { return category + '.' + leafName; }
+        }
+
+        INode[] INode.Count
+        {
+            get { return EmptyArrayCache<INode>.Items; }
+        }
+
+        public CoreBalloonSelector()
+        {
+            ((Stopwatch<QuizContent>)this).Model(10);
+            minimum = 1;
+            maximum = 2;
+        }
+
+        public override void Start()
+        {
+            // With no adaptive range, level 0 is always used.
+            SetValue(range != null ? range.GetLevel() : 0);
+        }
+
+        public override ITimedItem Clone()
+        {
+            CoreBalloonSelector copy = (CoreBalloonSelector)base.Clone();
+            // The parent is copied explicitly so the clone stays linked in the tree.
+            copy.SetParent(Parent);
+            return copy;
+        }
+
+        public override void SetRotation(bool advance)
+        {
+            int steps = Limit;
+            StepCount(steps + 1);
+
+            if (advance)
+            {
+                steps = base.Value;
+                Model(steps + 1);
+
+                // Wins and losses only change difficulty when a range exists.
+                if (range != null)
+                {
+                    range.RecordWin();
+                    return;
+                }
+            }
+            else if (range != null)
+            {
+                range.RecordLoss();
+            }
+        }
+    }
+
+    [System.Diagnostics.DebuggerDisplay("CoreBaskets {name}")]
+    abstract class CoreBasketSelector : ChoiceQuizBase, IDescribedItem, ITimedItem, INode
+    {
+        protected string leafName;
+        protected string category;
+        protected AdaptiveLevel range;
+        protected int minimum;
+        protected int maximum;
+        private INode parent;
+
+        public abstract void SetValue(int value);
+
+        public new int Value
+        {
+            get { return maximum; }
+        }
+
+        public int Maximum
+        {
+            get { return minimum; }
+        }
+
+        public Phase Descriptor
+        {
+            get { return Phase.Exited; }
+        }
+
+        public INode Parent
+        {
+            get { return parent; }
+        }
+
+        public void SetParent(INode parent)
+        {
+            this.parent = parent;
+        }
+
+        public string Caption
+        {
+            get { return category; }
+        }
+
+        public string Label
+        {
+            get { return leafName; }
+        }
+
+        public virtual string Title
+        {
+            get { return category; }
+        }
+
+        string INode.Duration
+        {
+            get { return category + '.' + leafName; }
+        }
+
+        INode[] INode.Count
+        {
+            get { return EmptyArrayCache<INode>.Items; }
+        }
+
+        public CoreBasketSelector()
+        {
+            ((Stopwatch<ChoiceAnswer>)this).Model(20);
+            minimum = 1;
+            maximum = 2;
+            Model(7);
+        }
+
+        public override void Start()
+        {
+            SetValue(range != null ? range.GetLevel() : 0);
+        }
+
+        public override ITimedItem Clone()
+        {
+            CoreBasketSelector copy = (CoreBasketSelector)base.Clone();
+            copy.SetParent(Parent);
+            return copy;
+        }
+
+        public override void SetRotation(bool advance)
+        {
+            int steps = Limit;
+            StepCount(steps + 1);
+
+            if (advance)
+            {
+                steps = base.Value;
+                ((CountedActivity<ChoiceAnswer>)this).Model(steps + 1);
+
+                if (range != null)
+                {
+                    range.RecordWin();
+                    return;
+                }
+            }
+            else if (range != null)
+            {
+                range.RecordLoss();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Same pattern for Completed games, where a turn reports two separate results.
+    /// </summary>
+    abstract class CoreNestedSelector : ActionPicker, IDescribedItem, ITimedItem, INode
+    {
+        protected string leafName;
+        protected string category;
+        protected AdaptiveLevel range;
+        protected int minimum;
+        protected int maximum;
+        private INode parent;
+
+        public abstract void SetValue(int value);
+
+        public new int Value
+        {
+            get { return maximum; }
+        }
+
+        public int Maximum
+        {
+            get { return minimum; }
+        }
+
+        public Phase Descriptor
+        {
+            get { return Phase.Completed; }
+        }
+
+        public INode Parent
+        {
+            get { return parent; }
+        }
+
+        public void SetParent(INode parent)
+        {
+            this.parent = parent;
+        }
+
+        public string Caption
+        {
+            get { return category; }
+        }
+
+        public string Label
+        {
+            get { return leafName; }
+        }
+
+        public virtual string Title
+        {
+            get { return category; }
+        }
+
+        string INode.Duration
+        {
+            get { return category + '.' + leafName; }
+        }
+
+        INode[] INode.Count
+        {
+            get { return EmptyArrayCache<INode>.Items; }
+        }
+
+        public CoreNestedSelector()
+        {
+            ((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
+            minimum = 0;
+            maximum = 2;
+        }
+
+        public override void Start()
+        {
+            SetValue(range != null ? range.GetLevel() : 0);
+        }
+
+        public override ITimedItem Clone()
+        {
+            CoreNestedSelector copy = (CoreNestedSelector)base.Clone();
+            copy.SetParent(Parent);
+            return copy;
+        }
+
+        /// <summary>
+        /// Each flag adds to its own counter. A single success in either counts as a win, and only
+        /// when both fail is it a loss.
+        /// </summary>
+        public override void SetFlip(bool first, bool second)
+        {
+            int steps = Limit;
+            ((Stopwatch<ActionContent>)this).StepCount(steps + 1);
+
+            if (first)
+            {
+                steps = ((TimedActivity<ActionContent>)this).Owner;
+                ((TimedActivity<ActionContent>)this).Model(steps + 1);
+            }
+
+            if (second)
+            {
+                steps = base.Value;
+                StepCount(steps + 1);
+            }
+
+            if (range != null)
+            {
+                if (first || second)
+                {
+                    range.RecordWin();
+                    return;
+                }
+
+                range.RecordLoss();
+            }
+        }
+    }
+
+    /// <summary>
+    /// Same two-result pattern as the nested selector, for Paused games.
+    /// </summary>
+    abstract class CoreGridSelector : ResultScreenBase, IDescribedItem, ITimedItem, INode
+    {
+        protected string leafName;
+        protected string category;
+        protected AdaptiveLevel range;
+        protected int minimum;
+        protected int maximum;
+        private INode parent;
+
+        public abstract void SetValue(int value);
+
+        public new int Value
+        {
+            get { return maximum; }
+        }
+
+        public int Maximum
+        {
+            get { return minimum; }
+        }
+
+        public Phase Descriptor
+        {
+            get { return Phase.Paused; }
+        }
+
+        public INode Parent
+        {
+            get { return parent; }
+        }
+
+        public void SetParent(INode parent)
+        {
+            this.parent = parent;
+        }
+
+        public string Caption
+        {
+            get { return category; }
+        }
+
+        public string Label
+        {
+            get { return leafName; }
+        }
+
+        public virtual string Title
+        {
+            get { return category; }
+        }
+
+        string INode.Duration
+        {
+            get { return category + '.' + leafName; }
+        }
+
+        INode[] INode.Count
+        {
+            get { return EmptyArrayCache<INode>.Items; }
+        }
+
+        public CoreGridSelector()
+        {
+            ((Stopwatch<QuizContent>)this).Model(10);
+            minimum = 0;
+            maximum = 2;
+        }
+
+        public override void Start()
+        {
+            SetValue(range != null ? range.GetLevel() : 0);
+        }
+
+        public override ITimedItem Clone()
+        {
+            CoreGridSelector copy = (CoreGridSelector)base.Clone();
+            copy.SetParent(Parent);
+            return copy;
+        }
+
+        public override void SetFlip(bool first, bool second)
+        {
+            int steps = Limit;
+            ((Stopwatch<QuizContent>)this).StepCount(steps + 1);
+
+            if (first)
+            {
+                steps = Owner;
+                Model(steps + 1);
+            }
+
+            if (second)
+            {
+                steps = base.Value;
+                StepCount(steps + 1);
+            }
+
+            if (range != null)
+            {
+                if (first || second)
+                {
+                    range.RecordWin();
+                    return;
+                }
+
+                range.RecordLoss();
+            }
+        }
+    }
+}

@@ -1,0 +1,50 @@
+using Core;
+using NumberWords;
+
+namespace Game
+{
+    /// <summary>
+    /// Activity with two counters; either one reaching TargetCount counts as reset.
+    /// </summary>
+    abstract class TimedActivity<T0> : Stopwatch<T0>, IScalableItem, ITimedItem where T0 : ContentItem
+    {
+        private int primaryCount;
+        private int secondaryCount;
+
+        public abstract void SetFlip(bool positive, bool send);
+
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public new int Owner()
+        {
+            return primaryCount;
+        }
+
+        [global::System.Runtime.CompilerServices.SpecialName]
+        protected new void Model(int value)
+        {
+            primaryCount = value;
+        }
+
+        [global::System.Runtime.CompilerServices.SpecialName]
+        public int Value()
+        {
+            return secondaryCount;
+        }
+
+        [global::System.Runtime.CompilerServices.SpecialName]
+        protected new void StepCount(int value)
+        {
+            secondaryCount = value;
+        }
+
+        /// <summary>
+        /// Both comparisons mean "&gt;= TargetCount". Example: with TargetCount 5, primary 2 and
+        /// secondary 5 give true.
+        /// </summary>
+        public override bool IsReset()
+        {
+            return (this.primaryCount >= TargetCount) ||
+                (!(this.secondaryCount < TargetCount));
+        }
+    }
+}

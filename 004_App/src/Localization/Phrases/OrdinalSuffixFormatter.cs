@@ -1,0 +1,21 @@
+using App.Strings;
+using Quiz;
+
+namespace Localization.Phrases
+{
+    /// <summary>
+    /// Supplies the shared Lt/LU label pair to the rounding trial.
+    /// </summary>
+    internal class OrdinalSuffixFormatter : RoundingTrial
+    {
+        protected override string GetFirstLabel()
+        {
+            return StringTable.Lt();
+        }
+
+        protected override string GetSecondLabel()
+        {
+            return StringTable.LU();
+        }
+    }
+}

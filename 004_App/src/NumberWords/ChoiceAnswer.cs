@@ -1,0 +1,38 @@
+using System.Diagnostics;
+using Core;
+
+namespace NumberWords
+{
+    /// <summary>
+    /// Content item that carries an index.
+    /// </summary>
+    [DebuggerDisplay("CorrectIndex={CorrectIndex}, Content={Content}")]
+    class ChoiceAnswer : ContentItem
+    {
+        private int index;
+
+        public ChoiceAnswer(string content, int index)
+        {
+            this.Content(content);
+            this.Index(index);
+        }
+
+        public ChoiceAnswer()
+        {
+            this.Index(0);
+        }
+
+        /// <summary>
+        /// Hides the string Content and returns the index.
+        /// </summary>
+        public new int Content()
+        {
+            return index;
+        }
+
+        public void Index(int value)
+        {
+            index = value;
+        }
+    }
+}

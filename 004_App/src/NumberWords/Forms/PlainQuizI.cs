@@ -1,0 +1,8 @@
+namespace NumberWords.Forms {
+	/// <summary>
+	/// Uses the base task unchanged, but as its own type.
+	/// </summary>
+	internal class PlainQuizI : Quiz.FactorPairTask
+	{
+	}
+}

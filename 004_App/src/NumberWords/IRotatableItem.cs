@@ -1,0 +1,19 @@
+namespace NumberWords
+{
+	#region Namespaces
+	using Core;
+	#endregion
+	
+	/// <summary>
+	/// Timed item with a value and a rotation switch.
+	/// </summary>
+	internal interface IRotatableItem : ITimedItem
+	{
+		#region Properties
+		int Value();
+		#endregion
+		#region Methods
+		void SetRotation(bool value);
+		#endregion
+	}
+}
