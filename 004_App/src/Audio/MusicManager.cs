@@ -75,7 +75,7 @@ namespace Audio
         {
             // Skips music when sound is turned off, the menus are deactivated, the manager is
             // disposed, or no clip is set.
-            return !this.disposed && !this.suspended && Settings2.SoundEnabled && clip != null;
+            return !this.disposed && !this.suspended && Settings2.SoundEnabled() && clip != null;
         }
 
         public void Dispose()

@@ -52,12 +52,12 @@ namespace Core
         /// </summary>
         public void Slide(float x, double? duration = null)
         {
-            this.MotionPlan.Destination(new Vector2(x, this.Position.Y()));
+            this.MotionPlan.Destination = new Vector2(x, this.Position.Y());
 
             // Without a duration the tween keeps whatever duration it already had.
             if (duration.HasValue)
             {
-                ((TimedAnimation<Vector2>)this.MotionPlan).Duration(duration.Value);
+                ((TimedAnimation<Vector2>)this.MotionPlan).Duration = duration.Value;
             }
 
             // Open() is called after destination and duration are set, so the move starts with
@@ -112,8 +112,8 @@ namespace Core
 
             public ActorBuilder SetPosition(float x, float y)
             {
-                this.position.X(x);
-                this.position.Y(y);
+                this.position.SetX(x);
+                this.position.SetY(y);
                 return this;
             }
 
@@ -236,7 +236,7 @@ namespace Core
                 if (!from.HasValue)
                 {
                     ScalarTween tween = new ScalarTween(value);
-                    ((TimedAnimation<float>)tween).Duration(duration.Value);
+                    ((TimedAnimation<float>)tween).Duration = duration.Value;
                     return tween;
                 }
 

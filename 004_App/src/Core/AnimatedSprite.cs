@@ -31,7 +31,7 @@ namespace Core
 			// animation last wrote.
 			animation.RectTarget = this.frame;
 			animation.TextureTarget = this.texture;
-			this.player = animation.Items.A<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(animation, duration));
+			this.player = animation.Items().Add<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(animation, duration));
 			this.offset = Vector2.Zero;
 		}
 
@@ -59,7 +59,7 @@ namespace Core
 		public void Draw(SpriteBatch spriteBatch)
 		{
 			// Draws at offset, not Position, with no scaling, rotation or tint.
-			spriteBatch.Draw(this.texture.Texture, this.offset, new Rectangle?(this.frame.Bounds), Microsoft.Xna.Framework.Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
+			spriteBatch.Draw(this.texture.Texture(), this.offset, new Rectangle?(this.frame.Bounds()), Microsoft.Xna.Framework.Color.White, 0f, Vector2.Zero, 1f, SpriteEffects.None, 0f);
 		}
 	}
 }

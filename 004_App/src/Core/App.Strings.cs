@@ -349,65 +349,65 @@ namespace Core {
 
 			progressPosition = new Microsoft.Xna.Framework.Vector2(21f, 45f);
             restartRequested = false;
-			handAnimations[0] = componentGroup.A<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(0.5, new NumberWords.SheetCell(0, 0), new NumberWords.ImageSource2[] {
+			handAnimations[0] = componentGroup.Add<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(0.5, new NumberWords.SheetCell(0, 0), new NumberWords.ImageSource2[] {
 						new NumberWords.ImageSource2(App.Strings.StringTable.Text126(), 75, 9)
 					}));
-			handAnimations[1] = componentGroup.A<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(0.5, new NumberWords.SheetCell(0, 0), new NumberWords.ImageSource2[] {
+			handAnimations[1] = componentGroup.Add<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(0.5, new NumberWords.SheetCell(0, 0), new NumberWords.ImageSource2[] {
 						new NumberWords.ImageSource2(App.Strings.StringTable.Text127(), 75, 9)
 					}));
             blinkPosition = new Microsoft.Xna.Framework.Vector2(437f, 152f);
-            blinkAnimation = componentGroup.A<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(5d, new NumberWords.ImageSource2[] {
+            blinkAnimation = componentGroup.Add<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(5d, new NumberWords.ImageSource2[] {
 						new NumberWords.ImageSource2(App.Strings.StringTable.Text128(), 123, 12)
 					}));
             firstLoopPosition = new Microsoft.Xna.Framework.Vector2(481f, 194f);
             firstLoopBounds = new NumberWords.RectangleBox();
             firstLoopTexture = new NumberWords.TextureHolder();
-            firstLoopAnimation = componentGroup.A<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(new Puzzles.SpriteAnimation(firstLoopBounds, firstLoopTexture, 8d, new NumberWords.ImageSource2[] {
+            firstLoopAnimation = componentGroup.Add<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(new Puzzles.SpriteAnimation(firstLoopBounds, firstLoopTexture, 8d, new NumberWords.ImageSource2[] {
 				new NumberWords.ImageSource2(App.Strings.StringTable.Text129(), 92, 92)
 			})));
             secondLoopPosition = new Microsoft.Xna.Framework.Vector2(768f, 457f);
             secondLoopBounds = new NumberWords.RectangleBox();
             secondLoopTexture = new NumberWords.TextureHolder();
-            secondLoopAnimation = componentGroup.A<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(new Puzzles.SpriteAnimation(secondLoopBounds, secondLoopTexture, 5d, new NumberWords.ImageSource2[] {
+            secondLoopAnimation = componentGroup.Add<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(new Puzzles.SpriteAnimation(secondLoopBounds, secondLoopTexture, 5d, new NumberWords.ImageSource2[] {
 				new NumberWords.ImageSource2(App.Strings.StringTable.Text130(), 126, 12)
 			})));
             wheelPosition = new Microsoft.Xna.Framework.Vector2(1225f, 345f);
             wheelBounds = new NumberWords.RectangleBox();
             wheelTexture = new NumberWords.TextureHolder();
             wheelRotation = 0.44879895f;
-            wheelAnimation = componentGroup.A<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(new Puzzles.SpriteAnimation(wheelBounds, wheelTexture, 1d, new NumberWords.ImageSource2[] {
+            wheelAnimation = componentGroup.Add<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(new Puzzles.SpriteAnimation(wheelBounds, wheelTexture, 1d, new NumberWords.ImageSource2[] {
 				new NumberWords.ImageSource2(App.Strings.StringTable.Text131(), 26, 26)
 			})));
             jumperPoint = new NumberWords.Point2(470f, 430f);
-            jumperAnimation = componentGroup.A<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(4d, new NumberWords.SheetCell(0, 0), new NumberWords.ImageSource2[] {
+            jumperAnimation = componentGroup.Add<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(4d, new NumberWords.SheetCell(0, 0), new NumberWords.ImageSource2[] {
 				new NumberWords.ImageSource2(App.Strings.StringTable.Text132(), 100, MaxItems)
 			}));
-            jumperTween = componentGroup.A<NumberWords.PointTween>(new NumberWords.PointTween(jumperPoint, 0d, true));
+            jumperTween = componentGroup.Add<NumberWords.PointTween>(new NumberWords.PointTween(jumperPoint, 0d, true));
             topPosition = new Microsoft.Xna.Framework.Vector2(485f, 4f);
             topTexture = new NumberWords.TextureHolder();
             topBounds = new NumberWords.RectangleBox();
-            topAnimation = componentGroup.A<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(new Puzzles.SpriteAnimation(topBounds, topTexture, 4d, new NumberWords.ImageSource2[] {
+            topAnimation = componentGroup.Add<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(new Puzzles.SpriteAnimation(topBounds, topTexture, 4d, new NumberWords.ImageSource2[] {
 				new NumberWords.ImageSource2(App.Strings.StringTable.Text133(), 100, MaxItems)
 			})));
             walkerPoint = new NumberWords.Point2(1280f, 490f);
             walkerTexture = new NumberWords.TextureHolder();
             walkerBounds = new NumberWords.RectangleBox();
             walkerFacesLeft = true;
-            walkerAnimation = componentGroup.A<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(new Puzzles.SpriteAnimation(walkerBounds, walkerTexture, 0.7, new NumberWords.ImageSource2[] {
+            walkerAnimation = componentGroup.Add<Puzzles.HoldAnimation>(new Puzzles.HoldAnimation(new Puzzles.SpriteAnimation(walkerBounds, walkerTexture, 0.7, new NumberWords.ImageSource2[] {
 				new NumberWords.ImageSource2(App.Strings.StringTable.Text134(), 20, MaxItems)
 			})));
-            walkerTween = componentGroup.A<NumberWords.PointTween>(new NumberWords.PointTween(walkerPoint, 8d, true));
+            walkerTween = componentGroup.Add<NumberWords.PointTween>(new NumberWords.PointTween(walkerPoint, 8d, true));
             cloudPoint = new NumberWords.Point2(-642f, 0f);
-            cloudTween = componentGroup.A<NumberWords.PointTween>(new NumberWords.PointTween(cloudPoint, new Microsoft.Xna.Framework.Vector2(-642f, 0f), new Microsoft.Xna.Framework.Vector2(1280f, 0f), 50d));
+            cloudTween = componentGroup.Add<NumberWords.PointTween>(new NumberWords.PointTween(cloudPoint, new Microsoft.Xna.Framework.Vector2(-642f, 0f), new Microsoft.Xna.Framework.Vector2(1280f, 0f), 50d));
             secondCloudPoint = new NumberWords.Point2(-484f, 200f);
-            secondCloudTween = componentGroup.A<NumberWords.PointTween>(new NumberWords.PointTween(secondCloudPoint, new Microsoft.Xna.Framework.Vector2(-484f, 200f), new Microsoft.Xna.Framework.Vector2(1280f, 200f), 35d));
-            spawnEffect = componentGroup.A<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(1.1, new NumberWords.ImageSource2[] {
+            secondCloudTween = componentGroup.Add<NumberWords.PointTween>(new NumberWords.PointTween(secondCloudPoint, new Microsoft.Xna.Framework.Vector2(-484f, 200f), new Microsoft.Xna.Framework.Vector2(1280f, 200f), 35d));
+            spawnEffect = componentGroup.Add<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(1.1, new NumberWords.ImageSource2[] {
 				new NumberWords.ImageSource2(App.Strings.StringTable.Text135(), 55, 8)
 			}));
 			hitEffects = new Puzzles.SpriteAnimation[2];
 			hitEffectPositions = new Microsoft.Xna.Framework.Vector2[2];
 			for (int effect = 0; effect < 2; effect++) {
-				hitEffects[effect] = componentGroup.A<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(1.1, new NumberWords.ImageSource2[] {
+				hitEffects[effect] = componentGroup.Add<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(1.1, new NumberWords.ImageSource2[] {
 					new NumberWords.ImageSource2(App.Strings.StringTable.Text135(), 55, 8)
 				}));
 			}
@@ -440,23 +440,23 @@ namespace Core {
 					});
             }
             steps[basketCount] = new Puzzles.DelayAnimation(1d);
-            introSequence = componentGroup.A<Puzzles.SequenceAnimation>(new Puzzles.SequenceAnimation(steps));
+            introSequence = componentGroup.Add<Puzzles.SequenceAnimation>(new Puzzles.SequenceAnimation(steps));
             introSequence.SetVisible(true);
-			progressAnimation = componentGroup.A<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(1.2, new NumberWords.SheetCell(0, 0), new NumberWords.ImageSource2[] {
+			progressAnimation = componentGroup.Add<Puzzles.SpriteAnimation>(new Puzzles.SpriteAnimation(1.2, new NumberWords.SheetCell(0, 0), new NumberWords.ImageSource2[] {
 				new NumberWords.ImageSource2(App.Strings.StringTable.Text136(), 31, 8)
 			}));
 			progressPoint = new NumberWords.Point2(0f, 36f);
-			progressTween = componentGroup.A<NumberWords.PointTween>(new NumberWords.PointTween(progressPoint, 0d, true));
+			progressTween = componentGroup.Add<NumberWords.PointTween>(new NumberWords.PointTween(progressPoint, 0d, true));
 			itemFadeTweens = new NumberWords.ScalarTween[MaxItems];
 			itemPoints = new NumberWords.Point2[MaxItems];
 			itemAlphas = new NumberWords.Scalar[MaxItems];
 			for (int item = 0; item < MaxItems; item++) {
 				itemPoints[item] = new NumberWords.Point2();
 				itemAlphas[item] = new NumberWords.Scalar();
-				itemFadeTweens[item] = componentGroup.A<NumberWords.ScalarTween>(new NumberWords.ScalarTween(itemAlphas[item], 0f, 1f, 1.1));
+				itemFadeTweens[item] = componentGroup.Add<NumberWords.ScalarTween>(new NumberWords.ScalarTween(itemAlphas[item], 0f, 1f, 1.1));
 			}
 			// The target is only a placeholder; TryDrop sets the target before each use.
-			returnTween = componentGroup.A<NumberWords.PointTween>(new NumberWords.PointTween(itemPoints[0], 0d, true));
+			returnTween = componentGroup.Add<NumberWords.PointTween>(new NumberWords.PointTween(itemPoints[0], 0d, true));
 
             AddScreen(itemRenderer);
             AddScreen(labelRenderer);
@@ -484,16 +484,16 @@ namespace Core {
 		}
 
         private void LoadSounds() {
-            ambientSound = Assets.A(App.Strings.StringTable.Text138());
-            introSound1 = Assets.a(App.Strings.StringTable.Text139());
-            introSound2 = Assets.a(App.Strings.StringTable.Text140());
-            cheerSound = Assets.a(App.Strings.StringTable.Text141());
-            walkerSound = Assets.a(App.Strings.StringTable.Text142());
-            grabSound = Assets.a(App.Strings.StringTable.Text143());
-            correctSound = Assets.a(App.Strings.StringTable.Text144());
-            wrongSound = Assets.a(App.Strings.StringTable.Text145());
-            blinkSound = Assets.a(App.Strings.StringTable.Text146());
-            spawnSound = Assets.a(App.Strings.StringTable.Text147());
+            ambientSound = Assets.Open(App.Strings.StringTable.Text138());
+            introSound1 = Assets.OpenStreamed(App.Strings.StringTable.Text139());
+            introSound2 = Assets.OpenStreamed(App.Strings.StringTable.Text140());
+            cheerSound = Assets.OpenStreamed(App.Strings.StringTable.Text141());
+            walkerSound = Assets.OpenStreamed(App.Strings.StringTable.Text142());
+            grabSound = Assets.OpenStreamed(App.Strings.StringTable.Text143());
+            correctSound = Assets.OpenStreamed(App.Strings.StringTable.Text144());
+            wrongSound = Assets.OpenStreamed(App.Strings.StringTable.Text145());
+            blinkSound = Assets.OpenStreamed(App.Strings.StringTable.Text146());
+            spawnSound = Assets.OpenStreamed(App.Strings.StringTable.Text147());
         }
 
 		private void LoadTextures() {
@@ -591,7 +591,7 @@ namespace Core {
 				case ScenePhase.Finishing:
 					if (AreEffectsFinished()) {
 						Style = Core2.Speed2.Slow;
-						App.Screens2.ReplayScreen.A(screenManager, this);
+						App.Screens2.ReplayScreen.Show(screenManager, this);
 						return;
 					}
 					break;
@@ -622,9 +622,9 @@ namespace Core {
 					break;
 				case ScenePhase.Playing:
 					DrawBaskets();
-					spriteBatch.Draw(spawnEffect.CurrentFrame(), spawnEffectPosition, new Microsoft.Xna.Framework.Rectangle?(spawnEffect.FrameRect()), white, 0f, hitEffectOrigin, 1f, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0f);
+					spriteBatch.Draw(spawnEffect.CurrentFrame, spawnEffectPosition, new Microsoft.Xna.Framework.Rectangle?(spawnEffect.FrameRect), white, 0f, hitEffectOrigin, 1f, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0f);
 					for (int effect = 0; effect < hitEffects.Length; effect++) {
-						spriteBatch.Draw(hitEffects[effect].CurrentFrame(), hitEffectPositions[effect], new Microsoft.Xna.Framework.Rectangle?(hitEffects[effect].FrameRect()), white, 0f, hitEffectOrigin, 1f, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0f);
+						spriteBatch.Draw(hitEffects[effect].CurrentFrame, hitEffectPositions[effect], new Microsoft.Xna.Framework.Rectangle?(hitEffects[effect].FrameRect), white, 0f, hitEffectOrigin, 1f, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0f);
 					}
 					DrawProgress();
 					DrawItems();
@@ -634,8 +634,8 @@ namespace Core {
 					break;
 			} 
 			if (base.IsVisibleAndFocused()) {
-				screenManager.D().A(spriteBatch);
-				screenManager.d().A(spriteBatch);
+				screenManager.TopBanner.RenderScreen(spriteBatch);
+				screenManager.BottomBanner.RenderScreen(spriteBatch);
 			}
 			DrawComponents(gameTime);
 		}
@@ -651,11 +651,11 @@ namespace Core {
             spriteBatch.Draw(foregroundTexture, foregroundPosition, white);
             spriteBatch.Draw(walkerTexture.Texture(), walkerPoint.Position(), new Microsoft.Xna.Framework.Rectangle?(walkerBounds.Bounds()), white, 0f, origin, 1f, walkerEffects, 0f);
             spriteBatch.Draw(overlayTexture, overlayPosition, white);
-            spriteBatch.Draw(jumperAnimation.CurrentFrame(), jumperPoint.Position(), new Microsoft.Xna.Framework.Rectangle?(jumperAnimation.FrameRect()), white);
+            spriteBatch.Draw(jumperAnimation.CurrentFrame, jumperPoint.Position(), new Microsoft.Xna.Framework.Rectangle?(jumperAnimation.FrameRect), white);
             spriteBatch.Draw(decorTexture, decorPosition, white);
             spriteBatch.Draw(signTexture, signPosition, white);
             spriteBatch.Draw(topTexture.Texture(), topPosition, new Microsoft.Xna.Framework.Rectangle?(topBounds.Bounds()), white);
-            spriteBatch.Draw(blinkAnimation.CurrentFrame(), blinkPosition, new Microsoft.Xna.Framework.Rectangle?(blinkAnimation.FrameRect()), white);
+            spriteBatch.Draw(blinkAnimation.CurrentFrame, blinkPosition, new Microsoft.Xna.Framework.Rectangle?(blinkAnimation.FrameRect), white);
             spriteBatch.Draw(firstLoopTexture.Texture(), firstLoopPosition, new Microsoft.Xna.Framework.Rectangle?(firstLoopBounds.Bounds()), white);
         }
 
@@ -665,8 +665,8 @@ namespace Core {
             {
                 if (hands[i] != null)
                 {
-                    spriteBatch.Draw(handAnimations[i].CurrentFrame(), handPositions[i], new Microsoft.Xna.Framework.Rectangle?
-                                (handAnimations[i].FrameRect()), Microsoft.Xna.Framework.Color.White * handAlphas[i], 0f, handOrigin, 1f, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0f);
+                    spriteBatch.Draw(handAnimations[i].CurrentFrame, handPositions[i], new Microsoft.Xna.Framework.Rectangle?
+                                (handAnimations[i].FrameRect), Microsoft.Xna.Framework.Color.White * handAlphas[i], 0f, handOrigin, 1f, Microsoft.Xna.Framework.Graphics.SpriteEffects.None, 0f);
                 }
             }
         }
@@ -697,7 +697,7 @@ namespace Core {
             if (hideProgress) return;
 
             spriteBatch.Draw(progressTexture, progressPosition, white);
-            spriteBatch.Draw(progressAnimation.CurrentFrame(), progressPoint.Position(), new Microsoft.Xna.Framework.Rectangle?(progressAnimation.FrameRect()), white);
+            spriteBatch.Draw(progressAnimation.CurrentFrame, progressPoint.Position(), new Microsoft.Xna.Framework.Rectangle?(progressAnimation.FrameRect), white);
         }
 
 		protected override void Services() {
@@ -731,7 +731,7 @@ namespace Core {
 		private void PlayAmbient() {
 			// The loop only starts when the clip reports the Borderless state, so calling this
 			// every frame does not stack copies.
-			if (Audio.Settings2.SoundEnabled() && ambientSound.State() == Audio.ScreenMode.Borderless) {
+			if (Audio.Settings2.SoundEnabled() && ambientSound.State == Audio.ScreenMode.Borderless) {
 				ambientSound.Play(true, 0.5f, 0f);
 			}
 		}
@@ -776,8 +776,8 @@ namespace Core {
         {
             for (int i = 0; i < hands.Length; i++)
             {
-                hands[i] = Input.I()[i];
-                Input.K().a(i, hands[i], ref handPositions[i], ref handAlphas[i]);
+                hands[i] = Input.Tiles()[i];
+                Input.Scoring().ComputeScale(i, hands[i], ref handPositions[i], ref handAlphas[i]);
             }
         }
 
@@ -894,9 +894,9 @@ namespace Core {
                         PlayCorrectSound();
                         Model.SetRotation(true);
                         ShowFeedback();
-                        // ReplayScreen.A reports whether the round is complete; once it is, Update
+                        // ReplayScreen.IsFinished reports whether the round is complete; once it is, Update
                         // waits in Finishing until the effects stop.
-                        if (App.Screens2.ReplayScreen.A(input, Model))
+                        if (App.Screens2.ReplayScreen.IsFinished(input, Model))
                         {
                             phase = ScenePhase.Finishing;
                         }
@@ -912,9 +912,9 @@ namespace Core {
                         Model.SetRotation(false);
                         // returnTween is shared by both hands, so a second wrong drop while one
                         // item is still returning redirects the tween to the new item.
-                        returnTween.Target(itemPoints[heldItems[hand]]);
-                        returnTween.Duration(0.5);
-                        returnTween.Destination(itemHomes[heldItems[hand]]);
+                        returnTween.Target = itemPoints[heldItems[hand]];
+                        returnTween.Duration = 0.5;
+                        returnTween.Destination = itemHomes[heldItems[hand]];
                         returnTween.Open();
                     }
                     if (!hideProgress)
@@ -925,9 +925,9 @@ namespace Core {
                         {
                             progressTween.Close();
                         }
-                        progressTween.Duration(1.2);
+                        progressTween.Duration = 1.2;
                         // The bar is 1100 px at full progress; 3 of 10 placed gives an X of 330.
-                        progressTween.Destination(new Microsoft.Xna.Framework.Vector2(1100f * ((float)Model.Value() / (float)Model.Count()), progressPoint.Y()));
+                        progressTween.Destination = new Microsoft.Xna.Framework.Vector2(1100f * ((float)Model.Value() / (float)Model.Count()), progressPoint.Y());
                         progressTween.Open();
                     }
                     heldItems[hand] = -1;
@@ -967,7 +967,7 @@ namespace Core {
             {
                 if (holding[i])
                 {
-                    itemPoints[heldItems[i]].A(handPositions[i] + grabOffsets[heldItems[i]]);
+                    itemPoints[heldItems[i]].SetPosition(handPositions[i] + grabOffsets[heldItems[i]]);
                 }
             }
         }
@@ -1039,14 +1039,14 @@ namespace Core {
         }
 
 		private void StartJump() {
-			jumperTween.Duration(0.5);
-			jumperTween.Destination(new Microsoft.Xna.Framework.Vector2(340f, 380f));
+			jumperTween.Duration = 0.5;
+			jumperTween.Destination = new Microsoft.Xna.Framework.Vector2(340f, 380f);
 			jumperTween.Open();
 		}
 
 		private void EndJump() {
-			jumperTween.Duration(0.5);
-			jumperTween.Destination(new Microsoft.Xna.Framework.Vector2(470f, 430f));
+			jumperTween.Duration = 0.5;
+			jumperTween.Destination = new Microsoft.Xna.Framework.Vector2(470f, 430f);
 			jumperTween.Open();
 		}
 
@@ -1078,11 +1078,11 @@ namespace Core {
 
 		private void StartWalk() {
 			if (walkerFacesLeft) {
-				walkerTween.Destination(new Microsoft.Xna.Framework.Vector2(-150f, walkerPoint.Y()));
+				walkerTween.Destination = new Microsoft.Xna.Framework.Vector2(-150f, walkerPoint.Y());
 				walkerTween.Open();
 				walkerEffects = Microsoft.Xna.Framework.Graphics.SpriteEffects.None;
 			} else {
-				walkerTween.Destination(new Microsoft.Xna.Framework.Vector2(1280f, walkerPoint.Y()));
+				walkerTween.Destination = new Microsoft.Xna.Framework.Vector2(1280f, walkerPoint.Y());
 				walkerTween.Open();
 				walkerEffects = Microsoft.Xna.Framework.Graphics.SpriteEffects.FlipHorizontally;
 			}
@@ -1092,7 +1092,7 @@ namespace Core {
 
         private void ShowFeedback()
         {
-            Input.L(App.Strings.StringTable.Text031());
+            Input.AddLabel(App.Strings.StringTable.Text031());
         }
 
         /// <summary>
@@ -1103,7 +1103,7 @@ namespace Core {
         {
             PlaySpawnSound();
             Model.Start();
-            if (Model.Owner() == null || App.Screens2.ReplayScreen.A(keyboard, Model))
+            if (Model.Owner() == null || App.Screens2.ReplayScreen.IsFinished(keyboard, Model))
             {
                 phase = ScenePhase.Finishing;
                 return;
@@ -1122,10 +1122,10 @@ namespace Core {
             itemOrigins[item] = size / 2f;
             // An item's home is its slot's entry in the shuffled itemHomes, so slots 0..9 map to
             // ten distinct spots.
-            itemPoints[item].A(itemHomes[item]);
-            itemAlphas[item].A(0f);
+            itemPoints[item].SetPosition(itemHomes[item]);
+            itemAlphas[item].SetValue(0f);
             spawnEffectPosition = itemHomes[item] + spawnEffectOffset;
-            itemFadeTweens[item].A(itemAlphas[item]);
+            itemFadeTweens[item].SetScalar(itemAlphas[item]);
             itemFadeTweens[item].Open();
             spawnEffect.Open();
             itemTargets[item] = Model.Owner().Content();
@@ -1190,7 +1190,7 @@ namespace Core {
             float[] scales = new float[basketCount];
             for (int i = 0; i < basketCount; i++)
             {
-                labels[i] = Model.Duration()[i].Content();
+                labels[i] = Model.Duration()[i].Text();
                 sizes[i] = labelRenderer.Measure(labels[i]);
                 float widthScale = labelArea.Width / sizes[i].X;
                 float heightScale = labelArea.Height / sizes[i].Y;

@@ -34,7 +34,7 @@ namespace Core
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected void Model(IList<Choice> value)
+        protected internal void Model(IList<Choice> value)
         {
             choices = value;
         }
@@ -49,7 +49,7 @@ namespace Core
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected new void Model(int value)
+        protected internal new void Model(int value)
         {
             correctIndex = value;
         }

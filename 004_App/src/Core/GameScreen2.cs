@@ -12,6 +12,7 @@ using Core2;
 using Game;
 using NumberWords;
 using Puzzles;
+using Operation = Audio.Operation;
 
 #endregion
 
@@ -297,7 +298,7 @@ namespace Core
 										  new ImageSource2[] { new ImageSource2( StringTable.Text261(), 36, 6 ) } );
 			for ( Int32 i = 0; i < boxSequences.Length; i++ )
 			{
-				componentGroup.A<TriggeredAnimation>( new TriggeredAnimation( boxSequences[ i ].Action,
+				componentGroup.Add<TriggeredAnimation>( new TriggeredAnimation( boxSequences[ i ].Action,
 								 new TimelineAnimation( new TimedEntry[]
 										 {
 											new TimedEntry( (IGameMenu)( new ActionTask( PlayTriggerSound ) ) ),
@@ -316,24 +317,24 @@ namespace Core
 			driftIcons[ 1 ] = new Icon( componentGroup, StringTable.Text263(), null, null, null, null, null );
 			driftIcons[ 2 ] = new Icon( componentGroup, StringTable.Text264(), null, null, null, null, null );
 
-			leftShrinkTween  = componentGroup.A<ScalarTween>( new ScalarTween( leftFailScale, 1f, 0f, 1d ) );
-			leftSpinTween    = componentGroup.A<ScalarTween>( new ScalarTween( leftFailRotation, 0f, MathHelper.TwoPi, 1d ) );
-			rightShrinkTween = componentGroup.A<ScalarTween>( new ScalarTween( rightFailScale, 1f, 0f, 1d ) );
-			rightSpinTween   = componentGroup.A<ScalarTween>( new ScalarTween( rightFailRotation, 0f, MathHelper.TwoPi, 1d ) );
+			leftShrinkTween  = componentGroup.Add<ScalarTween>( new ScalarTween( leftFailScale, 1f, 0f, 1d ) );
+			leftSpinTween    = componentGroup.Add<ScalarTween>( new ScalarTween( leftFailRotation, 0f, MathHelper.TwoPi, 1d ) );
+			rightShrinkTween = componentGroup.Add<ScalarTween>( new ScalarTween( rightFailScale, 1f, 0f, 1d ) );
+			rightSpinTween   = componentGroup.Add<ScalarTween>( new ScalarTween( rightFailRotation, 0f, MathHelper.TwoPi, 1d ) );
 
 			actor = new Actor.ActorBuilder( componentGroup ).Configure()
-									 .MoveFor( 2d )
-									 .A( StringTable.Text265(), 25, 5 )
-									 .Configure()
+									 .WithDelay( 2d )
+									 .AddFrame( StringTable.Text265(), 25, 5 )
+									 .Finish()
 									 .SetPosition( 1280f, 170f )
 									 .MoveFor( 1d )
 									 .Build();
 
 			progressMarker = new Point2();
-			progressTween  = componentGroup.A<PointTween>( new PointTween( progressMarker, 0.25, true ) );
+			progressTween  = componentGroup.Add<PointTween>( new PointTween( progressMarker, 0.25, true ) );
 
 			splashPosition  = splashPositionTop;
-			splashAnimation = componentGroup.A<TimelineAnimation>( new TimelineAnimation( new TimedEntry[]
+			splashAnimation = componentGroup.Add<TimelineAnimation>( new TimelineAnimation( new TimedEntry[]
 										 {
 											new TimedEntry( (IGameMenu)( new SpriteAnimation( splashFrame, splashTexture, 1.6,
 																  new ImageSource2[] { new ImageSource2( StringTable.Text266(), 37, 7 ) } ) ) ),
@@ -381,13 +382,13 @@ namespace Core
 				x += step;
 			}
 			progressPositions[ Model.Count() ] = new Vector2( x + 45f, 55f );
-			progressMarker.A( progressPositions[ 0 ] );
+			progressMarker.SetPosition( progressPositions[ 0 ] );
 		}
 
 		protected override void OnInitialize()
 		{
 			base.OnInitialize();
-			offsetAdjuster = Input.q();
+			offsetAdjuster = Input.Bounds();
 			LoadSounds();
 			phase = GamePhase.Running;
 		}
@@ -426,17 +427,17 @@ namespace Core
 								 };
 			for ( Int32 i = 0; i < driftIcons.Length; i++ )
 			{
-				driftIcons[ i ].MotionPlan.Duration( durations[ i ] );
-				driftIcons[ i ].Layout.A( starts[ i ] );
+				driftIcons[ i ].MotionPlan.Duration = durations[ i ];
+				driftIcons[ i ].Layout.SetPosition( starts[ i ] );
 				// The first run follows driftHeadingRight as it is. UpdateDrift reads the flag
 				// inverted and then flips it, so later runs alternate direction.
 				if ( driftHeadingRight[ i ] )
 				{
-					driftIcons[ i ].MotionPlan.Destination( new Vector2( driftRightX[ i ], driftIcons[ i ].Layout.Y() ) );
+					driftIcons[ i ].MotionPlan.Destination = new Vector2( driftRightX[ i ], driftIcons[ i ].Layout.Y() );
 				}
 				else
 				{
-					driftIcons[ i ].MotionPlan.Destination( new Vector2( driftLeftX[ i ], driftIcons[ i ].Layout.Y() ) );
+					driftIcons[ i ].MotionPlan.Destination = new Vector2( driftLeftX[ i ], driftIcons[ i ].Layout.Y() );
 				}
 				driftIcons[ i ].MotionPlan.Open();
 			}
@@ -517,16 +518,16 @@ namespace Core
 			}
 			UpdateCharacter( gameTime );
 			UpdateBubble( gameTime );
-			if ( ReplayScreen.A( input, (IGameInfo)Model ) )
+			if ( ReplayScreen.IsFinished( input, (IRotatableItem)Model ) )
 			{
 				Style = Speed2.Slow;
-				ReplayScreen.A( screenManager, (TransitionScreen)this );
+				ReplayScreen.Show( screenManager, (TransitionScreen)this );
 			}
 		}
 
 		private void ReportAnswer()
 		{
-			Input.L( StringTable.Text030() );
+			Input.AddLabel( StringTable.Text030() );
 		}
 
 		/// <summary>
@@ -557,14 +558,14 @@ namespace Core
 					continue;
 				}
 				driftIcons[ i ].MotionPlan.Close();
-				driftIcons[ i ].MotionPlan.Duration( driftDurations[ i ] );
+				driftIcons[ i ].MotionPlan.Duration = driftDurations[ i ];
 				if ( !driftHeadingRight[ i ] )
 				{
-					driftIcons[ i ].MotionPlan.Destination( new Vector2( driftRightX[ i ], driftIcons[ i ].Layout.Y() ) );
+					driftIcons[ i ].MotionPlan.Destination = new Vector2( driftRightX[ i ], driftIcons[ i ].Layout.Y() );
 				}
 				else
 				{
-					driftIcons[ i ].MotionPlan.Destination( new Vector2( driftLeftX[ i ], driftIcons[ i ].Layout.Y() ) );
+					driftIcons[ i ].MotionPlan.Destination = new Vector2( driftLeftX[ i ], driftIcons[ i ].Layout.Y() );
 				}
 				driftIcons[ i ].MotionPlan.Open();
 				driftHeadingRight[ i ] = !driftHeadingRight[ i ];
@@ -895,7 +896,7 @@ namespace Core
 						ReportAnswer();
 						// Moves the progress marker to the slot that matches the model's value
 						// after a correct answer.
-						progressTween.Destination( progressPositions[ ( (CountedActivity<TweenSettings>)Model ).Value() ] );
+						progressTween.Destination = progressPositions[ ( (CountedActivity<TweenSettings>)Model ).Value() ];
 						progressTween.Open();
 
 						// RemoveItem moves the last item into this slot and shrinks the lists.
@@ -999,7 +1000,7 @@ namespace Core
 			SwapRemove( itemTargets, index, last );
 			SwapRemove( itemElapsed, index, last );
 			SwapRemove( itemStates, index, last );
-			componentGroup.A( SwapRemove( carrierAnimations, index, last ) );
+			componentGroup.Add( SwapRemove( carrierAnimations, index, last ) );
 			SwapRemove( itemRotations, index, last );
 			SwapRemove( carrierFrames, index, last );
 			SwapRemove( itemLanes, index, last );
@@ -1131,8 +1132,8 @@ namespace Core
 
 			if ( base.IsVisibleAndFocused() )
 			{
-				screenManager.D().A( spriteBatch );
-				screenManager.d().A( spriteBatch );
+				screenManager.TopBanner.RenderScreen( spriteBatch );
+				screenManager.BottomBanner.RenderScreen( spriteBatch );
 			}
 
 			DrawComponents( gameTime );
@@ -1354,7 +1355,7 @@ namespace Core
 				}
 			}
 
-			itemDurations.Add( Model.Maximum() );
+			itemDurations.Add( Model.Maximum );
 			// Overwrites the zero placeholder added above, now that this item's start exists at
 			// index itemCount.
 			carrierPositions[ itemCount ] = itemStarts[ itemCount ];
@@ -1362,7 +1363,7 @@ namespace Core
 			itemElapsed.Add( TimeSpan.Zero );
 			itemStates.Add( RowState.Entering );
 			carrierFrames.Add( new RectangleBox() );
-			carrierAnimations.Add( (IGameMenu)componentGroup.A<HoldAnimation>( new HoldAnimation(
+			carrierAnimations.Add( (IGameMenu)componentGroup.Add<HoldAnimation>( new HoldAnimation(
 								   (IGameMenu)( new SpriteAnimation( carrierFrames[ itemCount ], carrierTextureTarget, 0.8f,
 												new ImageSource2[] { new ImageSource2( StringTable.Text268(), 20, 10 ) } ) ) ) ) );
 			carrierAnimations[ itemCount ].Open();
@@ -1398,7 +1399,7 @@ namespace Core
 		/// </summary>
 		private void SetupChoices()
 		{
-			laneCount = Model.Value();
+			laneCount = Model.Value;
 			Single[] scales;
 			Single angle, step;
 
@@ -1412,16 +1413,16 @@ namespace Core
 			scales = new Single[ Model.Owner().Count ];
 			for ( Int32 i = 0; i < Model.Owner().Count; i++ )
 			{
-				Choice choice = Model.Owner()[ i ];
-				choiceText.Preload( choice.GetText() );
-				Vector2 size  = choiceText.Measure( choice.GetText() );
-				Single scaleX = choiceAreas[ choice.GetIndex() ].Width / size.X;
-				Single scaleY = choiceAreas[ choice.GetIndex() ].Height / size.Y;
+				Core2.Choice choice = Model.Owner()[ i ];
+				choiceText.Preload( choice.Text );
+				Vector2 size  = choiceText.Measure( choice.Text );
+				Single scaleX = choiceAreas[ choice.Index ].Width / size.X;
+				Single scaleY = choiceAreas[ choice.Index ].Height / size.Y;
 				scales[ i ] = Math.Min( scaleX, scaleY );
-				choiceTextVisible[ choice.GetIndex() ] = true;
-				boxEmpty[ choice.GetIndex() ]          = false;
-				boxVisible[ choice.GetIndex() ]        = true;
-				choiceTexts[ choice.GetIndex() ]       = choice.GetText();
+				choiceTextVisible[ choice.Index ] = true;
+				boxEmpty[ choice.Index ]          = false;
+				boxVisible[ choice.Index ]        = true;
+				choiceTexts[ choice.Index ]       = choice.Text;
 			}
 
 			// Every choice is drawn at the smallest fitting scale, so all the answers share one
@@ -1430,11 +1431,11 @@ namespace Core
 
 			for ( Int32 i = 0; i < Model.Owner().Count; i++ )
 			{
-				Choice choice = Model.Owner()[ i ];
-				Vector2 size  = choiceText.Measure( choice.GetText() ) * choiceTextScale;
+				Core2.Choice choice = Model.Owner()[ i ];
+				Vector2 size  = choiceText.Measure( choice.Text ) * choiceTextScale;
 				// Centres the scaled text inside its choice area.
-				choiceTextPositions[ choice.GetIndex() ].X = choiceAreas[ choice.GetIndex() ].X + ( choiceAreas[ choice.GetIndex() ].Width - size.X ) / 2f;
-				choiceTextPositions[ choice.GetIndex() ].Y = choiceAreas[ choice.GetIndex() ].Y + ( choiceAreas[ choice.GetIndex() ].Height - size.Y ) / 2f;
+				choiceTextPositions[ choice.Index ].X = choiceAreas[ choice.Index ].X + ( choiceAreas[ choice.Index ].Width - size.X ) / 2f;
+				choiceTextPositions[ choice.Index ].Y = choiceAreas[ choice.Index ].Y + ( choiceAreas[ choice.Index ].Height - size.Y ) / 2f;
 			}
 
 			// Splits the span from -60° to +60° (±1.0471976 rad) into laneCount equal sectors. The
@@ -1460,12 +1461,12 @@ namespace Core
 
 		private void LoadSounds()
 		{
-			backgroundMusic = Assets.A( StringTable.Text284() );
-			boxSound        = Assets.a( StringTable.Text285() );
-			failSounds      = new SoundClip[] { Assets.a( StringTable.Text286() ), Assets.a( StringTable.Text287() ), };
-			characterSound  = Assets.a( StringTable.Text288() );
-			triggerSound    = Assets.a( StringTable.Text289() );
-			splashSounds    = new SoundClip[] { Assets.a( StringTable.Text290() ), Assets.a( StringTable.Text291() ), };
+			backgroundMusic = Assets.Open( StringTable.Text284() );
+			boxSound        = Assets.OpenStreamed( StringTable.Text285() );
+			failSounds      = new SoundClip[] { Assets.OpenStreamed( StringTable.Text286() ), Assets.OpenStreamed( StringTable.Text287() ), };
+			characterSound  = Assets.OpenStreamed( StringTable.Text288() );
+			triggerSound    = Assets.OpenStreamed( StringTable.Text289() );
+			splashSounds    = new SoundClip[] { Assets.OpenStreamed( StringTable.Text290() ), Assets.OpenStreamed( StringTable.Text291() ), };
 		}
 
 		private void UpdateMusic( GameTime gameTime )
@@ -1522,7 +1523,7 @@ namespace Core
 		{
 			// Starts the looping music only when sound is enabled and the clip reports the state
 			// checked here. This stops it from being restarted every frame.
-			if ( !Settings2.SoundEnabled() || backgroundMusic.State() != ScreenMode.Borderless )
+			if ( !Settings2.SoundEnabled() || backgroundMusic.State != ScreenMode.Borderless )
 			{
 				return;
 			}

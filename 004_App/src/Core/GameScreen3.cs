@@ -11,6 +11,7 @@ namespace Core
     using Puzzles;
     using System;
     using System.Threading.Tasks;
+    using Operation = Audio.Operation;
 
     /// <summary>
     /// Play screen where one labelled item falls at a time and is sent to the left or right pile.
@@ -212,7 +213,7 @@ namespace Core
         protected override void OnInitialize()
         {
             base.OnInitialize();
-            this.contentSlot = Input.R();
+            this.contentSlot = Input.Effects();
             this.graphicsService = this.GetService<IGraphicsDeviceService>();
             this.titleIntro.Start();
             this.LoadSounds();
@@ -230,12 +231,12 @@ namespace Core
 
         private void LoadSounds()
         {
-            this.music = Assets.A(StringTable.Text303());
-            this.rightSound = Assets.a(StringTable.Text304());
-            this.extraSound = Assets.a(StringTable.Text305());
-            this.leftSound = Assets.a(StringTable.Text306());
-            this.ambientSound = Assets.a(StringTable.Text307());
-            this.missSound = Assets.a(StringTable.Text308());
+            this.music = Assets.Open(StringTable.Text303());
+            this.rightSound = Assets.OpenStreamed(StringTable.Text304());
+            this.extraSound = Assets.OpenStreamed(StringTable.Text305());
+            this.leftSound = Assets.OpenStreamed(StringTable.Text306());
+            this.ambientSound = Assets.OpenStreamed(StringTable.Text307());
+            this.missSound = Assets.OpenStreamed(StringTable.Text308());
         }
 
         /// <summary>
@@ -306,7 +307,7 @@ namespace Core
             }
             // A non-empty owner string means one centred title. Otherwise two titles are shown
             // side by side.
-            if (!string.IsNullOrEmpty(this.Model.Owner()))
+            if (!string.IsNullOrEmpty(this.Model.Owner))
             {
                 this.LayoutSingleTitle();
             }
@@ -426,7 +427,7 @@ namespace Core
             if ((this.phase == GamePhase.Exiting) && !this.progressCursorTween.IsVisible())
             {
                 Style = Speed2.Slow;
-                ReplayScreen.A(screenManager, this);
+                ReplayScreen.Show(screenManager, this);
             }
             // startFall is set by PrepareNextItem on a worker thread. The tween is opened here so
             // that it is only driven from the update thread. The flag is volatile so this thread
@@ -439,7 +440,7 @@ namespace Core
                 this.fallTween.EndY(CatchLineY);
                 this.fallTween.Open();
             }
-            screenManager.G();
+            screenManager.DeactivateMenus();
             this.PlayMusic();
             this.UpdateDrifters();
             this.HandleTap(input);
@@ -521,27 +522,27 @@ namespace Core
                     // jumping to the edge, so they are already visible when the screen opens.
                     if (!this.firstDrifterLaunch)
                     {
-                        this.drifterPositions[num3].A(x);
+                        this.drifterPositions[num3].SetX(x);
                     }
-                    this.drifterTweens[num3].DestinationX(num6);
+                    this.drifterTweens[num3].DestinationX = num6;
                     if (!this.firstDrifterLaunch)
                     {
                         // Later crossings take 40 to 60 seconds.
-                        this.drifterTweens[num3].Duration(random.NextDouble() * 20.0 + 40.0);
+                        this.drifterTweens[num3].Duration = random.NextDouble() * 20.0 + 40.0;
                     }
                     else if (this.drifterDirections[num3] == Alignment.Left)
                     {
                         // First crossings are staggered at 10, 20 and 30 seconds, ordered by index
                         // according to direction, so the drifters do not move in step.
-                        this.drifterTweens[num3].Duration((double) (10f * (num3 + 1)));
+                        this.drifterTweens[num3].Duration = (double) (10f * (num3 + 1));
                     }
                     else
                     {
-                        this.drifterTweens[num3].Duration((double) (10f * (3 - num3)));
+                        this.drifterTweens[num3].Duration = (double) (10f * (3 - num3));
                     }
                     this.drifterTweens[num3].Open();
                     // Each launch picks a new height from 0 to 239.
-                    this.drifterPositions[num3].a((float) ((int) (random.NextDouble() * 240.0)));
+                    this.drifterPositions[num3].SetY((float) ((int) (random.NextDouble() * 240.0)));
                 }
             }
             if (this.firstDrifterLaunch)
@@ -572,7 +573,7 @@ namespace Core
                     // The item joins the pile on its side, up to the eight slot positions. Its
                     // label position and scale are stored already multiplied by PileScale,
                     // matching the shrunken item.
-                    if (((Stopwatch<Placement>) this.Model).Owner().Content() == Layout.Wide)
+                    if (((Stopwatch<Placement>) this.Model).Owner().Position == Layout.Wide)
                     {
                         if (this.leftCount < this.leftPilePositions.Length)
                         {
@@ -585,7 +586,7 @@ namespace Core
                             this.PlayLeftSound();
                         }
                     }
-                    else if ((((Stopwatch<Placement>) this.Model).Owner().Content() == Layout.Stacked) && (this.rightCount < this.rightPilePositions.Length))
+                    else if ((((Stopwatch<Placement>) this.Model).Owner().Position == Layout.Stacked) && (this.rightCount < this.rightPilePositions.Length))
                     {
                         this.rightPileTextures[this.rightCount] = this.itemTextures[this.itemTextureIndex];
                         this.rightPileLabels[this.rightCount] = this.currentItemText;
@@ -619,8 +620,8 @@ namespace Core
         /// </summary>
         private void ResetAndAdvance(KeyboardInput keyboard)
         {
-            this.scale.A(1f);
-            this.rotation.A(0f);
+            this.scale.SetValue(1f);
+            this.rotation.SetValue(0f);
             this.NextOrExit(keyboard);
             this.contentSlot.Release();
         }
@@ -632,7 +633,7 @@ namespace Core
         /// </summary>
         private void CheckLanding()
         {
-            this.contentSlot.SetState(((Stopwatch<Placement>) this.Model).Owner().Content());
+            this.contentSlot.SetState(((Stopwatch<Placement>) this.Model).Owner().Position);
             if (this.contentSlot.IsLoaded())
             {
                 if ((this.phase == GamePhase.Ready) || (this.phase == GamePhase.Started))
@@ -679,8 +680,8 @@ namespace Core
             this.DrawProgressBar();
             if (base.IsVisibleAndFocused())
             {
-                screenManager.D().A(spriteBatch);
-                screenManager.d().A(spriteBatch);
+                screenManager.TopBanner.RenderScreen(spriteBatch);
+                screenManager.BottomBanner.RenderScreen(spriteBatch);
             }
         }
 
@@ -723,19 +724,19 @@ namespace Core
         {
             if (this.rightReactionAnimation.IsVisible())
             {
-                spriteBatch.Draw(this.rightReactionAnimation.CurrentFrame(), this.rightCharacterPosition, new Rectangle?(this.rightReactionAnimation.FrameRect()), Color.White);
+                spriteBatch.Draw(this.rightReactionAnimation.CurrentFrame, this.rightCharacterPosition, new Rectangle?(this.rightReactionAnimation.FrameRect), Color.White);
             }
             else
             {
-                spriteBatch.Draw(this.rightCatchAnimation.CurrentFrame(), this.rightCharacterPosition, new Rectangle?(this.rightCatchAnimation.FrameRect()), Color.White);
+                spriteBatch.Draw(this.rightCatchAnimation.CurrentFrame, this.rightCharacterPosition, new Rectangle?(this.rightCatchAnimation.FrameRect), Color.White);
             }
             if (this.leftReactionAnimation.IsVisible())
             {
-                spriteBatch.Draw(this.leftReactionAnimation.CurrentFrame(), this.leftCharacterPosition, new Rectangle?(this.leftReactionAnimation.FrameRect()), Color.White);
+                spriteBatch.Draw(this.leftReactionAnimation.CurrentFrame, this.leftCharacterPosition, new Rectangle?(this.leftReactionAnimation.FrameRect), Color.White);
             }
             else
             {
-                spriteBatch.Draw(this.leftCatchAnimation.CurrentFrame(), this.leftCharacterPosition, new Rectangle?(this.leftCatchAnimation.FrameRect()), Color.White);
+                spriteBatch.Draw(this.leftCatchAnimation.CurrentFrame, this.leftCharacterPosition, new Rectangle?(this.leftCatchAnimation.FrameRect), Color.White);
             }
         }
 
@@ -759,7 +760,7 @@ namespace Core
 
         private void DrawTitle()
         {
-            if (!string.IsNullOrEmpty(this.Model.Owner()))
+            if (!string.IsNullOrEmpty(this.Model.Owner))
             {
                 spriteBatch.Draw(this.titleBackground, this.singleTitleBackgroundPosition, Color.White);
                 this.titleRenderer.Draw(spriteBatch, this.singleTitle, this.singleTitlePosition, Color.White, this.titleScale);
@@ -777,7 +778,7 @@ namespace Core
         {
             if (this.ambientAnimation.IsVisible())
             {
-                spriteBatch.Draw(this.ambientAnimation.CurrentFrame(), this.ambientPosition, new Rectangle?(this.ambientAnimation.FrameRect()), Color.White, 0f, Vector2.Zero, 1f, this.ambientEffects, 0f);
+                spriteBatch.Draw(this.ambientAnimation.CurrentFrame, this.ambientPosition, new Rectangle?(this.ambientAnimation.FrameRect), Color.White, 0f, Vector2.Zero, 1f, this.ambientEffects, 0f);
             }
         }
 
@@ -832,7 +833,7 @@ namespace Core
         {
             // Music is started only when sound is enabled and the clip is in the checked state.
             // This method is called every update, so it can be called repeatedly.
-            if (Settings2.SoundEnabled() && (this.music.State() == ScreenMode.Borderless))
+            if (Settings2.SoundEnabled() && (this.music.State == ScreenMode.Borderless))
             {
                 this.music.Play(true, 0.5f, 0f);
             }
@@ -878,14 +879,14 @@ namespace Core
         private void InitializeTitle()
         {
             this.InitializeProgressMarkers();
-            if (!string.IsNullOrEmpty(this.Model.Owner()))
+            if (!string.IsNullOrEmpty(this.Model.Owner))
             {
-                this.singleTitle = this.Model.Owner();
+                this.singleTitle = this.Model.Owner;
             }
             else
             {
-                this.leftTitle = this.Model.Value();
-                this.rightTitle = this.Model.Maximum();
+                this.leftTitle = this.Model.Hint;
+                this.rightTitle = this.Model.Explanation;
             }
         }
 
@@ -907,7 +908,7 @@ namespace Core
                 // as assigning.
                 this.progressMarkerPositions[i + 1] += new Vector2(x, 690f);
             }
-            this.progressCursorPosition.A(this.progressMarkerPositions[0]);
+            this.progressCursorPosition.SetPosition(this.progressMarkerPositions[0]);
         }
 
         /// <summary>
@@ -917,7 +918,7 @@ namespace Core
         /// </summary>
         private void NextOrExit(KeyboardInput keyboard)
         {
-            if (((keyboard != null) && (((Stopwatch<Placement>) this.Model).Owner() == null)) || ReplayScreen.A(keyboard, (IRotatableItem) this.Model))
+            if (((keyboard != null) && (((Stopwatch<Placement>) this.Model).Owner() == null)) || ReplayScreen.IsFinished(keyboard, (IRotatableItem) this.Model))
             {
                 this.phase = GamePhase.Exiting;
             }
@@ -938,14 +939,14 @@ namespace Core
             this.currentItemText = ((ContentItem) ((Stopwatch<Placement>) this.Model).Owner()).Content();
             this.itemRenderer.Preload(this.currentItemText);
             // The item starts at a random x from 410 to 710, fully above the top edge.
-            this.fallPosition.A(410f + (((float) random.NextDouble()) * 300f));
-            this.fallPosition.a((float) -this.itemTextures[this.itemTextureIndex].Height);
+            this.fallPosition.SetX(410f + (((float) random.NextDouble()) * 300f));
+            this.fallPosition.SetY((float) -this.itemTextures[this.itemTextureIndex].Height);
             // The landing slot is the next free position in the item's pile.
-            if (((Stopwatch<Placement>) this.Model).Owner().Content() == Layout.Wide)
+            if (((Stopwatch<Placement>) this.Model).Owner().Position == Layout.Wide)
             {
                 this.fallTarget = this.leftPilePositions[this.leftCount];
             }
-            else if (((Stopwatch<Placement>) this.Model).Owner().Content() == Layout.Stacked)
+            else if (((Stopwatch<Placement>) this.Model).Owner().Position == Layout.Stacked)
             {
                 this.fallTarget = this.rightPilePositions[this.rightCount];
             }

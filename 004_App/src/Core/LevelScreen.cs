@@ -8,6 +8,7 @@ using Core2;
 using Game;
 using NumberWords;
 using Puzzles;
+using Operation = Audio.Operation;
 
 namespace Core
 {
@@ -48,14 +49,14 @@ namespace Core
 
             public void LoadFrom(ResultScreenBase model)
             {
-                QuizContent question = ((Stopwatch<QuizContent>)model).Owner;
-                Title = ((ContentItem)question).Content;
-                Count = question.Content.Count;
+                QuizContent question = ((Stopwatch<QuizContent>)model).Owner();
+                Title = ((ContentItem)question).Content();
+                Count = question.Content().Count;
 
                 for (int i = 0; i < Count; i++)
                 {
-                    Labels[i] = question.Content[i].Text;
-                    Flags[i] = question.Content[i].IsCorrect;
+                    Labels[i] = question.Content()[i].Text();
+                    Flags[i] = question.Content()[i].IsCorrect();
                 }
             }
 
@@ -261,13 +262,13 @@ namespace Core
             };
             barTweens = new[]
             {
-                componentGroup.Add(new ScalarEaseTween(barWidths[0]) { Duration = 0.5 }),
-                componentGroup.Add(new ScalarEaseTween(barWidths[1]) { Duration = 0.5 })
+                componentGroup.Add(new ScalarEaseTween(barWidths[0], 0f, 0.5)),
+                componentGroup.Add(new ScalarEaseTween(barWidths[1], 0f, 0.5))
             };
             markerMoves = new[]
             {
-                componentGroup.Add(new VectorEaseTween(markerPositions[0], true, true) { Duration = 0.5 }),
-                componentGroup.Add(new VectorEaseTween(markerPositions[1], true, true) { Duration = 0.5 })
+                componentGroup.Add(new VectorEaseTween(markerPositions[0], Vector2.Zero, 0.5, true, true)),
+                componentGroup.Add(new VectorEaseTween(markerPositions[1], Vector2.Zero, 0.5, true, true))
             };
 
             successAnimations = new IGameMenu[]
@@ -343,12 +344,12 @@ namespace Core
 
             switch (playerIndex)
             {
-                case 0: positionPercentage = Model.Owner; break;
-                case 1: positionPercentage = Model.Value; break;
+                case 0: positionPercentage = Model.Owner(); break;
+                case 1: positionPercentage = Model.Value(); break;
                 default: positionPercentage = 0f; break;
             }
 
-            return 24 + (int)(560f * (positionPercentage / Model.Count));
+            return 24 + (int)(560f * (positionPercentage / Model.Count()));
         }
 
         private IGameMenu FallLeft(Vector2 start, Vector2 end)
@@ -490,8 +491,8 @@ namespace Core
         protected override void OnInitialize()
         {
             base.OnInitialize();
-            controllers[0] = Input.CreateController();
-            controllers[1] = Input.CreateController();
+            controllers[0] = Input.Output();
+            controllers[1] = Input.Output();
             this.LoadSounds();
         }
 
@@ -626,7 +627,7 @@ namespace Core
 
         private void OnRoundEnded()
         {
-            Input.Announce(StringTable.Text028());
+            Input.AddLabel(StringTable.Text028());
         }
 
         /// <summary>
@@ -637,14 +638,14 @@ namespace Core
         {
             bars[0].Offset.X = 0f;
             bars[0].Offset.Y = 685f;
-            bars[0].Bounds.Width = (int)barWidths[0].Value;
+            bars[0].Bounds.Width = (int)barWidths[0].Value();
             bars[0].Bounds.Height = 23;
             barHeads[0].Offset.X = bars[0].Bounds.Width + bars[0].Offset.X;
             barHeads[0].Offset.Y = bars[0].Offset.Y - 14f;
             barAvatars[0].Offset.X = bars[0].Bounds.Width + bars[0].Offset.X - 28f;
             barAvatars[0].Offset.Y = 612f;
 
-            bars[1].Bounds.Width = (int)barWidths[1].Value;
+            bars[1].Bounds.Width = (int)barWidths[1].Value();
             bars[1].Bounds.Height = 23;
             bars[1].Offset.X = 1280f - bars[1].Bounds.Width;
             bars[1].Offset.Y = 685f;
@@ -666,8 +667,8 @@ namespace Core
 
             var playerInputs = new[]
                                    {
-                                       Input.GetPlayer1State(),
-                                       Input.GetPlayer2State()
+                                       Input.Hint(),
+                                       Input.Target()
                                    };
             for (int i = 0; i < 2; i++)
             {
@@ -695,7 +696,7 @@ namespace Core
 
         private void CheckMoveUp(int playerIndex)
         {
-            if (_holdTimes[playerIndex] >= TimeSpan.FromSeconds(1) && controllers[playerIndex].IsPaused)
+            if (_holdTimes[playerIndex] >= TimeSpan.FromSeconds(1) && controllers[playerIndex].IsPaused())
             {
                 this.MoveUp(playerIndex);
             }
@@ -703,7 +704,7 @@ namespace Core
 
         private void CheckMoveDown(int playerIndex)
         {
-            if (controllers[playerIndex].IsActive)
+            if (controllers[playerIndex].IsActive())
             {
                 this.MoveDown(playerIndex);
             }
@@ -711,7 +712,7 @@ namespace Core
 
         private void CheckJump(int playerIndex)
         {
-            if (controllers[playerIndex].IsExiting)
+            if (controllers[playerIndex].IsExiting())
             {
                 this.Jump(playerIndex);
             }
@@ -764,7 +765,7 @@ namespace Core
 
         private void StartMarkerMove(int playerIndex)
         {
-            markerMoves[playerIndex].EndY = level.Positions[selectedRows[playerIndex]].Y;
+            markerMoves[playerIndex].EndY(level.Positions[selectedRows[playerIndex]].Y);
             markerMoves[playerIndex].Open();
             markerMoving[playerIndex] = true;
         }
@@ -817,7 +818,7 @@ namespace Core
                 successMessages[playerIndex].Action.Open();
                 roundOver = true;
                 successAnimations[playerIndex].Open();
-                barTweens[playerIndex].EndValue = this.GetBarWidth(playerIndex);
+                barTweens[playerIndex].EndValue(this.GetBarWidth(playerIndex));
                 barTweens[playerIndex].Open();
                 return;
             }
@@ -847,8 +848,8 @@ namespace Core
 
             if (IsVisibleAndFocused())
             {
-                screenManager.GetScorePanel().Draw(spriteBatch);
-                screenManager.GetPlayerPanel().Draw(spriteBatch);
+                screenManager.TopBanner.RenderScreen(spriteBatch);
+                screenManager.BottomBanner.RenderScreen(spriteBatch);
             }
 
             this.DrawComponents(gameTime);
@@ -858,7 +859,7 @@ namespace Core
         {
             for (int i = 0; i < 2; i++)
             {
-                spriteBatch.Draw(markerTexture, markerPositions[i].Position + markerOrigins[i], null, Color.White, markerRotations[i].Value, markerOrigins[i], 1f, SpriteEffects.None, 0f);
+                spriteBatch.Draw(markerTexture, markerPositions[i].Position() + markerOrigins[i], null, Color.White, markerRotations[i].Value(), markerOrigins[i], 1f, SpriteEffects.None, 0f);
             }
             spriteBatch.Draw(phonesBug.Texture, phonesBug.Offset, widgetsColor);
             spriteBatch.Draw(lifeIndicator.Texture, lifeIndicator.Offset, widgetsColor);
@@ -870,7 +871,7 @@ namespace Core
 
             foreach (var decoration in decorations)
             {
-                spriteBatch.Draw(decoration.Timeline.CurrentTexture(), decoration.Origin, decoration.Surface.CurrentFrame(), widgetsColor);
+                spriteBatch.Draw(decoration.Timeline.Texture(), decoration.Origin, decoration.Surface.Bounds(), widgetsColor);
             }
         }
 
@@ -897,7 +898,7 @@ namespace Core
         {
             foreach (var message in messages)
             {
-                spriteBatch.Draw(message.Timeline.CurrentTexture(), message.Origin, message.Surface.CurrentFrame(), widgetsColor);
+                spriteBatch.Draw(message.Timeline.Texture(), message.Origin, message.Surface.Bounds(), widgetsColor);
             }
         }
 
@@ -911,11 +912,11 @@ namespace Core
                 spriteBatch.Draw(barAvatars[i].Texture, barAvatars[i].Offset, widgetsColor);
                 if (successMessages[i].Action.IsVisible())
                 {
-                    spriteBatch.Draw(successMessages[i].Timeline.CurrentTexture(), successMessages[i].Origin, successMessages[i].Surface.CurrentFrame(), widgetsColor);
+                    spriteBatch.Draw(successMessages[i].Timeline.Texture(), successMessages[i].Origin, successMessages[i].Surface.Bounds(), widgetsColor);
                 }
                 if (failMessages[i].Action.IsVisible())
                 {
-                    spriteBatch.Draw(failMessages[i].Timeline.CurrentTexture(), failMessages[i].Origin, failMessages[i].Surface.CurrentFrame(), widgetsColor);
+                    spriteBatch.Draw(failMessages[i].Timeline.Texture(), failMessages[i].Origin, failMessages[i].Surface.Bounds(), widgetsColor);
                 }
             }
         }
@@ -932,19 +933,19 @@ namespace Core
 
         private void LoadSounds()
         {
-            backgroundSound = Assets.LoadMusic(StringTable.Text244());
-            moveSound = Assets.LoadSound(StringTable.Text245());
-            jumpSound = Assets.LoadSound(StringTable.Text246());
-            landSound = Assets.LoadSound(StringTable.Text247());
-            startSound = Assets.LoadSound(StringTable.Text248());
-            newLevelSound = Assets.LoadSound(StringTable.Text249());
+            backgroundSound = Assets.Open(StringTable.Text244());
+            moveSound = Assets.OpenStreamed(StringTable.Text245());
+            jumpSound = Assets.OpenStreamed(StringTable.Text246());
+            landSound = Assets.OpenStreamed(StringTable.Text247());
+            startSound = Assets.OpenStreamed(StringTable.Text248());
+            newLevelSound = Assets.OpenStreamed(StringTable.Text249());
         }
 
         private void PlayBackgroundSound()
         {
             // The music starts only when the clip reports that state. Calling this every frame
             // therefore does not restart a clip that is already playing.
-            if (Settings2.SoundEnabled && backgroundSound.State == ScreenMode.Borderless)
+            if (Settings2.SoundEnabled() && backgroundSound.State == ScreenMode.Borderless)
             {
                 backgroundSound.Play(true, 0.6f, 0f);
             }
@@ -957,7 +958,7 @@ namespace Core
 
         private void PlayMoveSound()
         {
-            if (Settings2.SoundEnabled)
+            if (Settings2.SoundEnabled())
             {
                 moveSound.Play(false, 0.1f, 0f);
             }
@@ -965,7 +966,7 @@ namespace Core
 
         private void PlayJumpSound()
         {
-            if (Settings2.SoundEnabled)
+            if (Settings2.SoundEnabled())
             {
                 jumpSound.Play(false, 0.5f, 0f);
             }
@@ -973,7 +974,7 @@ namespace Core
 
         private void PlayLandSound()
         {
-            if (Settings2.SoundEnabled)
+            if (Settings2.SoundEnabled())
             {
                 landSound.Play(false, 1f, 0f);
             }
@@ -981,7 +982,7 @@ namespace Core
 
         private void PlayStartSound()
         {
-            if (Settings2.SoundEnabled)
+            if (Settings2.SoundEnabled())
             {
                 startSound.Play(false, 1f, 0f);
             }
@@ -989,7 +990,7 @@ namespace Core
 
         private void PlayNewLevelSound()
         {
-            if (Settings2.SoundEnabled && !((TransitionScreen)this).Services())
+            if (Settings2.SoundEnabled() && !((TransitionScreen)this).Services())
             {
                 newLevelSound.Play(false, 1f, 0f);
             }
@@ -1023,7 +1024,7 @@ namespace Core
             {
                 return false;
             }
-            return MatchResultScreen.ShouldShow(keys, Model);
+            return MatchResultScreen.IsFinished(keys, Model);
         }
 
         /// <summary>
@@ -1082,7 +1083,7 @@ namespace Core
             LayoutRows(data);
             // Measuring needs loaded renderers. If either renderer is not loaded, the label and
             // title layout keeps its defaults of scale 1 and position zero.
-            if (questionDescription.IsLoaded && answerDescription.IsLoaded)
+            if (questionDescription.IsLoaded() && answerDescription.IsLoaded())
             {
                 this.CalculateQuestionsText(data);
                 answerDescription.Preload(data.Title);
@@ -1115,12 +1116,12 @@ namespace Core
             float middle = (data.Positions[data.Count / 2].Y + data.Positions[data.Count / 2 - 1].Y) / 2f;
 
             markerMotion[0] = Motion.Still;
-            markerPositions[0].X = 370f;
-            markerPositions[0].Y = middle;
+            markerPositions[0].SetX(370f);
+            markerPositions[0].SetY(middle);
 
             markerMotion[1] = Motion.Still;
-            markerPositions[1].X = 865f;
-            markerPositions[1].Y = middle;
+            markerPositions[1].SetX(865f);
+            markerPositions[1].SetY(middle);
         }
 
         private static void LayoutRows(LevelData data)

@@ -11,6 +11,7 @@ using Puzzles;
 using System;
 using System.Linq;
 using System.Threading.Tasks;
+using Operation = Audio.Operation;
 
 namespace Core
 {
@@ -225,9 +226,9 @@ namespace Core
 
         private void CreateAnimations()
         {
-            runnerTween = componentGroup.A(new VectorEaseTween(runnerPosition, 1, true, false));
-            hintAnimation = componentGroup.A(new SpriteAnimation(1, new SheetCell(0, 0), new[] { new ImageSource2(StringTable.Text083(), 25, 25) }));
-            mascotAnimation = componentGroup.A(new SpriteAnimation(1.8, new[] { new ImageSource2(StringTable.Text084(), 43, 8) }));
+            runnerTween = componentGroup.Add(new VectorEaseTween(runnerPosition, 1, true, false));
+            hintAnimation = componentGroup.Add(new SpriteAnimation(1, new SheetCell(0, 0), new[] { new ImageSource2(StringTable.Text083(), 25, 25) }));
+            mascotAnimation = componentGroup.Add(new SpriteAnimation(1.8, new[] { new ImageSource2(StringTable.Text084(), 43, 8) }));
 
             cloudX[0] = new NumberWords.Scalar(1000);
             cloudX[1] = new NumberWords.Scalar(680);
@@ -243,31 +244,31 @@ namespace Core
 
             for (int i = 0; i < cloudTweens.Length; i++)
             {
-                cloudTweens[i] = componentGroup.A(new ScalarTween(cloudX[i]));
+                cloudTweens[i] = componentGroup.Add(new ScalarTween(cloudX[i]));
             }
 
             for (int i = 0; i < racerPathTweens.Length; i++)
             {
-                racerPathTweens[i] = componentGroup.A(new PathTween(racerPositions[i]));
+                racerPathTweens[i] = componentGroup.Add(new PathTween(racerPositions[i]));
             }
-            flagAnimation = componentGroup.A(new HoldAnimation(new SpriteAnimation(flagFrame, flagTexture, 20, new[] { new ImageSource2(StringTable.Text085(), 250, 17) })));
-            failAnimation = componentGroup.A(new SpriteAnimation(1.8, new[] { new ImageSource2(StringTable.Text086(), 60, 10), new ImageSource2(StringTable.Text087(), 15, 10) }));
-            successAnimation = componentGroup.A(new SpriteAnimation(1.8, new[] { new ImageSource2(StringTable.Text088(), 60, 10), new ImageSource2(StringTable.Text089(), 15, 10) }));
-            crowdAnimation = componentGroup.A(new HoldAnimation(new SpriteAnimation(crowdFrame, crowdTexture, 18, new[] { new ImageSource2(StringTable.Text090(), 180, 10), new ImageSource2(StringTable.Text091(), 70, 10) })));
-            blinkAnimation = componentGroup.A(new SpriteAnimation(0.4, new[] { new ImageSource2(StringTable.Text092(), 9, 9) }));
-            sadAnimation = componentGroup.A(new SpriteAnimation(1, new[] { new ImageSource2(StringTable.Text093(), 15, 15) }));
-            happyAnimation = componentGroup.A(new SpriteAnimation(1, new[] { new ImageSource2(StringTable.Text094(), 15, 15) }));
-            handAnimations[0] = componentGroup.A(new SpriteAnimation(1, new SheetCell(0, 0), new[] { new ImageSource2(StringTable.Text095(), 27, 8) }));
-            handAnimations[1] = componentGroup.A(new SpriteAnimation(1, new SheetCell(0, 0), new[] { new ImageSource2(StringTable.Text096(), 27, 8) }));
+            flagAnimation = componentGroup.Add(new HoldAnimation(new SpriteAnimation(flagFrame, flagTexture, 20, new[] { new ImageSource2(StringTable.Text085(), 250, 17) })));
+            failAnimation = componentGroup.Add(new SpriteAnimation(1.8, new[] { new ImageSource2(StringTable.Text086(), 60, 10), new ImageSource2(StringTable.Text087(), 15, 10) }));
+            successAnimation = componentGroup.Add(new SpriteAnimation(1.8, new[] { new ImageSource2(StringTable.Text088(), 60, 10), new ImageSource2(StringTable.Text089(), 15, 10) }));
+            crowdAnimation = componentGroup.Add(new HoldAnimation(new SpriteAnimation(crowdFrame, crowdTexture, 18, new[] { new ImageSource2(StringTable.Text090(), 180, 10), new ImageSource2(StringTable.Text091(), 70, 10) })));
+            blinkAnimation = componentGroup.Add(new SpriteAnimation(0.4, new[] { new ImageSource2(StringTable.Text092(), 9, 9) }));
+            sadAnimation = componentGroup.Add(new SpriteAnimation(1, new[] { new ImageSource2(StringTable.Text093(), 15, 15) }));
+            happyAnimation = componentGroup.Add(new SpriteAnimation(1, new[] { new ImageSource2(StringTable.Text094(), 15, 15) }));
+            handAnimations[0] = componentGroup.Add(new SpriteAnimation(1, new SheetCell(0, 0), new[] { new ImageSource2(StringTable.Text095(), 27, 8) }));
+            handAnimations[1] = componentGroup.Add(new SpriteAnimation(1, new SheetCell(0, 0), new[] { new ImageSource2(StringTable.Text096(), 27, 8) }));
 
             for (int i = 0; i < racerPopAnimations.Length; i++)
             {
-                racerPopAnimations[i] = componentGroup.A(new SpriteAnimation(0.5, new[] { new ImageSource2(StringTable.Text097() + (i + 1), 12, 4) }));
+                racerPopAnimations[i] = componentGroup.Add(new SpriteAnimation(0.5, new[] { new ImageSource2(StringTable.Text097() + (i + 1), 12, 4) }));
             }
             for (int i = 0; i < MaxRacers; i++)
             {
-                racerRotationTweens[i] = componentGroup.A(new ScalarEaseTween(racerRotations[i]));
-                racerMoveTweens[i] = componentGroup.A(new VectorEaseTween(racerPositions[i], true, true));
+                racerRotationTweens[i] = componentGroup.Add(new ScalarEaseTween(racerRotations[i]));
+                racerMoveTweens[i] = componentGroup.Add(new VectorEaseTween(racerPositions[i], true, true));
             }
         }
 
@@ -279,23 +280,23 @@ namespace Core
             }
 
             float x = 0;
-            // Positions are spaced evenly across the 1280 px width. For example, if Model.a()
+            // Positions are spaced evenly across the 1280 px width. For example, if Model.Count()
             // returns 4, step is 256 and the markers sit at x 256, 512, 768 and 1024.
-            float step = (1280 - x) / (Model.a() + 1);
+            float step = (1280 - x) / (Model.Count() + 1);
 
-            progressPositions = new Vector2[Model.a() + 1];
+            progressPositions = new Vector2[Model.Count() + 1];
             // Slot 0 is 66 px off the left edge and is where the runner starts; markers use only
             // slots 1 and up.
             progressPositions[0] = new Vector2(x - 66, 690 - 0);
 
-            for (int i = 0; i < Model.a(); i++)
+            for (int i = 0; i < Model.Count(); i++)
             {
                 x += step;
                 // Adding to the default zero vector is the same as assigning.
                 progressPositions[i + 1] += new Vector2(x, 690 - 0);
             }
 
-            runnerPosition.A(progressPositions[0]);
+            runnerPosition.SetPosition(progressPositions[0]);
         }
 
         protected override void OnInitialize()
@@ -333,22 +334,22 @@ namespace Core
 
         private void LoadSounds()
         {
-            musicSound = Assets.A(StringTable.Text098());
+            musicSound = Assets.Open(StringTable.Text098());
             popSounds = new[]
             {
-                Assets.a(StringTable.Text099()),
-                Assets.a(StringTable.Text100())
+                Assets.OpenStreamed(StringTable.Text099()),
+                Assets.OpenStreamed(StringTable.Text100())
             };
-            comboSound2 = Assets.a(StringTable.Text101());
-            comboSound3 = Assets.a(StringTable.Text102());
-            comboSound4 = Assets.a(StringTable.Text103());
-            comboSound5 = Assets.a(StringTable.Text104());
-            mascotSound = Assets.a(StringTable.Text105());
-            failSound = Assets.a(StringTable.Text106());
-            successSound = Assets.a(StringTable.Text107());
-            ambientSound = Assets.a(StringTable.Text108());
-            roundStartSound = Assets.a(StringTable.Text109());
-            hintTickSound = Assets.a(StringTable.Text110());
+            comboSound2 = Assets.OpenStreamed(StringTable.Text101());
+            comboSound3 = Assets.OpenStreamed(StringTable.Text102());
+            comboSound4 = Assets.OpenStreamed(StringTable.Text103());
+            comboSound5 = Assets.OpenStreamed(StringTable.Text104());
+            mascotSound = Assets.OpenStreamed(StringTable.Text105());
+            failSound = Assets.OpenStreamed(StringTable.Text106());
+            successSound = Assets.OpenStreamed(StringTable.Text107());
+            ambientSound = Assets.OpenStreamed(StringTable.Text108());
+            roundStartSound = Assets.OpenStreamed(StringTable.Text109());
+            hintTickSound = Assets.OpenStreamed(StringTable.Text110());
             ambientSoundInterval = this.NextAmbientInterval();
         }
 
@@ -443,7 +444,7 @@ namespace Core
             }
             if (keyboard != null)
             {
-                if (ReplayScreen.A(keyboard, (IRotatableItem)Model))
+                if (ReplayScreen.IsFinished(keyboard, (IRotatableItem)Model))
                 {
                     isExiting = true;
                 }
@@ -456,7 +457,7 @@ namespace Core
                     // The replay screen opens only once racer and runner tweens have stopped, so
                     // no motion is cut off mid-move.
                     Style = Speed2.Slow;
-                    ReplayScreen.A(screenManager, (TransitionScreen)this);
+                    ReplayScreen.Show(screenManager, (TransitionScreen)this);
                 }
             }
 
@@ -676,7 +677,7 @@ namespace Core
                     // so that the clouds do not all wrap at once.
                     if (!firstCloudLaunch)
                     {
-                        cloudX[i].A(start);
+                        cloudX[i].SetValue(start);
                     }
                     double duration;
                     if (!firstCloudLaunch)
@@ -696,11 +697,11 @@ namespace Core
                             duration = 10 * (3 - i);
                         }
                     }
-                    ((TimedAnimation<float>)cloudTweens[i]).Duration(duration);
-                    cloudTweens[i].a(end);
+                    ((TimedAnimation<float>)cloudTweens[i]).Duration = duration;
+                    cloudTweens[i].SetEndValue(end);
                     cloudTweens[i].Open();
                     // Each launch picks a new height, a whole number from 0 to 239.
-                    cloudY[i].A((float)(int)(random.NextDouble() * 240));
+                    cloudY[i].SetValue((float)(int)(random.NextDouble() * 240));
                 }
                 else
                 {
@@ -726,7 +727,7 @@ namespace Core
                 if (racerStates[racer] == RacerState.Racing)
                 {
                     this.RemoveRacer(racer);
-                    if (Model.G().A()[racer].IsCorrect())
+                    if (Model.Owner().Content()[racer].IsCorrect())
                     {
                         this.WinRound();
                     }
@@ -758,7 +759,7 @@ namespace Core
             }
             this.ClearInput();
             this.PlayFailSound();
-            Model.G(true);
+            Model.SetRotation(false);
             this.AdvanceRunner();
 
             if (RandomUtil.NextBool())
@@ -815,7 +816,7 @@ namespace Core
 
             happyAnimation.Open();
 
-            Model.G(false);
+            Model.SetRotation(true);
 
             roundFinished = true;
             finishTimer = zeroTime;
@@ -825,7 +826,7 @@ namespace Core
 
         private void ClearInput()
         {
-            Input.L(StringTable.Text026());
+            Input.AddLabel(StringTable.Text026());
         }
 
         private void AdvanceRunner()
@@ -834,9 +835,9 @@ namespace Core
             {
                 return;
             }
-            // The runner moves to the slot indexed by Model.g(), which must stay within 0 to
-            // Model.a().
-            runnerTween.MoveTo(progressPositions[Model.g()]);
+            // The runner moves to the slot indexed by Model.Value(), which must stay within 0 to
+            // Model.Count().
+            runnerTween.MoveTo(progressPositions[Model.Value()]);
             runnerTween.Open();
         }
 
@@ -969,10 +970,10 @@ namespace Core
 
         private void UpdateHands()
         {
-            hands[0] = Input.i();
-            hands[1] = Input.J();
-            Input.K().a(0, hands[0], ref handPositions[0], ref handAlphas[0]);
-            Input.K().a(1, hands[1], ref handPositions[1], ref handAlphas[1]);
+            hands[0] = Input.Hint();
+            hands[1] = Input.Target();
+            Input.Scoring().ComputeScale(0, hands[0], ref handPositions[0], ref handAlphas[0]);
+            Input.Scoring().ComputeScale(1, hands[1], ref handPositions[1], ref handAlphas[1]);
         }
 
         public override void Draw(GameTime gameTime)
@@ -997,8 +998,8 @@ namespace Core
 
             if (base.IsVisibleAndFocused())
             {
-                screenManager.D().A(spriteBatch);
-                screenManager.d().A(spriteBatch);
+                screenManager.TopBanner.RenderScreen(spriteBatch);
+                screenManager.BottomBanner.RenderScreen(spriteBatch);
             }
 
             ((Scene)this).DrawComponents(gameTime);
@@ -1041,15 +1042,15 @@ namespace Core
         {
             if (successAnimation.IsVisible())
             {
-                spriteBatch.Draw(successAnimation.CurrentFrame(), successPosition, new Rectangle?(successAnimation.FrameRect()), Color.White, 0, Vector2.Zero, 1f, successEffects, 0);
+                spriteBatch.Draw(successAnimation.CurrentFrame, successPosition, new Rectangle?(successAnimation.FrameRect), Color.White, 0, Vector2.Zero, 1f, successEffects, 0);
             }
             if (failAnimation.IsVisible())
             {
-                spriteBatch.Draw(failAnimation.CurrentFrame(), new Vector2(failPosition.X, failPosition.Y), new Rectangle?(failAnimation.FrameRect()), Color.White, 0, Vector2.Zero, 1f, failEffects, 0);
+                spriteBatch.Draw(failAnimation.CurrentFrame, new Vector2(failPosition.X, failPosition.Y), new Rectangle?(failAnimation.FrameRect), Color.White, 0, Vector2.Zero, 1f, failEffects, 0);
             }
             if (mascotAnimation.IsVisible())
             {
-                spriteBatch.Draw(mascotAnimation.CurrentFrame(), mascotPosition, new Rectangle?(mascotAnimation.FrameRect()), Color.White, 0, Vector2.Zero, 0, mascotEffects, 0);
+                spriteBatch.Draw(mascotAnimation.CurrentFrame, mascotPosition, new Rectangle?(mascotAnimation.FrameRect), Color.White, 0, Vector2.Zero, 0, mascotEffects, 0);
             }
         }
 
@@ -1059,17 +1060,17 @@ namespace Core
             spriteBatch.Draw(flagTexture.Texture(), flagPosition, new Rectangle?(flagFrame.Bounds()), Color.White);
             if (blinkAnimation.IsVisible())
             {
-                spriteBatch.Draw(blinkAnimation.CurrentFrame(), characterPosition, new Rectangle?(blinkAnimation.FrameRect()), Color.White);
+                spriteBatch.Draw(blinkAnimation.CurrentFrame, characterPosition, new Rectangle?(blinkAnimation.FrameRect), Color.White);
             }
             if (sadAnimation.IsVisible())
             {
-                spriteBatch.Draw(sadAnimation.CurrentFrame(), characterPosition, new Rectangle?(sadAnimation.FrameRect()), Color.White);
+                spriteBatch.Draw(sadAnimation.CurrentFrame, characterPosition, new Rectangle?(sadAnimation.FrameRect), Color.White);
             }
             if (happyAnimation.IsVisible())
             {
-                spriteBatch.Draw(happyAnimation.CurrentFrame(), characterPosition, new Rectangle?(happyAnimation.FrameRect()), Color.White);
+                spriteBatch.Draw(happyAnimation.CurrentFrame, characterPosition, new Rectangle?(happyAnimation.FrameRect), Color.White);
             }
-            spriteBatch.Draw(hintAnimation.CurrentFrame(), hintPosition, new Rectangle?(hintAnimation.FrameRect()), Color.White);
+            spriteBatch.Draw(hintAnimation.CurrentFrame, hintPosition, new Rectangle?(hintAnimation.FrameRect), Color.White);
         }
 
         private void DrawRacers()
@@ -1085,11 +1086,11 @@ namespace Core
                     // Index i reads the shuffled texture array, so a racer's look changes each
                     // round.
                     spriteBatch.Draw(racerTextures[i], racerPositions[i].Position(), null, Color.White, racerRotations[i].Value(), racerOrigin, 1, SpriteEffects.None, 0);
-                    answerRenderer.Draw(spriteBatch, Model.G().A()[i].Text(), racerPositions[i].Position(), answerScales[i], racerRotations[i].Value(), answerOrigins[i]);
+                    answerRenderer.Draw(spriteBatch, Model.Owner().Content()[i].Text(), racerPositions[i].Position(), answerScales[i], racerRotations[i].Value(), answerOrigins[i]);
                 }
                 if (racerPopAnimations[i].IsVisible())
                 {
-                    spriteBatch.Draw(racerPopAnimations[i].CurrentFrame(), racerPositions[i].Position(), new Rectangle?(racerPopAnimations[i].FrameRect()), Color.White, 0, popOrigin, 2, SpriteEffects.None, 0);
+                    spriteBatch.Draw(racerPopAnimations[i].CurrentFrame, racerPositions[i].Position(), new Rectangle?(racerPopAnimations[i].FrameRect), Color.White, 0, popOrigin, 2, SpriteEffects.None, 0);
                 }
             }
         }
@@ -1118,10 +1119,10 @@ namespace Core
 
             spriteBatch.Draw(progressBarTexture, progressBarPosition, null, Color.White, 0, Vector2.Zero, 1, SpriteEffects.None, 0);
 
-            for (int i = 0; i < Model.a(); i++)
+            for (int i = 0; i < Model.Count(); i++)
             {
-                // Markers for the first Model.g() slots draw as done and the rest as pending.
-                if (i <= Model.g() - 1)
+                // Markers for the first Model.Value() slots draw as done and the rest as pending.
+                if (i <= Model.Value() - 1)
                 {
                     spriteBatch.Draw(doneMarkerTexture, progressPositions[i + 1], null, Color.White, 0, doneMarkerOrigin, 1, SpriteEffects.None, 0);
                 }
@@ -1139,7 +1140,7 @@ namespace Core
             {
                 if (hands[i] != null)
                 {
-                    spriteBatch.Draw(handAnimations[i].CurrentFrame(), handPositions[i], new Rectangle?(handAnimations[i].FrameRect()), Color.White * handAlphas[i], 0, handOrigin, 1, SpriteEffects.None, 0);
+                    spriteBatch.Draw(handAnimations[i].CurrentFrame, handPositions[i], new Rectangle?(handAnimations[i].FrameRect), Color.White * handAlphas[i], 0, handOrigin, 1, SpriteEffects.None, 0);
                 }
             }
         }
@@ -1160,7 +1161,7 @@ namespace Core
             {
                 // StartMusic runs every Update but only begins playback when the clip reports this
                 // state, so it does not stack copies.
-                if (musicSound.State() == ScreenMode.Borderless)
+                if (musicSound.State == ScreenMode.Borderless)
                 {
                     musicSound.Play(true, 0.5f, 0);
                 }
@@ -1202,8 +1203,8 @@ namespace Core
             {
                 // Four ticks fall at steps 3, 9, 15 and 21 of 25 equal slices of the hint
                 // animation.
-                double step = (double)hintAnimation.Duration() / 25;
-                TimelineAnimation timeline = componentGroup.A(new TimelineAnimation(new[]
+                double step = (double)hintAnimation.Duration / 25;
+                TimelineAnimation timeline = componentGroup.Add(new TimelineAnimation(new[]
                     {
                         new TimedEntry(3 * step, new ActionTask(this.PlayHintTick)),
                         new TimedEntry(9 * step, new ActionTask(this.PlayHintTick)),
@@ -1435,8 +1436,8 @@ namespace Core
         {
             for (int i = 0; i < racerCount; i++)
             {
-                racerRotations[i].A(0);
-                Vector2 size = answerRenderer.Measure(Model.G().A()[i].Text());
+                racerRotations[i].SetValue(0);
+                Vector2 size = answerRenderer.Measure(Model.Owner().Content()[i].Text());
                 answerOrigins[i].X = size.X / 2;
                 answerOrigins[i].Y = size.Y / 2;
                 // Answer text is shrunk to fit within 160 by 176 px and is never enlarged.
@@ -1446,7 +1447,7 @@ namespace Core
                 size *= answerScales[i];
                 // Racers are reset to their off-screen starts before the Idle state launches them
                 // upward.
-                racerPositions[i].A(racerStartPositions[i]);
+                racerPositions[i].SetPosition(racerStartPositions[i]);
             }
         }
 
@@ -1491,7 +1492,7 @@ namespace Core
         {
             // With no current question the saved text is left as it was, so the board keeps
             // showing the last question.
-            if (Model.G() == null)
+            if (Model.Owner() == null)
             {
                 return;
             }
@@ -1507,15 +1508,15 @@ namespace Core
             // the background task has finished.
             roundStartSoundPending = true;
 
-            if (Model.G() != null)
+            if (Model.Owner() != null)
             {
-                questionText = ((ContentItem)Model.G()).Content();
+                questionText = ((ContentItem)Model.Owner()).Content();
                 // racerCount comes from the answer count. It must not exceed MaxRacers, since
                 // every racer array is sized to it.
-                racerCount = Model.G().A().Count;
+                racerCount = Model.Owner().Content().Count;
 
                 questionRenderer.Preload(questionText);
-                foreach (Answer answer in Model.G().A())
+                foreach (Answer answer in Model.Owner().Content())
                 {
                     answerRenderer.Preload(answer.Text());
                 }
@@ -1542,7 +1543,7 @@ namespace Core
 
         private void NextQuestion()
         {
-            Model.c();
+            Model.Start();
         }
 
         private void LoadContentAsync()

@@ -21,7 +21,7 @@ namespace Core2
             return items;
         }
 
-        protected void Model(IList<ActionItem> value)
+        protected internal void Model(IList<ActionItem> value)
         {
             items = value;
         }

@@ -280,19 +280,19 @@ namespace Core2
             Assert.AssertNotNull(element, StringTable.Text404());
 
             QuizContent content = new QuizContent();
-            ((ContentItem)content).Content = ReadElement(element, StringTable.Text405());
-            Assert.AssertFalse(string.IsNullOrWhiteSpace(((ContentItem)content).Content), StringTable.Text406());
+            ((ContentItem)content).Content(ReadElement(element, StringTable.Text405()));
+            Assert.AssertFalse(string.IsNullOrWhiteSpace(((ContentItem)content).Content()), StringTable.Text406());
 
             int correct = 0;
             int wrong = 0;
             foreach (XElement answerElement in element.Elements(StringTable.Text407()))
             {
                 Answer answer = new Answer();
-                answer.Text = answerElement.Value;
-                answer.IsCorrect = ReadBoolAttribute(answerElement, StringTable.Text357(), true, false);
-                Assert.AssertFalse(string.IsNullOrWhiteSpace(answer.Text), StringTable.Text408());
+                answer.Text(answerElement.Value);
+                answer.IsCorrect(ReadBoolAttribute(answerElement, StringTable.Text357(), true, false));
+                Assert.AssertFalse(string.IsNullOrWhiteSpace(answer.Text()), StringTable.Text408());
 
-                if (answer.IsCorrect)
+                if (answer.IsCorrect())
                 {
                     correct++;
                 }
@@ -301,7 +301,7 @@ namespace Core2
                     wrong++;
                 }
 
-                content.Content.Add(answer);
+                content.Content().Add(answer);
             }
 
             // Each quiz item needs exactly one correct answer and at least one wrong one.
@@ -314,8 +314,8 @@ namespace Core2
             Assert.AssertNotNull(element, StringTable.Text404());
 
             ChoiceAnswer answer = new ChoiceAnswer();
-            ((ContentItem)answer).Content = ReadElement(element, StringTable.Text410());
-            answer.Index = ReadIntElement(element, StringTable.Text411());
+            ((ContentItem)answer).Content(ReadElement(element, StringTable.Text410()));
+            answer.Index(ReadIntElement(element, StringTable.Text411()));
             return answer;
         }
 

@@ -6,9 +6,24 @@ namespace Core2
 {
 	abstract class ChoiceGroup : Game.CountedActivity<TweenSettings>
 	{
-		public IList<Choice> Owner { get; protected set; }
+		private readonly IList<Choice> choices;
 		public int Value { get; protected set; }
 		public float Maximum { get; protected set; }
+
+		public new IList<Choice> Owner()
+		{
+			return choices;
+		}
+
+		protected internal void Model(float value)
+		{
+			Maximum = value;
+		}
+
+		protected internal new void Model(int value)
+		{
+			Value = value;
+		}
 
 		public const float MinWeight = 4;
 		public const float MaxWeight = 7;
@@ -20,7 +35,7 @@ namespace Core2
 
 		public ChoiceGroup()
 		{
-			Owner = new List<Choice>();
+			choices = new List<Choice>();
 		}
 	}
 

@@ -37,7 +37,7 @@ namespace Core2
                 {
                     return grade;
                 }
-                foreach (MasterTheme theme in grade.Count)
+                foreach (MasterTheme theme in grade.Count())
                 {
                     if (string.Equals(name, theme.name, System.StringComparison.OrdinalIgnoreCase))
                     {
@@ -45,7 +45,7 @@ namespace Core2
                     }
                     foreach (IDescribedItem item in theme.games)
                     {
-                        if (string.Equals(name, ((INode) item).Duration, System.StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(name, ((INode) item).Duration(), System.StringComparison.OrdinalIgnoreCase))
                         {
                             return item;
                         }

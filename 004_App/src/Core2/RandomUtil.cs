@@ -228,7 +228,7 @@ namespace Core2
         public static void FillOptions(QuizContent content, int minCount, int maxCount, int correct,
             Func<int, int> generator)
         {
-            content.Content.Clear();
+            content.Content().Clear();
             var count = GetRandom().Next(minCount, maxCount + 1);
             var correctIndex = GetRandom().Next(0, count);
             var used = new List<int>(count);
@@ -243,11 +243,11 @@ namespace Core2
                         value = generator(i);
                     } while (used.Contains(value));
                     used.Add(value);
-                    content.Content.Add(new Answer(value.ToString(), false));
+                    content.Content().Add(new Answer(value.ToString(), false));
                 }
                 else
                 {
-                    content.Content.Add(new Answer(correct.ToString(), true));
+                    content.Content().Add(new Answer(correct.ToString(), true));
                 }
             }
         }

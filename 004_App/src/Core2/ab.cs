@@ -31,7 +31,7 @@ namespace Core2
 		{
 			string statement = string.Format(StringTable.Text334(), StringTable.Text335());
 
-			Grade[] grades = ItemRegistry.GetCatalog().GetGrades();
+			Grade[] grades = ItemRegistry.GetCatalog().GetCategories();
 
 			// FileMode.Create overwrites any existing report. The file is written as UTF-16
 			// through Encoding.Unicode.
@@ -87,7 +87,7 @@ namespace Core2
 			writer.WriteLine(Compose(grade.Label, above: true, under: true));
 			writer.WriteLine();
 
-			foreach (MasterTheme theme in grade.Count)
+			foreach (MasterTheme theme in grade.Count())
 			{
 				Save(writer, theme);
 			}
@@ -95,18 +95,18 @@ namespace Core2
 
 		void Save(global::System.IO.StreamWriter writer, MasterTheme course)
 		{
-			writer.WriteLine(Compose(course.Count, above: true, under: true));
+			writer.WriteLine(Compose(course.Count(), above: true, under: true));
 			writer.WriteLine();
 			foreach (IDescribedItem ware in course.games)
 			{
-				Save(writer, (ITimedItem)ware, ware.Descriptor);
+				Save(writer, (ITimedItem)ware, ware.Descriptor());
 			}
 		}
 
 		string FormatHeader(ITimedItem ware, Phase type)
 		{
 			var course = (IDescribedItem)ware;
-			return Compose(string.Format(StringTable.Text340(), ModeConverter.ToText(type), course.Caption, course.Label), above: true, under: true);
+			return Compose(string.Format(StringTable.Text340(), ModeConverter.ToText(type), course.Caption(), course.Label()), above: true, under: true);
 		}
 
 		void Save(global::System.IO.StreamWriter stream, ITimedItem ware, Phase type)
@@ -144,7 +144,7 @@ namespace Core2
 		/// </summary>
 		static string DescribeIndex(int index, ICounter ask)
 		{
-			if ((ask.Value == 2) && (index <= ask.Value))
+			if ((ask.Value() == 2) && (index <= ask.Value()))
 			{
 				if (index == 0)
 				{
@@ -159,7 +159,7 @@ namespace Core2
 					return StringTable.Text343();
 				}
 			}
-			else if ((ask.Value == 1) && (index <= ask.Value))
+			else if ((ask.Value() == 1) && (index <= ask.Value()))
 			{
 				if (index == 0)
 				{
@@ -172,7 +172,7 @@ namespace Core2
 			}
 			else
 			{
-				return string.Format(StringTable.Text344(), index, ask.Value);
+				return string.Format(StringTable.Text344(), index, ask.Value());
 			}
 		}
 
@@ -189,7 +189,7 @@ namespace Core2
 		{
 			if (ask is ICounter labeled)
 			{
-				for (int i = 0; i <= labeled.Value; i++)
+				for (int i = 0; i <= labeled.Value(); i++)
 				{
 					if (i != 0)
 					{
@@ -200,7 +200,7 @@ namespace Core2
 
 					// i is declared inside the for statement, so the lambda sees its current
 					// value. The action runs only if save calls it during this iteration.
-					save(stream, ask, () => { labeled.Value = i; });
+					save(stream, ask, () => { labeled.SetValue(i); });
 				}
 			}
 			else
@@ -214,7 +214,7 @@ namespace Core2
 			// Guarda en 'stream' un volcado de 'ask', lo más completo posible.
 
 			stream.WriteLine(StringTable.Text345());
-			foreach (var answer in ask.Owner)
+			foreach (var answer in ask.Owner())
 			{
 				stream.WriteLine(answer.Text);
 			}
@@ -244,12 +244,12 @@ namespace Core2
 					break;
 				}
 
-				var objective = ((Stopwatch<TweenSettings>)ask).Owner;
+				var objective = ((Stopwatch<TweenSettings>)ask).Owner();
 				// Single throws unless exactly one choice has an Index equal to the target's
 				// Duration. That exception is not caught here, so a faulty item stops the whole
 				// report.
-				var chosen = ask.Owner.Single(w => w.Index == objective.Duration);
-				stream.WriteLine(StringTable.Text347(), objective.Content, ((ContentItem)objective).Content, chosen.Text);
+				var chosen = ask.Owner().Single(w => w.Index == objective.Duration());
+				stream.WriteLine(StringTable.Text347(), objective.Content(), ((ContentItem)objective).Content(), chosen.Text);
 			}
 		}
 
@@ -279,7 +279,7 @@ namespace Core2
 					break;
 				}
 
-				Save(stream, ((Stopwatch<QuizContent>)ask).Owner);
+				Save(stream, ((Stopwatch<QuizContent>)ask).Owner());
 			}
 		}
 
@@ -320,7 +320,7 @@ namespace Core2
 					break;
 				}
 
-				var objective = ((Stopwatch<Placement>)ask).Owner;
+				var objective = ((Stopwatch<Placement>)ask).Owner();
 				string position = StringTable.Text032();
 				// An empty Owner means the question shows two labelled sides, so Hint and
 				// Explanation name the target side. Otherwise fixed texts are used. Any other
@@ -348,16 +348,16 @@ namespace Core2
 					}
 				}
 
-				stream.WriteLine(StringTable.Text353(), ((ContentItem)objective).Content, position);
+				stream.WriteLine(StringTable.Text353(), ((ContentItem)objective).Content(), position);
 			}
 		}
 
 		void Save(global::System.IO.StreamWriter stream, ActionPicker ask)
 		{
 			stream.WriteLine(StringTable.Text354());
-			foreach (ActionItem associated in ask.Owner)
+			foreach (ActionItem associated in ask.Owner())
 			{
-				stream.WriteLine(StringTable.Text355(), associated.Action, associated.Text);
+				stream.WriteLine(StringTable.Text355(), associated.Action(), associated.Text());
 			}
 			stream.WriteLine();
 
@@ -383,11 +383,11 @@ namespace Core2
 					break;
 				}
 
-				var objective = ((Stopwatch<ActionContent>)ask).Owner;
+				var objective = ((Stopwatch<ActionContent>)ask).Owner();
 				// Single requires exactly one action matching the target content. Otherwise it
 				// throws outside the try block.
-				var chosen = ask.Owner.Single(w => w.Action == objective.Content);
-				stream.WriteLine(StringTable.Text353(), ((ContentItem)objective).Content, chosen.Text);
+				var chosen = ask.Owner().Single(w => w.Action() == objective.Content());
+				stream.WriteLine(StringTable.Text353(), ((ContentItem)objective).Content(), chosen.Text());
 			}
 		}
 
@@ -395,9 +395,9 @@ namespace Core2
 		{
 			stream.WriteLine(StringTable.Text356());
 			stream.WriteLine();
-			foreach (Core.Choice answer in ask.Duration)
+			foreach (Core.Choice answer in ask.Duration())
 			{
-				stream.WriteLine(answer.Text);
+				stream.WriteLine(answer.Text());
 			}
 			stream.WriteLine();
 
@@ -423,9 +423,9 @@ namespace Core2
 					break;
 				}
 
-				var objective = ask.Owner;
-				var chosen = ask.Duration[objective.Content];
-				stream.WriteLine(StringTable.Text353(), ((ContentItem)objective).Content, chosen.Text);
+				var objective = ask.Owner();
+				var chosen = ask.Duration()[objective.Content()];
+				stream.WriteLine(StringTable.Text353(), ((ContentItem)objective).Content(), chosen.Text());
 			}
 		}
 
@@ -453,7 +453,7 @@ namespace Core2
 					break;
 				}
 
-				var objective = ask.Owner;
+				var objective = ask.Owner();
 				Save(stream, objective);
 			}
 		}
@@ -463,10 +463,10 @@ namespace Core2
 			string right = StringTable.Text357();
 			string wrong = StringTable.Text358();
 
-			stream.WriteLine(((ContentItem)objective).Content);
-			foreach (Answer variable in objective.Content)
+			stream.WriteLine(((ContentItem)objective).Content());
+			foreach (Answer variable in objective.Content())
 			{
-				stream.WriteLine(StringTable.Text353(), variable.Text, variable.IsCorrect ? right : wrong);
+				stream.WriteLine(StringTable.Text353(), variable.Text(), variable.IsCorrect() ? right : wrong);
 			}
 			stream.WriteLine();
 		}

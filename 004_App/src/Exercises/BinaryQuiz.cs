@@ -23,8 +23,8 @@ namespace Exercises
         {
             Category = StringTable.MultiplicationCategory();
             Title4 = StringTable.BinaryDescription();
-            SetHint(StringTable.BinaryHint());
-            SetExplanation(StringTable.BinaryExplanation());
+            Hint = StringTable.BinaryHint();
+            Explanation = StringTable.BinaryExplanation();
 
             Model(new Placement());
             Pacer = new AdaptiveLevel(Stage, Tier);
@@ -56,9 +56,9 @@ namespace Exercises
                     break;
             }
 
-            ((Stopwatch<Placement>)this).Owner().SetPosition(((Question)this).Parent());
+            ((Stopwatch<Placement>)this).Owner().Position = ((Question)this).Parent();
 
-            bool symbolIsActive = ((Stopwatch<Placement>)this).Owner().Content() == MultipleSymbolChance;
+            bool symbolIsActive = ((Stopwatch<Placement>)this).Owner().Position == MultipleSymbolChance;
             int number = 0;
             RandomUtil.RetryWhile(() =>
             {

@@ -42,7 +42,7 @@ namespace Exercises
             numbers[0] = summands;
 
             int index = RandomUtil.GetRandom().Next(0, summands.Length);
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(RandomUtil.FormatWithGap(summands, index, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(RandomUtil.SequenceToString(summands, index, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
 
             int remainingTasksCount = RandomUtil.GetRandom().Next(3, 5);
 

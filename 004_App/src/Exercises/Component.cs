@@ -77,7 +77,7 @@ namespace Exercises
             while (eventHandler != eventHandler2);
         }
         [System.Runtime.CompilerServices.SpecialName]
-        protected bool IsInitialized()
+        protected internal bool IsInitialized()
         {
             return this.initialized;
         }

@@ -83,12 +83,12 @@ namespace Exercises
         {
             base.OnAttach();
 
-            banner = host.d<RandomBannerScreen>();
-            spriteBatch = host.d<SpriteBatch>();
+            banner = host.GetService<RandomBannerScreen>();
+            spriteBatch = host.GetService<SpriteBatch>();
 
-            music = host.d<MusicManager>();
-            keyboard = host.d<KeyboardInput>();
-            mouse = host.d<ScaledMouse>();
+            music = host.GetService<MusicManager>();
+            keyboard = host.GetService<KeyboardInput>();
+            mouse = host.GetService<ScaledMouse>();
 
             Clear();
 
@@ -159,7 +159,7 @@ namespace Exercises
                 if (holdAnimation.IsVisible())
                 {
                     spriteBatch.Draw(hoverTexture, topLeft, null, color, 0, Vector2.Zero, 1, spriteEffects, 0);
-                    spriteBatch.Draw(holdAnimation.CurrentFrame(), Position, holdAnimation.FrameRect(), color, 0, animationOrigin, 1, SpriteEffects.None, 0);
+                    spriteBatch.Draw(holdAnimation.CurrentFrame, Position, holdAnimation.FrameRect, color, 0, animationOrigin, 1, SpriteEffects.None, 0);
                 }
                 else
                 {

@@ -5,6 +5,7 @@ using Core;
 using Core2;
 using Game;
 using NumberWords;
+using Choice = Core.Choice;
 
 namespace Exercises
 {

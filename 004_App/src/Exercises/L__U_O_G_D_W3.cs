@@ -25,7 +25,7 @@ namespace Exercises {
             selector.Owner = this;
             selector.Mode = modes.Next();
             this.Model(global::Game.ExerciseBase.Model(Pacer.GetLevel()));
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Delay(Pool.Next());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Delay(Pool.Pick());
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Scale(this.ComputeWeight(Pacer.GetLevel()));
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Ease(Deck.Next());
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Duration((int)selector.Mode);
@@ -113,7 +113,7 @@ namespace Exercises {
         }
         private NumberWords.TweenSettings BuildQuestion() {
             NumberWords.TweenSettings question = new NumberWords.TweenSettings();
-            question.Delay(Pool.Next());
+            question.Delay(Pool.Pick());
             question.Duration(modeSelector.Pick());
             question.Ease(Deck.Next());
             Core2.Fraction fraction = default;
@@ -403,18 +403,18 @@ namespace Exercises {
             Category = App.Strings.StringTable.Text2098();
             Title4 = App.Strings.StringTable.Text2099();
             Pacer = new Core2.AdaptiveLevel(Stage, Tier);
-            this.SetHint(App.Strings.StringTable.Text2070());
-            this.SetExplanation(App.Strings.StringTable.Text2071());
+            this.Hint = App.Strings.StringTable.Text2070();
+            this.Explanation = App.Strings.StringTable.Text2071();
             this.Model(new NumberWords.Placement());
             recentPairs = new Core2.BoundedList<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(20);
         }
         public override void SetValue(int level) {
             ((Core2.Question)this).Model(global::Game.TimedExerciseBase.Model(level));
-            ((NumberWords.Stopwatch<NumberWords.Placement>)this).Owner().SetPosition(((Core2.Question)this).Parent());
+            ((NumberWords.Stopwatch<NumberWords.Placement>)this).Owner().Position = ((Core2.Question)this).Parent();
             Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction> pair;
             // The Wide layout shows two equal values. Otherwise the numerator of the second value
             // is shifted by 1 to 3 in either direction over the same denominator.
-            if (((NumberWords.Stopwatch<NumberWords.Placement>)this).Owner().Content() == global::Core2.Layout.Wide) {
+            if (((NumberWords.Stopwatch<NumberWords.Placement>)this).Owner().Position == global::Core2.Layout.Wide) {
                 pair = global::Core2.RandomUtil.GenerateUnique<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(recentPairs, new System.Func<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(CreateSimplePair), 20);
             } else {
                 pair = global::Core2.RandomUtil.GenerateUnique<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(recentPairs, new System.Func<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(CreateOffsetPair), 20);
@@ -539,7 +539,7 @@ namespace Exercises {
             this.Model(global::Game.ExerciseBase.Model(level));
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Duration(factorSelector.Pick());
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Ease(Deck.Next());
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Delay(Pool.Next());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Delay(Pool.Pick());
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Scale(this.ComputeWeight(level));
             // The factor index is read back from the model, so it must have been set through
             // Duration just above.
@@ -659,7 +659,7 @@ namespace Exercises {
             ComplementBuilder builder = new ComplementBuilder();
             this.Model(global::Game.ExerciseBase.Model(level));
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Ease(Deck.Next());
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Delay(Pool.Next());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Delay(Pool.Pick());
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Scale(this.ComputeWeight(level));
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Duration(anchorSelector.Pick());
             // The anchor index is read back the same way, after Duration has been set.

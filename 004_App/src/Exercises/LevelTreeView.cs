@@ -7,8 +7,8 @@ namespace Exercises
         public RootNode(NumberWords.Grade element)
         {
             this.grade = element;
-            base.Hint = element.Label();
-            base.Label = element.Label();
+            base.Hint = element.Label;
+            base.Label = element.Label;
             base.Detail = App.Strings.StringTable.Tl();
         }
 
@@ -16,7 +16,7 @@ namespace Exercises
         {
             // The copy wraps a new Grade built from the same label and theme array, so the array
             // itself is shared with the original rather than copied.
-            var cloned = new RootNode(new NumberWords.Grade(this.grade.Label(), this.grade.Count()));
+            var cloned = new RootNode(new NumberWords.Grade(this.grade.Label, this.grade.Count()));
             this.CopyTo(cloned);
             return cloned;
         }
@@ -168,7 +168,7 @@ namespace Exercises
         private readonly string subtitle;
         private readonly Game.LevelEntry source;
 
-        public string Key() => this.source.GetData().b();
+        public string Key() => this.source.GetData().Name;
 
         public string Subtitle() => subtitle;
 
@@ -535,7 +535,7 @@ namespace Game
 
             switch(vertical)
             {
-                case Audio.Status.None:
+                case Audio.Status.Idle:
                     this.fontPath = App.Strings.StringTable.oo();
                     break;
 
@@ -633,7 +633,7 @@ namespace Game
                                 // plus the next glyph's leading offset, all times the horizontal
                                 // scale; for example width 10, offsets 1 and 2, scale 2 gives 26.
                                 acumulativePosition.X +=
-                                    (charData.Size().X + charData.Offset().OS + nextCharData.Offset().Or) * scale.X;
+                                    (charData.Size().X + charData.Offset().Second + nextCharData.Offset().First) * scale.X;
                             }
                         }
 
@@ -689,7 +689,7 @@ namespace Game
                             var nextCharData = this.font.GetGlyph(paragraphs[k + 1]);
                             if (nextCharData != null)
                             {
-                                currentLineChractersWidth += charData.Offset().OS + nextCharData.Offset().Or;
+                                currentLineChractersWidth += charData.Offset().Second + nextCharData.Offset().First;
                             }
                         }
 
@@ -815,6 +815,7 @@ namespace Game
     using Microsoft.Xna.Framework.Graphics;
 
     using SharpDX.DirectWrite;
+    using Operation = Audio.Operation;
 
     public class TextureTextRenderer : Audio.TextRendererBase, IScreen, IDisposable
     {

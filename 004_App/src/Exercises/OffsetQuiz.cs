@@ -5,6 +5,7 @@ using Core;
 using Core2;
 using Game;
 using NumberWords;
+using Choice = Core.Choice;
 
 namespace Exercises
 {
@@ -73,7 +74,7 @@ namespace Exercises
 
             // Copied, not referenced, because series is reused as the next round's buffer.
             Array.Copy(series, previousArray, maxCountOfSeries);
-            ((Stopwatch<ChoiceAnswer>)this).Owner().Content(RandomUtil.FormatWithGap(series, rnd, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
+            ((Stopwatch<ChoiceAnswer>)this).Owner().Content(RandomUtil.SequenceToString(series, rnd, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
         }
     }
 }

@@ -236,15 +236,15 @@ namespace Exercises
             // construction, since levelController only exists after OnInitialize.
             if (!buttonsRegistered)
             {
-                levelController.Board().I(prevButton);
-                levelController.Board().I(nextButton);
+                levelController.Board().AddTile(prevButton);
+                levelController.Board().AddTile(nextButton);
 
                 buttonsRegistered = true;
             }
 
             if (transition != PageTransition.Idle)
             {
-                levelController.Board().f();
+                levelController.Board().Reset();
             }
 
             // Only the current page's sprites are ticked; sprites on hidden pages receive no
@@ -530,7 +530,7 @@ namespace Exercises
                     // Old sprites are unhooked and taken off the board before the arrays are
                     // replaced, so stale choices stop raising clicks.
                     pageSprites[index][i].UnregisterFrameChanged(new EventHandler(this.OnItemClicked));
-                    levelController.Board().J(pageSprites[index][i]);
+                    levelController.Board().RemoveTile(pageSprites[index][i]);
                 }
             }
 
@@ -578,7 +578,7 @@ namespace Exercises
             {
                 foreach (TexturedSprite sprite in page)
                 {
-                    levelController.Board().I(sprite);
+                    levelController.Board().AddTile(sprite);
                 }
             }
 

@@ -20,8 +20,8 @@ namespace Exercises
         protected override void OnInitialize()
         {
             base.OnInitialize();
-            this.level = this.host.d<ILevelController>();
-            this.keyboard = this.host.d<KeyboardInput>();
+            this.level = this.host.GetService<ILevelController>();
+            this.keyboard = this.host.GetService<KeyboardInput>();
             this.level.Position();
             this.start = Vector2.Zero;
             this.end = CoreHelpers.ScaleKeepingAspect(this.level.Position(), PointerToggle.TargetWidth);

@@ -86,7 +86,7 @@ namespace Exercises
         /// </summary>
         public RandomBannerScreen()
         {
-            var statusFont = TextStyle.Default;
+            var statusFont = TextStyle.Default();
             statusFont.Fill = new TextStyle.GradientFill(
                 new TextStyle.GradientStop[]
                 {
@@ -256,11 +256,11 @@ namespace Exercises
             base.Tick(time);
 
             // Activation is detected as a change from inactive to active within one Tick.
-            var wasActive = this.IsCorrect;
+            var wasActive = this.IsCorrect();
 
             // A completed level always deactivates the screen; otherwise it becomes active unless
             // hidden with F9.
-            if (this.levelController.IsComplete)
+            if (this.levelController.IsComplete())
             {
                 this.SetCorrect(false);
             }
@@ -269,7 +269,7 @@ namespace Exercises
                 this.SetCorrect(true);
             }
 
-            if (this.input.IsF9Pressed)
+            if (this.input.IsF9Pressed())
             {
                 this.isHidden = !this.isHidden;
                 if (this.isHidden)
@@ -278,7 +278,7 @@ namespace Exercises
                 }
             }
 
-            var value = this.levelController.Title;
+            var value = this.levelController.Title();
             // Measured only when the title changes, to centre it horizontally on the 1280-wide
             // screen.
             if (value != this.lastTitle)
@@ -292,14 +292,14 @@ namespace Exercises
                 this.lastTitle = value;
             }
 
-            if (!wasActive && this.IsCorrect)
+            if (!wasActive && this.IsCorrect())
             {
                 // Each time the screen becomes active the intro replays, starting as soon as any
                 // running intro has finished.
                 this.introPending = true;
             }
 
-            if (this.introPending && !this.intro.IsActive)
+            if (this.introPending && !this.intro.IsActive())
             {
                 this.intro.Start();
 
@@ -308,7 +308,7 @@ namespace Exercises
                 this.shipElapsed = TimeSpan.Zero;
             }
 
-            if (this.intro.IsActive)
+            if (this.intro.IsActive())
             {
                 this.intro.Tick(time);
             }
@@ -374,28 +374,28 @@ namespace Exercises
                 this.headerPosition);
 
             this.spriteBatch.Draw(
-                this.firstBannerTexture.Texture,
+                this.firstBannerTexture.Texture(),
                 FirstBannerPosition,
-                this.firstBannerFrame.Bounds,
+                this.firstBannerFrame.Bounds(),
                 Color.White);
             this.spriteBatch.Draw(
-                this.secondBannerTexture.Texture,
+                this.secondBannerTexture.Texture(),
                 SecondBannerPosition,
-                this.secondBannerFrame.Bounds,
+                this.secondBannerFrame.Bounds(),
                 Color.White);
             this.spriteBatch.Draw(
-                this.thirdBannerTexture.Texture,
+                this.thirdBannerTexture.Texture(),
                 ThirdBannerPosition,
-                this.thirdBannerFrame.Bounds,
+                this.thirdBannerFrame.Bounds(),
                 Color.White);
 
             // The intro is drawn above the banners and the ship above everything else.
-            if (this.intro.IsActive)
+            if (this.intro.IsActive())
             {
                 this.intro.Tally(time);
             }
 
-            if (this.shipAnimation.IsVisible)
+            if (this.shipAnimation.IsVisible())
             {
                 this.spriteBatch.Draw(
                     this.shipAnimation.CurrentFrame,

@@ -17,8 +17,8 @@ namespace Exercises {
         public RangeCompareExercise() {
             this.Category = StringTable.RangeCompareCategory();
             this.Title4 = StringTable.RangeCompareTitle();
-            this.SetHint(StringTable.GreaterLabel());
-            this.SetExplanation(StringTable.LessLabel());
+            this.Hint = StringTable.GreaterLabel();
+            this.Explanation = StringTable.LessLabel();
             this.Pacer = new AdaptiveLevel(2, 1);
             this.Model(new Placement());
             this.usedPairs = new BoundedList<RandomUtil.UnorderedPair<int, int>>(5);
@@ -28,12 +28,12 @@ namespace Exercises {
         /// </summary>
         /// <param name="level">The difficulty.</param>
         public override void SetValue(int level) {
-            ((Stopwatch<Placement>)this).Owner().SetPosition(((Question)this).Parent());
+            ((Stopwatch<Placement>)this).Owner().Position = ((Question)this).Parent();
             var pair = RandomUtil.MakeUnorderedPair<int, int>(0, 0);
             RandomUtil.RetryWhile<RandomUtil.UnorderedPair<int, int>>(() => {
                 // In the wide layout first is larger; otherwise second is larger. The two numbers
                 // are never equal, e.g. 7 and 3.
-                if (((Stopwatch<Placement>)this).Owner().Content() == WideLayout) {
+                if (((Stopwatch<Placement>)this).Owner().Position == WideLayout) {
                     pair.First = RandomUtil.GetRandom().Next(2, 11);
                     pair.Second = RandomUtil.GetRandom().Next(1, pair.First);
                 }

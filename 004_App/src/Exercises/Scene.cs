@@ -98,7 +98,7 @@ namespace Exercises {
         /// Renders the renderable components. This will be called by
         /// <see cref="Draw"/>.
         /// </summary>
-        protected void DrawComponents(GameTime gameTime) {
+        protected internal void DrawComponents(GameTime gameTime) {
             foreach (IScoreTracker tracker in trackers) {
                 tracker.Tally(gameTime);
             }

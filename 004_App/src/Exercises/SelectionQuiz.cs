@@ -33,7 +33,7 @@ namespace Exercises
             int index = RandomUtil.GetRandom().Next(0, summands.Length);
             int correctResult = summands[index];
 
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(RandomUtil.FormatWithGap(summands, index, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(RandomUtil.SequenceToString(summands, index, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
             RandomUtil.FillOptions(((Stopwatch<QuizContent>)this).Owner(),
             3,
             5,

@@ -41,7 +41,7 @@ namespace Exercises
             if (!value && this.slide.IsVisible())
             {
                 this.slide.Close();
-                this.point.A(this.hiddenPosition);
+                this.point.SetPosition(this.hiddenPosition);
             }
         }
         [System.Runtime.CompilerServices.SpecialName]
@@ -82,7 +82,7 @@ namespace Exercises
         {
             base.OnInitialize();
             ((GameComponent)this.components).Initialize2(this.host);
-            this.level = this.host.d<ILevelController>();
+            this.level = this.host.GetService<ILevelController>();
         }
         public override void LoadContent2(ContentManager content)
         {
@@ -115,7 +115,7 @@ namespace Exercises
                 if (this.highlighted && !wasHighlighted)
                 {
                     // Each new highlight restarts the slide from the hidden position.
-                    this.point.A(this.hiddenPosition);
+                    this.point.SetPosition(this.hiddenPosition);
                     this.slide.Open();
                 }
                 this.lastOrientation = board.Mode();

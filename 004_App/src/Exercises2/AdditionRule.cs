@@ -47,13 +47,13 @@ namespace Exercises2
             {
                 // Case 2 equals GAP, so a GAP value reaches CreatePairTask, not the default
                 // branch.
-                case TOTAL: ((ChoiceGroup)this).Model(4f); A(CreateSmallTask()); break;
-                case 1: A(CreateLargeTask()); ((ChoiceGroup)this).Model(4f); break;
-                case 2: A(CreatePairTask()); ((ChoiceGroup)this).Model(3f); break;
-                default: A(CreateLargeTask()); ((ChoiceGroup)this).Model(4f); break;
+                case TOTAL: ((ChoiceGroup)this).Model(4f); Model(CreateSmallTask()); break;
+                case 1: Model(CreateLargeTask()); ((ChoiceGroup)this).Model(4f); break;
+                case 2: Model(CreatePairTask()); ((ChoiceGroup)this).Model(3f); break;
+                default: Model(CreateLargeTask()); ((ChoiceGroup)this).Model(4f); break;
             }
 
-            if (FirstRun) { FirstRun = false; ((Stopwatch<TweenSettings>)this).Owner().A(0.5f); }
+            if (FirstRun) { FirstRun = false; ((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f); }
         }
 
         /// <summary>
@@ -201,8 +201,8 @@ namespace Exercises2
         {
             var text = new TweenSettings();
             text.Scale(scale);
-            text.Ease(Deck.A());
-            text.Delay(Pool.A());
+            text.Ease(Deck.Next());
+            text.Delay(Pool.Pick());
             // Duration holds a choice value, not a time. The Create*Task methods read it back to
             // pick equal or different results.
             text.Duration(choiceValues[selector.Pick()]);
@@ -226,21 +226,21 @@ namespace Exercises2
 
             history = new BoundedList<string>(10);
 
-            SetHint(StringTable.gC());
-            SetExplanation(StringTable.gc());
+            Hint = StringTable.gC();
+            Explanation = StringTable.gc();
         }
 
         public override void SetValue(int t)
         {
             ((Question)this).Model(TimedExerciseBase.Model(Pacer.GetLevel()));
             var text = new Placement();
-            text.SetPosition(((Question)this).Parent());
+            text.Position = ((Question)this).Parent();
 
             RandomUtil.RetryWhile(() =>
             {
                 int first, second;
 
-                if (text.Content() == TYPE)
+                if (text.Position == TYPE)
                 {
                     // Same rule as the other sheets: the Wide layout shares one value, and any
                     // other layout draws two different values from 5..14.
@@ -262,7 +262,7 @@ namespace Exercises2
 
             // Only the accepted text is recorded, so rejected retries never enter history.
             history.Add(((ContentItem)text).Content());
-            A(text);
+            Model(text);
         }
     }
 
@@ -279,9 +279,9 @@ namespace Exercises2
         {
             switch (t)
             {
-                case 0: A(CreatePairTask()); break;
-                case 1: A(CreateTermsTask()); break;
-                default: A(CreateSumTask()); break;
+                case 0: Model(CreatePairTask()); break;
+                case 1: Model(CreateTermsTask()); break;
+                default: Model(CreateSumTask()); break;
             }
         }
 
@@ -422,14 +422,14 @@ namespace Exercises2
 
             // Targets are drawn from 12..20. A value already present in an earlier slot makes the
             // index step back, so all five are distinct and each becomes one choice.
-            A(7);
+            Model(7);
             targets = new int[5];
 
             for (int i = 0;i < targets.Length;i++)
             {
                 targets[i] = RandomUtil.GetRandom().Next(12, 21);
                 if (Array.IndexOf(targets, targets[i], 0, i) != -1) i--;
-                else this.A().Add(new Core.Choice(targets[i].ToString()));
+                else this.Duration().Add(new Core.Choice(targets[i].ToString()));
             }
 
             selector = new WeightedSelector(targets.Length);
@@ -462,7 +462,7 @@ namespace Exercises2
             triple = triple.Shuffle();
             text.Content(string.Format(StringTable.lV(), triple.Left, triple.Right, triple.Total));
 
-            A(text);
+            Model(text);
         }
 
         struct NumberTriple
@@ -543,8 +543,8 @@ namespace Exercises2
             var type = placements.Next();
             var text = new TweenSettings();
             text.Duration(selector.Pick());
-            text.Ease(Deck.A());
-            text.Delay(Pool.A());
+            text.Ease(Deck.Next());
+            text.Delay(Pool.Pick());
             text.Scale(ComputeWeight(Pacer.GetLevel()));
 
             // Duration holds the picked choice index here, which selects the fixed value.
@@ -573,7 +573,7 @@ namespace Exercises2
                 text.Content(string.Format(StringTable.MN(), right, sum, letter));
             }
 
-            A(text);
+            Model(text);
         }
     }
 
@@ -600,10 +600,10 @@ namespace Exercises2
         {
             switch (t)
             {
-                case 0: A(CreateSmallSumTask()); break;
-                case 1: A(CreateTenBridgeTask()); break;
-                case 2: A(CreateTeenTask()); break;
-                default: A(CreateTenBridgeTask()); break;
+                case 0: Model(CreateSmallSumTask()); break;
+                case 1: Model(CreateTenBridgeTask()); break;
+                case 2: Model(CreateTeenTask()); break;
+                default: Model(CreateTenBridgeTask()); break;
             }
         }
 

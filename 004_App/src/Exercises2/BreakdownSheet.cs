@@ -50,8 +50,8 @@ namespace Exercises2
             // The kind code is stored in Duration and matches the choice values 0 to 2 added in
             // the constructor.
             result.Duration((int)kind);
-            result.Ease(Deck.A());
-            result.Delay(Pool.A());
+            result.Ease(Deck.Next());
+            result.Delay(Pool.Pick());
             result.Scale(ComputeBonus(Pacer.GetLevel()));
 
             Core2.RandomUtil.RetryWhile(() =>
@@ -90,7 +90,7 @@ namespace Exercises2
                 s => { return mRepeatErrors.Contains(s); }, 20);
             
             mRepeatErrors.Add(((Core.ContentItem)result).Content());
-            A(result);
+            Model(result);
         }
         #endregion 
     }

@@ -18,21 +18,21 @@ namespace Exercises2
       Title4 = StringTable.CarryTitle();
       m_recentProblems = new BoundedList<string>( 10 );
       Pacer = new AdaptiveLevel( 2, 1 );
-      SetHint( StringTable.CarryHint() );
-      SetExplanation( StringTable.CarryExplanation() );
+      Hint = StringTable.CarryHint();
+      Explanation = StringTable.CarryExplanation();
     }
 
     public override void SetValue( int level )
     {
       ((Question)this).Model( TimedExerciseBase.Model( Pacer.GetLevel() ) );
       var problem = new Placement();
-      problem.SetPosition( ((Question)this).Parent );
+      problem.Position = ((Question)this).Parent();
 
       RandomUtil.RetryWhile<string>( () =>
       {
         int first, second, result;
         // The wide layout presents correct sums with no carry.
-        if ( problem.Content == WideLayout )
+        if ( problem.Position == WideLayout )
         {
           do
           {
@@ -53,11 +53,11 @@ namespace Exercises2
           }
           while ( result >= 100 || RandomUtil.HasCarry( first, second ) );
         }
-        ((ContentItem)problem).Content = string.Format( StringTable.CarryFormat(), first, second, result );
-        return ((ContentItem)problem).Content;
+        ((ContentItem)problem).Content( string.Format( StringTable.CarryFormat(), first, second, result ) );
+        return ((ContentItem)problem).Content();
       }, text => m_recentProblems.Contains( text ), 20 );
 
-      m_recentProblems.Add( ((ContentItem)problem).Content );
+      m_recentProblems.Add( ((ContentItem)problem).Content() );
       Model( problem );
     }
   }

@@ -41,8 +41,8 @@ namespace Exercises2 {
             // passed to SetValue.
             Pacer = new AdaptiveLevel(Stage, Tier);
 
-            SetHint(GetTitle());
-            SetExplanation(GetPrompt());
+            Hint = GetTitle();
+            Explanation = GetPrompt();
 
             // Holds the latest texts so the same comparison is not asked twice in a row.
             recentTexts = new System.Collections.Generic.List<string>(5);
@@ -95,7 +95,7 @@ namespace Exercises2 {
             // In the wide layout the pair must differ strictly; form 0 needs first below second,
             // form 1 first above second.
             if (RandomUtil.NextBool()) {
-                placement.SetPosition(Layout.Wide);
+                placement.Position = Layout.Wide;
 
                 int first, second;
                 do {
@@ -111,7 +111,7 @@ namespace Exercises2 {
             } else {
                 // In the stacked layout the conditions are reversed, and equal numbers are
                 // allowed.
-                placement.SetPosition(Layout.Stacked);
+                placement.Position = Layout.Stacked;
 
                 int first, second;
                 do {
@@ -139,7 +139,7 @@ namespace Exercises2 {
             var form = RandomUtil.GetRandom().Next(0, 2);
 
             if (RandomUtil.NextBool()) {
-                placement.SetPosition(Layout.Wide);
+                placement.Position = Layout.Wide;
 
                 int first, second;
                 do {
@@ -153,7 +153,7 @@ namespace Exercises2 {
                     placement.Content(FormatPrimary(first, second));
                 }
             } else {
-                placement.SetPosition(Layout.Stacked);
+                placement.Position = Layout.Stacked;
 
                 int first, second;
                 do {
@@ -185,7 +185,7 @@ namespace Exercises2 {
             // combinations.
             var wide = RandomUtil.NextBool();
             var swapped = RandomUtil.NextBool();
-            placement.SetPosition(wide ? Layout.Wide : Layout.Stacked);
+            placement.Position = wide ? Layout.Wide : Layout.Stacked;
 
             // Each combination pairs the layout and order with one of the two text formats.
             if (!swapped && wide) {

@@ -22,8 +22,8 @@ namespace Exercises2
             Title4 = StringTable.FormulaName();
             Pacer = new AdaptiveLevel(Stage, Tier);
             history = new BoundedList<string>(5);
-            SetHint(ExpressionFormatter.GetInstance().betweenStart);
-            SetExplanation(ExpressionFormatter.GetInstance().betweenEnd);
+            Hint = ExpressionFormatter.GetInstance().betweenStart;
+            Explanation = ExpressionFormatter.GetInstance().betweenEnd;
         }
 
         public override void SetValue(int p)
@@ -101,12 +101,12 @@ namespace Exercises2
             // 450 becomes 350 with -100.
             if (RandomUtil.NextBool())
             {
-                placement.SetPosition(Layout.Wide);
+                placement.Position = Layout.Wide;
                 placement.Content(FormatFormula(num, text, num2, num4));
             }
             else
             {
-                placement.SetPosition(Layout.Stacked);
+                placement.Position = Layout.Stacked;
                 var num7 = RandomUtil.GetRandom().Next(0, array.Length);
                 placement.Content(FormatFormula(num, text, num2, num4 + array[num7]));
             }

@@ -72,7 +72,7 @@ namespace Exercises2
 				FirstRun = false;
 			}
 			((Stopwatch<TweenSettings>)this).Owner().Delay(Pool.Pick());
-			((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.Pick());
+			((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.Next());
 		}
 
 		private TweenSettings CreateSmallFactorQuestion()

@@ -35,14 +35,14 @@ namespace Exercises2
             switch (index)
             {
                 case 0:
-                    A(FirstForm());
+                    Model(FirstForm());
                     break;
                 default:
                 case 1:
-                    A(SecondForm());
+                    Model(SecondForm());
                     break;
                 case 2:
-                    A(ThirdForm());
+                    Model(ThirdForm());
                     break;
             }
         }

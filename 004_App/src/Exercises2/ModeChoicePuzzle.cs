@@ -3,6 +3,7 @@ using Core2;
 using App.Strings;
 using NumberWords;
 using Game;
+using Choice = Core2.Choice;
 namespace Exercises2
 {
     internal class ModeChoicePuzzle : ExerciseBase, ICounter
@@ -130,8 +131,8 @@ namespace Exercises2
             }
             // Duration carries the mode so the answer can be matched to the chosen choice.
             settings.Duration(mode);
-            settings.Delay(Pool.A());
-            settings.Ease(Deck.A());
+            settings.Delay(Pool.Pick());
+            settings.Ease(Deck.Next());
             return settings;
         }
 

@@ -52,8 +52,8 @@ namespace Exercises2
             var result = new NumberWords.TweenSettings();
 
             result.Duration(mQuestion.Pick());
-            result.Ease(Deck.A());
-            result.Delay(Pool.A());
+            result.Ease(Deck.Next());
+            result.Delay(Pool.Pick());
             result.Scale(ComputeBonus(Pacer.GetLevel()));
 
             Core2.RandomUtil.RetryWhile(() =>
@@ -105,7 +105,7 @@ namespace Exercises2
                 s => { return mRepeatErrors.Contains(s); }, 20);
             
             mRepeatErrors.Add(((Core.ContentItem)result).Content());
-            this.A(result);
+            this.Model(result);
         }
         #endregion 
 

@@ -64,7 +64,7 @@ namespace Exercises2
         #region override
         public override void SetValue(int index)
         {
-            A(Generate());
+            Model(Generate());
         }
 
         NumberWords.ActionContent Generate()

@@ -5,6 +5,7 @@ using Core2;
 using NumberWords;
 using Game;
 using Res = App.Strings.StringTable;
+using Choice = Core.Choice;
 
 namespace Exercises2
 {
@@ -24,7 +25,7 @@ namespace Exercises2
         {
             category = App.Strings.StringTable.Text2387();
             leafName = App.Strings.StringTable.Text2391();
-            SetRounds(8);
+            Model(8);
             numbers = new int[RandomUtil.GetRandom().Next(4, 6)];
             var index = 0;
             // Draws are repeated until they are unique. This works because the count never exceeds
@@ -40,13 +41,13 @@ namespace Exercises2
                 }
 
                 numbers[index] = value;
-                Choices().Add(new Choice(value.ToString()));
+                Duration().Add(new Choice(value.ToString()));
                 index += 1;
             }
 
             numberSelector = new WeightedSelector(numbers.Length);
             // The history is as long as the round count, so one session's texts are kept together.
-            history = new BoundedList<string>(Rounds());
+            history = new BoundedList<string>(Count());
             orientations = new ShuffledCycle<Orientation>(new Orientation[0]);
             symbols = new WeightedSelector(RandomUtil.Placeholders.Length);
         }
@@ -78,7 +79,7 @@ namespace Exercises2
                 return ((ContentItem)question).Content();
             }, delegate(string text) { return history.Contains(text); }, 20);
             history.Add(((ContentItem)question).Content());
-            Present(question);
+            Model(question);
         }
 
         private enum Orientation

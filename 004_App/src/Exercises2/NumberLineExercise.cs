@@ -4,6 +4,7 @@ namespace Exercises2 {
     using Core2;
     using Game;
     using NumberWords;
+    using Choice = Core.Choice;
 
     /// <summary>
     /// Question that involves groups of numbers.

@@ -80,11 +80,7 @@ namespace Exercises2 {
             this.Pacer = new AdaptiveLevel(2, 1);
             seenPairs = new BoundedList<PairProblem.PairValues> ( 50 );
             // The three modes are cycled in shuffled order so each answer comes up equally often.
-            this.modes = new ShuffledCycle<PairProblem.PairMode> ( new PairMode[] {
-                PairProblem.PairMode.FirstLarger,
-                PairProblem.PairMode.SecondLarger,
-                PairProblem.PairMode.Equal
-            } );
+            this.modes = new ShuffledCycle<PairProblem.PairMode>();
             ((ChoiceGroup)this).Owner().Add(new Choice(StringTable.LQ(), (int)PairMode.FirstLarger));
             ((ChoiceGroup)this).Owner().Add(new Choice(StringTable.LR(), (int)PairMode.Equal));
             ((ChoiceGroup)this).Owner().Add(new Choice(StringTable.Lq(), (int)PairMode.SecondLarger));
@@ -97,13 +93,13 @@ namespace Exercises2 {
             // Exercise length follows the adaptive level.
             base.Model(Game.ExerciseBase.StepCount(this.Pacer.GetLevel()));
             var settings = new NumberWords.TweenSettings();
-            settings.Duration(Game.ExerciseBase.StepCount(this.Pacer.GetLevel()));
+            settings.Scale(Game.ExerciseBase.StepCount(this.Pacer.GetLevel()));
             PairProblem.PairMode mode = this.modes.Next();
             // The mode's integer value is passed as the expected answer, matching the ids given to
             // the choices in the constructor.
             settings.Duration((int)mode);
             settings.Ease(this.Deck.Next());
-            settings.Delay(this.Pool.Next());
+            settings.Delay(this.Pool.Pick());
 
             // Reset before retrying so that no values from an earlier round are carried over.
             builder.values.First = builder.values.Second = 0;

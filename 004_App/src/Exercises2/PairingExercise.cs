@@ -4,6 +4,7 @@ using Core;
 using Core2;
 using Game;
 using NumberWords;
+using Choice = Core.Choice;
 
 namespace Exercises2
 {
@@ -46,7 +47,7 @@ namespace Exercises2
 
         m_numbers.Add( number );
 
-        Duration.Add( new Choice( number.ToString() ) );
+        Duration().Add( new Choice( number.ToString() ) );
       }
 
       m_validCalculusses = new List<Pair>();
@@ -90,7 +91,7 @@ namespace Exercises2
     {
       int value = m_numbers[index];
       var answer = new ChoiceAnswer();
-      answer.Index = index;
+      answer.Index( index );
       var opposite = -1;
 
       do
@@ -116,7 +117,7 @@ namespace Exercises2
 
       m_lastCalculus = m_validCalculusses[m_calculusIndex];
 
-      answer.Content = GenerateOperationResult( m_validCalculusses[m_calculusIndex] );
+      answer.Content( GenerateOperationResult( m_validCalculusses[m_calculusIndex] ) );
       return answer;
     }
 

@@ -63,10 +63,10 @@ namespace Exercises2
 
             for (int i = 0; i < n; i++)
             {
-                A().Add(new Core.Choice(mNumbers[i].ToString()));
+                Duration().Add(new Core.Choice(mNumbers[i].ToString()));
             }
             // Passes 8 to A, which is a member of the base class.
-            A(8);
+            Model(8);
 
             mRepeatMyint = new BoundedList<AdditivePair>(20);
         }
@@ -116,7 +116,7 @@ namespace Exercises2
                 r.Content(item.First + "+" + item.Second);
             else
                 r.Content(item.Second + "+" + item.First);
-            A(r);
+            Model(r);
         }
         #endregion 
 

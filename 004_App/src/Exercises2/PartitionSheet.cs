@@ -24,14 +24,14 @@ namespace Exercises2
             switch (index)
             {
                 case 0:
-                    A(TwoTerms());
+                    Model(TwoTerms());
                     break;
                 default:
                 case 1:
-                    A(ThreeTerms());
+                    Model(ThreeTerms());
                     break;
                 case 2:
-                    A(FourTerms());
+                    Model(FourTerms());
                     break;
             }
         }

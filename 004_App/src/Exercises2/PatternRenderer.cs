@@ -20,32 +20,32 @@ namespace Exercises2
       Title4 = StringTable.PatternTitle();
       Pacer = new AdaptiveLevel( 2, 1 );
       m_selector = new WeightedSelector( RandomUtil.Symbols.Length );
-      SetHint( StringTable.PatternHint() );
-      SetExplanation( StringTable.PatternExplanation() );
+      Hint = StringTable.PatternHint();
+      Explanation = StringTable.PatternExplanation();
     }
 
     public override void SetValue( int level )
     {
       var pattern = new Placement();
       ((Question)this).Model( TimedExerciseBase.Model( Pacer.GetLevel() ) );
-      pattern.SetPosition( ((Question)this).Parent );
+      pattern.Position = ((Question)this).Parent();
       var symbol = RandomUtil.Symbols[m_selector.Pick()];
       // The layout chooses the count's parity: stacked takes even counts and any other layout odd
       // ones.
-      var count = RandomUtil.RandomItem( pattern.Content == StackedLayout ? s_evenCounts : s_oddCounts );
+      var count = RandomUtil.RandomItem( pattern.Position == StackedLayout ? s_evenCounts : s_oddCounts );
       if ( count >= 5 )
       {
         // Five or more symbols go on two lines, with the smaller half first, e.g. 7 becomes 3 then
         // 4.
         var firstRow = (int) Math.Floor( count / 2d );
-        ((ContentItem)pattern).Content = new StringBuilder()
+        ((ContentItem)pattern).Content( new StringBuilder()
           .AppendLine( new string( symbol, firstRow ) )
           .Append( new string( symbol, count - firstRow ) )
-          .ToString();
+          .ToString() );
       }
       else
       {
-        ((ContentItem)pattern).Content = new string( symbol, count );
+        ((ContentItem)pattern).Content( new string( symbol, count ) );
       }
       Model( pattern );
     }

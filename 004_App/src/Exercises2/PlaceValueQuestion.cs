@@ -25,9 +25,9 @@ namespace Exercises2
             category = App.Strings.StringTable.Text2392();
             leafName = App.Strings.StringTable.Text2395();
             patterns = ActionPicker.Model(3);
-            Actions().Add(new ActionItem(App.Strings.StringTable.Text1176(), patterns[GreaterIndex]));
-            Actions().Add(new ActionItem(App.Strings.StringTable.Text1178(), patterns[EqualIndex]));
-            Actions().Add(new ActionItem(App.Strings.StringTable.Text1177(), patterns[LessIndex]));
+            Owner().Add(new ActionItem(App.Strings.StringTable.Text1176(), patterns[GreaterIndex]));
+            Owner().Add(new ActionItem(App.Strings.StringTable.Text1178(), patterns[EqualIndex]));
+            Owner().Add(new ActionItem(App.Strings.StringTable.Text1177(), patterns[LessIndex]));
             selector = new WeightedSelector(patterns.Length);
         }
 
@@ -64,7 +64,7 @@ namespace Exercises2
             var rightTens = right / 10;
             var rightOnes = right % 10;
             question.Content(string.Format(Res.Text2396(), leftTens, leftOnes, rightTens, rightOnes));
-            Present(question);
+            Model(question);
         }
     }
 }

@@ -46,16 +46,16 @@ namespace Exercises2
             switch (p)
             {
                 case 0:
-                    Present(CreateBasicProblem());
+                    Model(CreateBasicProblem());
                     break;
                 case 1:
-                    Present(CreateMixedProblem());
+                    Model(CreateMixedProblem());
                     break;
                 case 2:
-                    Present(CreateFourPartProblem());
+                    Model(CreateFourPartProblem());
                     break;
                 default:
-                    Present(CreateMixedProblem());
+                    Model(CreateMixedProblem());
                     break;
             }
         }

@@ -16,8 +16,8 @@ namespace Exercises2
             Title4 = App.Strings.StringTable.Text2343();
             Pacer = new Core2.AdaptiveLevel(2, 1);
 
-            SetHint(App.Strings.StringTable.Text2344());
-            SetExplanation(App.Strings.StringTable.Text2345());
+            Hint = App.Strings.StringTable.Text2344();
+            Explanation = App.Strings.StringTable.Text2345();
         }
         #endregion
 
@@ -27,11 +27,11 @@ namespace Exercises2
             Model(TimedExerciseBase.Model(Pacer.GetLevel()));
 
             var result = new Placement();
-            result.SetPosition(Parent());
+            result.Position = ((Core2.Question)this).Parent();
             int n;
             // The Wide layout draws a total from 101 to 119; the other layout draws one from 80 to
             // 99.
-            if (result.Content() == mLeft)
+            if (result.Position == mLeft)
                 n = Core2.RandomUtil.GetRandom().Next(101,120);
             else
                 n = Core2.RandomUtil.GetRandom().Next(80, 100);
@@ -63,7 +63,7 @@ namespace Exercises2
                 App.Strings.StringTable.Text329(),
                 numbers.Select(x => x.ToString()).ToArray()));
 
-            A(result);
+            Model(result);
         }
         #endregion
 

@@ -19,15 +19,15 @@ namespace Exercises2
             Category = App.Strings.StringTable.Text2392();
             Title4 = App.Strings.StringTable.Text2393();
             Pacer = new AdaptiveLevel(2, 1);
-            SetHint(App.Strings.StringTable.Text1176());
-            SetExplanation(App.Strings.StringTable.Text1177());
+            Hint = App.Strings.StringTable.Text1176();
+            Explanation = App.Strings.StringTable.Text1177();
             layout = Layout.Wide;
         }
 
         public override void SetValue(int p)
         {
             var placement = new Placement();
-            placement.SetPosition(((Question)this).Parent());
+            placement.Position = ((Question)this).Parent();
             switch (Pacer.GetLevel())
             {
                 case 0:
@@ -45,7 +45,7 @@ namespace Exercises2
             int right;
             // Whether left or right is larger depends on whether the placement equals the wide
             // layout. The smaller value is drawn below the larger one and is never less than 10.
-            if (placement.Content() == layout)
+            if (placement.Position == layout)
             {
                 left = RandomUtil.GetRandom().Next(11, 100);
                 right = RandomUtil.GetRandom().Next(10, left);
@@ -57,7 +57,7 @@ namespace Exercises2
             }
 
             placement.Content(string.Format(Res.Text2394(), left, right));
-            Present(placement);
+            Model(placement);
         }
     }
 }

@@ -41,7 +41,7 @@ namespace Exercises2
 			{
 				Model(CreateQuestion());
 			}
-			((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.Pick());
+			((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.Next());
 			((Stopwatch<TweenSettings>)this).Owner().Delay(Pool.Pick());
 			((Stopwatch<TweenSettings>)this).Owner().Scale(ComputeWeight(level));
 			// All three levels build the same question; level only affects weight and the base
@@ -85,7 +85,7 @@ namespace Exercises2
 			}
 			settings.Duration(index);
 			settings.Delay(RandomUtil.GetRandom().Next(0, 3));
-			settings.Ease(Deck.Pick());
+			settings.Ease(Deck.Next());
 			return settings;
 		}
 

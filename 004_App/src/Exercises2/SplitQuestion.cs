@@ -5,6 +5,7 @@ using Core2;
 using NumberWords;
 using Game;
 using Res = App.Strings.StringTable;
+using Choice = Core.Choice;
 
 namespace Exercises2
 {
@@ -23,8 +24,8 @@ namespace Exercises2
             category = App.Strings.StringTable.Text2399();
             leafName = App.Strings.StringTable.Text2400();
             var count = RandomUtil.GetRandom().Next(4, 6);
-            SetRounds(7);
-            history = new BoundedList<string>(Rounds());
+            Model(7);
+            history = new BoundedList<string>(Count());
             selector = new WeightedSelector(count);
             numbers = new int[count];
             var index = 0;
@@ -39,7 +40,7 @@ namespace Exercises2
                 }
 
                 numbers[index] = value;
-                Choices().Add(new Choice(value.ToString()));
+                Duration().Add(new Choice(value.ToString()));
                 index += 1;
             }
         }
@@ -62,7 +63,7 @@ namespace Exercises2
                 return ((ContentItem)question).Content();
             }, delegate(string text) { return history.Contains(text); }, 20);
             history.Add(((ContentItem)question).Content());
-            Present(question);
+            Model(question);
         }
     }
 }

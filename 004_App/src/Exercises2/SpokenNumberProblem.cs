@@ -20,8 +20,8 @@ namespace Exercises2 {
             this.Title4 = StringTable.wE();
             this.Pacer = new AdaptiveLevel(2, 1);
             recorded = new BoundedList<string> ( 50 );
-            this.SetHint(StringTable.LQ());
-            this.SetExplanation(StringTable.Lq());
+            this.Hint = StringTable.LQ();
+            this.Explanation = StringTable.Lq();
         }
 
         public override void SetValue(int level) {
@@ -30,7 +30,7 @@ namespace Exercises2 {
 
             ((Question)this).Model(Game.TimedExerciseBase.Model(this.Pacer.GetLevel()));
             builder.pair = new NumberWords.Placement();
-            builder.pair.SetPosition(((Question)this).Parent());
+            builder.pair.Position = ((Question)this).Parent();
 
             // Up to 20 attempts to avoid a recently shown text; the last attempt is used
             // regardless.
@@ -66,7 +66,7 @@ namespace Exercises2 {
                 int first, second;
                 // Wide layout puts the larger number first, otherwise second; both stay in
                 // 100..999 and are never equal.
-                if ( pair.Content() == Layout.Wide ) {
+                if ( pair.Position == Layout.Wide ) {
                     first = RandomUtil.GetRandom().Next ( 101, 1000 );
                     second = RandomUtil.GetRandom().Next ( 100, first );
                 } else {

@@ -34,14 +34,14 @@ namespace Exercises2
             switch (index)
             {
                 case 0:
-                    A(SmallRange());
+                    Model(SmallRange());
                     break;
                 default:
                 case 1:
-                    A(MediumRange());
+                    Model(MediumRange());
                     break;
                 case 2:
-                    A(LargeRange());
+                    Model(LargeRange());
                     break;
             }
         }

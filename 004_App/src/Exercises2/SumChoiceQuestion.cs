@@ -31,13 +31,13 @@ namespace Exercises2
             switch (p)
             {
                 case 0:
-                    Present(CreateSmallProblem());
+                    Model(CreateSmallProblem());
                     break;
                 case 1:
-                    Present(CreateNoCarryProblem());
+                    Model(CreateNoCarryProblem());
                     break;
                 default:
-                    Present(CreateCarryProblem());
+                    Model(CreateCarryProblem());
                     break;
             }
         }

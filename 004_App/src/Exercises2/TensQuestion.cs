@@ -39,7 +39,7 @@ namespace Exercises2
                 }
 
                 tens[index] = value;
-                Actions().Add(new ActionItem(value.ToString(), patterns[index]));
+                Owner().Add(new ActionItem(value.ToString(), patterns[index]));
                 index += 1;
             }
         }
@@ -63,7 +63,7 @@ namespace Exercises2
                 return ((ContentItem)answer).Content();
             }, delegate(string text) { return history.Contains(text); }, 20);
             history.Add(((ContentItem)answer).Content());
-            Present(answer);
+            Model(answer);
         }
     }
 }

@@ -4,6 +4,7 @@ using Core2;
 using App.Strings;
 using Game;
 using NumberWords;
+using Choice = Core2.Choice;
 
 namespace Exercises2
 {
@@ -42,8 +43,8 @@ namespace Exercises2
         {
             var settings = new TweenSettings();
             settings.Duration(selector.Pick());
-            settings.Delay(Pool.A());
-            settings.Ease(Deck.A());
+            settings.Delay(Pool.Pick());
+            settings.Ease(Deck.Next());
             switch (Pacer.GetLevel())
             {
                 case 0:

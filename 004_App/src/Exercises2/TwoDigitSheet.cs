@@ -49,14 +49,14 @@ namespace Exercises2
             switch (index)
             {
                 case 0:
-                    A(FirstLevel());
+                    Model(FirstLevel());
                     break;
                 default:
                 case 1:
-                    A(SecondLevel());
+                    Model(SecondLevel());
                     break;
                 case 2:
-                    A(ThirdLevel());
+                    Model(ThirdLevel());
                     break;
             }
         }

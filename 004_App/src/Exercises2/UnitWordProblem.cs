@@ -29,11 +29,7 @@ namespace Exercises2 {
             base.Owner().Add(new ActionItem(StringTable.LR(), actions[1]) );
             base.Owner().Add(new ActionItem(StringTable.Lq(), actions[2]) );
             recent = new BoundedList<string> ( 10 );
-            modes = new ShuffledCycle<UnitWordProblem.ProblemMode>(new UnitWordProblem.ProblemMode[] {
-            UnitWordProblem.ProblemMode.FirstLarger,
-            UnitWordProblem.ProblemMode.Equal,
-            UnitWordProblem.ProblemMode.SecondLarger
-        } );
+            modes = new ShuffledCycle<UnitWordProblem.ProblemMode>();
         }
 
         public override void SetValue(int level) {

@@ -14,22 +14,16 @@ namespace Exercises3
         public AdditionSubtractionPuzzle()
         {
             ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model(10);
-            this.difficulty = new Core2.AdaptiveLevel(this.Value, this.Maximum);
+            this.difficulty = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
             this.recentQuestions = new Core2.BoundedList<string>(5);
         }
-        public int Value
+        public int Value()
         {
-            get
-            {
-                return 2;
-            }
+            return 2;
         }
-        public int Maximum
+        public int Maximum()
         {
-            get
-            {
-                return 0;
-            }
+            return 0;
         }
         public override void Start()
         {
@@ -62,7 +56,7 @@ namespace Exercises3
                         new Func<NumberWords.QuizContent, bool>(this.IsRecent),
                         20
                     ));
-            this.recentQuestions.Add(((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content);
+            this.recentQuestions.Add(((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content());
         }
         /// <summary>
         /// A half-correct answer counts as a difficulty win but advances only the step count.
@@ -80,7 +74,7 @@ namespace Exercises3
             }
             if (halfCorrect)
             {
-                count = base.Value;
+                count = base.Value();
                 this.StepCount(count + 1);
                 this.difficulty.RecordWin();
                 return;
@@ -102,7 +96,7 @@ namespace Exercises3
                     result = tensValue + unitValue;
                 }
                 while (result > 100 || unitValue % 10 == 0 || Core2.RandomUtil.HasCarry(tensValue, unitValue));
-                ((Core.ContentItem)content).Content = this.FormatSumText(tensValue, unitValue);
+                ((Core.ContentItem)content).Content(this.FormatSumText(tensValue, unitValue));
             }
             else
             {
@@ -112,7 +106,7 @@ namespace Exercises3
                     result = unitValue - tensValue;
                 }
                 while (result < 0 || unitValue % 10 == 0 || Core2.RandomUtil.HasLowerDigit(unitValue, tensValue));
-                ((Core.ContentItem)content).Content = this.FormatDifferenceText(unitValue, tensValue);
+                ((Core.ContentItem)content).Content(this.FormatDifferenceText(unitValue, tensValue));
             }
             Core2.RandomUtil.FillOptions(content, 4, 5, result, index =>
             {
@@ -145,7 +139,7 @@ namespace Exercises3
                     result = firstOperand + secondOperand;
                 }
                 while (result > 100 || firstOperand % 10 == 0 || Core2.RandomUtil.HasCarry(firstOperand, secondOperand));
-                ((Core.ContentItem)content).Content = this.FormatSumText(firstOperand, secondOperand);
+                ((Core.ContentItem)content).Content(this.FormatSumText(firstOperand, secondOperand));
             }
             else
             {
@@ -156,7 +150,7 @@ namespace Exercises3
                     result = firstOperand - secondOperand;
                 }
                 while (result < 0 || firstOperand % 10 == 0 || Core2.RandomUtil.HasLowerDigit(firstOperand, secondOperand));
-                ((Core.ContentItem)content).Content = this.FormatDifferenceText(firstOperand, secondOperand);
+                ((Core.ContentItem)content).Content(this.FormatDifferenceText(firstOperand, secondOperand));
             }
             Core2.RandomUtil.FillOptions(content, 5, 5, result, index =>
             {
@@ -185,7 +179,7 @@ namespace Exercises3
                     result = firstOperand + secondOperand;
                 }
                 while (result > 100 || firstOperand % 10 == 0 || secondOperand % 10 == 0 || Core2.RandomUtil.HasCarry(firstOperand, secondOperand));
-                ((Core.ContentItem)content).Content = this.FormatSumText(firstOperand, secondOperand);
+                ((Core.ContentItem)content).Content(this.FormatSumText(firstOperand, secondOperand));
             }
             else
             {
@@ -198,7 +192,7 @@ namespace Exercises3
                     result = firstOperand - secondOperand;
                 }
                 while (result < 0 || firstOperand % 10 == 0 || secondOperand % 10 == 0 || Core2.RandomUtil.HasLowerDigit(firstOperand, secondOperand));
-                ((Core.ContentItem)content).Content = this.FormatDifferenceText(firstOperand, secondOperand);
+                ((Core.ContentItem)content).Content(this.FormatDifferenceText(firstOperand, secondOperand));
             }
             Core2.RandomUtil.FillOptions(content, 5, 5, result, index =>
             {
@@ -227,7 +221,7 @@ namespace Exercises3
         private bool IsRecent(NumberWords.QuizContent question)
         {
             // Exact text comparison against the last five questions.
-            return this.recentQuestions.Contains(((Core.ContentItem)question).Content);
+            return this.recentQuestions.Contains(((Core.ContentItem)question).Content());
         }
     }
 }

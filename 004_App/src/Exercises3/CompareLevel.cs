@@ -42,8 +42,8 @@ namespace Exercises3
             ((Stopwatch<Placement>)this).Model(16);
             recent = new BoundedList<string>(5);
             level = new AdaptiveLevel(Value(), Maximum());
-            SetHint(Parent());
-            SetExplanation(RightLabel());
+            Hint = Parent();
+            Explanation = RightLabel();
         }
         public override void Start()
         {
@@ -155,7 +155,7 @@ namespace Exercises3
             Placement placement = new Placement();
             placement.Content(this.FormatComparison(num, flag, num2, relation2, num3));
             // Wide layout marks a true statement and stacked layout a false one.
-            placement.SetPosition(flag2 ? WideLayout : StackedLayout);
+            placement.Position = flag2 ? WideLayout : StackedLayout;
             return placement;
         }
 

@@ -32,20 +32,14 @@ namespace Exercises3
 
       ShuffledCycle<Pose> poses;
 
-      public int Value
+      public int Value()
       {
-         get
-         {
-            return 2;
-         }
+        return 2;
       }
 
-      public int Maximum
+      public int Maximum()
       {
-         get
-         {
-            return 1;
-         }
+        return 1;
       }
 
       static CompareNumbersExercise ()
@@ -134,7 +128,7 @@ namespace Exercises3
 
          if (p)
          {
-            q = ((CountedActivity<TweenSettings>)this).Value;
+            q = ((CountedActivity<TweenSettings>)this).Value ();
             ((CountedActivity<TweenSettings>)this).Model (q + 1);
 
             level.RecordWin ();

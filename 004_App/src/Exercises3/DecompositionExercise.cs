@@ -22,28 +22,22 @@ namespace Exercises3
 
       BoundedList<string> recent;
 
-      public int Value
+      public int Value()
       {
-         get
-         {
-            return 2;
-         }
+        return 2;
       }
 
-      public int Maximum
+      public int Maximum()
       {
-         get
-         {
-            return 0;
-         }
+        return 0;
       }
 
       public DecompositionExercise ()
       {
          ((Stopwatch<QuizContent>)this).Model (10);
          level = new AdaptiveLevel (
-            Value,
-            Maximum);
+            Value (),
+            Maximum ());
          recent = new BoundedList<string> (5);
          numberLabel = CreateNumberFormatter ();
       }
@@ -93,7 +87,7 @@ namespace Exercises3
 
          if (q)
          {
-            r = base.Value;
+            r = base.Value ();
             StepCount (r + 1);
             level.RecordWin ();
             return;

@@ -184,7 +184,7 @@ namespace Exercises3
 
          if (p)
          {
-            q = Value;
+            q = Value ();
             ((CountedActivity<ChoiceAnswer>)this).Model (q + 1);
 
             level.RecordWin ();

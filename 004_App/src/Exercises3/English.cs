@@ -249,7 +249,9 @@ namespace Exercises3
 
 namespace Localization2
 {
+#if ALTERNATIVE_CATALOGUES // derives from Quiz.CategoryCatalog; see README
 	class NumeralBase : Quiz.CategoryCatalog
 	{
 	}
+#endif
 }

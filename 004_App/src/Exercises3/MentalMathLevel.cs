@@ -167,7 +167,7 @@ namespace Exercises3
                     // flag and operands at least minGap apart; the outer loop redraws until at
                     // least one qualifies.
                     source = Operation.CreateRules(num2, num3).Distinct<Operation>().Where<Operation>((operation) =>
-                        requiredParity == operation.IsSatisfied()
+                        requiredParity == operation.IsSatisfied
                         && operation.Result >= min && operation.Result <= maxSum
                         && operation.Left >= min && operation.Left <= max
                         && operation.Right >= min && operation.Result <= max

@@ -15,24 +15,18 @@ namespace Exercises3
 		public MixedOperationPuzzle()
 		{
 			((Stopwatch<Placement>)this).Model(16);
-			this.difficulty = new AdaptiveLevel(this.Value, this.Maximum);
+			this.difficulty = new AdaptiveLevel(this.Value(), this.Maximum());
 			this.recentQuestions = new BoundedList<string>(5);
-			base.SetHint(App.Strings.StringTable.Text329());
-			base.SetExplanation(App.Strings.StringTable.Text048());
+			base.Hint = App.Strings.StringTable.Text329();
+			base.Explanation = App.Strings.StringTable.Text048();
 		}
-		public int Value
+		public int Value()
 		{
-			get
-			{
-				return 2;
-			}
+			return 2;
 		}
-		public int Maximum
+		public int Maximum()
 		{
-			get
-			{
-				return 1;
-			}
+			return 1;
 		}
 		public override void Start()
 		{
@@ -59,7 +53,7 @@ namespace Exercises3
 			}
             // A question is regenerated while it is null or recent, with a retry limit of 20.
             base.Model(RandomUtil.RetryWhile<Placement>(new Func<Placement>(this.CreateUniqueEquation), new Func<Placement, bool>(this.IsRecent), 20));
-			this.recentQuestions.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content);
+			this.recentQuestions.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
 		}
 		public override void SetRotation(bool correct)
 		{
@@ -89,7 +83,7 @@ namespace Exercises3
                 }
                 while (result > 100 || RandomUtil.HasCarry(first, second));
                 // Addition uses the wide layout and subtraction uses the stacked one.
-                placement.SetPosition(Layout.Wide);
+                placement.Position = Layout.Wide;
             }
             else
             {
@@ -101,9 +95,9 @@ namespace Exercises3
                     result = first - second;
                 }
                 while (result < 0 || RandomUtil.HasLowerDigit(first, second));
-                placement.SetPosition(Layout.Stacked);
+                placement.Position = Layout.Stacked;
             }
-            ((ContentItem)placement).Content = this.FormatText(first, second, result);
+            ((ContentItem)placement).Content(this.FormatText(first, second, result));
             return placement;
         }
         [MethodMarker]
@@ -118,7 +112,7 @@ namespace Exercises3
         private bool IsRecent(Placement placement)
         {
             // A null placement counts as recent, so RetryWhile tries again.
-            return placement == null || this.recentQuestions.Contains(((ContentItem)placement).Content);
+            return placement == null || this.recentQuestions.Contains(((ContentItem)placement).Content());
         }
 	}
 }

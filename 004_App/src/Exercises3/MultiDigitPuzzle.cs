@@ -21,19 +21,13 @@ namespace Exercises3
             this.difficulty = new Core2.AdaptiveLevel(2, 1);
             this.previousSequences = new int[3][];
         }
-        public int Value
+        public int Value()
         {
-            get
-            {
-                return 2;
-            }
+            return 2;
         }
-        public int Maximum
+        public int Maximum()
         {
-            get
-            {
-                return 1;
-            }
+            return 1;
         }
         public override void Start()
         {
@@ -59,7 +53,7 @@ namespace Exercises3
             this.StepCount(count + 1);
             if (correct)
             {
-                count = base.Value;
+                count = base.Value();
                 this.Model(count + 1);
                 this.difficulty.RecordWin();
                 return;
@@ -78,7 +72,7 @@ namespace Exercises3
             while (Core2.RandomUtil.ArraysEqual<int>(this.previousSequences[0], quotients));
             this.previousSequences[0] = quotients;
             int gapIndex = Core2.RandomUtil.GetRandom().Next(0, quotients.Length);
-            ((Core.ContentItem)content).Content = Core2.RandomUtil.FormatWithGap(quotients, gapIndex, App.Strings.StringTable.SequenceGapText(), App.Strings.StringTable.SequenceSeparator());
+            ((Core.ContentItem)content).Content(Core2.RandomUtil.SequenceToString(quotients, gapIndex, App.Strings.StringTable.SequenceGapText(), App.Strings.StringTable.SequenceSeparator()));
             // Easy questions show 3 or 4 options.
             int level = Core2.RandomUtil.GetRandom().Next(3, 5);
             this.AddOptions(content, level, new int[]{
@@ -104,7 +98,7 @@ namespace Exercises3
             while (Core2.RandomUtil.ArraysEqual<int>(this.previousSequences[1], quotients));
             this.previousSequences[1] = quotients;
             int gapIndex = Core2.RandomUtil.GetRandom().Next(0, quotients.Length);
-            ((Core.ContentItem)content).Content = Core2.RandomUtil.FormatWithGap(quotients, gapIndex, App.Strings.StringTable.SequenceGapText(), App.Strings.StringTable.SequenceSeparator());
+            ((Core.ContentItem)content).Content(Core2.RandomUtil.SequenceToString(quotients, gapIndex, App.Strings.StringTable.SequenceGapText(), App.Strings.StringTable.SequenceSeparator()));
             this.AddOptions(content, level, new int[]{
                 quotients[gapIndex]
             });
@@ -127,7 +121,7 @@ namespace Exercises3
             while (Core2.RandomUtil.ArraysEqual<int>(this.previousSequences[2], quotients));
             this.previousSequences[2] = quotients;
             int gapIndex = Core2.RandomUtil.GetRandom().Next(0, quotients.Length);
-            ((Core.ContentItem)content).Content = Core2.RandomUtil.FormatWithGap(quotients, gapIndex, App.Strings.StringTable.SequenceGapText(), App.Strings.StringTable.SequenceSeparator());
+            ((Core.ContentItem)content).Content(Core2.RandomUtil.SequenceToString(quotients, gapIndex, App.Strings.StringTable.SequenceGapText(), App.Strings.StringTable.SequenceSeparator()));
             this.AddOptions(content, 5, new int[]{
                 quotients[gapIndex]
             });
@@ -139,7 +133,7 @@ namespace Exercises3
         /// </summary>
         private void AddOptions(NumberWords.QuizContent content, int count, params int[] correctNumbers)
         {
-            content.Content.Clear();
+            content.Content().Clear();
             int[] options = new int[count];
             for (int i = 0; i < correctNumbers.Length; i++)
             {
@@ -165,7 +159,7 @@ namespace Exercises3
             {
                 int option = options[k];
                 // An option is correct exactly when it is one of the correct numbers.
-                content.Content.Add(new Core.Answer(option.ToString(), !(Array.IndexOf<int>(correctNumbers, option) == -1)));
+                content.Content().Add(new Core.Answer(option.ToString(), !(Array.IndexOf<int>(correctNumbers, option) == -1)));
             }
         }
     }

@@ -25,43 +25,37 @@ namespace Exercises3
 
       WeightedSelector selector;
 
-      public int Value
+      public int Value()
       {
-         get
-         {
-            return 2;
-         }
+        return 2;
       }
 
-      public int Maximum
+      public int Maximum()
       {
-         get
-         {
-            return 1;
-         }
+        return 1;
       }
 
       public PairComparisonExercise ()
       {
          level = new AdaptiveLevel (
-            Value,
-            Maximum);
+            Value (),
+            Maximum ());
 
          ((Stopwatch<Placement>)this).Model (16);
 
          // Randomly swaps the prompts and which layout means ascending.
          if (RandomUtil.NextBool ())
          {
-            SetHint (GetTimeLimit ());
-            SetExplanation (Parent ());
+            Hint = GetTimeLimit ();
+            Explanation = Parent ();
 
             ascendingLayout = Layout.Wide;
             descendingLayout = Layout.Stacked;
          }
          else
          {
-            SetHint (Parent ());
-            SetExplanation (GetTimeLimit ());
+            Hint = Parent ();
+            Explanation = GetTimeLimit ();
 
             ascendingLayout = Layout.Stacked;
             descendingLayout = Layout.Wide;
@@ -119,8 +113,8 @@ namespace Exercises3
 
          q = new Placement ();
 
-         q.SetPosition (
-            p);
+         q.Position =
+            p;
 
          DifferencePair r, s;
          // Redraws until the two differences differ, so the order is never tied.

@@ -22,43 +22,37 @@ namespace Exercises3
 
       List<string> recent;
 
-      public int Value
+      public int Value()
       {
-         get
-         {
-            return 2;
-         }
+        return 2;
       }
 
-      public int Maximum
+      public int Maximum()
       {
-         get
-         {
-            return 1;
-         }
+        return 1;
       }
 
       public PairSumExercise ()
       {
          level = new AdaptiveLevel (
-            Value,
-            Maximum);
+            Value (),
+            Maximum ());
 
          ((Stopwatch<Placement>)this).Model (16);
 
          // Randomly swaps which prompt goes first and which layout marks an even or odd sum.
          if (RandomUtil.NextBool ())
          {
-            SetHint (SecondPromptText ());
-            SetExplanation (Parent ());
+            Hint = SecondPromptText ();
+            Explanation = Parent ();
 
             evenLayout = Layout.Wide;
             oddLayout = Layout.Stacked;
          }
          else
          {
-            SetHint (Parent ());
-            SetExplanation (SecondPromptText ());
+            Hint = Parent ();
+            Explanation = SecondPromptText ();
 
             evenLayout = Layout.Stacked;
             oddLayout = Layout.Wide;
@@ -150,8 +144,8 @@ namespace Exercises3
                      r));
 
                // The layout encodes the parity of the sum, which is what the player judges.
-               p.SetPosition (
-                  (q + r) % 2 == 0 ? evenLayout : oddLayout);
+               p.Position =
+                  (q + r) % 2 == 0 ? evenLayout : oddLayout;
 
                return p;
 
@@ -190,8 +184,8 @@ namespace Exercises3
                      q,
                      r));
 
-               p.SetPosition (
-                  (q + r) % 2 == 0 ? evenLayout : oddLayout);
+               p.Position =
+                  (q + r) % 2 == 0 ? evenLayout : oddLayout;
 
                return p;
             }

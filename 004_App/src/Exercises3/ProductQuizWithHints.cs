@@ -58,8 +58,8 @@ internal class ProductQuizWithHints : Core2.Question, Core2.ICounter
 		((NumberWords.Stopwatch<NumberWords.Placement>)this).Model(16);
 
 		// The hint and explanation are set once in the constructor.
-		this.SetHint(this.GetIntro());
-		this.SetExplanation(this.GetOutro());
+		this.Hint = this.GetIntro();
+		this.Explanation = this.GetOutro();
 
 		// 提供した問題の内容を記録する
 		this.recent = new Core2.BoundedList<Core2.ProductTriple>(5);
@@ -144,10 +144,10 @@ internal class ProductQuizWithHints : Core2.Question, Core2.ICounter
 		NumberWords.Placement returnValue = new NumberWords.Placement();
 
 		// 問題の提示方式を指定する
-		returnValue.SetPosition(this.Parent());
+		returnValue.Position = this.Parent();
 
 		// 正しい式を提示する場合
-		if (returnValue.Content() == Core2.Layout.Wide)
+		if (returnValue.Position == Core2.Layout.Wide)
 		{
 			// 最近出題したものを除いて作問する
 			Core2.ProductTriple triple;

@@ -24,9 +24,9 @@ namespace Exercises3
 			int index = StrategyFactory.Rng.Next(ProfileStrategy.templates.Count);
 			ProfileStrategy.ProfileTemplate template = ProfileStrategy.templates[index];
 			// Title is never set by the templates below, so it is passed on as null.
-			base.Model(template.Title);
-			base.SetHint(template.Subtitle);
-			base.SetExplanation(template.Caption);
+			base.Owner = template.Title;
+			base.Hint = template.Subtitle;
+			base.Explanation = template.Caption;
 			// Steps are shuffled per drill; the template list and its step objects are shared
 			// between instances.
 			IEnumerable<NumberWords.Placement> enumerable = 
@@ -113,8 +113,8 @@ namespace Exercises3
 		private static NumberWords.Placement CreateStep(string content, Layout layout)
 		{
 			NumberWords.Placement step = new NumberWords.Placement();
-			step.Content = content;
-			step.SetPosition(layout);
+			step.Content(content);
+			step.Position = layout;
 			return step;
 		}
 		private class ProfileTemplate

@@ -24,20 +24,14 @@ namespace Exercises3
 
       WeightedSelector selector;
 
-      public int Value
+      public int Value()
       {
-         get
-         {
-            return 2;
-         }
+        return 2;
       }
 
-      public int Maximum
+      public int Maximum()
       {
-         get
-         {
-            return 0;
-         }
+        return 0;
       }
 
       /// <summary>
@@ -52,8 +46,8 @@ namespace Exercises3
          thirdPattern = p [2];
 
          level = new AdaptiveLevel (
-            Value,
-            Maximum);
+            Value (),
+            Maximum ());
 
          ((Stopwatch<ActionContent>)this).Model (10);
 
@@ -486,7 +480,7 @@ namespace Exercises3
          {
             level.RecordWin ();
 
-            r = base.Value;
+            r = base.Value ();
             StepCount (r + 1);
             return;
          }

@@ -4,6 +4,7 @@ using Game;
 using NumberWords;
 using System;
 using System.Collections.Generic;
+using Choice = Core2.Choice;
 
 namespace Exercises3
 {
@@ -31,7 +32,7 @@ namespace Exercises3
             int? defaultSize = RandomUtil.DefaultSize;
             ((Stopwatch<TweenSettings>)this).Model(defaultSize ?? 20);
             this.Model(3);
-            this.difficulty = new AdaptiveLevel(this.Value, this.Maximum);
+            this.difficulty = new AdaptiveLevel(this.Value(), this.Maximum());
             this.recentQuestions = new List<string>(5);
             this.Model(4f);
             int[] array = new int[]
@@ -57,19 +58,13 @@ namespace Exercises3
             this.isFirst = true;
             this.selector = new WeightedSelector(base.Owner().Count);
         }
-        public int Value
+        public int Value()
         {
-            get
-            {
-                return 2;
-            }
+            return 2;
         }
-        public int Maximum
+        public int Maximum()
         {
-            get
-            {
-                return 1;
-            }
+            return 1;
         }
         public override void Start()
         {
@@ -78,32 +73,32 @@ namespace Exercises3
         public void SetValue(int mode)
         {
             ((Stopwatch<TweenSettings>)this).Model(RandomUtil.RetryWhile<TweenSettings>(new Func<TweenSettings>(this.CreateQuestion), new Func<TweenSettings, bool>(this.IsRecent), 20));
-            this.recentQuestions.Add(((ContentItem)((Stopwatch<TweenSettings>)this).Owner()).Content);
+            this.recentQuestions.Add(((ContentItem)((Stopwatch<TweenSettings>)this).Owner()).Content());
             // Remembered so the next question picks a different delay.
-            this.lastDelay = ((Stopwatch<TweenSettings>)this).Owner().Delay;
+            this.lastDelay = ((Stopwatch<TweenSettings>)this).Owner().Delay();
             if (!this.isFirst)
             {
                 // Scale and Model value depend on the level, but only from the second question on.
                 // The first question always uses scale 0.5.
                 if (mode == 0)
                 {
-                    ((Stopwatch<TweenSettings>)this).Owner().Scale = 10f;
+                    ((Stopwatch<TweenSettings>)this).Owner().Scale(10f);
                     this.Model(4f);
                     return;
                 }
                 if (mode == 1)
                 {
-                    ((Stopwatch<TweenSettings>)this).Owner().Scale = 7f;
+                    ((Stopwatch<TweenSettings>)this).Owner().Scale(7f);
                     this.Model(4f);
                     return;
                 }
-                ((Stopwatch<TweenSettings>)this).Owner().Scale = 6f;
+                ((Stopwatch<TweenSettings>)this).Owner().Scale(6f);
                 this.Model(3f);
                 return;
             }
             else
             {
-                ((Stopwatch<TweenSettings>)this).Owner().Scale = 0.5f;
+                ((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
                 this.isFirst = false;
             }
         }
@@ -116,7 +111,7 @@ namespace Exercises3
             this.StepCount(count + 1);
             if (correct)
             {
-                count = ((CountedActivity<TweenSettings>)this).Value;
+                count = ((CountedActivity<TweenSettings>)this).Value();
                 ((CountedActivity<TweenSettings>)this).Model(count + 1);
                 this.difficulty.RecordWin();
                 return;
@@ -131,12 +126,12 @@ namespace Exercises3
             // one. This needs base.Value of at least 2, or no other value exists.
             do
             {
-                settings.Delay = RandomUtil.GetRandom().Next(0, base.Value);
+                settings.Delay(RandomUtil.GetRandom().Next(0, base.Value));
             }
-            while (settings.Delay == this.lastDelay);
+            while (settings.Delay() == this.lastDelay);
             // The chosen choice index doubles as the answer. Targets maps it to the number.
-            settings.Duration = this.selector.Pick();
-            int target = this.targets[settings.Duration];
+            settings.Duration(this.selector.Pick());
+            int target = this.targets[settings.Duration()];
             if (RandomUtil.NextBool())
             {
                 int addend;
@@ -150,11 +145,11 @@ namespace Exercises3
                 // The missing number appears either as the addend or as the augend.
                 if (RandomUtil.NextBool())
                 {
-                    ((ContentItem)settings).Content = this.FormatSumText(addend, sum);
+                    ((ContentItem)settings).Content(this.FormatSumText(addend, sum));
                 }
                 else
                 {
-                    ((ContentItem)settings).Content = this.FormatProductText(addend, sum);
+                    ((ContentItem)settings).Content(this.FormatProductText(addend, sum));
                 }
             }
             else
@@ -167,7 +162,7 @@ namespace Exercises3
                     difference = minuend - target;
                 }
                 while (difference <= 10 || RandomUtil.HasLowerDigit(minuend, target));
-                ((ContentItem)settings).Content = this.FormatDifferenceText(minuend, difference);
+                ((ContentItem)settings).Content(this.FormatDifferenceText(minuend, difference));
             }
             return settings;
         }
@@ -188,7 +183,7 @@ namespace Exercises3
         }
         private bool IsRecent(TweenSettings question)
         {
-            return this.recentQuestions.Contains(((ContentItem)question).Content);
+            return this.recentQuestions.Contains(((ContentItem)question).Content());
         }
     }
 }

@@ -78,7 +78,7 @@ namespace Exercises3
 			int index = RandomUtil.GetRandom().Next(0, numbers.Length);
 			var theOne = numbers[index];
 
-			insCol.Content(RandomUtil.A(numbers, index, StringTable.lo(), StringTable.Gk()));
+			insCol.Content(RandomUtil.SequenceToString(numbers, index, StringTable.lo(), StringTable.Gk()));
 			
 			// Offers 3 to 5 options from 1 to 10, including theOne.
 			RandomUtil.FillOptions(insCol, 3, 5, theOne, x => RandomUtil.GetRandom().Next(1, 11));
@@ -97,7 +97,7 @@ namespace Exercises3
 			int index = RandomUtil.GetRandom().Next(0, numbers.Length);
 			var theOne = numbers[index];
 
-			insCol.Content(RandomUtil.A(numbers, index, StringTable.lo(), StringTable.Gk()));		
+			insCol.Content(RandomUtil.SequenceToString(numbers, index, StringTable.lo(), StringTable.Gk()));		
  			
 			RandomUtil.FillOptions(insCol, 3, 5, theOne, x => RandomUtil.GetRandom().Next(1, 11));
 			return insCol;
@@ -120,7 +120,7 @@ namespace Exercises3
 					
 			int index = RandomUtil.GetRandom().Next(0, numbers.Length);
 			var theOne = numbers[index];
- 			insCol.Content(RandomUtil.A(numbers, index, StringTable.lo(), StringTable.Gk()));
+ 			insCol.Content(RandomUtil.SequenceToString(numbers, index, StringTable.lo(), StringTable.Gk()));
 
 			RandomUtil.FillOptions(insCol, 4, 5, theOne, x => RandomUtil.GetRandom().Next(1, 11));
 			return insCol;

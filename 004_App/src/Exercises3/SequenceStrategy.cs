@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Core2;
 using Core;
+using Choice = Core2.Choice;
 
 namespace Exercises3
 {
@@ -52,7 +53,10 @@ namespace Exercises3
 			// exist.
 			int index = StrategyFactory.Rng.Next(SequenceStrategy.templates.Count);
 			SequenceStrategy.SequenceTemplate template = SequenceStrategy.templates[index];
-			base.Model(template.Slots);
+			foreach (Choice slot in template.Slots)
+			{
+				base.Owner().Add(slot);
+			}
 			base.Model(template.Priority);
 			base.Model(template.Scale);
 			foreach (NumberWords.TweenSettings current in template.Actions.OrderBy((NumberWords.TweenSettings p) => StrategyFactory.Rng.NextDouble()))
@@ -77,86 +81,16 @@ namespace Exercises3
 				},
 				Actions = new List<NumberWords.TweenSettings>
 				{
-					new NumberWords.TweenSettings
-					{
-						Content = App.Strings.StringTable.Text1433(),
-						Duration = 1,
-						Delay = 0,
-						Scale = 0.5f,
-						Ease = Pose.Sitting
-					},
-					new NumberWords.TweenSettings
-					{
-						Content = App.Strings.StringTable.Text1492(),
-						Duration = 0,
-						Delay = 1,
-						Scale = 3f,
-						Ease = Pose.Crouching
-					},
-					new NumberWords.TweenSettings
-					{
-						Content = App.Strings.StringTable.Text005(),
-						Duration = 1,
-						Delay = 1,
-						Scale = 3f,
-						Ease = Pose.Lying
-					},
-					new NumberWords.TweenSettings
-					{
-						Content = App.Strings.StringTable.Text427(),
-						Duration = 1,
-						Delay = 2,
-						Scale = 3f,
-						Ease = Pose.Sitting
-					},
-					new NumberWords.TweenSettings
-					{
-						Content = App.Strings.StringTable.Text1435(),
-						Duration = 1,
-						Delay = 0,
-						Scale = 3f,
-						Ease = Pose.Lying
-					},
-					new NumberWords.TweenSettings
-					{
-						Content = App.Strings.StringTable.Text1493(),
-						Duration = 0,
-						Delay = 2,
-						Scale = 3f,
-						Ease = Pose.Crouching
-					},
-					new NumberWords.TweenSettings
-					{
-						Content = App.Strings.StringTable.Text1494(),
-						Duration = 0,
-						Delay = 1,
-						Scale = 3f,
-						Ease = Pose.Lying
-					},
-					new NumberWords.TweenSettings
-					{
-						Content = App.Strings.StringTable.Text003(),
-						Duration = 1,
-						Delay = 2,
-						Scale = 3f,
-						Ease = Pose.Sitting
-					},
-					new NumberWords.TweenSettings
-					{
-						Content = App.Strings.StringTable.Text1495(),
-						Duration = 0,
-						Delay = 1,
-						Scale = 3f,
-						Ease = Pose.Crouching
-					},
-					new NumberWords.TweenSettings
-					{
-						Content = App.Strings.StringTable.Text1439(),
-						Duration = 1,
-						Delay = 0,
-						Scale = 3f,
-						Ease = Pose.Lying
-					}
+					SequenceStrategy.CreateAction(App.Strings.StringTable.Text1433(), 1, 0, 0.5f, Pose.Sitting),
+					SequenceStrategy.CreateAction(App.Strings.StringTable.Text1492(), 0, 1, 3f, Pose.Crouching),
+					SequenceStrategy.CreateAction(App.Strings.StringTable.Text005(), 1, 1, 3f, Pose.Lying),
+					SequenceStrategy.CreateAction(App.Strings.StringTable.Text427(), 1, 2, 3f, Pose.Sitting),
+					SequenceStrategy.CreateAction(App.Strings.StringTable.Text1435(), 1, 0, 3f, Pose.Lying),
+					SequenceStrategy.CreateAction(App.Strings.StringTable.Text1493(), 0, 2, 3f, Pose.Crouching),
+					SequenceStrategy.CreateAction(App.Strings.StringTable.Text1494(), 0, 1, 3f, Pose.Lying),
+					SequenceStrategy.CreateAction(App.Strings.StringTable.Text003(), 1, 2, 3f, Pose.Sitting),
+					SequenceStrategy.CreateAction(App.Strings.StringTable.Text1495(), 0, 1, 3f, Pose.Crouching),
+					SequenceStrategy.CreateAction(App.Strings.StringTable.Text1439(), 1, 0, 3f, Pose.Lying)
 				},
 				Priority = 3,
 				Scale = 2f
@@ -169,9 +103,19 @@ namespace Exercises3
 		private static Choice CreateSlot(string text, int index)
 		{
 			Choice choice = new Choice();
-			choice.SetText(text);
-			choice.SetIndex(index);
+			choice.Text = text;
+			choice.Index = index;
 			return choice;
+		}
+		private static NumberWords.TweenSettings CreateAction(string content, int duration, int delay, float scale, Pose ease)
+		{
+			NumberWords.TweenSettings action = new NumberWords.TweenSettings();
+			((ContentItem)action).Content(content);
+			action.Duration(duration);
+			action.Delay(delay);
+			action.Scale(scale);
+			action.Ease(ease);
+			return action;
 		}
 		private class SequenceTemplate
 		{

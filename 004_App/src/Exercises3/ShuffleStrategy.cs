@@ -91,12 +91,12 @@ namespace Exercises3
 		private void ShuffleAnswers()
 		{
 			int num = 0;
-			for (int i = 0; i < ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers.Count; i++)
+			for (int i = 0; i < ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content().Count; i++)
 			{
-				num = StrategyFactory.Rng.Next(((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers.Count);
-				Core.Answer value = ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers[i];
-				((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers[i] = ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers[num];
-				((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Answers[num] = value;
+				num = StrategyFactory.Rng.Next(((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content().Count);
+				Core.Answer value = ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content()[i];
+				((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content()[i] = ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content()[num];
+				((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content()[num] = value;
 			}
 		}
 		/// <summary>
@@ -107,277 +107,94 @@ namespace Exercises3
 		{
 			List<NumberWords.QuizContent> list = new List<NumberWords.QuizContent>();
 			
-			list.Add(new NumberWords.QuizContent
-			{
-				Content = App.Strings.StringTable.Text1441(),
-				Answers = new List<Core.Answer>
+			list.Add(ShuffleStrategy.CreateQuestion(App.Strings.StringTable.Text1441(),
+				new List<Core.Answer>
 				{
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1442(),
-						IsCorrect = true
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1443(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1390(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1444(),
-						IsCorrect = false
-					}
-				}
-			});
-			list.Add(new NumberWords.QuizContent
-			{
-				Content = App.Strings.StringTable.Text1445(),
-				Answers = new List<Core.Answer>
+					new Core.Answer(App.Strings.StringTable.Text1442(), true),
+					new Core.Answer(App.Strings.StringTable.Text1443(), false),
+					new Core.Answer(App.Strings.StringTable.Text1390(), false),
+					new Core.Answer(App.Strings.StringTable.Text1444(), false)
+				}));
+			list.Add(ShuffleStrategy.CreateQuestion(App.Strings.StringTable.Text1445(),
+				new List<Core.Answer>
 				{
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1446(),
-						IsCorrect = true
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1447(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1448(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1449(),
-						IsCorrect = false
-					}
-				}
-			});
-			list.Add(new NumberWords.QuizContent
-			{
-				Content = App.Strings.StringTable.Text1450(),
-				Answers = new List<Core.Answer>
+					new Core.Answer(App.Strings.StringTable.Text1446(), true),
+					new Core.Answer(App.Strings.StringTable.Text1447(), false),
+					new Core.Answer(App.Strings.StringTable.Text1448(), false),
+					new Core.Answer(App.Strings.StringTable.Text1449(), false)
+				}));
+			list.Add(ShuffleStrategy.CreateQuestion(App.Strings.StringTable.Text1450(),
+				new List<Core.Answer>
 				{
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1451(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1452(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1453(),
-						IsCorrect = true
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1454(),
-						IsCorrect = false
-					}
-				}
-			});
-			list.Add(new NumberWords.QuizContent
-			{
-				Content = App.Strings.StringTable.Text1455(),
-				Answers = new List<Core.Answer>
+					new Core.Answer(App.Strings.StringTable.Text1451(), false),
+					new Core.Answer(App.Strings.StringTable.Text1452(), false),
+					new Core.Answer(App.Strings.StringTable.Text1453(), true),
+					new Core.Answer(App.Strings.StringTable.Text1454(), false)
+				}));
+			list.Add(ShuffleStrategy.CreateQuestion(App.Strings.StringTable.Text1455(),
+				new List<Core.Answer>
 				{
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1456(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1457(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1458(),
-						IsCorrect = true
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1459(),
-						IsCorrect = false
-					}
-				}
-			});
-			list.Add(new NumberWords.QuizContent
-			{
-				Content = App.Strings.StringTable.Text1460(),
-				Answers = new List<Core.Answer>
+					new Core.Answer(App.Strings.StringTable.Text1456(), false),
+					new Core.Answer(App.Strings.StringTable.Text1457(), false),
+					new Core.Answer(App.Strings.StringTable.Text1458(), true),
+					new Core.Answer(App.Strings.StringTable.Text1459(), false)
+				}));
+			list.Add(ShuffleStrategy.CreateQuestion(App.Strings.StringTable.Text1460(),
+				new List<Core.Answer>
 				{
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1461(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1462(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1463(),
-						IsCorrect = true
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1464(),
-						IsCorrect = false
-					}
-				}
-			});
-			list.Add(new NumberWords.QuizContent
-			{
-				Content = App.Strings.StringTable.Text1465(),
-				Answers = new List<Core.Answer>
+					new Core.Answer(App.Strings.StringTable.Text1461(), false),
+					new Core.Answer(App.Strings.StringTable.Text1462(), false),
+					new Core.Answer(App.Strings.StringTable.Text1463(), true),
+					new Core.Answer(App.Strings.StringTable.Text1464(), false)
+				}));
+			list.Add(ShuffleStrategy.CreateQuestion(App.Strings.StringTable.Text1465(),
+				new List<Core.Answer>
 				{
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1466(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1467(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1468(),
-						IsCorrect = true
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1469(),
-						IsCorrect = false
-					}
-				}
-			});
-			list.Add(new NumberWords.QuizContent
-			{
-				Content = App.Strings.StringTable.Text1470(),
-				Answers = new List<Core.Answer>
+					new Core.Answer(App.Strings.StringTable.Text1466(), false),
+					new Core.Answer(App.Strings.StringTable.Text1467(), false),
+					new Core.Answer(App.Strings.StringTable.Text1468(), true),
+					new Core.Answer(App.Strings.StringTable.Text1469(), false)
+				}));
+			list.Add(ShuffleStrategy.CreateQuestion(App.Strings.StringTable.Text1470(),
+				new List<Core.Answer>
 				{
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1471(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1472(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1473(),
-						IsCorrect = true
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1474(),
-						IsCorrect = false
-					}
-				}
-			});
-			list.Add(new NumberWords.QuizContent
-			{
-				Content = App.Strings.StringTable.Text1475(),
-				Answers = new List<Core.Answer>
+					new Core.Answer(App.Strings.StringTable.Text1471(), false),
+					new Core.Answer(App.Strings.StringTable.Text1472(), false),
+					new Core.Answer(App.Strings.StringTable.Text1473(), true),
+					new Core.Answer(App.Strings.StringTable.Text1474(), false)
+				}));
+			list.Add(ShuffleStrategy.CreateQuestion(App.Strings.StringTable.Text1475(),
+				new List<Core.Answer>
 				{
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1476(),
-						IsCorrect = true
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1477(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1478(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1479(),
-						IsCorrect = false
-					}
-				}
-			});
-			list.Add(new NumberWords.QuizContent
-			{
-				Content = App.Strings.StringTable.Text1480(),
-				Answers = new List<Core.Answer>
+					new Core.Answer(App.Strings.StringTable.Text1476(), true),
+					new Core.Answer(App.Strings.StringTable.Text1477(), false),
+					new Core.Answer(App.Strings.StringTable.Text1478(), false),
+					new Core.Answer(App.Strings.StringTable.Text1479(), false)
+				}));
+			list.Add(ShuffleStrategy.CreateQuestion(App.Strings.StringTable.Text1480(),
+				new List<Core.Answer>
 				{
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1481(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1482(),
-						IsCorrect = true
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1483(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1484(),
-						IsCorrect = false
-					}
-				}
-			});
-			list.Add(new NumberWords.QuizContent
-			{
-				Content = App.Strings.StringTable.Text1485(),
-				Answers = new List<Core.Answer>
+					new Core.Answer(App.Strings.StringTable.Text1481(), false),
+					new Core.Answer(App.Strings.StringTable.Text1482(), true),
+					new Core.Answer(App.Strings.StringTable.Text1483(), false),
+					new Core.Answer(App.Strings.StringTable.Text1484(), false)
+				}));
+			list.Add(ShuffleStrategy.CreateQuestion(App.Strings.StringTable.Text1485(),
+				new List<Core.Answer>
 				{
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1486(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1487(),
-						IsCorrect = true
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1488(),
-						IsCorrect = false
-					},
-					new Core.Answer
-					{
-						Text = App.Strings.StringTable.Text1489(),
-						IsCorrect = false
-					}
-				}
-			});
+					new Core.Answer(App.Strings.StringTable.Text1486(), false),
+					new Core.Answer(App.Strings.StringTable.Text1487(), true),
+					new Core.Answer(App.Strings.StringTable.Text1488(), false),
+					new Core.Answer(App.Strings.StringTable.Text1489(), false)
+				}));
 			ShuffleStrategy.questions = list;
+		}
+		private static NumberWords.QuizContent CreateQuestion(string content, IList<Core.Answer> answers)
+		{
+			NumberWords.QuizContent question = new NumberWords.QuizContent();
+			((Core.ContentItem)question).Content(content);
+			question.Answers(answers);
+			return question;
 		}
 	}
 }

@@ -16,20 +16,14 @@ namespace Exercises3
 
       AdaptiveLevel level;
 
-      public int Value
+      public int Value()
       {
-         get
-         {
-            return 2;
-         }
+        return 2;
       }
 
-      public int Maximum
+      public int Maximum()
       {
-         get
-         {
-            return 1;
-         }
+        return 1;
       }
 
       BoundedList<string> recent;
@@ -39,8 +33,8 @@ namespace Exercises3
          var val = RandomUtil.DefaultSize;
          ((Stopwatch<QuizContent>)this).Model (val ?? 20);
          level = new AdaptiveLevel (
-            Value,
-            Maximum);
+            Value (),
+            Maximum ());
          recent = new BoundedList<string> (5);
       }
 
@@ -87,7 +81,7 @@ namespace Exercises3
 
          if (p)
          {
-            q = base.Value;
+            q = base.Value ();
             Model (q + 1);
 
             level.RecordWin ();

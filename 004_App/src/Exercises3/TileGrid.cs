@@ -8,6 +8,7 @@ namespace Exercises3
     using Core2;
     using Game;
     using NumberWords;
+    using Choice = Core.Choice;
 
     /// <summary>
     /// Choice grid in which the player picks the digit sitting in the units place (Primary) or the

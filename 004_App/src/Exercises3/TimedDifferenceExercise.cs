@@ -183,7 +183,7 @@ namespace Exercises3
 
          if (p)
          {
-            q = ((CountedActivity<TweenSettings>)this).Value;
+            q = ((CountedActivity<TweenSettings>)this).Value ();
             ((CountedActivity<TweenSettings>)this).Model (q + 1);
 
             level.RecordWin ();

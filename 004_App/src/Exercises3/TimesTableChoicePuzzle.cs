@@ -28,23 +28,17 @@ namespace Exercises3
         public TimesTableChoicePuzzle()
         {
             ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model(10);
-            this.difficulty = new Core2.AdaptiveLevel(this.Value, this.Maximum);
+            this.difficulty = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
             this.recentQuestions = new Core2.BoundedList<string>(5);
         }
-        public int Value
+        public int Value()
         {
-            get
-            {
-                return 2;
-            }
+            return 2;
         }
-        public int Maximum
+        public int Maximum()
         {
-            get
-            {
-                // Maximum is 0 here, while the other times-table quizzes use 1.
-                return 0;
-            }
+            // Maximum is 0 here, while the other times-table quizzes use 1.
+            return 0;
         }
         public override void Start()
         {
@@ -74,7 +68,7 @@ namespace Exercises3
                         new Func<NumberWords.QuizContent, bool>(this.IsRecent),
                         20
                     ));
-            this.recentQuestions.Add(((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content);
+            this.recentQuestions.Add(((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content());
         }
         /// <summary>
         /// Correct and half-correct answers both raise the difficulty. Only a correct answer
@@ -93,7 +87,7 @@ namespace Exercises3
             }
             if (halfCorrect)
             {
-                count = base.Value;
+                count = base.Value();
                 this.StepCount(count + 1);
                 this.difficulty.RecordWin();
                 return;
@@ -135,21 +129,21 @@ namespace Exercises3
         {
             if (Core2.RandomUtil.NextBool())
             {
-                ((Core.ContentItem)content).Content = this.FormatProductText(factor, multiplier);
+                ((Core.ContentItem)content).Content(this.FormatProductText(factor, multiplier));
                 int[] products = TimesTableChoicePuzzle.ProductOptions(factor, multiplier);
                 for (int i = 0; i < products.Length; i++)
                 {
                     int option = products[i];
-                    content.Content.Add(new Core.Answer(option.ToString(), option == product));
+                    content.Content().Add(new Core.Answer(option.ToString(), option == product));
                 }
                 return;
             }
-            ((Core.ContentItem)content).Content = this.FormatQuotientText(product, factor);
+            ((Core.ContentItem)content).Content(this.FormatQuotientText(product, factor));
             int[] quotients = this.QuotientOptions(product, factor);
             for (int j = 0; j < quotients.Length; j++)
             {
                 int option = quotients[j];
-                content.Content.Add(new Core.Answer(option.ToString(), option == multiplier));
+                content.Content().Add(new Core.Answer(option.ToString(), option == multiplier));
             }
         }
         [Core2.MethodMarker]
@@ -226,7 +220,7 @@ namespace Exercises3
         }
         private bool IsRecent(NumberWords.QuizContent question)
         {
-            return this.recentQuestions.Contains(((Core.ContentItem)question).Content);
+            return this.recentQuestions.Contains(((Core.ContentItem)question).Content());
         }
     }
 }

@@ -38,7 +38,7 @@ namespace Exercises3
             Pattern[] actions = ActionPicker.Model(2);
             this.trueAction = actions[0];
             this.falseAction = actions[1];
-            this.difficulty = new AdaptiveLevel(this.Value, this.Maximum);
+            this.difficulty = new AdaptiveLevel(this.Value(), this.Maximum());
             // The selector picks between 2 outcomes. Outcome 0 forces a correct statement.
             this.selector = new WeightedSelector(2);
             int? defaultSize = RandomUtil.DefaultSize;
@@ -50,19 +50,13 @@ namespace Exercises3
             base.Owner().Add(new ActionItem(this.FormatHintText(), this.falseAction));
             this.recentQuestions = new BoundedList<string>(5);
         }
-        public int Value
+        public int Value()
         {
-            get
-            {
-                return 2;
-            }
+            return 2;
         }
-        public int Maximum
+        public int Maximum()
         {
-            get
-            {
-                return 1;
-            }
+            return 1;
         }
         public override void Start()
         {
@@ -88,7 +82,7 @@ namespace Exercises3
             }
             ((Stopwatch<ActionContent>)this).Model(RandomUtil.RetryWhile<ActionContent>(create, new Func<ActionContent, bool>(this.IsRecent), 20));
             // The shown statement is remembered so the next few questions avoid it.
-            this.recentQuestions.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content);
+            this.recentQuestions.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
         }
         /// <summary>
         /// A half-correct answer still counts as a win for difficulty, but it only advances the
@@ -108,7 +102,7 @@ namespace Exercises3
             if (halfCorrect)
             {
                 this.difficulty.RecordWin();
-                count = base.Value;
+                count = base.Value();
                 this.StepCount(count + 1);
                 return;
             }
@@ -155,11 +149,11 @@ namespace Exercises3
                 // Selector outcome 0 always shows the correct result.
                 if (this.selector.Pick() == 0)
                 {
-                    ((ContentItem)content).Content = this.FormatProductText(factor, multiplier, product);
+                    ((ContentItem)content).Content(this.FormatProductText(factor, multiplier, product));
                     content.Action(this.trueAction);
                     return;
                 }
-                ((ContentItem)content).Content = this.FormatProductText(factor, multiplier, shownProduct);
+                ((ContentItem)content).Content(this.FormatProductText(factor, multiplier, shownProduct));
                 // The action is decided by comparing values, so a random pick that happens to be
                 // correct is still marked true.
                 content.Action((shownProduct == product) ? this.trueAction : this.falseAction);
@@ -173,11 +167,11 @@ namespace Exercises3
                 int shownQuotient = this.QuotientOptions(product, factor)[0];
                 if (this.selector.Pick() == 0)
                 {
-                    ((ContentItem)content).Content = this.FormatQuotientText(product, factor, multiplier);
+                    ((ContentItem)content).Content(this.FormatQuotientText(product, factor, multiplier));
                     content.Action(this.trueAction);
                     return;
                 }
-                ((ContentItem)content).Content = this.FormatQuotientText(product, factor, shownQuotient);
+                ((ContentItem)content).Content(this.FormatQuotientText(product, factor, shownQuotient));
                 // As with products, a shown quotient that matches the multiplier is treated as
                 // true.
                 content.Action((shownQuotient == multiplier) ? this.trueAction : this.falseAction);
@@ -268,7 +262,7 @@ namespace Exercises3
         private bool IsRecent(ActionContent question)
         {
             // Unlike TimesTablePuzzle, this check compares text with the default comparer.
-            return this.recentQuestions.Contains(((ContentItem)question).Content);
+            return this.recentQuestions.Contains(((ContentItem)question).Content());
         }
     }
 }

@@ -33,23 +33,17 @@ namespace Exercises3
             ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model(10);
             // The level starts at Value (2) and Maximum is 1. GetLevel decides which of the three
             // generators SetValue uses.
-            this.difficulty = new Core2.AdaptiveLevel(this.Value, this.Maximum);
+            this.difficulty = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
             // Only the last five question texts are remembered for the repeat check.
             this.recentQuestions = new Core2.BoundedList<string>(5);
         }
-        public int Value
+        public int Value()
         {
-            get
-            {
-                return 2;
-            }
+            return 2;
         }
-        public int Maximum
+        public int Maximum()
         {
-            get
-            {
-                return 1;
-            }
+            return 1;
         }
         public override void Start()
         {
@@ -83,7 +77,7 @@ namespace Exercises3
                         20
                     ));
             // The chosen question text is recorded so the next few questions can avoid it.
-            this.recentQuestions.Add(((Core.ContentItem)base.Owner()).Content);
+            this.recentQuestions.Add(((Core.ContentItem)base.Owner()).Content());
         }
         public override void SetRotation(bool correct)
         {
@@ -93,7 +87,7 @@ namespace Exercises3
             this.StepCount(count + 1);
             if (correct)
             {
-                count = base.Value;
+                count = base.Value();
                 this.Model(count + 1);
                 this.difficulty.RecordWin();
                 return;
@@ -158,12 +152,12 @@ namespace Exercises3
             }
             int quotient = Core2.RandomUtil.GetRandom().Next(1, 11);
             int dividend = divisor * quotient;
-            ((Core.ContentItem)content).Content = this.FormatQuotientText(dividend, divisor);
+            ((Core.ContentItem)content).Content(this.FormatQuotientText(dividend, divisor));
             int[] options = this.QuotientOptions(dividend, divisor, optionCount);
             for (int i = 0; i < options.Length; i++)
             {
                 int option = options[i];
-                content.Content.Add(new Core.Answer(option.ToString(), option == quotient));
+                content.Content().Add(new Core.Answer(option.ToString(), option == quotient));
             }
             return content;
         }
@@ -180,12 +174,12 @@ namespace Exercises3
             int multiplier = Core2.RandomUtil.GetRandom().Next(1, 11);
             int product = factor * multiplier;
             NumberWords.QuizContent content = new NumberWords.QuizContent();
-            ((Core.ContentItem)content).Content = this.FormatProductText(factor, multiplier);
+            ((Core.ContentItem)content).Content(this.FormatProductText(factor, multiplier));
             int[] options = TimesTablePuzzle.ProductOptions(factor, multiplier, optionCount);
             for (int i = 0; i < options.Length; i++)
             {
                 int option = options[i];
-                content.Content.Add(new Core.Answer(option.ToString(), option == product));
+                content.Content().Add(new Core.Answer(option.ToString(), option == product));
             }
             return content;
         }
@@ -262,7 +256,7 @@ namespace Exercises3
         private bool IsRecent(NumberWords.QuizContent question)
         {
             // Question texts are compared ignoring case.
-            return this.recentQuestions.Contains(((Core.ContentItem)question).Content, StringComparer.OrdinalIgnoreCase);
+            return this.recentQuestions.Contains(((Core.ContentItem)question).Content(), StringComparer.OrdinalIgnoreCase);
         }
     }
 }

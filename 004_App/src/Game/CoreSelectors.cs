@@ -24,24 +24,24 @@ namespace Game
         /// Value returns the maximum and Maximum returns the minimum. Both have the same crossed
         /// pairing in every selector here and in the rotators.
         /// </summary>
-        public new int Value
+        public new int Value()
         {
-            get { return maximum; }
+            return maximum;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return minimum; }
+            return minimum;
         }
 
-        public Phase Descriptor
+        public Phase Descriptor()
         {
-            get { return Phase.Active; }
+            return Phase.Active;
         }
 
-        public INode Parent
+        public INode Parent()
         {
-            get { return parent; }
+            return parent;
         }
 
         public void SetParent(INode parent)
@@ -49,30 +49,30 @@ namespace Game
             this.parent = parent;
         }
 
-        public string Caption
+        public string Caption()
         {
-            get { return category; }
+            return category;
         }
 
-        public string Label
+        public string Label()
         {
-            get { return leafName; }
+            return leafName;
         }
 
-        public virtual string Title
+        public virtual string Title()
         {
-            get { return category; }
+            return category;
         }
 
-        string INode.Duration
+        string INode.Duration()
         {
             // Path key made from category and leaf name joined by a dot.
-            get { return category + '.' + leafName; }
+            return category + '.' + leafName;
         }
 
-        INode[] INode.Count
+        INode[] INode.Count()
         {
-            get { return EmptyArrayCache<INode>.Items; }
+            return EmptyArrayCache<INode>.Items;
         }
 
         public CoreBalloonSelector()
@@ -92,18 +92,18 @@ namespace Game
         {
             CoreBalloonSelector copy = (CoreBalloonSelector)base.Clone();
             // The parent is copied explicitly so the clone stays linked in the tree.
-            copy.SetParent(Parent);
+            copy.SetParent(Parent());
             return copy;
         }
 
         public override void SetRotation(bool advance)
         {
-            int steps = Limit;
+            int steps = Limit();
             StepCount(steps + 1);
 
             if (advance)
             {
-                steps = base.Value;
+                steps = base.Value();
                 Model(steps + 1);
 
                 // Wins and losses only change difficulty when a range exists.
@@ -132,24 +132,24 @@ namespace Game
 
         public abstract void SetValue(int value);
 
-        public new int Value
+        public new int Value()
         {
-            get { return maximum; }
+            return maximum;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return minimum; }
+            return minimum;
         }
 
-        public Phase Descriptor
+        public Phase Descriptor()
         {
-            get { return Phase.Exited; }
+            return Phase.Exited;
         }
 
-        public INode Parent
+        public INode Parent()
         {
-            get { return parent; }
+            return parent;
         }
 
         public void SetParent(INode parent)
@@ -157,29 +157,29 @@ namespace Game
             this.parent = parent;
         }
 
-        public string Caption
+        public string Caption()
         {
-            get { return category; }
+            return category;
         }
 
-        public string Label
+        public string Label()
         {
-            get { return leafName; }
+            return leafName;
         }
 
-        public virtual string Title
+        public virtual string Title()
         {
-            get { return category; }
+            return category;
         }
 
-        string INode.Duration
+        string INode.Duration()
         {
-            get { return category + '.' + leafName; }
+            return category + '.' + leafName;
         }
 
-        INode[] INode.Count
+        INode[] INode.Count()
         {
-            get { return EmptyArrayCache<INode>.Items; }
+            return EmptyArrayCache<INode>.Items;
         }
 
         public CoreBasketSelector()
@@ -198,18 +198,18 @@ namespace Game
         public override ITimedItem Clone()
         {
             CoreBasketSelector copy = (CoreBasketSelector)base.Clone();
-            copy.SetParent(Parent);
+            copy.SetParent(Parent());
             return copy;
         }
 
         public override void SetRotation(bool advance)
         {
-            int steps = Limit;
+            int steps = Limit();
             StepCount(steps + 1);
 
             if (advance)
             {
-                steps = base.Value;
+                steps = base.Value();
                 ((CountedActivity<ChoiceAnswer>)this).Model(steps + 1);
 
                 if (range != null)
@@ -239,24 +239,24 @@ namespace Game
 
         public abstract void SetValue(int value);
 
-        public new int Value
+        public new int Value()
         {
-            get { return maximum; }
+            return maximum;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return minimum; }
+            return minimum;
         }
 
-        public Phase Descriptor
+        public Phase Descriptor()
         {
-            get { return Phase.Completed; }
+            return Phase.Completed;
         }
 
-        public INode Parent
+        public INode Parent()
         {
-            get { return parent; }
+            return parent;
         }
 
         public void SetParent(INode parent)
@@ -264,29 +264,29 @@ namespace Game
             this.parent = parent;
         }
 
-        public string Caption
+        public string Caption()
         {
-            get { return category; }
+            return category;
         }
 
-        public string Label
+        public string Label()
         {
-            get { return leafName; }
+            return leafName;
         }
 
-        public virtual string Title
+        public virtual string Title()
         {
-            get { return category; }
+            return category;
         }
 
-        string INode.Duration
+        string INode.Duration()
         {
-            get { return category + '.' + leafName; }
+            return category + '.' + leafName;
         }
 
-        INode[] INode.Count
+        INode[] INode.Count()
         {
-            get { return EmptyArrayCache<INode>.Items; }
+            return EmptyArrayCache<INode>.Items;
         }
 
         public CoreNestedSelector()
@@ -304,7 +304,7 @@ namespace Game
         public override ITimedItem Clone()
         {
             CoreNestedSelector copy = (CoreNestedSelector)base.Clone();
-            copy.SetParent(Parent);
+            copy.SetParent(Parent());
             return copy;
         }
 
@@ -314,18 +314,18 @@ namespace Game
         /// </summary>
         public override void SetFlip(bool first, bool second)
         {
-            int steps = Limit;
+            int steps = Limit();
             ((Stopwatch<ActionContent>)this).StepCount(steps + 1);
 
             if (first)
             {
-                steps = ((TimedActivity<ActionContent>)this).Owner;
+                steps = ((TimedActivity<ActionContent>)this).Owner();
                 ((TimedActivity<ActionContent>)this).Model(steps + 1);
             }
 
             if (second)
             {
-                steps = base.Value;
+                steps = base.Value();
                 StepCount(steps + 1);
             }
 
@@ -356,24 +356,24 @@ namespace Game
 
         public abstract void SetValue(int value);
 
-        public new int Value
+        public new int Value()
         {
-            get { return maximum; }
+            return maximum;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return minimum; }
+            return minimum;
         }
 
-        public Phase Descriptor
+        public Phase Descriptor()
         {
-            get { return Phase.Paused; }
+            return Phase.Paused;
         }
 
-        public INode Parent
+        public INode Parent()
         {
-            get { return parent; }
+            return parent;
         }
 
         public void SetParent(INode parent)
@@ -381,29 +381,29 @@ namespace Game
             this.parent = parent;
         }
 
-        public string Caption
+        public string Caption()
         {
-            get { return category; }
+            return category;
         }
 
-        public string Label
+        public string Label()
         {
-            get { return leafName; }
+            return leafName;
         }
 
-        public virtual string Title
+        public virtual string Title()
         {
-            get { return category; }
+            return category;
         }
 
-        string INode.Duration
+        string INode.Duration()
         {
-            get { return category + '.' + leafName; }
+            return category + '.' + leafName;
         }
 
-        INode[] INode.Count
+        INode[] INode.Count()
         {
-            get { return EmptyArrayCache<INode>.Items; }
+            return EmptyArrayCache<INode>.Items;
         }
 
         public CoreGridSelector()
@@ -421,24 +421,24 @@ namespace Game
         public override ITimedItem Clone()
         {
             CoreGridSelector copy = (CoreGridSelector)base.Clone();
-            copy.SetParent(Parent);
+            copy.SetParent(Parent());
             return copy;
         }
 
         public override void SetFlip(bool first, bool second)
         {
-            int steps = Limit;
+            int steps = Limit();
             ((Stopwatch<QuizContent>)this).StepCount(steps + 1);
 
             if (first)
             {
-                steps = Owner;
+                steps = Owner();
                 Model(steps + 1);
             }
 
             if (second)
             {
-                steps = base.Value;
+                steps = base.Value();
                 StepCount(steps + 1);
             }
 

@@ -19,7 +19,7 @@ namespace Game
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected new void Model(int value)
+        protected internal new void Model(int value)
         {
             count = value;
         }

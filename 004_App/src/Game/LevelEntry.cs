@@ -33,7 +33,7 @@ namespace Game
 
         public string Title()
         {
-            return template.GetDescription();
+            return template.Description;
         }
 
         public ISet<ResourceKey> GetEntries()
@@ -56,7 +56,7 @@ namespace Game
             this.template = template;
             subtitle = StringTable.DefaultSubtitle();
             entries = new HashSet<ResourceKey>();
-            foreach (Phase phase in template.GetItems())
+            foreach (Phase phase in template.Items)
             {
                 entries.Add(new ResourceKey(this, phase));
             }
@@ -82,7 +82,7 @@ namespace Game
 
         public override string ToString()
         {
-            return template.GetName();
+            return template.Name;
         }
 
         public TexturedSprite Descriptor()

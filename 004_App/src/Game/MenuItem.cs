@@ -6,6 +6,7 @@ using Microsoft.Xna.Framework;
 using NumberWords;
 using Puzzles;
 using System;
+using Grade = NumberWords.Grade;
 
 namespace Game
 {
@@ -95,7 +96,7 @@ namespace Game
             }
             else if (node == null)
             {
-                item = new GroupMenuItem(ItemRegistry.Instance().GetCatalog());
+                item = new GroupMenuItem(ItemRegistry.GetGroups());
             }
             else
             {

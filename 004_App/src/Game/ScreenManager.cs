@@ -13,6 +13,7 @@ using Microsoft.Xna.Framework.Graphics;
 using NumberWords;
 using Puzzles;
 using SharpDX.DirectWrite;
+using ModeSelectScreen = NumberWords.ModeSelectScreen;
 
 namespace Game
 {
@@ -30,7 +31,7 @@ namespace Game
         {
             TransitionScreen screen = null;
             IGameDescriptor copy = descriptor.Copy();
-            switch (descriptor.Phase)
+            switch (descriptor.Phase())
             {
                 case Phase.Active:
                     screen = new RaceScreen(copy);
@@ -51,7 +52,7 @@ namespace Game
                     screen = new GameScreen3(copy);
                     break;
                 default:
-                    throw new LookupException(descriptor.Phase);
+                    throw new LookupException(descriptor.Phase());
             }
 
             return screen;
@@ -191,7 +192,7 @@ namespace Game
 
         private static TextStyle CreateHeaderStyle()
         {
-            TextStyle style = TextStyle.Default;
+            TextStyle style = TextStyle.Default();
             style.FontFamily = StringTable.CaptionFontFamily();
             style.Locale = StringTable.CaptionLocale();
             style.FontSize = 25;
@@ -365,7 +366,7 @@ namespace Game
                 {
                     if (!otherScreenHasFocus)
                     {
-                        if (!screen.Services)
+                        if (!screen.Services())
                         {
                             screen.Update(gameTime);
                         }
@@ -408,7 +409,7 @@ namespace Game
             this.screensToDraw.Clear();
             // Draws the topmost non-closing screen first, then all closing screens over it, so
             // screens leaving stay visible above the new one.
-            TransitionScreen[] visible = this.screens.Where(s => s.GetScreenState() != ScoreKind.Gold && !s.Services).ToArray();
+            TransitionScreen[] visible = this.screens.Where(s => s.GetScreenState() != ScoreKind.Gold && !s.Services()).ToArray();
             TransitionScreen topScreen = visible.Where(s => !s.GetIsClosing()).LastOrDefault();
             if (topScreen != null)
             {
@@ -472,7 +473,7 @@ namespace Game
             screen.SetExitRequested(false);
             if (this.initialized)
             {
-                screen.Services = this.game;
+                screen.Services(this.game);
                 screen.Initialize2(null);
                 if (this.contentLoaded)
                 {
@@ -491,7 +492,7 @@ namespace Game
         /// </summary>
         public void ActivateScreen(TransitionScreen screen)
         {
-            screen.Services = this.game;
+            screen.Services(this.game);
             screen.Initialize2(null);
             screen.LoadContent2(null);
             this.pending.Enqueue(new PendingScreen(screen, true));

@@ -20,7 +20,7 @@ namespace Game
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected new void Model(int value)
+        protected internal new void Model(int value)
         {
             primaryCount = value;
         }
@@ -32,7 +32,7 @@ namespace Game
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected new void StepCount(int value)
+        protected internal new void StepCount(int value)
         {
             secondaryCount = value;
         }

@@ -4,6 +4,7 @@ using App.Strings;
 using Core;
 using Core2;
 using NumberWords;
+using Choice = Core.Choice;
 
 namespace NumberWords
 {
@@ -40,14 +41,14 @@ namespace NumberWords
         private int index;
         private int lastGroup;
 
-        public new int Value
+        public new int Value()
         {
-            get { return maxLevel; }
+            return maxLevel;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return startLevel; }
+            return startLevel;
         }
 
         public ListRotator(Configuration configuration)
@@ -100,13 +101,13 @@ namespace NumberWords
         /// </summary>
         public override void SetRotation(bool advance)
         {
-            int steps = Limit;
+            int steps = Limit();
             StepCount(steps + 1);
 
             if (advance)
             {
-                steps = base.Value;
-                ((CountedActivity<ChoiceAnswer>)this).Model(steps + 1);
+                steps = base.Value();
+                ((Game.CountedActivity<ChoiceAnswer>)this).Model(steps + 1);
             }
 
             if (configuration.Descriptor.Bounds.Enabled)
@@ -168,18 +169,18 @@ namespace Game
 
             QuizContent content = (QuizContent)group.Items[index];
             // Answers are reshuffled every time an item is shown, so the correct one moves around.
-            RandomUtil.Shuffle<Answer>(content.Content);
+            RandomUtil.Shuffle<Answer>(content.Content());
             Model(content);
         }
 
         public override void SetRotation(bool advance)
         {
-            int steps = Limit;
+            int steps = Limit();
             StepCount(steps + 1);
 
             if (advance)
             {
-                steps = Value;
+                steps = Value();
                 Model(steps + 1);
             }
         }
@@ -202,14 +203,14 @@ namespace Game
             lastTarget = -1;
         }
 
-        public new int Value
+        public new int Value()
         {
-            get { return configuration.Descriptor.Bounds.Maximum; }
+            return configuration.Descriptor.Bounds.Maximum;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return configuration.Descriptor.Bounds.Current; }
+            return configuration.Descriptor.Bounds.Current;
         }
 
         public override void Start()
@@ -219,12 +220,12 @@ namespace Game
 
         public override void SetRotation(bool advance)
         {
-            int steps = Limit;
+            int steps = Limit();
             StepCount(steps + 1);
 
             if (advance)
             {
-                steps = base.Value;
+                steps = base.Value();
                 Model(steps + 1);
                 level.RecordWin();
                 return;
@@ -250,7 +251,7 @@ namespace Game
                 lastTarget = value;
 
                 QuizContent content = (QuizContent)group.Items[index];
-                RandomUtil.Shuffle<Answer>(content.Content);
+                RandomUtil.Shuffle<Answer>(content.Content());
                 Model(content);
             }
         }

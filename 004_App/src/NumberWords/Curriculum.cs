@@ -30,7 +30,7 @@ namespace NumberWords {
             // The current licence is fetched twice; with no licence the catalogue ends up empty
             // rather than failing.
             if (LicenseStore.GetCurrentLicense() != null) {
-                enabledQuestions = LicenseStore.GetCurrentLicense().ReadStoredLicenseText();
+                enabledQuestions = LicenseStore.GetCurrentLicense().GetFeatures();
             } else {
                 // An empty list makes every Contains check below false, so no grade is unlocked.
                 enabledQuestions = new string[0];

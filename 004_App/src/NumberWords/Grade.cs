@@ -12,14 +12,14 @@ namespace NumberWords
         public readonly string name;
         public readonly MasterTheme[] themes;
 
-        public string Duration
+        public string Duration()
         {
-            get { return name; }
+            return name;
         }
 
-        public MasterTheme[] Count
+        public MasterTheme[] Count()
         {
-            get { return themes; }
+            return themes;
         }
 
         public string Label
@@ -27,25 +27,22 @@ namespace NumberWords
             get { return name; }
         }
 
-        public INode Parent
+        public INode Parent()
         {
-            get { return null; }
+            return null;
         }
 
         public void SetParent(INode parent)
         {
         }
 
-        INode[] INode.Count
+        INode[] INode.Count()
         {
-            get
-            {
-                // Copies into a new INode array, so callers cannot replace entries in the themes
-                // array.
-                INode[] nodes = new INode[Count.Length];
-                Array.Copy(Count, nodes, Count.Length);
-                return nodes;
-            }
+            // Copies into a new INode array, so callers cannot replace entries in the themes
+            // array.
+            INode[] nodes = new INode[Count().Length];
+            Array.Copy(Count(), nodes, Count().Length);
+            return nodes;
         }
 
         public Grade(string name, params MasterTheme[] themes)
@@ -88,19 +85,19 @@ namespace NumberWords
         public readonly IDescribedItem[] games;
         public Grade grade;
 
-        public string Duration
+        public string Duration()
         {
-            get { return name; }
+            return name;
         }
 
-        public string Count
+        public string Count()
         {
-            get { return title; }
+            return title;
         }
 
-        INode INode.Parent
+        INode INode.Parent()
         {
-            get { return grade; }
+            return grade;
         }
 
         void INode.SetParent(INode parent)
@@ -109,14 +106,11 @@ namespace NumberWords
             grade = (Grade)parent;
         }
 
-        INode[] INode.Count
+        INode[] INode.Count()
         {
-            get
-            {
-                INode[] nodes = new INode[games.Length];
-                Array.Copy(games, nodes, games.Length);
-                return nodes;
-            }
+            INode[] nodes = new INode[games.Length];
+            Array.Copy(games, nodes, games.Length);
+            return nodes;
         }
 
         public MasterTheme(string name, string title, params IDescribedItem[] games)

@@ -9,6 +9,7 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 using Puzzles;
+using Operation = Audio.Operation;
 
 namespace NumberWords
 {
@@ -152,7 +153,7 @@ namespace NumberWords
             var hiddenPosition = new Vector2(
                 shownPosition.X,
                 shownPosition.Y - 154F);
-            this.slidePosition.Position = shownPosition;
+            this.slidePosition.SetPosition(shownPosition);
             this.showTween = this.animations.Add(new PointAccelerateTween(
                 this.slidePosition,
                 hiddenPosition,
@@ -223,7 +224,7 @@ namespace NumberWords
             this.showTween.Close();
             this.hideTween.Close();
             this.fadeAnimation.Close();
-            this.opacity.Value = 1F;
+            this.opacity.SetValue(1F);
 
             if (this.isVisible)
             {
@@ -365,7 +366,7 @@ namespace NumberWords
 
             // F8 toggles a manual hide that overrides every other visibility rule until it is
             // pressed again.
-            if (this.input.IsF8Pressed)
+            if (this.input.IsF8Pressed())
             {
                 this.isHidden = !this.isHidden;
             }
@@ -386,14 +387,14 @@ namespace NumberWords
 
             // Once opacity has reached FadedOpacity the fade is not reopened, so it does not loop.
             if (this.isVisible && this.state == SelectionState.Missing && 
-                opacity.Value != FadedOpacity && !this.fadeAnimation.IsVisible)
+                opacity.Value() != FadedOpacity && !this.fadeAnimation.IsVisible())
             {
                 this.fadeAnimation.Open();
             }
             if (this.isVisible && this.state != SelectionState.Missing)
             {
                 this.fadeAnimation.Close();
-                opacity.Value = 1F;
+                opacity.SetValue(1F);
             }
         }
 
@@ -416,7 +417,7 @@ namespace NumberWords
                 return;
             }
 
-            var direction = target.Location;
+            var direction = target.Location();
             // Ranges are exclusive: X strictly between -0.75 and 0.75, and Z strictly between 1.35
             // and 3.8.
             if (IsBetween(direction.X, -0.75F, 0.75F) &&
@@ -449,11 +450,11 @@ namespace NumberWords
             IPositioned target = null;
             if (this.outcome == Outcome.Win)
             {
-                target = this.levelController.Hint;
+                target = this.levelController.Hint();
             }
             if (this.outcome == Outcome.Lose)
             {
-                target = this.levelController.Target;
+                target = this.levelController.Target();
             }
             return target;
         }
@@ -469,9 +470,9 @@ namespace NumberWords
             // Draws nothing only when the panel is hidden and every animation has finished, so a
             // hide slide still plays out.
             if (!this.isVisible &&
-                !this.showTween.IsVisible &&
-                !this.hideTween.IsVisible &&
-                !this.fadeAnimation.IsVisible)
+                !this.showTween.IsVisible() &&
+                !this.hideTween.IsVisible() &&
+                !this.fadeAnimation.IsVisible())
             {
                 return;
             }
@@ -488,29 +489,29 @@ namespace NumberWords
         private void DrawCentered(SpriteBatch batch)
         {
             var location = this.centeredPositions[this.outcome];
-            location.Y += slidePosition.Y;
+            location.Y += slidePosition.Y();
 
-            batch.Draw(this.centeredTexture, location, this.centeredFrames[this.outcome], Color.White*opacity.Value);
+            batch.Draw(this.centeredTexture, location, this.centeredFrames[this.outcome], Color.White*opacity.Value());
 
             location = this.centeredTextPositions[this.outcome];
-            location.Y += slidePosition.Y;
+            location.Y += slidePosition.Y();
 
             this.textRenderer.Draw(
                 batch,
                 this.centeredText,
                 location,
-                centeredTextColor*opacity.Value,
+                centeredTextColor*opacity.Value(),
                 this.centeredTextScales[this.outcome]);
         }
 
         private void DrawOffset(SpriteBatch batch)
         {
-            batch.Draw(this.offsetTexture, slidePosition.Position, Color.White*opacity.Value);
+            batch.Draw(this.offsetTexture, slidePosition.Position(), Color.White*opacity.Value());
             batch.Draw(
                 this.pointerTexture,
-                slidePosition.Position + this.pointerOffset,
+                slidePosition.Position() + this.pointerOffset,
                 null,
-                Color.White*opacity.Value,
+                Color.White*opacity.Value(),
                 0F,
                 new Vector2(15F, 15F),
                 1F,
@@ -521,18 +522,18 @@ namespace NumberWords
         private void DrawMissing(SpriteBatch batch)
         {
             var location = this.missingPositions[this.outcome];
-            location.Y += slidePosition.Y;
+            location.Y += slidePosition.Y();
 
-            batch.Draw(this.missingTexture, location, this.missingFrames[this.outcome], Color.White*opacity.Value);
+            batch.Draw(this.missingTexture, location, this.missingFrames[this.outcome], Color.White*opacity.Value());
 
             location = this.missingTextPositions[this.outcome];
-            location.Y += slidePosition.Y;
+            location.Y += slidePosition.Y();
 
             this.textRenderer.Draw(
                 batch,
                 this.missingText,
                 location,
-                this.missingTextColor*opacity.Value,
+                this.missingTextColor*opacity.Value(),
                 this.missingTextScales[this.outcome]);
         }
 

@@ -63,6 +63,7 @@ namespace NumberWords {
         /// <summary>
         /// The largest supported power of ten. Format rejects values above 10^Number.
         /// </summary>
+        int Core2.INumericLabel.Number() => Number;
         public int Number {
             get {
                 return 12;

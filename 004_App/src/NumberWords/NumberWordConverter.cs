@@ -27,6 +27,7 @@ namespace NumberWords
         /// <summary>
         /// Largest power of ten accepted, so the limit is 10^12.
         /// </summary>
+        int Core2.INumericLabel.Number() => Number;
         public int Number
         {
             get

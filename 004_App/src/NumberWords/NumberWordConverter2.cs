@@ -22,6 +22,7 @@ namespace NumberWords
         /// Largest digit count accepted. Format rejects values above 10 to this power, which is
         /// 10^12.
         /// </summary>
+        int Core2.INumericLabel.Number() => Number;
         public int Number
         {
             get

@@ -4,6 +4,7 @@ namespace NumberWords
 {
     internal class NumberWordConverter3 : Core2.INumericLabel
     {
+        int Core2.INumericLabel.Number() => Number;
         public int Number => 12;
 
         private static readonly string[] UnitsArray =

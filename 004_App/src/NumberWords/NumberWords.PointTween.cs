@@ -45,7 +45,7 @@ namespace NumberWords {
 		/// <summary>
 		/// The end x position.
 		/// </summary>
-		public float DestinationX { get => destination.X; set { destination.X = value; if (retain) destination.Y = target.Y; else destination.Y = startPosition.Y; } }
+		public float DestinationX { get => destination.X; set { destination.X = value; if (retain) destination.Y = target.Y(); else destination.Y = startPosition.Y; } }
 
 		/// <summary>
 		/// A container with interpolation capabilities.
@@ -63,7 +63,7 @@ namespace NumberWords {
 			// Nothing to do here.
 		}
 
-		public PointTween(Point2 source, Vector2 end, double period) : this(source, (Scalar[])null, source.Position, end, period, true) {
+		public PointTween(Point2 source, Vector2 end, double period) : this(source, (Scalar[])null, source.Position(), end, period, true) {
 			// Nothing to do here.
 		}
 
@@ -118,13 +118,13 @@ namespace NumberWords {
 				if (target != null) {
 					// Reading the start on each rewind lets the tween continue from wherever the
 					// point was moved to.
-					startPosition = target.Position;
+					startPosition = target.Position();
 				}
 				else {
 					// Needs two sources when no target is given; with neither a retained rewind
 					// throws.
-					startPosition.X = sources[0].Value;
-					startPosition.Y = sources[1].Value;
+					startPosition.X = sources[0].Value();
+					startPosition.Y = sources[1].Value();
 				}
 				current = startPosition;
 			}
@@ -157,13 +157,13 @@ namespace NumberWords {
 		private void ApplyPosition() {
 			// Update the bounding box.
 			if (target != null) {
-				target.Position = current;
+				target.SetPosition(current);
 			}
 
 			// Update any sources.
 			if (sources != null) {
-				sources[0].Value = current.X;
-				sources[1].Value = current.Y;
+				sources[0].SetValue(current.X);
+				sources[1].SetValue(current.Y);
 			}
 		}
 

@@ -14,9 +14,9 @@ namespace NumberWords
         private float end;
         private bool useCurrentValue;
         private Scalar scalar;
-        public override float Caption()//getValoreAttuale
+        public override float Caption//getValoreAttuale
         {
-            return this.current;
+            get { return this.current; }
         }
 
         public Scalar OnSelect()

@@ -42,7 +42,7 @@ namespace NumberWords
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected void Model(T0 value)
+        protected internal void Model(T0 value)
         {
             model = value;
         }
@@ -60,7 +60,7 @@ namespace NumberWords
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected void Model(int value)
+        protected internal void Model(int value)
         {
             TargetCount = value;
         }
@@ -72,7 +72,7 @@ namespace NumberWords
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected void StepCount(int value)
+        protected internal void StepCount(int value)
         {
             limit = value;
         }

@@ -22,7 +22,7 @@ namespace NumberWords
 
 		public Placement(string content, Layout position)
 		{
-			this.Content = content;
+			this.Content(content);
 			this.Position = position;
 		}
 	}
@@ -38,6 +38,8 @@ namespace Core2
 		public string Hint { get => m_Left; set => m_Left = value; }
 		public string Explanation { get => m_Right; set => m_Right = value; }
 		public TimeSpan TimeLimit { get => m_ReferenceTime; protected set => m_ReferenceTime = value; }
+		public TimeSpan GetTimeLimit() => TimeLimit;
+		protected internal void Model(TimeSpan value) => TimeLimit = value;
 		protected static readonly TimeSpan LongLimit = TimeSpan.FromSeconds(25);
 		protected static readonly TimeSpan MediumLimit = TimeSpan.FromSeconds(17);
 		protected static readonly TimeSpan ShortLimit = TimeSpan.FromSeconds(10);
@@ -70,7 +72,7 @@ namespace Core2
 		/// Picks the next layout so that Wide and Stacked rounds stay balanced. m_IsLeft records
 		/// the pick, so that SetRotation knows which counter a correct answer lowers.
 		/// </summary>
-		protected Layout Parent()
+		protected internal Layout Parent()
 		{
 			Layout next;
 			if (m_N > 0 && m_RN > 0)
@@ -78,7 +80,7 @@ namespace Core2
 				// Skews the draw toward whichever side has more rounds left. With Count 16, m_RN 8
 				// and m_N 6 the threshold is 0.5 + 2/16 = 0.625, so Wide is drawn about 62% of the
 				// time.
-				double threshold = 0.5 + (1.0 / Count) * (m_RN - m_N);
+				double threshold = 0.5 + (1.0 / Count()) * (m_RN - m_N);
 				next = RandomUtil.GetRandom().NextDouble() <= threshold ? Layout.Wide : Layout.Stacked;
 				m_IsLeft = next == Layout.Wide;
 			}
@@ -100,12 +102,12 @@ namespace Core2
 		/// choice. The loop never ends if the factory cannot produce that layout. When both
 		/// counters are zero no branch runs and the method returns null.
 		/// </summary>
-		protected Placement Model(Func<Placement> factory)
+		protected internal Placement Model(Func<Placement> factory)
 		{
 			Placement objectiveNext = null;
 			if (m_N > 0 && m_RN > 0)
 			{
-				double threshold = 0.5 + (1.0 / Count) * (m_RN - m_N);
+				double threshold = 0.5 + (1.0 / Count()) * (m_RN - m_N);
 				Layout next = RandomUtil.GetRandom().NextDouble() <= threshold ? Layout.Wide : Layout.Stacked;
 				m_IsLeft = next == Layout.Wide;
 
@@ -142,13 +144,13 @@ namespace Core2
 		/// </summary>
 		public override void SetRotation(bool correct)
 		{
-			int associated = this.Limit;
-			this.Limit = associated + 1;
+			int associated = this.Limit();
+			this.StepCount(associated + 1);
 
 			if (correct)
 			{
-				int succesful = base.Value;
-				base.Value = succesful + 1;
+				int succesful = base.Value();
+				base.Model(succesful + 1);
 
 				if (m_IsLeft)
 				{
@@ -577,16 +579,13 @@ namespace Core2
 		/// <summary>
 		/// Created lazily the first time it is used. The check and the assignment are not locked.
 		/// </summary>
-		public static ExpressionFormatter Instance
+		public static ExpressionFormatter GetInstance()
 		{
-			get
+			if (m_Impl == null)
 			{
-				if (m_Impl == null)
-				{
-					m_Impl = new NumberWords.LocalizedStrings();
-				}
-				return m_Impl;
+				m_Impl = new NumberWords.LocalizedStrings();
 			}
+			return m_Impl;
 		}
 	}
 }

@@ -19,13 +19,13 @@ namespace Puzzles {
 			Pacer=new AdaptiveLevel(Stage, Tier);
 			// Hint and explanation texts are swapped at random together with the layout pairing.
 			if(RandomUtil.NextBool()) {
-				SetHint(ExpressionFormatter.GetInstance().rangeHigh);
-				SetExplanation(ExpressionFormatter.GetInstance().rangeLow);
+				Hint = ExpressionFormatter.GetInstance().rangeHigh;
+				Explanation = ExpressionFormatter.GetInstance().rangeLow;
 				evenLayout=Layout.Wide;
 				oddLayout=Layout.Stacked;
 			} else {
-				SetExplanation(ExpressionFormatter.GetInstance().rangeHigh);
-				SetHint(ExpressionFormatter.GetInstance().rangeLow);
+				Explanation = ExpressionFormatter.GetInstance().rangeHigh;
+				Hint = ExpressionFormatter.GetInstance().rangeLow;
 				evenLayout=Layout.Stacked;
 				oddLayout=Layout.Wide;
 			}
@@ -61,7 +61,7 @@ namespace Puzzles {
 				puzzle.Content(FormatQuestion(p, q));
 				// The parity of the sum picks the layout. The constructor randomly decides which
 				// parity gets the wide layout.
-				puzzle.SetPosition((p+q)%2==0 ? evenLayout : oddLayout);
+				puzzle.Position=(p+q)%2==0 ? evenLayout : oddLayout;
 				return puzzle;
 			}, candidate => recentQuestions.Contains(((ContentItem)candidate).Content()), 20);
 			return puzzle;
@@ -73,7 +73,7 @@ namespace Puzzles {
 				// Same rule with a cap of 20.
 				Int32 q=RandomUtil.GetRandom().Next(1, 21-p);
 				puzzle.Content(FormatQuestion(p, q));
-				puzzle.SetPosition((p+q)%2==0 ? evenLayout : oddLayout);
+				puzzle.Position=(p+q)%2==0 ? evenLayout : oddLayout;
 				return puzzle;
 			}, candidate => recentQuestions.Contains(((ContentItem)candidate).Content()), 20);
 			return puzzle;
@@ -119,7 +119,7 @@ namespace Puzzles {
 			previousSequences[0]=q;
 			Int32 r=RandomUtil.GetRandom().Next(0, q.Length);
 			Int32 s=q[r];
-			((ContentItem)p).Content(RandomUtil.FormatSequence(q, r, StringTable.GapMark(), StringTable.Comma()));
+			((ContentItem)p).Content(RandomUtil.SequenceToString(q, r, StringTable.GapMark(), StringTable.Comma()));
 			RandomUtil.FillOptions(p, 3, 5, s, x => RandomUtil.GetRandom().Next(1, 11));
 			return p;
 		}
@@ -132,7 +132,7 @@ namespace Puzzles {
 			previousSequences[1]=q;
 			Int32 r=RandomUtil.GetRandom().Next(0, q.Length);
 			Int32 s=q[r];
-			((ContentItem)p).Content(RandomUtil.FormatSequence(q, r, StringTable.GapMark(), StringTable.Comma()));
+			((ContentItem)p).Content(RandomUtil.SequenceToString(q, r, StringTable.GapMark(), StringTable.Comma()));
 			RandomUtil.FillOptions(p, 3, 5, s, x => RandomUtil.GetRandom().Next(1, 11));
 			return p;
 		}
@@ -151,7 +151,7 @@ namespace Puzzles {
 			previousSequences[2]=t;
 			Int32 u=RandomUtil.GetRandom().Next(0, t.Length);
 			Int32 v=t[u];
-			((ContentItem)p).Content(RandomUtil.FormatSequence(t, u, StringTable.GapMark(), StringTable.Comma()));
+			((ContentItem)p).Content(RandomUtil.SequenceToString(t, u, StringTable.GapMark(), StringTable.Comma()));
 			RandomUtil.FillOptions(p, 4, 5, v, x => RandomUtil.GetRandom().Next(1, 11));
 			return p;
 		}
@@ -161,8 +161,8 @@ namespace Puzzles {
 namespace Bindings {
 	internal class CatalogEntry: SumQuizPanel {
 		public CatalogEntry() {
-			Category1=StringTable.CatalogEntryCategory();
-			Title1=StringTable.CatalogEntryTitle();
+			category=StringTable.CatalogEntryCategory();
+			leafName=StringTable.CatalogEntryTitle();
 		}
 	}
 }
@@ -264,8 +264,8 @@ namespace Puzzles {
 namespace App.Screens2 {
 	internal class ShapeSet: ProductQuizPanel {
 		public ShapeSet() {
-			Category2=StringTable.ShapeSetCategory();
-			Title2=StringTable.ShapeSetTitle();
+			category=StringTable.ShapeSetCategory();
+			leafName=StringTable.ShapeSetTitle();
 		}
 	}
 }
@@ -273,8 +273,8 @@ namespace App.Screens2 {
 namespace App.Screens2 {
 	internal class ColorSet: OperationQuizPanel {
 		public ColorSet() {
-			Category3=StringTable.ColorSetCategory();
-			Title3=StringTable.ColorSetTitle();
+			Category=StringTable.ColorSetCategory();
+			Title2=StringTable.ColorSetTitle();
 		}
 	}
 }
@@ -291,8 +291,8 @@ namespace App.Screens2 {
 namespace App.Screens2 {
 	internal class PatternSet: TablePairQuizPanel {
 		public PatternSet() {
-			Category1=StringTable.PatternSetCategory();
-			Title1=StringTable.PatternSetTitle();
+			category=StringTable.PatternSetCategory();
+			leafName=StringTable.PatternSetTitle();
 		}
 	}
 }
@@ -300,8 +300,8 @@ namespace App.Screens2 {
 namespace App.Screens2 {
 	internal class TimerSet: PairChoicePanel {
 		public TimerSet() {
-			Category2=StringTable.TimerSetCategory();
-			Title2=StringTable.TimerSetTitle();
+			category=StringTable.TimerSetCategory();
+			leafName=StringTable.TimerSetTitle();
 		}
 	}
 }
@@ -309,8 +309,8 @@ namespace App.Screens2 {
 namespace App.Screens2 {
 	internal class IconSet: PairDrillPanel {
 		public IconSet() {
-			Category3=StringTable.IconSetCategory();
-			Title3=StringTable.IconSetTitle();
+			Category=StringTable.IconSetCategory();
+			Title2=StringTable.IconSetTitle();
 		}
 	}
 }
@@ -327,8 +327,8 @@ namespace App.Screens2 {
 namespace App.Screens2 {
 	internal class StyleSet: ChoiceDrillPanel {
 		public StyleSet() {
-			Category1=StringTable.StyleSetCategory();
-			Title1=StringTable.StyleSetTitle();
+			category=StringTable.StyleSetCategory();
+			leafName=StringTable.StyleSetTitle();
 		}
 	}
 }
@@ -336,8 +336,8 @@ namespace App.Screens2 {
 namespace App.Screens2 {
 	internal class ThemeSet: ChoiceCountPanel {
 		public ThemeSet() {
-			Category3=StringTable.ThemeSetCategory();
-			Title3=StringTable.ThemeSetTitle();
+			Category=StringTable.ThemeSetCategory();
+			Title2=StringTable.ThemeSetTitle();
 		}
 	}
 }

@@ -127,7 +127,7 @@ namespace Puzzles
 
             // Overlays are cleared every frame before the options check, so only this frame's
             // state is shown.
-            screenManager.ResetOverlays();
+            screenManager.DeactivateMenus();
 
             if (this.IsOptionsRequested())
             {
@@ -137,9 +137,9 @@ namespace Puzzles
                 return;
             }
 
-            if (input.IsBackRequested() == true)
+            if (input.IsSpacePressed() == true)
             {
-                screenManager.AddScreen((TransitionScreen)new FadeScreen());
+                screenManager.ShowScreen((TransitionScreen)new FadeScreen());
             }
         }
 
@@ -187,7 +187,7 @@ namespace Puzzles
 
         private bool IsOptionsRequested()
         {
-            return input.Poll(this.CheckClickables);
+            return input.IsEnterEscapeOrCustom(this.CheckClickables);
         }
 
 
@@ -202,18 +202,18 @@ namespace Puzzles
 
             bool listen = false;
 
-            if (firstClickable != null && firstClickable.Hits(Input.Hint(), gameTime) == true)
+            if (firstClickable != null && firstClickable.Update(Input.Hint(), gameTime) == true)
             {
                 // A hit resets the clickable and reports zero progress so its gauge empties before
                 // the next press.
-                firstClickable.Reset();
+                firstClickable.Initialize();
                 this.OnFirstProgress(firstClickable, new ProgressEventArgs(0f, false));
                 listen = true;
             }
 
-            if (secondClickable != null && secondClickable.Hits(Input.Target(), gameTime) == true)
+            if (secondClickable != null && secondClickable.Update(Input.Target(), gameTime) == true)
             {
-                secondClickable.Reset();
+                secondClickable.Initialize();
                 this.OnSecondProgress(secondClickable, new ProgressEventArgs(0f, false));
                 listen = true;
             }
@@ -239,7 +239,7 @@ namespace Puzzles
                     }
 
                     clickable = Input.Result();
-                    clickable.Reset();
+                    clickable.Initialize();
                     clickable.AddClicked(handler);
 
                     lastIndex = position.Index();
@@ -259,23 +259,23 @@ namespace Puzzles
 
         private void OnFirstProgress(Object sender, ProgressEventArgs e)
         {
-            screenManager.FirstGauge().SetValue(e.Percent);
+            screenManager.LeftPanel.Progress = e.Percent;
 
             // A full first gauge clears the second, so only one gauge shows completion at a time.
             if (e.Percent == 1f)
             {
-                screenManager.SecondGauge().SetValue(0f);
+                screenManager.RightPanel.Progress = 0f;
             }
         }
 
         private void OnSecondProgress(Object sender, ProgressEventArgs e)
         {
-            screenManager.SecondGauge().SetValue(e.Percent);
+            screenManager.RightPanel.Progress = e.Percent;
 
             // Mirror of OnFirstProgress: a full second gauge clears the first.
             if (e.Percent == 1f)
             {
-                screenManager.FirstGauge().SetValue(0f);
+                screenManager.LeftPanel.Progress = 0f;
             }
         }
 
@@ -283,7 +283,7 @@ namespace Puzzles
         {
             // While inactive, UpdateClickables is short-circuited and clickables are neither
             // rebound nor polled.
-            return IsActive && this.UpdateClickables(input.CurrentTime());
+            return IsActive && this.UpdateClickables(input.GetGameTime());
         }
     }
 }

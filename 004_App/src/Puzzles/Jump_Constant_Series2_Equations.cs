@@ -28,8 +28,8 @@ namespace Puzzles
             // life of this instance.
             if (RandomUtil.NextBool())
             {
-                this.SetHint(StringTable.Lq());
-                this.SetExplanation(StringTable.LQ());
+                this.Hint = StringTable.Lq();
+                this.Explanation = StringTable.LQ();
 
                 _structureEqualComparison = Layout.Wide;
 
@@ -37,8 +37,8 @@ namespace Puzzles
             }
             else
             {
-                this.SetHint(StringTable.LQ());
-                this.SetExplanation(StringTable.Lq());
+                this.Hint = StringTable.LQ();
+                this.Explanation = StringTable.Lq();
 
                 _structureEqualComparison = Layout.Stacked;
 
@@ -62,7 +62,7 @@ namespace Puzzles
 
             Placement retVal = new Placement();
 
-            retVal.SetPosition(structureType);
+            retVal.Position = structureType;
 
             DifferencePair result;
 
@@ -73,12 +73,12 @@ namespace Puzzles
                 result = DifferencePair.CreateRandom();
 
                 check = DifferencePair.CreateRandom();
-            } while (result.Equals(check) || result.Difference() == check.Difference());
+            } while (result.Equals(check) || result.Difference == check.Difference);
 
             // The order of the arguments puts the pair with the smaller or larger difference
             // first, matching the layout chosen, so the layout answers correctly.
-            if ((result.Difference() < check.Difference() && structureType == _structureEqualComparison) ||
-                (result.Difference() > check.Difference() && structureType == _structureUnEqualComparison))
+            if ((result.Difference < check.Difference && structureType == _structureEqualComparison) ||
+                (result.Difference > check.Difference && structureType == _structureUnEqualComparison))
             {
                 retVal.Content(this.FormatComparison(result, check));
             }

@@ -5,6 +5,7 @@ using Core;
 using System;
 using System.Collections.Generic;
 using App.Strings;
+using Choice = Core2.Choice;
 
 namespace Puzzles
 {
@@ -53,9 +54,9 @@ namespace Puzzles
             // it; the second Model call at the end applies the level for tableNumber.
             Model(GetRandomProblems());
 
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.A());
+            ((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.Next());
 
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(Pool.A());
+            ((Stopwatch<TweenSettings>)this).Owner().Delay(Pool.Pick());
 
             ((Stopwatch<TweenSettings>)this).Owner().Scale(ComputeWeight(tableNumber));
 
@@ -66,7 +67,7 @@ namespace Puzzles
         {
             TweenSettings retVal = new TweenSettings();
 
-            retVal.Ease(Deck.A());
+            retVal.Ease(Deck.Next());
 
             // Random.Next has an exclusive upper bound, so the delay is 0, 1 or 2.
             retVal.Delay(RandomUtil.GetRandom().Next(0, 3));
@@ -224,8 +225,8 @@ namespace Puzzles
         {
             TweenSettings retVal = new TweenSettings();
 
-            retVal.Ease(Deck.A());
-            retVal.Delay(Pool.A());
+            retVal.Ease(Deck.Next());
+            retVal.Delay(Pool.Pick());
             // The answer index is chosen first, and the two sums are then generated to make that
             // answer correct.
             retVal.Duration(_answerSelector.Pick());
@@ -420,7 +421,7 @@ namespace Puzzles
 
             int randomPos1 = RandomUtil.GetRandom().Next(0, sequence.Length);
 
-            ((ContentItem)retVal).Content(RandomUtil.A(sequence, randomPos1, StringTable.lo(), StringTable.Gk()));
+            ((ContentItem)retVal).Content(RandomUtil.SequenceToString(sequence, randomPos1, StringTable.lo(), StringTable.Gk()));
 
             // Next(3, 5) gives 3 or 4 choices.
             int numberOfLights = RandomUtil.GetRandom().Next(3, 5);
@@ -455,7 +456,7 @@ namespace Puzzles
 
             int randomPos = RandomUtil.GetRandom().Next(0, sequence.Length);
 
-            ((ContentItem)retVal).Content(RandomUtil.A(sequence, randomPos, StringTable.lo(), StringTable.Gk()));
+            ((ContentItem)retVal).Content(RandomUtil.SequenceToString(sequence, randomPos, StringTable.lo(), StringTable.Gk()));
 
             this.FillChoices(retVal, numberOfLights, sequence[randomPos]);
 
@@ -486,7 +487,7 @@ namespace Puzzles
 
             int randomPos2 = RandomUtil.GetRandom().Next(0, sequence.Length);
 
-            ((ContentItem)retVal).Content(RandomUtil.A(sequence, randomPos2, StringTable.lo(), StringTable.Gk()));
+            ((ContentItem)retVal).Content(RandomUtil.SequenceToString(sequence, randomPos2, StringTable.lo(), StringTable.Gk()));
 
             this.FillChoices(retVal, 5, sequence[randomPos2]);
 

@@ -185,11 +185,11 @@ namespace Puzzles {
         /// </summary>
         private void ApplyPosition() {
             if (target != null)
-                target.Position(currentPosition);
+                target.SetPosition(currentPosition);
             if (properties != null) {
-                properties[0].Value(currentPosition.X);
+                properties[0].SetValue(currentPosition.X);
                 if (properties.Length == 2)
-                    properties[1].Value(currentPosition.Y);
+                    properties[1].SetValue(currentPosition.Y);
             }
         }
 

@@ -137,7 +137,7 @@ namespace Puzzles {
 				currentPosition.X = segment.From + segment.Delta * ((float)elapsedTicks / segment.DurationTicks);
 
 				if (target != null) {
-					target.Position = currentPosition;
+					target.SetPosition(currentPosition);
 				}
 
 				// The node only advances after its last position was drawn, so each node ends
@@ -158,7 +158,7 @@ namespace Puzzles {
 				currentPosition = startPosition;
 
 				if (target != null) {
-					target.Position = startPosition;
+					target.SetPosition(startPosition);
 				}
 			}
 		}
@@ -259,7 +259,7 @@ namespace Puzzles {
 			currentPosition = startPosition;
 
 			if (target != null) {
-				target.Position = currentPosition;
+				target.SetPosition(currentPosition);
 			}
 
 			// The elapsed time is not reset here, so the first node may start part way through.

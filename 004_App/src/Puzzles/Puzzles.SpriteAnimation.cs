@@ -141,13 +141,13 @@ namespace Puzzles {
 
 				// If any holder is bound, give it the current texture.
 				if (textureTarget != null) {
-					textureTarget.Texture = textures[textureIndex];
+					textureTarget.SetTexture(textures[textureIndex]);
 				}
 
 				// If any container is bound, give it the dimensions of the animation.
 				if (rectTarget != null) {
-					rectTarget.Width = frame.Width;
-					rectTarget.Height = frame.Height;
+					rectTarget.SetWidth(frame.Width);
+					rectTarget.SetHeight(frame.Height);
 
 					// Set the correct tile to animate from based on user input.
 					if (start != null) {
@@ -177,7 +177,7 @@ namespace Puzzles {
 
 					if (textureIndex < textures.Length) {
 						if (textureTarget != null) {
-							textureTarget.Texture = textures[textureIndex];
+							textureTarget.SetTexture(textures[textureIndex]);
 						}
 						// Carrying the overshoot into the next texture keeps the total runtime in
 						// step with the duration.
@@ -208,7 +208,7 @@ namespace Puzzles {
 
 			// Update the bounding box in case any truth has been changed.
 			if (rectTarget != null) {
-				rectTarget.Bounds = frame;
+				rectTarget.SetBounds(frame);
 			}
 		}
 
@@ -233,14 +233,14 @@ namespace Puzzles {
 		private void Sync() {
 			// Update the bounding box in case any truth has been changed.
 			if (rectTarget != null) {
-				rectTarget.Bounds = frame;
+				rectTarget.SetBounds(frame);
 			}
 
 			// Give the holder the current texture, if any is loaded.
 			if (textureTarget != null && textures != null) {
 				// Textures are null before Initialize2, so Sync can run early without touching
 				// them.
-				textureTarget.Texture = textures[textureIndex];
+				textureTarget.SetTexture(textures[textureIndex]);
 			}
 		}
 

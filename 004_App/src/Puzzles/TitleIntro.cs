@@ -267,17 +267,17 @@ namespace Puzzles {
 
             if (drawIntro)
                 spriteBatch.Draw(
-                    introSprite.CurrentFrame(),
+                    introSprite.CurrentFrame,
                     spritePosition,
-                    new System.Nullable<Rectangle>(introSprite.FrameRect()),
+                    new System.Nullable<Rectangle>(introSprite.FrameRect),
                     Color.White
                 );
 
             if (drawTransition)
                 spriteBatch.Draw(
-                    transitionSprite.CurrentFrame(),
+                    transitionSprite.CurrentFrame,
                     spritePosition,
-                    new System.Nullable<Rectangle>(transitionSprite.FrameRect()),
+                    new System.Nullable<Rectangle>(transitionSprite.FrameRect),
                     Color.White
                 );
 
@@ -287,9 +287,9 @@ namespace Puzzles {
 
             if (drawOutro)
                 spriteBatch.Draw(
-                    outroSprite.CurrentFrame(),
+                    outroSprite.CurrentFrame,
                     spritePosition,
-                    new System.Nullable<Rectangle>(outroSprite.FrameRect()),
+                    new System.Nullable<Rectangle>(outroSprite.FrameRect),
                     Color.White
                 );
         }

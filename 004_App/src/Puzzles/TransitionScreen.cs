@@ -77,7 +77,7 @@ namespace Puzzles
         /// <summary>
         /// Specifies whether this instance is loaded.
         /// </summary>
-        protected void SetIsLoaded(bool value)
+        protected internal void SetIsLoaded(bool value)
         {
             isLoaded = value;
         }

@@ -31,7 +31,7 @@ namespace Puzzles {
         /// <see cref="Exercises.Component2.Update(GameTime)"/>
         public override void Update(GameTime gameTime) {
             // The clip is closed once its state reports this value.
-            if (clip.State() == ScreenMode.Borderless)
+            if (clip.State == ScreenMode.Borderless)
                 Close();
         }
 

@@ -37,14 +37,14 @@ namespace Quiz
         /// Returns the highest level, not a running count; AdaptiveLevel is built from the same
         /// constants.
         /// </summary>
-        public int Value
+        public int Value()
         {
-            get { return MaxLevel; }
+            return MaxLevel;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return MinLevel; }
+            return MinLevel;
         }
 
         #endregion
@@ -107,7 +107,7 @@ namespace Quiz
             if (retried)
             {
                 level.RecordWin();
-                count = base.Value;
+                count = base.Value();
                 StepCount(count + 1);
                 return;
             }

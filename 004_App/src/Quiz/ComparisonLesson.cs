@@ -30,8 +30,8 @@ namespace Quiz
         /// after them.
         /// </summary>
         public ComparisonLesson()
-            : base(RandomUtil.DefaultSize ?? 10)
         {
+            ((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 10);
             this.level = new AdaptiveLevel(this.Value(), this.Maximum());
             this.recentItems = new BoundedList<string>(10);
             this.patterns = ActionPicker.Model(3);

@@ -45,8 +45,8 @@ namespace Quiz
 
             ((NumberWords.Stopwatch<Data>)this).Model(16);
 
-            this.SetHint(Parent());
-            this.SetExplanation(ReversePrompt());
+            this.Hint = Parent();
+            this.Explanation = ReversePrompt();
 
             this.history = new List<string>(HistorySize);
         }
@@ -130,7 +130,7 @@ namespace Quiz
             {
                 // In the wide layout the numbers agree with the form used: w < d for less, w > d
                 // for greater. Equal values are retried.
-                gd.SetPosition(WideLayout);
+                gd.Position = WideLayout;
 
                 int w, d;
                 // 順反皆可。
@@ -170,7 +170,7 @@ namespace Quiz
             {
                 // In the stacked layout the numbers contradict the form: w >= d for less, w <= d
                 // for greater. Equal values are allowed.
-                gd.SetPosition(StackedLayout);
+                gd.Position = StackedLayout;
 
                 int w, d;
                 // 順反皆可。
@@ -220,7 +220,7 @@ namespace Quiz
 
             if (RandomUtil.NextBool())
             {
-                gd.SetPosition(WideLayout);
+                gd.Position = WideLayout;
 
                 int w, d;
                 // 順反皆可。
@@ -258,7 +258,7 @@ namespace Quiz
             }
             else
             {
-                gd.SetPosition(StackedLayout);
+                gd.Position = StackedLayout;
 
                 int w, d;
                 // 順反皆可。
@@ -312,7 +312,7 @@ namespace Quiz
             bool wide = RandomUtil.NextBool();
             bool swap = RandomUtil.NextBool();
 
-            gd.SetPosition(wide ? Core2.Layout.Wide : Core2.Layout.Stacked);
+            gd.Position = wide ? Core2.Layout.Wide : Core2.Layout.Stacked;
 
             // Wide keeps the relation true to the format (w < d or d > w). Stacked flips it,
             // matching the two layouts in the other levels.

@@ -22,8 +22,8 @@ namespace Quiz
             return 0;
         }
         public DecompositionLesson()
-            : base(10)
         {
+            ((Stopwatch<QuizContent>)this).Model(10);
             this.level = new AdaptiveLevel(this.Value(), this.Maximum());
             this.recentItems = new BoundedList<string>(5);
         }

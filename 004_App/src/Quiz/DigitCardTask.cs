@@ -201,7 +201,7 @@ namespace Quiz
             StepCount(count + 1);
             if (correct)
             {
-                count = Value;
+                count = Value();
                 ((CountedActivity<ChoiceAnswer>)this).Model(count + 1);
             }
         }

@@ -24,11 +24,11 @@ namespace Quiz
             return 1;
         }
         public FactorLesson()
-            : base(16)
         {
+            ((Stopwatch<Placement>)this).Model(16);
             this.level = new AdaptiveLevel(this.Value(), this.Maximum());
-            this.SetHint(StringTable.RatioHint());
-            this.SetExplanation(StringTable.RatioExplanation());
+            this.Hint = StringTable.RatioHint();
+            this.Explanation = StringTable.RatioExplanation();
             this.recentItems = new BoundedList<string>(5);
         }
         public override void Start()
@@ -92,7 +92,7 @@ namespace Quiz
             if (RandomUtil.NextBool())
             {
                 second = first.Scale(factor);
-                placement.SetPosition(Layout.Wide);
+                placement.Position = Layout.Wide;
             }
             else
             {
@@ -120,7 +120,7 @@ namespace Quiz
                         second.Numerator += offset;
                     }
                 }
-                placement.SetPosition(Layout.Stacked);
+                placement.Position = Layout.Stacked;
             }
             // Random order prevents the scaled fraction from always appearing second.
             if (RandomUtil.NextBool())

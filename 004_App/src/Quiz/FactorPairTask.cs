@@ -162,7 +162,7 @@ namespace Quiz
             if (correct)
             {
                 level.RecordWin();
-                count = Value;
+                count = Value();
                 ((CountedActivity<ChoiceAnswer>)this).Model(count + 1);
                 return;
             }

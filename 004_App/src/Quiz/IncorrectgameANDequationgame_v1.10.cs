@@ -12,9 +12,11 @@ using Core2;
 using Game;
 using NumberWords;
 using Puzzles;
+using Grade = NumberWords.Grade;
 
 namespace Quiz
 {
+#if ALTERNATIVE_CATALOGUES // names classes that exist nowhere; see README
     class CategoryCatalog : IGameCategoryProvider
     {
         private readonly Grade[] categories;
@@ -93,7 +95,7 @@ namespace Quiz
                              new IDescribedItem[] {
                                  new NumberSetPuzzle(),
                                  new DigitPuzzle(),
-                                 new ComparisonPuzzle(),
+                                 new Puzzles.ComparisonPuzzle(),
                                  new PairSumPuzzle()
                              })
                 }));
@@ -184,6 +186,7 @@ namespace Quiz
             list.CopyTo(categories);
         }
     }
+#endif
 }
 
 namespace Quiz
@@ -631,7 +634,7 @@ namespace App.Quizzes
         }
         private TweenSettings CreateEasyQuestion() {
             TweenSettings p = new TweenSettings();
-            p.Ease(Deck.Draw());
+            p.Ease(Deck.Next());
             p.Delay(RandomUtil.GetRandom().Next(0, 3));
             int q = choiceSelector.Pick();
             // The base fraction is scaled by num so that the same percentage appears in different
@@ -645,7 +648,7 @@ namespace App.Quizzes
         }
         private TweenSettings CreateMediumQuestion() {
             TweenSettings p = new TweenSettings();
-            p.Ease(Deck.Draw());
+            p.Ease(Deck.Next());
             p.Delay(RandomUtil.GetRandom().Next(0, 3));
             int q = choiceSelector.Pick();
             KeyValuePair<int, int> keyValuePair = fractions[percentages[q]];
@@ -656,7 +659,7 @@ namespace App.Quizzes
         }
         private TweenSettings CreateHardQuestion() {
             TweenSettings p = new TweenSettings();
-            p.Ease(Deck.Draw());
+            p.Ease(Deck.Next());
             p.Delay(RandomUtil.GetRandom().Next(0, 3));
             int q = choiceSelector.Pick();
             KeyValuePair<int, int> keyValuePair = fractions[percentages[q]];
@@ -795,8 +798,8 @@ namespace App.Quizzes
             Category = StringTable.Text2514();
             Title4 = StringTable.Text2515();
             Pacer = new AdaptiveLevel(Stage, Tier);
-            SetHint(ExpressionFormatter.GetInstance().betweenStart);
-            SetExplanation(ExpressionFormatter.GetInstance().betweenEnd);
+            Hint = ExpressionFormatter.GetInstance().betweenStart;
+            Explanation = ExpressionFormatter.GetInstance().betweenEnd;
             recentTexts = new BoundedList<string>(5);
         }
         public override void SetValue(int p) {
@@ -827,7 +830,7 @@ namespace App.Quizzes
             // 0 selects a "less than" statement and 1 a "greater than" statement.
             int symbol_jundge = RandomUtil.GetRandom().Next(0, 2);
             if (RandomUtil.NextBool()) {
-                box.SetPosition(Layout.Wide);
+                box.Position = Layout.Wide;
                 int v1, v2;
                 do {
                     v1 = RandomUtil.GetRandom().Next(-10, 0);
@@ -843,7 +846,7 @@ namespace App.Quizzes
                 }
             }
             else {
-                box.SetPosition(Layout.Stacked);
+                box.Position = Layout.Stacked;
                 int v3, v4;
                 do {
                     v3 = RandomUtil.GetRandom().Next(-10, 0);
@@ -865,7 +868,7 @@ namespace App.Quizzes
             Placement newBox = new Placement();
             int at = RandomUtil.GetRandom().Next(0, 2);
             if (RandomUtil.NextBool()) {
-                newBox.SetPosition(Layout.Wide);
+                newBox.Position = Layout.Wide;
                 int v1, v2;
                 do {
                     v1 = RandomUtil.GetRandom().Next(-20, 0);
@@ -880,7 +883,7 @@ namespace App.Quizzes
                 }
             }
             else {
-                newBox.SetPosition(Layout.Stacked);
+                newBox.Position = Layout.Stacked;
                 int v3, v4;
                 do {
                     v3 = RandomUtil.GetRandom().Next(-20, 0);
@@ -908,7 +911,7 @@ namespace App.Quizzes
             bool layout = RandomUtil.NextBool();
             // The layout follows symbol. The separate layout flag decides only the operand order
             // and which comparison is written.
-            newBox.SetPosition(symbol ? Layout.Wide : Layout.Stacked);
+            newBox.Position = symbol ? Layout.Wide : Layout.Stacked;
             if (!layout && symbol) {
                 newBox.Content(FormatLess(v1, v2));
             }

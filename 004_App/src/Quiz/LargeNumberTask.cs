@@ -25,15 +25,15 @@ namespace Quiz
 
         #region Properties
 
-        public int Value
+        public int Value()
         {
             // These constants also give the level range for AdaptiveLevel in the constructor.
-            get { return 2; }
+            return 2;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return 1; }
+            return 1;
         }
 
         #endregion
@@ -47,10 +47,10 @@ namespace Quiz
         public LargeNumberTask()
         {
             ((Stopwatch<Placement>)this).Model(16);
-            level = new AdaptiveLevel(Value, Maximum);
+            level = new AdaptiveLevel(Value(), Maximum());
             recentTexts = new BoundedList<string>(5);
-            SetHint(Parent());
-            SetExplanation(GetHint());
+            Hint = Parent();
+            Explanation = GetHint();
         }
 
 
@@ -160,12 +160,12 @@ namespace Quiz
             // The layout doubles as the marker: Wide holds the true result, Stacked a wrong one.
             if (RandomUtil.NextBool())
             {
-                placement.SetPosition(Layout.Wide);
+                placement.Position = Layout.Wide;
                 placement.Content(FormatOptionText(first, sign, second, result));
             }
             else
             {
-                placement.SetPosition(Layout.Stacked);
+                placement.Position = Layout.Stacked;
                 // Every offset has been checked to keep the result in 1 to 1000.
                 int index = RandomUtil.GetRandom().Next(0, offsets.Length);
                 placement.Content(FormatOptionText(first, sign, second, result + offsets[index]));

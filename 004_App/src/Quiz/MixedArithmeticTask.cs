@@ -33,14 +33,14 @@ namespace Quiz
         /// <summary>
         /// Returns the constant MaxLevel, not a running count.
         /// </summary>
-        public int Value
+        public int Value()
         {
-            get { return MaxLevel; }
+            return MaxLevel;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return MinLevel; }
+            return MinLevel;
         }
 
         #endregion
@@ -112,7 +112,7 @@ namespace Quiz
             StepCount(count + 1);
             if (correct)
             {
-                count = ((CountedActivity<TweenSettings>)this).Value;
+                count = ((CountedActivity<TweenSettings>)this).Value();
                 ((CountedActivity<TweenSettings>)this).Model(count + 1);
                 level.RecordWin();
                 return;

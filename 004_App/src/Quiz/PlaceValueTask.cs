@@ -25,14 +25,14 @@ namespace Quiz
 
         #region Properties
 
-        public int Value
+        public int Value()
         {
-            get { return MaxLevel; }
+            return MaxLevel;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return MinLevel; }
+            return MinLevel;
         }
 
         #endregion
@@ -92,7 +92,7 @@ namespace Quiz
             }
             if (retried)
             {
-                count = base.Value;
+                count = base.Value();
                 StepCount(count + 1);
                 level.RecordWin();
                 return;

@@ -24,8 +24,8 @@ namespace Quiz
             return 0;
         }
         public ProductGridLesson()
-            : base(10)
         {
+            ((Stopwatch<QuizContent>)this).Model(10);
             this.level = new AdaptiveLevel(2, 0);
         }
         public override void Start()

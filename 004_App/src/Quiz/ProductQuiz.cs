@@ -61,8 +61,8 @@ internal class ProductQuiz : Core2.Question, Core2.ICounter
 
 		// The hint and explanation are set once here through virtual calls, so they do not change
 		// between questions.
-		this.SetHint(this.GetIntro());
-		this.SetExplanation(this.GetOutro());
+		this.Hint = this.GetIntro();
+		this.Explanation = this.GetOutro();
 
 		// 提供した問題の内容を記録する
 		this.recent = new Core2.BoundedList<Core2.FactorPair>(5);
@@ -148,10 +148,10 @@ internal class ProductQuiz : Core2.Question, Core2.ICounter
 		NumberWords.Placement returnValue = new NumberWords.Placement();
 
 		// 問題の提示方式を指定する
-		returnValue.SetPosition(this.Parent());
+		returnValue.Position = this.Parent();
 
 		// 正しい式を提示する場合
-		if (returnValue.Content() == Core2.Layout.Wide)
+		if (returnValue.Position == Core2.Layout.Wide)
 		{
 			// 最近出題したものを除いて作問する
 			Core2.FactorPair pair;

@@ -4,6 +4,7 @@ using NumberWords;
 using System;
 using Game;
 using App.Strings;
+using Choice = Core2.Choice;
 namespace Quiz
 {
     internal class ProportionLesson : ChoiceGroup, ICounter
@@ -27,8 +28,8 @@ namespace Quiz
             return 1;
         }
         public ProportionLesson()
-            : base(RandomUtil.DefaultSize ?? 10)
         {
+            ((Stopwatch<TweenSettings>)this).Model(RandomUtil.DefaultSize ?? 10);
             this.level = new AdaptiveLevel(this.Value(), this.Maximum());
             // The pose cycle holds a single default entry.
             this.poses = new ShuffledCycle<Pose>(new Pose[1]);

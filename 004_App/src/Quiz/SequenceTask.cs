@@ -32,14 +32,14 @@ namespace Quiz
 
         #region Properties
 
-        public int Value
+        public int Value()
         {
-            get { return MaxLevel; }
+            return MaxLevel;
         }
 
-        public int Maximum
+        public int Maximum()
         {
-            get { return MinLevel; }
+            return MinLevel;
         }
 
         #endregion
@@ -89,7 +89,7 @@ namespace Quiz
             StepCount(count + 1);
             if (correct)
             {
-                count = base.Value;
+                count = base.Value();
                 Model(count + 1);
                 level.RecordWin();
                 return;

@@ -24,8 +24,8 @@ namespace Quiz
             return 1;
         }
         public SeriesLesson()
-            : base(RandomUtil.DefaultSize ?? 20)
         {
+            ((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
             Pattern[] patterns = ActionPicker.Model(2);
             this.primaryPattern = patterns[0];
             this.secondaryPattern = patterns[1];

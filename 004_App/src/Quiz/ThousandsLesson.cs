@@ -21,8 +21,8 @@ namespace Quiz
             return 1;
         }
         public ThousandsLesson()
-            : base(10)
         {
+            ((Stopwatch<QuizContent>)this).Model(10);
             this.level = new AdaptiveLevel(2, 1);
         }
         public override void Start()

@@ -6,6 +6,7 @@ using Core;
 using Core2;
 using Game;
 using NumberWords;
+using Choice = Core2.Choice;
 
 namespace Quiz
 {
@@ -20,10 +21,10 @@ namespace Quiz
 		private AdaptiveLevel _level;
 	
 		#region ICounter Members
-		public int Value { get { return LevelMax; } }
-		public int Maximum
+		public int Value() { return LevelMax; }
+		public int Maximum()
 		{
-			get { return LevelMin; }
+			return LevelMin;
 		}
 
 		public MultiplicationTrial()
@@ -59,13 +60,13 @@ namespace Quiz
 		/// </summary>
 		public override void SetFlip(bool p, bool q)
 		{
-			int r = Limit;
+			int r = Limit();
 			((Stopwatch<QuizContent>)this).StepCount(r + 1);
 			if (p)
 			{
 				_level.RecordWin();
 
-				r = Owner;
+				r = Owner();
 				Model(r + 1);
 				
 			}
@@ -73,7 +74,7 @@ namespace Quiz
 			{
 				_level.RecordWin();
 
-				r = base.Value;
+				r = base.Value();
 				StepCount(r + 1);
 			}
 			else
@@ -197,11 +198,11 @@ namespace Quiz
 			// The operand order is randomised. The sum is the same either way.
 			if (RandomUtil.NextBool())
 			{
-				((ContentItem)p).Content = FormatAnswer(r, s);
+				((ContentItem)p).Content(FormatAnswer(r, s));
 			}
 			else
 			{
-				((ContentItem)p).Content = FormatAnswer(s, r);
+				((ContentItem)p).Content(FormatAnswer(s, r));
 			}
 
 			int w = 0;
@@ -212,17 +213,17 @@ namespace Quiz
 
 				if (w != u)
 				{
-					y.Text = RandomUtil.FormatDigits(v + t[x]);
-					y.IsCorrect = false;
+					y.Text(RandomUtil.FormatDigits(v + t[x]));
+					y.IsCorrect(false);
 					x++;
 				}
 				else
 				{
-					y.Text = RandomUtil.FormatDigits(v);
-					y.IsCorrect = true;
+					y.Text(RandomUtil.FormatDigits(v));
+					y.IsCorrect(true);
 				}
 
-				p.Content.Add(y);
+				p.Content().Add(y);
 				w++;
 			}
 		}
@@ -251,10 +252,10 @@ namespace Quiz
 		private bool _firstRound;
 
 		#region ICounter Members
-		public int Value { get { return LevelMax; } }
-		public int Maximum
+		public int Value() { return LevelMax; }
+		public int Maximum()
 		{
-			get { return LevelMin; }
+			return LevelMin;
 		}
 
 		public ComparisonTrial()
@@ -263,9 +264,9 @@ namespace Quiz
 			
 			_level = new AdaptiveLevel(LevelMax, LevelMin);
 			
-			Owner.Add(new Choice(RandomUtil.FormatDigits(1000), 0));
-			Owner.Add(new Choice(RandomUtil.FormatDigits(10000), 1));
-			Owner.Add(new Choice(RandomUtil.FormatDigits(100000), 2));
+			Owner().Add(new Choice(RandomUtil.FormatDigits(1000), 0));
+			Owner().Add(new Choice(RandomUtil.FormatDigits(10000), 1));
+			Owner().Add(new Choice(RandomUtil.FormatDigits(100000), 2));
 			_selector = new WeightedSelector(3);
 			
 			Model((float)(4));
@@ -299,10 +300,10 @@ namespace Quiz
 			// 0.5.
 			if (_firstRound)
 			{
-				((Stopwatch<TweenSettings>)this).Owner.Scale = 0.5f;
+				((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
 				_firstRound = false;
 			}
-			_lastDelay = ((Stopwatch<TweenSettings>)this).Owner.Delay;
+			_lastDelay = ((Stopwatch<TweenSettings>)this).Owner().Delay();
 		}
 		
 		/// <summary>
@@ -311,11 +312,11 @@ namespace Quiz
 		/// </summary>
 		public override void SetRotation(bool p)
 		{	
-			int q = Limit;
+			int q = Limit();
 			StepCount(q + 1);
 			if (p)
 			{
-				q = ((CountedActivity<TweenSettings>)this).Value;
+				q = ((CountedActivity<TweenSettings>)this).Value();
 				((CountedActivity<TweenSettings>)this).Model(q + 1);
 				_level.RecordWin();
 			}
@@ -331,11 +332,11 @@ namespace Quiz
 			TweenSettings p = Generate();
 			// This regenerates while the new item equals the current one under TweenSettings
 			// equality, so the same item is not shown twice in a row.
-			while (p == ((Stopwatch<TweenSettings>)this).Owner)
+			while (p == ((Stopwatch<TweenSettings>)this).Owner())
 			{
 				p = Generate();
 			}
-			p.Scale = 10f;
+			p.Scale(10f);
 			Model((float)(4));
 			return p;
 		}
@@ -343,11 +344,11 @@ namespace Quiz
 		private TweenSettings CreateMedium()
 		{
 			TweenSettings p = Generate();
-			while (p == ((Stopwatch<TweenSettings>)this).Owner)
+			while (p == ((Stopwatch<TweenSettings>)this).Owner())
 			{
 				p = Generate();
 			}
-			p.Scale = 7f;
+			p.Scale(7f);
 			Model((float)(4));
 			return p;
 		}
@@ -355,11 +356,11 @@ namespace Quiz
 		private TweenSettings CreateHard()
 		{
 			TweenSettings p = Generate();
-			while (p == ((Stopwatch<TweenSettings>)this).Owner)
+			while (p == ((Stopwatch<TweenSettings>)this).Owner())
 			{
 				p = Generate();
 			}
-			p.Scale = 6f;
+			p.Scale(6f);
 			Model((float)(3));
 			return p;
 		}
@@ -398,19 +399,19 @@ namespace Quiz
 			
 			if (RandomUtil.NextBool())
 			{
-				t.Content = FormatSum(r, s);
+				t.Content(FormatSum(r, s));
 			}
 			else
 			{
-				t.Content = FormatDifference(r, s);
+				t.Content(FormatDifference(r, s));
 			}
 			
 			// Duration stores the selector index, which matches the value of the choice for 1000,
 			// 10000 or 100000 added in the constructor.
-			t.Duration = p;
+			t.Duration(p);
 			// Delay is 0, 1 or 2.
-			t.Delay = RandomUtil.GetRandom().Next(0, 3);
-			t.Ease = _poses.Next();
+			t.Delay(RandomUtil.GetRandom().Next(0, 3));
+			t.Ease(_poses.Next());
 
 			return t;
 		}
@@ -445,16 +446,16 @@ namespace Quiz
 
 		private readonly string[] _placeNames;
 
-		public int Value { get { return LevelMax; } }
-		public int Maximum { get { return LevelMin; } }
+		public int Value() { return LevelMax; }
+		public int Maximum() { return LevelMin; }
 
 		public OrderingTrial()
 		{
 			_lastDigit = -1;
 			_placeNames = new string[]
 			{
-				StringTable.Text163, StringTable.Text701, StringTable.Text702, StringTable.Text703,
-				StringTable.Text677, StringTable.Text704, StringTable.Text705
+				StringTable.Text163(), StringTable.Text701(), StringTable.Text702(), StringTable.Text703(),
+				StringTable.Text677(), StringTable.Text704(), StringTable.Text705()
 			};
 			((Stopwatch<QuizContent>)this).Model(QuestionCount);
 			_level = new AdaptiveLevel(LevelMax, LevelMin);
@@ -493,11 +494,11 @@ namespace Quiz
 
 		public override void SetRotation(bool p)
 		{
-			int q = Limit;
+			int q = Limit();
 			StepCount(q + 1);
 			if (p)
 			{
-				q = base.Value;
+				q = base.Value();
 				Model(q + 1);
 				_level.RecordWin();
 			}
@@ -569,7 +570,7 @@ namespace Quiz
 				placeName = placeName.TrimEnd('s');
 			}
 
-			((ContentItem)p).Content = string.Format(StringTable.Text706, q, placeName);
+			((ContentItem)p).Content(string.Format(StringTable.Text706(), q, placeName));
 		}
 
 		private void FillAnswers(QuizContent p, int min, int max, int count, int digit, int place, int number)
@@ -599,10 +600,10 @@ namespace Quiz
 			RandomUtil.Shuffle(answers);
 
 			// The content is cleared first, so a regenerated question does not keep older answers.
-			p.Content.Clear();
+			p.Content().Clear();
 			foreach (Answer answer in answers)
 			{
-				p.Content.Add(answer);
+				p.Content().Add(answer);
 			}
 		}
 	}
@@ -612,7 +613,7 @@ namespace Quiz
 		public TrialFactory()
 		{
 			name = StringTable.Text1210;
-			description = StringTable.Text792;
+			description = StringTable.Text792();
 			items = new Phase[] { Phase.Active, Phase.Paused, Phase.Completed };
 		} 
 
@@ -647,8 +648,8 @@ namespace Quiz
 		private WeightedSelector _selector;
 		
 		#region ICounter Members
-		public int Value { get { return LevelMax; } }
-		public int Maximum { get { return LevelMin; } }
+		public int Value() { return LevelMax; }
+		public int Maximum() { return LevelMin; }
 
 		public RoundingTrial()
 		{
@@ -664,8 +665,8 @@ namespace Quiz
 			((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
 			Model(new List<ActionItem>());
 
-			Owner.Add(new ActionItem(GetFirstLabel(), _truePattern));
-			Owner.Add(new ActionItem(GetSecondLabel(), _falsePattern));
+			Owner().Add(new ActionItem(GetFirstLabel(), _truePattern));
+			Owner().Add(new ActionItem(GetSecondLabel(), _falsePattern));
 		}
 
 		private ActionContent CreateEasy()
@@ -685,13 +686,13 @@ namespace Quiz
 			// false.
 			if (_selector.Pick()==0)
 			{
-				content.Content = first > second ? FormatForward(first, second) : FormatReverse(first, second);
-				content.Action = _truePattern;
+				content.Content(first > second ? FormatForward(first, second) : FormatReverse(first, second));
+				content.Action(_truePattern);
 			}
 			else
 			{
-				content.Content = first > second ? FormatReverse(first , second) : FormatForward(first, second);
-				content.Action = _falsePattern;
+				content.Content(first > second ? FormatReverse(first , second) : FormatForward(first, second));
+				content.Action(_falsePattern);
 			}
 
 			return content;
@@ -719,13 +720,13 @@ namespace Quiz
 		
 			if (_selector.Pick()==0)
 			{
-				content.Content = number > changed ? FormatForward(number, changed) : FormatReverse(number, changed);
-				content.Action = _truePattern;
+				content.Content(number > changed ? FormatForward(number, changed) : FormatReverse(number, changed));
+				content.Action(_truePattern);
 			}
 			else
 			{
-				content.Content = number > changed ? FormatReverse(number, changed) : FormatForward(number , changed);
-				content.Action = _falsePattern;
+				content.Content(number > changed ? FormatReverse(number, changed) : FormatForward(number , changed));
+				content.Action(_falsePattern);
 			}
 
 			return content;
@@ -760,13 +761,13 @@ namespace Quiz
 			
 			if (_selector.Pick()==0)
 			{
-				content.Content = number > changed ? FormatForward(number, changed) : FormatReverse(number, changed);
-				content.Action = _truePattern;
+				content.Content(number > changed ? FormatForward(number, changed) : FormatReverse(number, changed));
+				content.Action(_truePattern);
 			}
 			else
 			{
-				content.Content = number > changed ? FormatReverse(number, changed) : FormatForward(number, changed);
-				content.Action = _falsePattern;
+				content.Content(number > changed ? FormatReverse(number, changed) : FormatForward(number, changed));
+				content.Action(_falsePattern);
 			}
 
 			return content;
@@ -795,13 +796,13 @@ namespace Quiz
 
 		public override void SetFlip(bool p, bool q)
 		{
-			int r = Limit;
+			int r = Limit();
 			((Stopwatch<ActionContent>)this).StepCount(r + 1);
 			if (p)
 			{
 				_level.RecordWin();
 
-				r = ((TimedActivity<ActionContent>)this).Owner;
+				r = ((TimedActivity<ActionContent>)this).Owner();
 
 				((TimedActivity<ActionContent>)this).Model(r + 1);
 			}
@@ -809,7 +810,7 @@ namespace Quiz
 			{
 				_level.RecordWin();
 
-				r = base.Value;
+				r = base.Value();
 				StepCount(r + 1);
 			}
 			else
@@ -854,8 +855,8 @@ namespace Quiz
 
 		private AdaptiveLevel _level;
 
-		public int Value { get { return LevelMax; } }
-		public int Maximum { get { return LevelMin; } }
+		public int Value() { return LevelMax; }
+		public int Maximum() { return LevelMin; }
 
 		public CountingTrial()
 		{
@@ -886,20 +887,20 @@ namespace Quiz
 
 		public override void SetFlip(bool p, bool q)
 		{
-			int r = Limit;
+			int r = Limit();
 			((Stopwatch<QuizContent>)this).StepCount(r + 1);
 			if (p)
 			{
 				_level.RecordWin();
 
-				r = Owner;
+				r = Owner();
 				Model(r + 1);
 			}
 			else if (q)
 			{
 				_level.RecordWin();
 
-				r = base.Value;
+				r = base.Value();
 				StepCount(r + 1);
 			}
 			else
@@ -914,7 +915,7 @@ namespace Quiz
 
 			int length = 4;
 			int number = (int)RandomUtil.RandomNumberOfLength(length);
-			((ContentItem)content).Content = FormatValue(number);
+			((ContentItem)content).Content(FormatValue(number));
 
 			// The answer count equals the length here, giving 4 answers at easy and 5 at medium.
 			// Hard passes a fixed 5.
@@ -928,7 +929,7 @@ namespace Quiz
 
 			int length = 5;
 			int number = (int)RandomUtil.RandomNumberOfLength(length);
-			((ContentItem)content).Content = FormatValue(number);
+			((ContentItem)content).Content(FormatValue(number));
 
 			FillAnswers(content, length, number, length);
 			return content;
@@ -940,7 +941,7 @@ namespace Quiz
 
 			int length = 6;
 			long number = RandomUtil.RandomNumberOfLength(length);
-			((ContentItem)content).Content = FormatValue(number);
+			((ContentItem)content).Content(FormatValue(number));
 
 			FillAnswers(content, 5, number, length);
 			return content;
@@ -971,18 +972,18 @@ namespace Quiz
 				}
 
 				usedValues.Add(value);
-				p.Content.Add(new Answer(RandomUtil.FormatDigits(value), i == correctIndex));
+				p.Content().Add(new Answer(RandomUtil.FormatDigits(value), i == correctIndex));
 				i++;
 			}
 
 			// Shuffling after filling moves the correct answer out of its drawn slot.
-			RandomUtil.Shuffle(p.Content);
+			RandomUtil.Shuffle(p.Content());
 		}
 
 		[MethodMarker]
 		protected virtual string FormatValue(long p)
 		{
-			return string.Format(StringTable.Text713, RandomUtil.FormatDigits(p));
+			return string.Format(StringTable.Text713(), RandomUtil.FormatDigits(p));
 		}
 	}
 
@@ -1026,8 +1027,8 @@ namespace Quiz
 		private WeightedSelector _selector;
 		
 		#region ICounter Members
-		public int Value { get { return 2; } }
-		public int Maximum { get { return 1; } }
+		public int Value() { return 2; }
+		public int Maximum() { return 1; }
 
 		public DivisibilityTrial()
 		{
@@ -1036,15 +1037,15 @@ namespace Quiz
 			_truePattern = patterns[0];
 			_falsePattern = patterns[1];
 
-			_level = new AdaptiveLevel(Value, Maximum);
+			_level = new AdaptiveLevel(Value(), Maximum());
 			
 			_selector = new WeightedSelector(2);
 
 			((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
 			base.Model(new List<ActionItem>());
 
-			Owner.Add(new ActionItem(GetFirstLabel(), _truePattern));
-			Owner.Add(new ActionItem(GetSecondLabel(), _falsePattern));
+			Owner().Add(new ActionItem(GetFirstLabel(), _truePattern));
+			Owner().Add(new ActionItem(GetSecondLabel(), _falsePattern));
 
 			_recent = new BoundedList<string>(5);
 		}
@@ -1074,18 +1075,18 @@ namespace Quiz
 			
 			// This records the question actually shown, so the next call can avoid repeating it.
 			// The list keeps only five entries.
-			_recent.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner).Content);
+			_recent.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
 		}
 
 		public override void SetFlip(bool p, bool q)
 		{
-			int r = Limit;
+			int r = Limit();
 			((Stopwatch<ActionContent>)this).StepCount(r + 1);
 			if (p)
 			{
 				_level.RecordWin();
 
-				r = ((TimedActivity<ActionContent>)this).Owner;
+				r = ((TimedActivity<ActionContent>)this).Owner();
 
 				((TimedActivity<ActionContent>)this).Model(r + 1);
 			}
@@ -1093,7 +1094,7 @@ namespace Quiz
 			{
 				_level.RecordWin();
 
-				r = base.Value;
+				r = base.Value();
 				StepCount(r + 1);
 			}
 			else
@@ -1142,8 +1143,8 @@ namespace Quiz
 			
 			if (_selector.Pick()==0)
 			{
-				p.Content = FormatTriple(product, divisor, quotient);
-				p.Action = _truePattern;
+				p.Content(FormatTriple(product, divisor, quotient));
+				p.Action(_truePattern);
 			}
 			else
 			{
@@ -1154,8 +1155,8 @@ namespace Quiz
 				
 				RandomUtil.Shuffle(wrongQuotients);
 
-				p.Content = FormatTriple(product, divisor, wrongQuotients[0]);
-				p.Action = _falsePattern;
+				p.Content(FormatTriple(product, divisor, wrongQuotients[0]));
+				p.Action(_falsePattern);
 			}
 		}
 
@@ -1174,7 +1175,7 @@ namespace Quiz
 		[MethodMarker]
 		protected virtual string FormatTriple(int p, int q, int r)
 		{
-			return string.Format(StringTable.Text1215, p, q, r);
+			return string.Format(StringTable.Text1215(), p, q, r);
 		}
 		#endregion
 
@@ -1186,7 +1187,7 @@ namespace Quiz
 
 		private bool IsRecent(ActionContent p)
 		{
-			return _recent.Contains(((ContentItem)p).Content);
+			return _recent.Contains(((ContentItem)p).Content());
 		}
 	}
 
@@ -1202,10 +1203,10 @@ namespace Quiz
 		private bool _firstRound;
 	
 		#region ICounter Members
-		public int Value { get { return LevelMax; } }
-		public int Maximum
+		public int Value() { return LevelMax; }
+		public int Maximum()
 		{
-			get { return LevelMin; }
+			return LevelMin;
 		}
 
 		public ProductTrial()
@@ -1228,9 +1229,9 @@ namespace Quiz
 			} while (Factors[2] == Factors[0]
 				|| Factors[2] == Factors[1]);
 
-			Owner.Add(new Choice(Factors[0].ToString(), 0));
-			Owner.Add(new Choice(Factors[1].ToString(), 1));
-			Owner.Add(new Choice(Factors[2].ToString(), 2));
+			Owner().Add(new Choice(Factors[0].ToString(), 0));
+			Owner().Add(new Choice(Factors[1].ToString(), 1));
+			Owner().Add(new Choice(Factors[2].ToString(), 2));
 			_selector = new WeightedSelector(3);
 
 			Model((float)(4));
@@ -1262,19 +1263,19 @@ namespace Quiz
 			}
 			if (_firstRound)
 			{
-				((Stopwatch<TweenSettings>)this).Owner.Scale = 0.5f;
+				((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
 				_firstRound = false;
 			}
-			_lastDelay = ((Stopwatch<TweenSettings>)this).Owner.Delay;
+			_lastDelay = ((Stopwatch<TweenSettings>)this).Owner().Delay();
 		}
 
 		public override void SetRotation(bool p)
 		{
-			int q = Limit;
+			int q = Limit();
 			StepCount(q + 1);
 			if (p)
 			{
-				q = ((CountedActivity<TweenSettings>)this).Value;
+				q = ((CountedActivity<TweenSettings>)this).Value();
 				((CountedActivity<TweenSettings>)this).Model(q + 1);
 				_level.RecordWin();
 			}
@@ -1299,8 +1300,8 @@ namespace Quiz
 			do
 			{
 				FillQuestion(p, Factors);
-			} while (p == ((Stopwatch<TweenSettings>)this).Owner);
-			p.Scale = 10f;
+			} while (p == ((Stopwatch<TweenSettings>)this).Owner());
+			p.Scale(10f);
 			Model((float)(4));
 			return p;
 		}
@@ -1311,8 +1312,8 @@ namespace Quiz
 			do
 			{
 				FillQuestion(p, Factors);
-			} while (p == ((Stopwatch<TweenSettings>)this).Owner);
-			p.Scale = 7f;
+			} while (p == ((Stopwatch<TweenSettings>)this).Owner());
+			p.Scale(7f);
 			Model((float)(4));
 			return p;
 		}
@@ -1323,8 +1324,8 @@ namespace Quiz
 			do
 			{
 				FillQuestion(p, Factors);
-			} while (p == ((Stopwatch<TweenSettings>)this).Owner);
-			p.Scale = 6f;
+			} while (p == ((Stopwatch<TweenSettings>)this).Owner());
+			p.Scale(6f);
 			Model((float)(3));
 			return p;
 		}
@@ -1340,12 +1341,12 @@ namespace Quiz
 
 			int u = t*s;
 
-			p.Content = FormatProduct(t, u);
-			p.Delay = RandomUtil.GetRandom().Next(0, 3);
+			p.Content(FormatProduct(t, u));
+			p.Delay(RandomUtil.GetRandom().Next(0, 3));
 			// Duration holds the index of the factor used. It lines up with the choice values 0–2
 			// added in the constructor.
-			p.Duration = r;
-			p.Ease = _poses.Next();
+			p.Duration(r);
+			p.Ease(_poses.Next());
 		}
 
 		[MethodMarker]
@@ -1364,15 +1365,15 @@ namespace Quiz
 
 		private AdaptiveLevel _level;
 
-		public int Value { get { return 2; } }
-		public int Maximum { get { return 1; } }
+		public int Value() { return 2; }
+		public int Maximum() { return 1; }
 
 		public ScaleTrial()
 		{
-			_level = new AdaptiveLevel(Value, Maximum);
+			_level = new AdaptiveLevel(Value(), Maximum());
 			((Stopwatch<Placement>)this).Model(16);
-			SetHint(GetFirstLabel());
-			SetExplanation(GetSecondLabel());
+			Hint = GetFirstLabel();
+			Explanation = GetSecondLabel();
 			_recent = new BoundedList<string>(5);
 		}
 
@@ -1401,10 +1402,10 @@ namespace Quiz
 			// among the last five shown.
 			Model(RandomUtil.RetryWhile<Placement>(
 				() => Model(generator),
-				placement => placement == null || _recent.Contains(((ContentItem)placement).Content),
+				placement => placement == null || _recent.Contains(((ContentItem)placement).Content()),
 				20));
 
-			_recent.Add(((ContentItem)((Stopwatch<Placement>)this).Owner).Content);
+			_recent.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
 		}
 
 		public override void SetRotation(bool p)
@@ -1456,8 +1457,8 @@ namespace Quiz
 			// miss with WrongLayout.
 			if (RandomUtil.NextBool())
 			{
-				p.Content = FormatResult(other, factor, product);
-				p.SetPosition(CorrectLayout);
+				p.Content(FormatResult(other, factor, product));
+				p.Position = CorrectLayout;
 				return;
 			}
 
@@ -1478,14 +1479,14 @@ namespace Quiz
 				wrong = candidates[i];
 			}
 
-			p.Content = FormatResult(other, factor, wrong);
-			p.SetPosition(WrongLayout);
+			p.Content(FormatResult(other, factor, wrong));
+			p.Position = WrongLayout;
 		}
 
 		[MethodMarker]
 		protected virtual string FormatResult(int p, int q, int r)
 		{
-			return string.Format(StringTable.Text1200, p, q, r);
+			return string.Format(StringTable.Text1200(), p, q, r);
 		}
 
 		[MethodMarker]
@@ -1510,7 +1511,7 @@ namespace Quiz
 		public ShuffledTrialFactory()
 		{
 			name = StringTable.Text1217;
-			description = StringTable.Text1218;
+			description = StringTable.Text1218();
 			items = new Phase[] { Phase.Failed, Phase.Paused, Phase.Resumed };
 		}
 

@@ -49,7 +49,7 @@ namespace App.MathQuiz
     public override void SetValue( int level )
     {
       // clear old choices
-      ((Stopwatch<QuizContent>)this).Owner.Content.Clear();
+      ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
       switch ( level )
       {
       case 0:
@@ -80,8 +80,8 @@ namespace App.MathQuiz
 
       var baseVolume = RandomUtil.RandomItem( level.Values );
 
-      ((ContentItem)((Stopwatch<QuizContent>)this).Owner).Content = string.Format( StringTable.SingleRangeStatement(),
-        m_operations[difference - 1], baseVolume, level.Suffix, wording );
+      ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content( string.Format( StringTable.SingleRangeStatement(),
+        m_operations[difference - 1], baseVolume, level.Suffix, wording ) );
 
       // Example: difference 3 on the small range's 200 gives 600; the small range's limits then
       // give min 450 and max 750.
@@ -132,10 +132,10 @@ namespace App.MathQuiz
       // added.
       for ( var i = 0; i < choicesCount; i++ )
       {
-        ((Stopwatch<QuizContent>)this).Owner.Content.Add( new Answer( choices[i] + StringTable.UnitSuffix(), i == 0 ) );
+        ((Stopwatch<QuizContent>)this).Owner().Content().Add( new Answer( choices[i] + StringTable.UnitSuffix(), i == 0 ) );
       }
 
-      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Owner.Content );
+      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Owner().Content() );
     }
 
     private void InitializeNormalLevel()
@@ -155,9 +155,9 @@ namespace App.MathQuiz
 
       var otherBaseVolume = RandomUtil.RandomItem( otherLevel.Values );
 
-      ((ContentItem)((Stopwatch<QuizContent>)this).Owner).Content = string.Format( StringTable.TwoRangeStatement(),
+      ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content( string.Format( StringTable.TwoRangeStatement(),
         level.Article, baseVolume, level.Name, wording,
-        m_operations[difference - 1], otherBaseVolume, otherLevel.Suffix, otherWording );
+        m_operations[difference - 1], otherBaseVolume, otherLevel.Suffix, otherWording ) );
 
       // Example: 250 from the small range plus 3 times 1000 from the large range gives 3250.
       var answer = baseVolume + difference * otherBaseVolume;
@@ -200,10 +200,10 @@ namespace App.MathQuiz
 
       for ( var i = 0; i < choicesCount; i++ )
       {
-        ((Stopwatch<QuizContent>)this).Owner.Content.Add( new Answer( choices[i] + StringTable.UnitSuffix(), i == 0 ) );
+        ((Stopwatch<QuizContent>)this).Owner().Content().Add( new Answer( choices[i] + StringTable.UnitSuffix(), i == 0 ) );
       }
 
-      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Owner.Content );
+      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Owner().Content() );
     }
 
     private void InitializeHardLevel()
@@ -215,13 +215,13 @@ namespace App.MathQuiz
       var difference = RandomUtil.GetRandom().Next( 2, 6 );
       var baseVolume = RandomUtil.RandomItem( level.Values );
       var otherBaseVolume = RandomUtil.RandomItem( otherLevel.Values );
-      ((ContentItem)((Stopwatch<QuizContent>)this).Owner).Content = string.Format(
+      ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content( string.Format(
         StringTable.TwoRangeStatement(),
         level.Article, baseVolume,
         level.Name, wording,
             m_operations[difference - 1],
             otherBaseVolume,
-            otherLevel.Suffix, otherWording );
+            otherLevel.Suffix, otherWording ) );
 
       var answer = baseVolume + difference * otherBaseVolume;
 
@@ -250,9 +250,9 @@ namespace App.MathQuiz
 
       for ( var i = 0; i < choicesCount; i++ )
       {
-        ((Stopwatch<QuizContent>)this).Owner.Content.Add( new Answer( choices[i] + StringTable.DecimalUnitSuffix(), i == 0 ) );
+        ((Stopwatch<QuizContent>)this).Owner().Content().Add( new Answer( choices[i] + StringTable.DecimalUnitSuffix(), i == 0 ) );
       }
-      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Owner.Content );
+      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Owner().Content() );
     }
 
     /// <summary>

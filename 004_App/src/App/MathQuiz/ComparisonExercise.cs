@@ -24,8 +24,8 @@ namespace App.MathQuiz
       // Two patterns are requested, one each for "greater" and "less"; the indexes come from the
       // constants above.
       m_actions = ActionPicker.Model( 2 );
-      Owner.Add( new ActionItem( StringTable.GreaterActionText(), m_actions[GreaterIndex] ) );
-      Owner.Add( new ActionItem( StringTable.LessActionText(), m_actions[LessIndex] ) );
+      Owner().Add( new ActionItem( StringTable.GreaterActionText(), m_actions[GreaterIndex] ) );
+      Owner().Add( new ActionItem( StringTable.LessActionText(), m_actions[LessIndex] ) );
       m_recentComparisons = new BoundedList<string>( 10 );
       m_selector = new WeightedSelector( 2 );
     }
@@ -52,14 +52,14 @@ namespace App.MathQuiz
     private ActionContent CreateSmallComparison()
     {
       var content = new ActionContent();
-      content.Action = m_actions[m_selector.Pick()];
+      content.Action( m_actions[m_selector.Pick()] );
 
       RandomUtil.RetryWhile<string>( () =>
       {
         int sum, other;
         // With the greater action, other is drawn below sum; otherwise sum is drawn below other,
         // so the pair is never equal.
-        if ( content.Content == m_actions[GreaterIndex] )
+        if ( content.Content() == m_actions[GreaterIndex] )
         {
           sum = RandomUtil.GetRandom().Next( 3, 20 );
           other = RandomUtil.GetRandom().Next( 2, sum );
@@ -78,25 +78,25 @@ namespace App.MathQuiz
           second = sum - first;
         }
         while ( second == 0 );
-        ((ContentItem)content).Content = string.Format( StringTable.SumVersusFormat(), first, second, other );
-        return ((ContentItem)content).Content;
+        ((ContentItem)content).Content( string.Format( StringTable.SumVersusFormat(), first, second, other ) );
+        return ((ContentItem)content).Content();
       }, text => m_recentComparisons.Contains( text ), 20 );
 
-      m_recentComparisons.Add( ((ContentItem)content).Content );
+      m_recentComparisons.Add( ((ContentItem)content).Content() );
       return content;
     }
 
     private ActionContent CreateTwoDigitComparison()
     {
       var content = new ActionContent();
-      content.Action = m_actions[m_selector.Pick()];
+      content.Action( m_actions[m_selector.Pick()] );
 
       RandomUtil.RetryWhile<string>( () =>
       {
         int sum, other;
         do
         {
-          if ( content.Content == m_actions[GreaterIndex] )
+          if ( content.Content() == m_actions[GreaterIndex] )
           {
             sum = RandomUtil.GetRandom().Next( 11, 100 );
             other = RandomUtil.GetRandom().Next( 10, sum );
@@ -118,25 +118,25 @@ namespace App.MathQuiz
           second = sum - first;
         }
         while ( second == 0 );
-        ((ContentItem)content).Content = string.Format( StringTable.SumVersusFormat(), first, second, other );
-        return ((ContentItem)content).Content;
+        ((ContentItem)content).Content( string.Format( StringTable.SumVersusFormat(), first, second, other ) );
+        return ((ContentItem)content).Content();
       }, text => m_recentComparisons.Contains( text ), 20 );
 
-      m_recentComparisons.Add( ((ContentItem)content).Content );
+      m_recentComparisons.Add( ((ContentItem)content).Content() );
       return content;
     }
 
     private ActionContent CreateWideComparison()
     {
       var content = new ActionContent();
-      content.Action = m_actions[m_selector.Pick()];
+      content.Action( m_actions[m_selector.Pick()] );
 
       RandomUtil.RetryWhile<string>( () =>
       {
         int first, second, sum, other;
         do
         {
-          if ( content.Content == m_actions[GreaterIndex] )
+          if ( content.Content() == m_actions[GreaterIndex] )
           {
             sum = RandomUtil.GetRandom().Next( 21, 100 );
             other = RandomUtil.GetRandom().Next( 20, sum );
@@ -150,11 +150,11 @@ namespace App.MathQuiz
           second = sum - first;
         }
         while ( !RandomUtil.HasCarry( first, second ) );
-        ((ContentItem)content).Content = string.Format( StringTable.SumVersusFormat(), first, second, other );
-        return ((ContentItem)content).Content;
+        ((ContentItem)content).Content( string.Format( StringTable.SumVersusFormat(), first, second, other ) );
+        return ((ContentItem)content).Content();
       }, text => m_recentComparisons.Contains( text ), 20 );
 
-      m_recentComparisons.Add( ((ContentItem)content).Content );
+      m_recentComparisons.Add( ((ContentItem)content).Content() );
       return content;
     }
   }

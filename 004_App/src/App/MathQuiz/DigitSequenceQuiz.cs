@@ -35,7 +35,7 @@ namespace App.MathQuiz
 			RandomUtil.RetryWhile<int>(new Func<int>(state.Generate), new Func<int, bool>(state.IsNew), 20);
 			acc.Add(state.Value);
 
-			((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(RandomUtil.Capitalize(ExpressionFormatter.GetInstance().rootNode.ToWords(state.Value)));
+			((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(RandomUtil.Capitalize(ExpressionFormatter.GetInstance().rootNode.Format(state.Value)));
 
 			int tmpNums = RandomUtil.GetRandom().Next(3, 6);
 

@@ -1,3 +1,4 @@
+using NumberWords;
 using App.Strings;
 using Core2;
 using Game;
@@ -18,8 +19,8 @@ namespace App.MathQuiz {
             Title4 = StringTable.FactorChoiceTitle();
             Pacer = new AdaptiveLevel(Stage, Tier);
 
-            SetHint(ExpressionFormatter.GetInstance().betweenStart);
-            SetExplanation(ExpressionFormatter.GetInstance().betweenEnd);
+            Hint = ExpressionFormatter.GetInstance().betweenStart;
+            Explanation = ExpressionFormatter.GetInstance().betweenEnd;
 
             used_combinations = new BoundedList<UnorderedPair>(5);
         }
@@ -45,11 +46,11 @@ namespace App.MathQuiz {
 
         private Placement GetCombinations(int[] nums) {
             var request = new Placement();
-            request.SetPosition(((Question)this).Parent());
+            request.Position = ((Question)this).Parent();
 
             // The Wide layout shows a correct product. Other layouts show a product whose second
             // factor has been shifted.
-            if (request.Content() == Layout.Wide) {
+            if (request.Position == Layout.Wide) {
                 var base_combopair = default(UnorderedPair);
 
                 // This loop has no retry cap. It relies on the bounded history of 5 being smaller
@@ -57,7 +58,7 @@ namespace App.MathQuiz {
                 do {
                     base_combopair.First = RandomUtil.RandomItem(nums);
                     base_combopair.Second = RandomUtil.GetRandom().Next(1, 11);
-                    base_combopair.Product = base_combopair.First * base_combopair.Second;
+                    base_combopair.Third = base_combopair.First * base_combopair.Second;
                 }
                 while (used_combinations.Contains(base_combopair));
                 used_combinations.Add(base_combopair);
@@ -68,7 +69,7 @@ namespace App.MathQuiz {
                     RandomUtil.Swap(ref base_combopair.First, ref base_combopair.Second);
                 }
 
-                request.Content(this.FormatQuestion(base_combopair.First, base_combopair.Second, base_combopair.Product));
+                request.Content(this.FormatQuestion(base_combopair.First, base_combopair.Second, base_combopair.Third));
             }
             else {
                 var shifted_combopair = default(UnorderedPair);
@@ -76,7 +77,7 @@ namespace App.MathQuiz {
                 do {
                     shifted_combopair.First = RandomUtil.RandomItem(nums);
                     shifted_combopair.Second = RandomUtil.GetRandom().Next(1, 11);
-                    shifted_combopair.Product = shifted_combopair.First * shifted_combopair.Second;
+                    shifted_combopair.Third = shifted_combopair.First * shifted_combopair.Second;
 
                     // The product stays that of the true factor. Second becomes an offset of 1 to
                     // 4 within 1..10, so the shown equation is false. For example, 3×4=12 shown as
@@ -94,7 +95,7 @@ namespace App.MathQuiz {
                     RandomUtil.Swap(ref shifted_combopair.First, ref shifted_combopair.Second);
                 }
 
-                request.Content(this.FormatQuestion(shifted_combopair.First, shifted_combopair.Second, shifted_combopair.Product));
+                request.Content(this.FormatQuestion(shifted_combopair.First, shifted_combopair.Second, shifted_combopair.Third));
             }
 
             return request;

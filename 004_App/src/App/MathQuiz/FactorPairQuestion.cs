@@ -64,7 +64,7 @@ namespace App.MathQuiz
         {
             this.Model(ExerciseBase.Model(this.Pacer.GetLevel()));
             ((Stopwatch<TweenSettings>)this).Owner().Duration(this.productSelector.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Pick());
+            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
             ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
             ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(this.Pacer.GetLevel()));
             int selectedProduct = this.products[((Stopwatch<TweenSettings>)this).Owner().Duration()];

@@ -1,3 +1,4 @@
+using NumberWords;
 using App.Strings;
 using Core2;
 using Game;
@@ -19,8 +20,8 @@ namespace App.MathQuiz {
             Title4 = StringTable.FactorTitle();
             Pacer = new AdaptiveLevel(Stage, Tier);
 
-            SetHint(ExpressionFormatter.GetInstance().betweenStart);
-            SetExplanation(ExpressionFormatter.GetInstance().betweenEnd);
+            Hint = ExpressionFormatter.GetInstance().betweenStart;
+            Explanation = ExpressionFormatter.GetInstance().betweenEnd;
 
             used_combinations = new BoundedList<Triple>(5);
         }
@@ -45,11 +46,11 @@ namespace App.MathQuiz {
 
         private Placement GetCombinations(int[] nums) {
             var request = new Placement();
-            request.SetPosition(((Question)this).Parent());
+            request.Position = ((Question)this).Parent();
 
             // The layout from the parent decides whether the statement shown is true (Wide) or
             // false.
-            if (request.Content() == Layout.Wide) {
+            if (request.Position == Layout.Wide) {
                 var base_combopair = default(Triple);
 
                 do {

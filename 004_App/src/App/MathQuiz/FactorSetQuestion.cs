@@ -78,7 +78,7 @@ namespace App.MathQuiz {
                 var pair = default(UnorderedPair);
                 pair.First = divisor;
                 pair.Second = number / divisor;
-                pair.Product = number;
+                pair.Third = number;
 
                 // Pairs with a factor above 12 are dropped. Contains relies on UnorderedPair
                 // equality to drop duplicates.

@@ -23,8 +23,8 @@ namespace App.MathQuiz
             this.Category = StringTable.FractionEquivalenceCategory();
             this.Title4 = StringTable.FractionEquivalenceName();
             this.Pacer = new AdaptiveLevel(this.Stage, this.Tier);
-            this.SetHint(ExpressionFormatter.GetInstance().andWord);
-            this.SetExplanation(ExpressionFormatter.GetInstance().orWord);
+            this.Hint = ExpressionFormatter.GetInstance().andWord;
+            this.Explanation = ExpressionFormatter.GetInstance().orWord;
             this.repeated = new BoundedList<string>(5);
         }
         public override void SetValue(int level)
@@ -56,7 +56,7 @@ namespace App.MathQuiz
                 // Scaling by 2, 3, 5 or 10 gives an equivalent fraction, for example 2/3 becomes
                 // 6/9.
                 other = fraction.Scale(factor);
-                currentItem.SetPosition(WideLayout);
+                currentItem.Position = WideLayout;
             }
             else
             {
@@ -76,7 +76,7 @@ namespace App.MathQuiz
                     other = fraction.Scale(factor);
                     other.Numerator += offset;
                 }
-                currentItem.SetPosition(StackedLayout);
+                currentItem.Position = StackedLayout;
             }
             // Swapping at random keeps the scaled fraction from always appearing second.
             if (RandomUtil.NextBool())

@@ -41,7 +41,7 @@ namespace App.MathQuiz
             // it back through Duration().
             this.Model(new TweenSettings());
             ((Stopwatch<TweenSettings>)this).Owner().Duration(this.choiceSelector.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Pick());
+            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
             ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
             Func<string> generate;
             if (level == 0)

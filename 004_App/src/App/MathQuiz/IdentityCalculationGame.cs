@@ -7,6 +7,7 @@ using System.Text;
 using Game;
 using NumberWords;
 using Core;
+using Choice = Core.Choice;
 
 namespace App.MathQuiz
 {
@@ -23,19 +24,19 @@ namespace App.MathQuiz
             // The level range here is 2 down to 1.
             this.Pacer = new AdaptiveLevel(2,1);
             this.Model(new Placement());
-            this.SetHint(StringTable.LQ());
-            this.SetExplanation(StringTable.Lq());
+            this.Hint = StringTable.LQ();
+            this.Explanation = StringTable.Lq();
         }
 
         public override void SetValue(int selection)
         {
             ((Question)this).Model(TimedExerciseBase.Model(this.Pacer.GetLevel()));
-            ((Stopwatch<Placement>)this).Owner().SetPosition(((Question)this).Parent());
+            ((Stopwatch<Placement>)this).Owner().Position = ((Question)this).Parent();
 
             int n1, n2;
             // The Wide layout draws n1 as 61..240 and n2 as 60..n1-1, so n1 > n2; any other layout
             // swaps them, so n2 > n1.
-            if(((Stopwatch<Placement>)this).Owner().Content() == am)
+            if(((Stopwatch<Placement>)this).Owner().Position == am)
             {
                 n1 = RandomUtil.GetRandom().Next(61, 241);
                 n2 = RandomUtil.GetRandom().Next(60, n1);

@@ -55,16 +55,16 @@ namespace App.MathQuiz
       // always belongs to the last attempt.
       RandomUtil.RetryWhile<string>( () =>
       {
-        ((ContentItem)content).Content = mode == ProblemMode.Addition
+        ((ContentItem)content).Content( mode == ProblemMode.Addition
           ? SmallAddition( out result )
-          : SmallSubtraction( out result );
-        return ((ContentItem)content).Content;
+          : SmallSubtraction( out result ) );
+        return ((ContentItem)content).Content();
       }, text => m_usedScenarios.Contains( text ), 20 );
 
-      m_usedScenarios.Add( ((ContentItem)content).Content );
+      m_usedScenarios.Add( ((ContentItem)content).Content() );
 
       // Three or four integer options are built around result.
-      RandomUtil.FillIntOptions( RandomUtil.GetRandom().Next( 3, 5 ), content.Content, result, 1, 11, 1, 6, null, null );
+      RandomUtil.FillIntOptions( RandomUtil.GetRandom().Next( 3, 5 ), content.Content(), result, 1, 11, 1, 6, null, null );
 
       return content;
     }
@@ -95,15 +95,15 @@ namespace App.MathQuiz
 
       RandomUtil.RetryWhile<string>( () =>
       {
-        ((ContentItem)content).Content = mode == ProblemMode.Addition
+        ((ContentItem)content).Content( mode == ProblemMode.Addition
           ? LargeAddition( out result )
-          : LargeSubtraction( out result );
-        return ((ContentItem)content).Content;
+          : LargeSubtraction( out result ) );
+        return ((ContentItem)content).Content();
       }, text => m_usedScenarios.Contains( text ), 20 );
 
-      m_usedScenarios.Add( ((ContentItem)content).Content );
+      m_usedScenarios.Add( ((ContentItem)content).Content() );
 
-      RandomUtil.FillIntOptions( RandomUtil.GetRandom().Next( 4, 6 ), content.Content, result, 1, 21, 1, 6, null, null );
+      RandomUtil.FillIntOptions( RandomUtil.GetRandom().Next( 4, 6 ), content.Content(), result, 1, 21, 1, 6, null, null );
 
       return content;
     }

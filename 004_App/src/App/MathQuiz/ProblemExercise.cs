@@ -17,8 +17,8 @@ namespace App.MathQuiz
       Title4 = StringTable.ProblemTitle();
       Pacer = new AdaptiveLevel( Stage, Tier );
       m_recentProblems = new BoundedList<string>( 5 );
-      SetHint( StringTable.Text329() );
-      SetExplanation( StringTable.Text048() );
+      Hint = StringTable.Text329();
+      Explanation = StringTable.Text048();
     }
 
     public override void SetValue( int level )
@@ -26,7 +26,7 @@ namespace App.MathQuiz
       ((Question)this).Model( TimedExerciseBase.Model( level ) );
       // Up to 20 draws are taken until the problem is neither null nor among the last five shown.
       base.Model( RandomUtil.RetryWhile<Placement>( NextProblem, IsRecent, 20 ) );
-      m_recentProblems.Add( ((ContentItem)((Stopwatch<Placement>)this).Owner).Content );
+      m_recentProblems.Add( ((ContentItem)((Stopwatch<Placement>)this).Owner()).Content() );
     }
 
     private Placement CreateProblem()
@@ -42,7 +42,7 @@ namespace App.MathQuiz
           result = first + second;
         }
         while ( result > 100 || RandomUtil.HasCarry( first, second ) );
-        problem.SetPosition( Layout.Wide );
+        problem.Position = Layout.Wide;
       }
       else
       {
@@ -55,9 +55,9 @@ namespace App.MathQuiz
           result = first - second;
         }
         while ( result < 0 || RandomUtil.HasLowerDigit( first, second ) );
-        problem.SetPosition( Layout.Stacked );
+        problem.Position = Layout.Stacked;
       }
-      ((ContentItem)problem).Content = FormatProblem( first, second, result );
+      ((ContentItem)problem).Content( FormatProblem( first, second, result ) );
       return problem;
     }
 
@@ -75,7 +75,7 @@ namespace App.MathQuiz
     private bool IsRecent( Placement problem )
     {
       // A null problem is counted as recent, which forces another attempt.
-      return problem == null || m_recentProblems.Contains( ((ContentItem)problem).Content );
+      return problem == null || m_recentProblems.Contains( ((ContentItem)problem).Content() );
     }
   }
 }

@@ -26,8 +26,8 @@ namespace App.MathQuiz
 			Category = StringTable.MultiplyDivideCategory();
 			Title4 = StringTable.ScrambleQuizTitle();
 			Pacer = new AdaptiveLevel(Stage, Tier);
-			this.SetHint(ExpressionFormatter.GetInstance().betweenStart);
-			this.SetExplanation(ExpressionFormatter.GetInstance().betweenEnd);
+			this.Hint = ExpressionFormatter.GetInstance().betweenStart;
+			this.Explanation = ExpressionFormatter.GetInstance().betweenEnd;
 
 			RepeatProtect = new BoundedList<string>(5);
 		}
@@ -90,7 +90,7 @@ namespace App.MathQuiz
 			if(RandomUtil.NextBool())
 			{
 				placement.Content(this.FormatProduct(num, item, num2));
-				placement.SetPosition(CorrectLayout);
+				placement.Position = CorrectLayout;
 				return;
 			}
 			// The wrong product is the correct one plus or minus 1, 10 or 100, so it is never
@@ -109,7 +109,7 @@ namespace App.MathQuiz
 				num3 = array[i];
 			}
 			placement.Content(this.FormatProduct(num, item, num3));
-			placement.SetPosition(WrongLayout);
+			placement.Position = WrongLayout;
 		}
 
 		protected string FormatProduct(int Quotient, int Divisor, int Dividend)

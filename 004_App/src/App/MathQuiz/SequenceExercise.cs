@@ -42,9 +42,9 @@ namespace App.MathQuiz
       {
         Model( generate() );
       }
-      while ( m_recentSequences.Contains( ((ContentItem)((Stopwatch<QuizContent>)this).Owner).Content ) );
+      while ( m_recentSequences.Contains( ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content() ) );
 
-      m_recentSequences.Add( ((ContentItem)((Stopwatch<QuizContent>)this).Owner).Content );
+      m_recentSequences.Add( ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content() );
     }
 
     private QuizContent CreateEasyProblem()
@@ -57,13 +57,13 @@ namespace App.MathQuiz
 
       var secondNumber = scenarioDifficulty - firstNumber;
 
-      ((ContentItem)content).Content = FormatTwoPart( firstNumber, secondNumber );
+      ((ContentItem)content).Content( FormatTwoPart( firstNumber, secondNumber ) );
 
-      content.Content.Add( new Answer( scenarioDifficulty.ToString(), true ) );
+      content.Content().Add( new Answer( scenarioDifficulty.ToString(), true ) );
 
       Generate( scenarioDifficulty, 2, content );
 
-      RandomUtil.Shuffle( content.Content );
+      RandomUtil.Shuffle( content.Content() );
 
       return content;
     }
@@ -78,13 +78,13 @@ namespace App.MathQuiz
 
       var secondNumber = scenarioDifficulty - firstNumber;
 
-      ((ContentItem)content).Content = FormatTwoPart( firstNumber, secondNumber );
+      ((ContentItem)content).Content( FormatTwoPart( firstNumber, secondNumber ) );
 
-      content.Content.Add( new Answer( scenarioDifficulty.ToString(), true ) );
+      content.Content().Add( new Answer( scenarioDifficulty.ToString(), true ) );
 
       Generate( scenarioDifficulty, 4, content );
 
-      RandomUtil.Shuffle( content.Content );
+      RandomUtil.Shuffle( content.Content() );
 
       return content;
     }
@@ -105,13 +105,13 @@ namespace App.MathQuiz
 
       var thirdNumber = scenarioDifficulty - partialSum;
 
-      ((ContentItem)content).Content = FormatThreePart( firstNumber, secondNumber, thirdNumber );
+      ((ContentItem)content).Content( FormatThreePart( firstNumber, secondNumber, thirdNumber ) );
 
-      content.Content.Add( new Answer( scenarioDifficulty.ToString(), true ) );
+      content.Content().Add( new Answer( scenarioDifficulty.ToString(), true ) );
 
       Generate( scenarioDifficulty, 4, content );
 
-      RandomUtil.Shuffle( content.Content );
+      RandomUtil.Shuffle( content.Content() );
 
       return content;
     }
@@ -140,7 +140,7 @@ namespace App.MathQuiz
 
         falses[falseIndex] = choiceValue;
 
-        content.Content.Add( new Answer( choiceValue.ToString(), false ) );
+        content.Content().Add( new Answer( choiceValue.ToString(), false ) );
       }
     }
 

@@ -18,8 +18,8 @@ namespace App.MathQuiz {
 
             Model(new Placement());
 
-            SetHint(StringTable.ParityHint());
-            SetExplanation(StringTable.ParityExplanation());
+            Hint = StringTable.ParityHint();
+            Explanation = StringTable.ParityExplanation();
 
             used_pairs = new BoundedList<PairKey>(10);
         }
@@ -28,13 +28,13 @@ namespace App.MathQuiz {
             ((Question)this).Model(TimedExerciseBase.Model(Pacer.GetLevel()));
 
             var placement = ((Stopwatch<Placement>)this).Owner();
-            placement.SetPosition(((Question)this).Parent());
+            placement.Position = ((Question)this).Parent();
 
             var key = default(PairKey);
             RandomUtil.RetryWhile<PairKey>(() => {
                 // Stacked gives at least one even number, with the odd one placed in either
                 // position. Other layouts give two odd numbers.
-                if (placement.Content() == Layout.Stacked) {
+                if (placement.Position == Layout.Stacked) {
                     // Next(1, 6)*2 gives 2..10 even, and *2−1 gives 1..9 odd.
                     key.First = RandomUtil.GetRandom().Next(1, 6) * 2;
                     if (RandomUtil.NextBool()) {

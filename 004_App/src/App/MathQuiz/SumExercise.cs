@@ -48,15 +48,15 @@ namespace App.MathQuiz
         var first = RandomUtil.GetRandom().Next( 1, 10 );
         var second = RandomUtil.GetRandom().Next( 1, 10 );
         total = first + second;
-        ((ContentItem)content).Content = string.Format( StringTable.SumComparisonFormat(), first, second,
-          ExpressionFormatter.GetInstance().lessSymbol );
-        return ((ContentItem)content).Content;
+        ((ContentItem)content).Content( string.Format( StringTable.SumComparisonFormat(), first, second,
+          ExpressionFormatter.GetInstance().lessSymbol ) );
+        return ((ContentItem)content).Content();
       }, text => m_recentSums.Contains( text ), 20 );
 
       // The accepted text enters the 10-entry history only after the retries are done.
-      m_recentSums.Add( ((ContentItem)content).Content );
+      m_recentSums.Add( ((ContentItem)content).Content() );
 
-      RandomUtil.FillIntOptions( RandomUtil.GetRandom().Next( 3, 5 ), content.Content, total, 1, 30, 1, 6, null, null );
+      RandomUtil.FillIntOptions( RandomUtil.GetRandom().Next( 3, 5 ), content.Content(), total, 1, 30, 1, 6, null, null );
 
       return content;
     }
@@ -76,14 +76,14 @@ namespace App.MathQuiz
           total = first + second;
         }
         while ( total >= 100 );
-        ((ContentItem)content).Content = string.Format( StringTable.SumComparisonFormat(), first, second,
-          ExpressionFormatter.GetInstance().lessSymbol );
-        return ((ContentItem)content).Content;
+        ((ContentItem)content).Content( string.Format( StringTable.SumComparisonFormat(), first, second,
+          ExpressionFormatter.GetInstance().lessSymbol ) );
+        return ((ContentItem)content).Content();
       }, text => m_recentSums.Contains( text ), 20 );
 
-      m_recentSums.Add( ((ContentItem)content).Content );
+      m_recentSums.Add( ((ContentItem)content).Content() );
 
-      RandomUtil.FillIntOptions( RandomUtil.GetRandom().Next( 4, 6 ), content.Content, total, 1, 110, 1, 6, null, null );
+      RandomUtil.FillIntOptions( RandomUtil.GetRandom().Next( 4, 6 ), content.Content(), total, 1, 110, 1, 6, null, null );
 
       return content;
     }
@@ -103,14 +103,14 @@ namespace App.MathQuiz
           total = first + second;
         }
         while ( total >= 100 || !RandomUtil.HasCarry( first, second ) );
-        ((ContentItem)content).Content = string.Format( StringTable.SumComparisonFormat(), first, second,
-          ExpressionFormatter.GetInstance().lessSymbol );
-        return ((ContentItem)content).Content;
+        ((ContentItem)content).Content( string.Format( StringTable.SumComparisonFormat(), first, second,
+          ExpressionFormatter.GetInstance().lessSymbol ) );
+        return ((ContentItem)content).Content();
       }, text => m_recentSums.Contains( text ), 20 );
 
-      m_recentSums.Add( ((ContentItem)content).Content );
+      m_recentSums.Add( ((ContentItem)content).Content() );
 
-      RandomUtil.FillIntOptions( RandomUtil.GetRandom().Next( 4, 6 ), content.Content, total, 1, 110, 1, 6, null, null );
+      RandomUtil.FillIntOptions( RandomUtil.GetRandom().Next( 4, 6 ), content.Content(), total, 1, 110, 1, 6, null, null );
 
       return content;
     }

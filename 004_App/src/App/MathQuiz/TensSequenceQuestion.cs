@@ -48,7 +48,7 @@ namespace App.MathQuiz
         {
             this.Model(ExerciseBase.Model(this.Pacer.GetLevel()));
             ((Stopwatch<TweenSettings>)this).Owner().Duration(this.valueSelector.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Pick());
+            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
             ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
             ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(this.Pacer.GetLevel()));
             int start = this.values[((Stopwatch<TweenSettings>)this).Owner().Duration()];

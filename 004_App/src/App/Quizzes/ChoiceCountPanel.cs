@@ -67,8 +67,8 @@ namespace App.Quizzes
         {
             int index = this.numberSelector.Pick();
             this.Model(this.CreateQuestion(index));
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.A());
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.A());
+            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
+            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
             ((Stopwatch<TweenSettings>)this).Owner().Duration(index);
             ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(p));
             ((ChoiceGroup)this).Model(ExerciseBase.Model(p));
@@ -92,17 +92,17 @@ namespace App.Quizzes
                 if (num3 >= this.pairs.Count)
                 {
                     pair = this.pairs[this.pairIndex - 1];
-                    int num4 = pair.Difference();
+                    int num4 = pair.Difference;
                     do
                     {
                         this.pairIndex = 0;
                         RandomUtil.Shuffle(this.pairs);
                         pair = this.pairs[0];
                     }
-                    while (pair.Difference() == num4);
+                    while (pair.Difference == num4);
                 }
                 pair = this.pairs[this.pairIndex];
-                num2 = pair.Difference();
+                num2 = pair.Difference;
             }
             this.lastPair = this.pairs[this.pairIndex];
             settings.Content(this.Model(this.pairs[this.pairIndex]));

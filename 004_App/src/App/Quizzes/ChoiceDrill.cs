@@ -46,8 +46,8 @@ namespace App.Quizzes
             // question.
             queueList.Add(((ContentItem)((Stopwatch<TweenSettings>)this).Owner()).Content());
             ((Stopwatch<TweenSettings>)this).Owner().Scale(ComputeWeight(currentIndex));
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(Pool.A());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.A());
+            ((Stopwatch<TweenSettings>)this).Owner().Delay(Pool.Pick());
+            ((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.Next());
             this.Model(ExerciseBase.Model(currentIndex));
         }
 

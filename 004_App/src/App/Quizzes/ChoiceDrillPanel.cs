@@ -89,17 +89,17 @@ namespace App.Quizzes
                 if (num2 >= this.pairs.Count)
                 {
                     pair = this.pairs[this.pairIndex - 1];
-                    int num3 = pair.Difference();
+                    int num3 = pair.Difference;
                     do
                     {
                         this.pairIndex = 0;
                         RandomUtil.Shuffle(this.pairs);
                         pair = this.pairs[0];
                     }
-                    while (pair.Difference() == num3);
+                    while (pair.Difference == num3);
                 }
                 pair = this.pairs[this.pairIndex];
-                num = pair.Difference();
+                num = pair.Difference;
             }
             this.lastPair = this.pairs[this.pairIndex];
             answer.Content(this.Model(this.pairs[this.pairIndex]));

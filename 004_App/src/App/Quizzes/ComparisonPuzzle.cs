@@ -23,8 +23,8 @@ namespace App.Quizzes { /// <summary> 乗法・除法の式の正誤判定クラ
 		category = App.Strings.StringTable.xa(); leafName = App.Strings.StringTable.xB(); var patterns = Core2.ActionPicker.Model(2); correctPattern = patterns[0]; wrongPattern = patterns[1]; range = new Core2.AdaptiveLevel(maximum, minimum);
 		modeSelector = new Core2.WeightedSelector(2);
 		// The action list is replaced by an empty one before the two symbols are added.
-		A(new System.Collections.Generic.List<Core2.ActionItem>());
-		G().Add(new Core2.ActionItem(GetTitle(), correctPattern)); G().Add(new Core2.ActionItem(GetHint(), wrongPattern));
+		Model(new System.Collections.Generic.List<Core2.ActionItem>());
+		Owner().Add(new Core2.ActionItem(GetTitle(), correctPattern)); Owner().Add(new Core2.ActionItem(GetHint(), wrongPattern));
 		history = new Core2.BoundedList<string>(5);
 	}
 	public override void SetValue(int level) {
@@ -32,7 +32,7 @@ namespace App.Quizzes { /// <summary> 乗法・除法の式の正誤判定クラ
 		// Reruns up to 20 times to avoid any of the last 5 question texts.
 		Core2.RandomUtil.GenerateUnique(history, delegate {
 			var factor = Core2.RandomUtil.RandomItem(factorTables[level]); var multiplier = Core2.RandomUtil.GetRandom().Next(1, 13); var product = factor * multiplier; FillQuestion(content, factor, multiplier, product); return ((Core.ContentItem)content).Content(); },
-			20); A(content); }
+			20); Model(content); }
 	/// <summary>
 	/// どちらか一方の問題を無作為に選び、問題文と正解の記号を生成する。
 	/// </summary>

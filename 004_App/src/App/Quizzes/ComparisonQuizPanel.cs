@@ -18,8 +18,8 @@ namespace App.Quizzes
             this.Title4 = StringTable.xy();
             this.recentQuestions = new BoundedList<string>(5);
             this.Pacer = new AdaptiveLevel(base.Value(), base.Maximum());
-            base.SetHint(ExpressionFormatter.GetInstance().betweenStart);
-            base.SetExplanation(ExpressionFormatter.GetInstance().betweenEnd);
+            base.Hint = ExpressionFormatter.GetInstance().betweenStart;
+            base.Explanation = ExpressionFormatter.GetInstance().betweenEnd;
         }
 
         public override void SetValue(int p)
@@ -120,7 +120,7 @@ namespace App.Quizzes
             }
             var placement = new Placement();
             placement.Content(this.FormatComparisonText(num, flag2, num2, shownKind, num3));
-            placement.SetPosition(flag ? CorrectLayout : WrongLayout);
+            placement.Position = flag ? CorrectLayout : WrongLayout;
             return placement;
         }
 

@@ -15,20 +15,20 @@ namespace App.Quizzes { /// <summary> 因数を入れ替えた乗法の式の正
 	public DifficultyProductPuzzle() {
 		Category = App.Strings.StringTable.XY(); Title4 = App.Strings.StringTable.vc(); Pacer = new Core2.AdaptiveLevel(Stage, Tier);
 		history = new Core2.BoundedList<Core2.FactorPair>(5);
-		SetHint(Owner()); SetExplanation(GetTimeLimit());
+		Hint = Owner(); Explanation = GetTimeLimit();
 	}
 	/// <summary>
 	/// level must be 0 to 2 to index factorTables.
 	/// </summary>
-	public override void SetValue(int level) { A(BuildQuestion(factorTables[level])); Model(Game.TimedExerciseBase.Model(level)); }
+	public override void SetValue(int level) { Model(BuildQuestion(factorTables[level])); Model(Game.TimedExerciseBase.Model(level)); }
 	/// <summary>
 	/// 問題文を生成する。
 	/// 配置が <see cref="Core2.Layout.Wide"/> のときは正しい式を、それ以外のときは誤った式を生成する。
 	/// </summary>
 	/// <returns> 生成した問題 </returns>
 	/// <param name="factors"> 因数の候補テーブル </param>
-	private NumberWords.Placement BuildQuestion(int[] factors) { var placement = new NumberWords.Placement(); placement.SetPosition(Parent());
-		if (placement.Content() == Core2.Layout.Wide) { Core2.FactorPair pair;
+	private NumberWords.Placement BuildQuestion(int[] factors) { var placement = new NumberWords.Placement(); placement.Position = ((Core2.Question)this).Parent();
+		if (placement.Position == Core2.Layout.Wide) { Core2.FactorPair pair;
 			do {
 				pair.FirstFactor = Core2.RandomUtil.RandomItem(factors); pair.SecondFactor = Core2.RandomUtil.GetRandom().Next(1, 13); pair.Product = pair.FirstFactor * pair.SecondFactor;
 			}

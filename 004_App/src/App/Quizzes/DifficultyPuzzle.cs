@@ -13,23 +13,23 @@ namespace App.Quizzes { /// <summary> 乗法の式の正誤を問うクラス </
 	/// <summary> 出題済みの問題の一覧 </summary>
 	private readonly Core2.BoundedList<Core2.ProductTriple> history;
 	public DifficultyPuzzle() {
-		Category = App.Strings.StringTable.Xv(); Title4 = App.Strings.StringTable.VY(); SetHint(Owner()); SetExplanation(GetTimeLimit()); Pacer = new Core2.AdaptiveLevel(Stage, Tier);
+		Category = App.Strings.StringTable.Xv(); Title4 = App.Strings.StringTable.VY(); Hint = Owner(); Explanation = GetTimeLimit(); Pacer = new Core2.AdaptiveLevel(Stage, Tier);
 		history = new Core2.BoundedList<Core2.ProductTriple>(5);
 	}
 	/// <summary>
 	/// level indexes factorTables directly, so it must be 0, 1 or 2, or an IndexOutOfRangeException
 	/// is thrown.
 	/// </summary>
-	public override void SetValue(int level) { A(BuildQuestion(factorTables[level])); Model(Game.TimedExerciseBase.Model(level)); }
+	public override void SetValue(int level) { Model(BuildQuestion(factorTables[level])); Model(Game.TimedExerciseBase.Model(level)); }
 	/// <summary>
 	/// 問題文を生成する。
 	/// 配置が <see cref="Core2.Layout.Wide"/> のときは正しい式を、それ以外のときは誤った式を生成する。
 	/// </summary>
 	/// <returns> 生成した問題 </returns>
 	/// <param name="factors"> 因数の候補テーブル </param>
-	private NumberWords.Placement BuildQuestion(int[] factors) { var placement = new NumberWords.Placement(); placement.SetPosition(Parent());
+	private NumberWords.Placement BuildQuestion(int[] factors) { var placement = new NumberWords.Placement(); placement.Position = ((Core2.Question)this).Parent();
 		// The Wide layout shows a correct equation; any other layout shows a wrong one.
-		if (placement.Content() == Core2.Layout.Wide) { Core2.ProductTriple triple;
+		if (placement.Position == Core2.Layout.Wide) { Core2.ProductTriple triple;
 			do {
 				triple.FirstFactor = Core2.RandomUtil.RandomItem(factors); triple.SecondFactor = Core2.RandomUtil.GetRandom().Next(1, 13); triple.Product = triple.FirstFactor * triple.SecondFactor;
 			}

@@ -44,7 +44,7 @@ namespace App.Quizzes { /// <summary> 和の数字の穴埋めクラス </summar
 					.Count() > 1) {
 						continue;
 					}
-				G().Add(new Core2.ActionItem(digitPairs[current][0].ToString() + digitPairs[current][1].ToString(), patterns[current])); break; }
+				Owner().Add(new Core2.ActionItem(digitPairs[current][0].ToString() + digitPairs[current][1].ToString(), patterns[current])); break; }
 			}
 		}
 		public override void SetValue(int level) {
@@ -95,7 +95,7 @@ namespace App.Quizzes { /// <summary> 和の数字の穴埋めクラス </summar
 					text.Append('▢');
 				}
 			}
-			var content = new NumberWords.ActionContent(); content.Action(G()[pairIndex].Action()); content.Content(text.ToString()); A(content);
+			var content = new NumberWords.ActionContent(); content.Action(Owner()[pairIndex].Action()); content.Content(text.ToString()); Model(content);
 		}
 	}
 }

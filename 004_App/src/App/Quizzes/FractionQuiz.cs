@@ -19,8 +19,8 @@ namespace App.Quizzes
         {
             Category = Strings.StringTable.Text2458();
             Title4 = Strings.StringTable.Text2459();
-            SetHint(Owner());
-            SetExplanation(GetTimeLimit());
+            Hint = Owner();
+            Explanation = GetTimeLimit();
             Pacer = new Core2.AdaptiveLevel(Stage, Tier);
             recentTriples = new Core2.BoundedList<Core2.ProductTriple>(5);
             levels = DefaultLevels();
@@ -45,9 +45,9 @@ namespace App.Quizzes
         private NumberWords.Placement BuildPlacement(int[] choices)
         {
             var placement = new NumberWords.Placement();
-            placement.SetPosition(((Core2.Question)this).Parent());
+            placement.Position = ((Core2.Question)this).Parent();
             // Wide shows the true fact, product = factor × multiplier.
-            if (placement.Content() == wideLayout)
+            if (placement.Position == wideLayout)
             {
                 Core2.ProductTriple triple = default(Core2.ProductTriple);
                 do

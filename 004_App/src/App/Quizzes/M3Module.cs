@@ -6,6 +6,7 @@ using NumberWords;
 using Quiz;
 using App.Strings;
 using System.Collections.Generic;
+using NumberToWords = Quiz.NumberToWords;
 
 namespace App.Quizzes
 {
@@ -398,7 +399,7 @@ namespace App.Quizzes
             lastSequences[0] = sequence;
             int hiddenIndex = RandomUtil.GetRandom().Next(0, sequence.Length);
             int answer = sequence[hiddenIndex];
-            ((ContentItem)result).Content(RandomUtil.A(sequence, hiddenIndex, StringTable.lo(), StringTable.Gk()));
+            ((ContentItem)result).Content(RandomUtil.SequenceToString(sequence, hiddenIndex, StringTable.lo(), StringTable.Gk()));
             // Distractors come from the whole range and are not checked against the answer here,
             // so any exclusion is left to FillOptions.
             RandomUtil.FillOptions(result, 3, 3, answer, (n) => RandomUtil.GetRandom().Next(0, 11));
@@ -416,7 +417,7 @@ namespace App.Quizzes
             lastSequences[1] = sequence;
             int hiddenIndex = RandomUtil.GetRandom().Next(0, sequence.Length);
             int answer = sequence[hiddenIndex];
-            ((ContentItem)result).Content(RandomUtil.A(sequence, hiddenIndex, StringTable.lo(), StringTable.Gk()));
+            ((ContentItem)result).Content(RandomUtil.SequenceToString(sequence, hiddenIndex, StringTable.lo(), StringTable.Gk()));
             RandomUtil.FillOptions(result, 3, 3, answer, (n) => RandomUtil.GetRandom().Next(2, 11));
             return result;
         }
@@ -435,7 +436,7 @@ namespace App.Quizzes
             lastSequences[2] = sequence;
             int hiddenIndex = RandomUtil.GetRandom().Next(0, sequence.Length);
             int answer = sequence[hiddenIndex];
-            ((ContentItem)result).Content(RandomUtil.A(sequence, hiddenIndex, StringTable.lo(), StringTable.Gk()));
+            ((ContentItem)result).Content(RandomUtil.SequenceToString(sequence, hiddenIndex, StringTable.lo(), StringTable.Gk()));
             RandomUtil.FillOptions(result, 3, 3, answer, (n) => RandomUtil.GetRandom().Next(2, 21));
             return result;
         }

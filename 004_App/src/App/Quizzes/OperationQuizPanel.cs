@@ -38,8 +38,8 @@ namespace App.Quizzes
             {
                 this.Model(this.CreateQuestion(1, 19, 20, true, 5));
             }
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.A());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.A());
+            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
+            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
             ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(p));
             // The step count is set after the content so it follows the chosen level.
             this.Model(ExerciseBase.StepCount(p));
@@ -48,7 +48,7 @@ namespace App.Quizzes
         private TweenSettings CreateQuestion(int minOperand, int maxOperand, int maxSum, bool isAddition, int minDifference = 0)
         {
             // Pick the kind first; operand draws then retry until some rule of that kind fits.
-            Visibility2 kind = (this.kindSelector.Pick() == 0) ? Visibility2.Visible : Visibility2.Hidden;
+            Visibility2 kind = (this.kindSelector.Pick() == 0) ? Visibility2.Shown : Visibility2.Hidden;
             int num;
             int num2;
             Operation[] array;
@@ -65,7 +65,7 @@ namespace App.Quizzes
                 // Keeps rules whose operands and result stay in range and whose operands differ by
                 // at least minDifference.
                 array = Operation.CreateRules(num, num2).Distinct<Operation>()
-                    .Where(n => isAddition == n.IsSatisfied() && n.Result >= minOperand && n.Result <= maxSum && n.Left >= minOperand && n.Left <= maxOperand && n.Right >= minOperand && n.Right <= maxOperand && n.Kind == kind && Math.Abs(Math.Abs(n.Left) - Math.Abs(n.Right)) >= minDifference)
+                    .Where(n => isAddition == n.IsSatisfied && n.Result >= minOperand && n.Result <= maxSum && n.Left >= minOperand && n.Left <= maxOperand && n.Right >= minOperand && n.Right <= maxOperand && n.Kind == kind && Math.Abs(Math.Abs(n.Left) - Math.Abs(n.Right)) >= minDifference)
                     .ToArray();
                 // An empty set means no rule fits these operands, so draw again.
                 if (array.Length != 0)
@@ -76,7 +76,7 @@ namespace App.Quizzes
             Operation operation = array[RandomUtil.GetRandom().Next(0, array.Length)];
             // For the Visible kind the larger operand is written first, e.g. 3 and 8 become 8 and
             // 3.
-            if (operation.Kind == Visibility2.Visible && operation.Right > operation.Left)
+            if (operation.Kind == Visibility2.Shown && operation.Right > operation.Left)
             {
                 operation = new Operation(operation.Right, operation.Kind, operation.Left);
             }
@@ -84,7 +84,7 @@ namespace App.Quizzes
             settings.Content(ExpressionFormatter.GetInstance().FormatSumCompare(operation.Left, operation.Right, operation.Result));
             // Duration carries the expected answer: 0 for Visible, 2 otherwise, matching the two
             // choices.
-            settings.Duration((operation.Kind == Visibility2.Visible) ? 0 : 2);
+            settings.Duration((operation.Kind == Visibility2.Shown) ? 0 : 2);
             return settings;
         }
 

@@ -71,8 +71,8 @@ namespace App.Quizzes
             }
             while (this.numbers[num] == this.lastSum && this.lastSum < 5);
             this.Model(this.CreateQuestion(num));
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.A());
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.A());
+            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
+            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
             ((Stopwatch<TweenSettings>)this).Owner().Duration(num);
             ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(p));
             this.Model(ExerciseBase.Model(p));

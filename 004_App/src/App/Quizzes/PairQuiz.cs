@@ -57,7 +57,7 @@ namespace App.Quizzes
         {
             Model(CreateSettings());
             ((ChoiceGroup)this).Model(Game.ExerciseBase.Model(roundChoice));
-            ((Stopwatch<TweenSettings>)this).Owner().Model(ComputeWeight(roundChoice));
+            ((Stopwatch<TweenSettings>)this).Owner().Scale(ComputeWeight(roundChoice));
         }
 
         private void Remember(NumberPair pair)
@@ -72,7 +72,7 @@ namespace App.Quizzes
         private TweenSettings CreateSettings()
         {
             TweenSettings settings = new TweenSettings();
-            settings.Ease(Deck.Pick());
+            settings.Ease(Deck.Next());
             settings.Delay(Pool.Pick());
             settings.Duration(modeSelector.Pick());
             int maker = makerSelector.Pick();

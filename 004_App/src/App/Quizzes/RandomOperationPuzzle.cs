@@ -36,21 +36,21 @@ namespace App.Quizzes { /// <summary> 比較クラス </summary>
 			// order.
 			category = App.Strings.StringTable.XW(); leafName = App.Strings.StringTable.Xw(); range = new Core2.AdaptiveLevel(maximum, minimum); var patterns = Core2.ActionPicker.Model(3);
 			lessPattern = patterns[0]; greaterPattern = patterns[1]; equalPattern = patterns[2]; caseSelector = new Core2.WeightedSelector(3); history = new Core2.BoundedList<Core2.FactorPair>(10);
-			G().Add(new Core2.ActionItem(App.Strings.StringTable.LQ(), greaterPattern));
-			G().Add(new Core2.ActionItem(App.Strings.StringTable.Lq(), lessPattern));
-			G().Add(new Core2.ActionItem(App.Strings.StringTable.LR(), equalPattern));
+			Owner().Add(new Core2.ActionItem(App.Strings.StringTable.LQ(), greaterPattern));
+			Owner().Add(new Core2.ActionItem(App.Strings.StringTable.Lq(), lessPattern));
+			Owner().Add(new Core2.ActionItem(App.Strings.StringTable.LR(), equalPattern));
 			// The choice buttons are shuffled once at construction, so their order stays fixed for
 			// the life of the instance.
-			Core2.RandomUtil.Shuffle(G());
+			Core2.RandomUtil.Shuffle(Owner());
 		}
 		public override void SetValue(int level) {
 			if (level == 0) {
-				A(BuildQuestion(easyFactors)); return;
+				Model(BuildQuestion(easyFactors)); return;
 			}
 			if (level == 1) {
-				A(BuildQuestion(mediumFactors)); return;
+				Model(BuildQuestion(mediumFactors)); return;
 			}
-			A(BuildQuestion(hardFactors));
+			Model(BuildQuestion(hardFactors));
 		}
 		/// <summary>
 		/// 問題文と正解の記号を生成する。

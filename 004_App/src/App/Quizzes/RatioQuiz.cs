@@ -22,8 +22,8 @@ namespace App.Quizzes
             Pacer = new Core2.AdaptiveLevel(Stage, Tier);
             recentPairs = new Core2.BoundedList<Core2.FactorPair>(5);
             levels = DefaultLevels();
-            SetHint(Owner());
-            SetExplanation(GetTimeLimit());
+            Hint = Owner();
+            Explanation = GetTimeLimit();
         }
 
         protected virtual int[] DefaultLevels()
@@ -51,8 +51,8 @@ namespace App.Quizzes
         private NumberWords.Placement BuildPlacement(int[] choices)
         {
             var placement = new NumberWords.Placement();
-            placement.SetPosition(((Core2.Question)this).Parent());
-            if (placement.Content() == Layout.Wide)
+            placement.Position = ((Core2.Question)this).Parent();
+            if (placement.Position == Layout.Wide)
             {
                 Core2.FactorPair pair = default(Core2.FactorPair);
                 do

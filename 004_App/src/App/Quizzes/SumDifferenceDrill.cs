@@ -22,8 +22,8 @@ namespace App.Quizzes
             // Keeps the last five question texts, which validate uses to reject repeats.
             queueList = new BoundedList<string>(5);
 
-            SetHint(ExpressionFormatter.GetInstance().lessSymbol);
-            SetExplanation(ExpressionFormatter.GetInstance().greaterSymbol);
+            Hint = ExpressionFormatter.GetInstance().lessSymbol;
+            Explanation = ExpressionFormatter.GetInstance().greaterSymbol;
         }
 
         public override void SetValue(int currentIndex)
@@ -76,7 +76,7 @@ namespace App.Quizzes
                     tempData = new { baseNum = tempData.baseNum, num2 = tempData.num2, num = tempData.baseNum + tempData.num2 };
                 } while (tempData.num > 100 || RandomUtil.HasCarry(tempData.baseNum, tempData.num2));
 
-                result.SetPosition(Layout.Wide);
+                result.Position = Layout.Wide;
             }
             else
             {
@@ -94,7 +94,7 @@ namespace App.Quizzes
                     tempData = new { baseNum = tempData.baseNum, num2 = tempData.num2, num = tempData.baseNum - tempData.num2 };
                 } while (tempData.num < 0 || RandomUtil.HasLowerDigit(tempData.baseNum, tempData.num2));
 
-                result.SetPosition(Layout.Stacked);
+                result.Position = Layout.Stacked;
             }
             // Passes both operands and the result, so the string table format decides which of
             // them is hidden.

@@ -83,7 +83,7 @@ namespace App.Screens2
             this.screenManager = this.host.GetService<ScreenManager>();
             // The title is read once at initialization, so later changes to the game info do not
             // show until the label is initialized again.
-            this.caption = this.source.Title;
+            this.caption = this.source.Title();
         }
 
         public override void Tally(GameTime time)
@@ -91,7 +91,7 @@ namespace App.Screens2
             base.Tally(time);
 
             // The base sprite is still drawn while inactive; only the caption is skipped.
-            if (!this.IsCorrect)
+            if (!this.IsCorrect())
             {
                 return;
             }

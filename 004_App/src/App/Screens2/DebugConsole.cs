@@ -102,7 +102,7 @@ namespace App.Screens2 {
             if (IsCorrect()) {
                 // When the text is taller than the box, it is shifted up so the newest lines stay
                 // visible.
-                Vector2 textSize = GetTextRenderer().a(GetText());
+                Vector2 textSize = GetTextRenderer().Measure(GetText());
                 if (textSize.Y > bounds.Height) {
                     position.Y = bounds.Height - textSize.Y;
                 }

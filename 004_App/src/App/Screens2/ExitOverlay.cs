@@ -15,6 +15,9 @@ using FontWeight = SharpDX.DirectWrite.FontWeight;
 using ParagraphAlignment = SharpDX.DirectWrite.ParagraphAlignment;
 using TextAlignment = SharpDX.DirectWrite.TextAlignment;
 using WordWrapping = SharpDX.DirectWrite.WordWrapping;
+using Scalar = NumberWords.Scalar;
+using Operation = Audio.Operation;
+using Grade = NumberWords.Grade;
 
 namespace App.Screens2
 {
@@ -65,7 +68,7 @@ namespace App.Screens2
             animationTexture = new TextureHolder();
             // The 1.3 value and the sheet's 40 and 10 are passed straight to the animation; the
             // frame box and texture holder are shared with Draw, which reads them every frame.
-            loadingAnimation = componentGroup.Register<HoldAnimation>(new HoldAnimation(new SpriteAnimation(animationFrame, animationTexture, 1.3, new ImageSource2[] { new ImageSource2(StringTable.LoadingAnimationSheet(), 40, 10) })));
+            loadingAnimation = componentGroup.Add<HoldAnimation>(new HoldAnimation(new SpriteAnimation(animationFrame, animationTexture, 1.3, new ImageSource2[] { new ImageSource2(StringTable.LoadingAnimationSheet(), 40, 10) })));
         }
 
         /// <summary>
@@ -339,7 +342,7 @@ namespace App.Screens2
             SetTransitionOffTime(DefaultTransitionOffTime);
             playerCount = 0;
 
-            titleButton = new TextSprite(0, new Vector2(413f, 24f), ((MenuItem)session.Descriptor()).Phase(), TextSprite.DefaultStyle(), StringTable.ButtonSound(), new Vector2(417f, 87f), (Matrix?)null);
+            titleButton = new TextSprite(0, new Vector2(413f, 24f), ((MenuItem)session.Descriptor()).Phase(), TextSprite.IsInitialized(), StringTable.ButtonSound(), new Vector2(417f, 87f), (Matrix?)null);
             titleButton.RegisterFrameChanged(new EventHandler(this.OnTitleClicked));
             AddScreen(titleButton);
 
@@ -351,13 +354,13 @@ namespace App.Screens2
             playerTextures = new TextureHolder[] { new TextureHolder(), new TextureHolder() };
             playerFrames = new RectangleBox[] { new RectangleBox(), new RectangleBox() };
             playerAnimations = new IGameMenu[PlayerCount];
-            playerAnimations[LeftPlayer] = componentGroup.Register<HoldAnimation>(new HoldAnimation(new SpriteAnimation(playerFrames[LeftPlayer], playerTextures[LeftPlayer], 0.65, new SheetCell(0, 0), new ImageSource2[] { new ImageSource2(StringTable.LeftPlayerAnimationSheet(), 20, 10) })));
-            playerAnimations[RightPlayer] = componentGroup.Register<HoldAnimation>(new HoldAnimation(new SpriteAnimation(playerFrames[RightPlayer], playerTextures[RightPlayer], 0.65, new SheetCell(0, 0), new ImageSource2[] { new ImageSource2(StringTable.RightPlayerAnimationSheet(), 20, 10) })));
+            playerAnimations[LeftPlayer] = componentGroup.Add<HoldAnimation>(new HoldAnimation(new SpriteAnimation(playerFrames[LeftPlayer], playerTextures[LeftPlayer], 0.65, new SheetCell(0, 0), new ImageSource2[] { new ImageSource2(StringTable.LeftPlayerAnimationSheet(), 20, 10) })));
+            playerAnimations[RightPlayer] = componentGroup.Add<HoldAnimation>(new HoldAnimation(new SpriteAnimation(playerFrames[RightPlayer], playerTextures[RightPlayer], 0.65, new SheetCell(0, 0), new ImageSource2[] { new ImageSource2(StringTable.RightPlayerAnimationSheet(), 20, 10) })));
 
             barScale = new Scalar(0.8f);
             // Loops a small scale pulse on the bar: 0.7 to 0.65 and back, 0.3 s each, then a 1 s
             // pause. The initial 0.8 holds only until the first tween runs.
-            pulseAnimation = componentGroup.Register<HoldAnimation>(new HoldAnimation(new SequenceAnimation(new IGameMenu[]
+            pulseAnimation = componentGroup.Add<HoldAnimation>(new HoldAnimation(new SequenceAnimation(new IGameMenu[]
             {
                 new ScalarTween(barScale, 0.7f, 0.65f, 0.3),
                 new ScalarTween(barScale, 0.65f, 0.7f, 0.3),
@@ -464,37 +467,37 @@ namespace App.Screens2
             // new phase needs a case here.
             switch (descriptor.Phase())
             {
-                case Phase.Addition:
+                case Phase.Active:
                     modeImage = content.Load<Texture2D>(StringTable.AdditionImage());
                     leftText = StringTable.AdditionLeftText();
                     centerText = StringTable.AdditionCenterText();
                     rightText = StringTable.AdditionRightText();
                     break;
-                case Phase.Decomposition:
+                case Phase.Paused:
                     modeImage = content.Load<Texture2D>(StringTable.DecompositionImage());
                     leftText = StringTable.DecompositionLeftText();
                     centerText = StringTable.DecompositionCenterText();
                     rightText = StringTable.DecompositionRightText();
                     break;
-                case Phase.Proportion:
+                case Phase.Resumed:
                     modeImage = content.Load<Texture2D>(StringTable.ProportionImage());
                     leftText = StringTable.ProportionLeftText();
                     centerText = StringTable.ProportionCenterText();
                     rightText = StringTable.ProportionRightText();
                     break;
-                case Phase.Subtraction:
+                case Phase.Exited:
                     modeImage = content.Load<Texture2D>(StringTable.SubtractionImage());
                     leftText = StringTable.AdditionLeftText();
                     centerText = StringTable.SubtractionCenterText();
                     rightText = StringTable.SubtractionRightText();
                     break;
-                case Phase.Factor:
+                case Phase.Completed:
                     modeImage = content.Load<Texture2D>(StringTable.FactorImage());
                     leftText = StringTable.FactorLeftText();
                     centerText = StringTable.FactorCenterText();
                     rightText = StringTable.FactorRightText();
                     break;
-                case Phase.Comparison2:
+                case Phase.Failed:
                     modeImage = content.Load<Texture2D>(StringTable.ComparisonImage());
                     leftText = StringTable.ComparisonLeftText();
                     centerText = StringTable.ComparisonCenterText();
@@ -524,8 +527,8 @@ namespace App.Screens2
             // The shared banners are reset once, on the first frame this screen draws.
             if (firstDraw)
             {
-                screenManager.TopBanner().Reset();
-                screenManager.BottomBanner().Reset();
+                screenManager.TopBanner.AnimateEntities();
+                screenManager.BottomBanner.AnimateEntities();
                 firstDraw = false;
             }
             spriteBatch.Draw(background, Vector2.Zero, workingColor);
@@ -576,7 +579,7 @@ namespace App.Screens2
             }
             for (int i = 0; i < PlayerCount; i++)
             {
-                if (input.IsPlayerReady(i))
+                if (input.IsNumberKeyPressed(i))
                 {
                     playerStates[i] = Ready;
                 }
@@ -589,7 +592,7 @@ namespace App.Screens2
             {
                 ExitScreen();
             }
-            if (input.IsBackPressed())
+            if (input.IsEscapePressed())
             {
                 ReturnToMenu();
             }
@@ -678,13 +681,13 @@ namespace App.Screens2
         public MainMenuScreen2(bool fadeIn)
             : base(StringTable.ScreenContentRoot())
         {
-            TextStyle largeStyle = TextSprite.DefaultStyle();
+            TextStyle largeStyle = TextSprite.IsInitialized();
             largeStyle.FontSize = 60;
 
-            TextStyle mediumStyle = TextSprite.DefaultStyle();
+            TextStyle mediumStyle = TextSprite.IsInitialized();
             mediumStyle.FontSize = 40;
 
-            TextStyle smallStyle = TextSprite.DefaultStyle();
+            TextStyle smallStyle = TextSprite.IsInitialized();
 
             // Starts showing the sound-on face; OnInitialize flips it when sound is off.
             soundButton = new FlipSprite((int)MainMenuItem.ToggleMusic, 79, 570, StringTable.SoundOnTexture(), StringTable.SoundOffTexture());
@@ -735,7 +738,7 @@ namespace App.Screens2
             base.OnInitialize();
             if (!Settings2.SoundEnabled())
             {
-                soundButton.Flip();
+                soundButton.IsInitialized();
             }
             controller = GetService<ILevelController>();
             IGameBoard buttonBottomPanel = controller.Board();
@@ -771,7 +774,7 @@ namespace App.Screens2
         {
             screenManager.ActivateMenus();
             base.Update(gameTime);
-            if (input.IsBackPressed())
+            if (input.IsEscapePressed())
             {
                 ExitScreen();
             }
@@ -806,7 +809,7 @@ namespace App.Screens2
                     // Setting this flag makes ReturnToMenu go back to the main menu instead of the
                     // file browser.
                     GameState.SetIntroSeen(true);
-                    ItemNode node = new ItemNode(RandomUtil.RandomItem<IDescribedItem>(RandomUtil.RandomItem<MasterTheme>(RandomUtil.RandomItem<Grade>(ItemRegistry.Instance().GetCatalog()).Count()).games));
+                    ItemNode node = new ItemNode(RandomUtil.RandomItem<IDescribedItem>(RandomUtil.RandomItem<MasterTheme>(RandomUtil.RandomItem<Grade>(ItemRegistry.GetGroups()).Count()).games));
                     node.SetDetail(StringTable.DefaultDetail());
                     LoadingScreen.ShowScreenFor(screenManager, node);
                     break;

@@ -150,7 +150,7 @@ namespace App.Screens2
                 else
                 {
                     // 以類型實體化
-                    this.ShowItem(new GroupMenuItem(ItemRegistry.GetCatalog().A()), 0);
+                    this.ShowItem(new GroupMenuItem(ItemRegistry.GetCatalog().GetCategories()), 0);
                 }
             }
             else

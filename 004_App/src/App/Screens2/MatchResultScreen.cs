@@ -136,7 +136,7 @@ namespace App.Screens2
         public static bool IsFinished(KeyboardInput input, IScalableItem item)
         {
             // The input argument is not used; the result depends on the item alone.
-            return item.f();
+            return item.IsReset();
         }
 
         /// <summary>
@@ -149,7 +149,7 @@ namespace App.Screens2
         public static void Show(ScreenManager arg, TransitionScreen parent)
         {
             // 鎖定資料，防止被非預料的變更
-            ((IGameSession)parent).Screen().E();
+            ((IGameSession)parent).Screen().Elapsed();
             var scene = new MatchResultScreen(parent);
             LoadingScreen.ShowWithScreens(arg, true, new TransitionScreen[] { scene });
         }
@@ -173,7 +173,7 @@ namespace App.Screens2
             {
                 // This runs on entering the state, before the reset, together with the board
                 // reset.
-                this.levelController.Board().a(true);
+                this.levelController.Board().SetEnabled(true);
                 this.levelController.Board().Reset();
             }
         }
@@ -225,7 +225,7 @@ namespace App.Screens2
             this.showMarker = info.Owner() != info.Value();
 
             // 表示基於成績檔案的使用時間。
-            timeText = string.Format(StringTable.aan(), info.A().Minutes, info.A().Seconds);
+            timeText = string.Format(StringTable.aan(), info.Duration().Minutes, info.Duration().Seconds);
 
             // 取得繪圖處理量。
             var localTimeSize = textRenderer.Measure(timeText); // 時間

@@ -38,10 +38,10 @@ namespace App.Screens2
             // place.
             SetIsClosing(true);
 
-            TextStyle largeStyle = TextSprite.DefaultStyle();
+            TextStyle largeStyle = TextSprite.IsInitialized();
             largeStyle.FontSize = 50;
 
-            TextStyle smallStyle = TextSprite.DefaultStyle();
+            TextStyle smallStyle = TextSprite.IsInitialized();
             smallStyle.FontSize = 45;
 
             // The sound button is assigned inside the array initializer, so both the field and the
@@ -72,7 +72,7 @@ namespace App.Screens2
             {
                 // When the overlay enters the Bronze state, the board is suspended and reset.
                 // CloseMenu lifts the suspension before exiting.
-                controller.Board().SetSuspended(true);
+                controller.Board().SetEnabled(true);
                 controller.Board().Reset();
             }
         }
@@ -89,7 +89,7 @@ namespace App.Screens2
             buttonBottomPanel.AddTiles(hitboxes);
             if (!Settings2.SoundEnabled())
             {
-                soundButton.Flip();
+                soundButton.IsInitialized();
             }
         }
 
@@ -129,7 +129,7 @@ namespace App.Screens2
         private void CloseMenu()
         {
             // Resumes the board before exiting so the game screen receives input again.
-            controller.Board().SetSuspended(false);
+            controller.Board().SetEnabled(false);
             ExitScreen();
         }
 
@@ -169,8 +169,8 @@ namespace App.Screens2
             DrawComponents(gameTime);
             controller.Board().Advance(gameTime);
             // Banners are drawn over the overlay so they stay visible while it is open.
-            screenManager.TopBanner().Draw(spriteBatch);
-            screenManager.BottomBanner().Draw(spriteBatch);
+            screenManager.TopBanner.RenderScreen(spriteBatch);
+            screenManager.BottomBanner.RenderScreen(spriteBatch);
         }
 
         public override string ToString()

@@ -7,6 +7,7 @@ using Exercises;
 using Game;
 using NumberWords;
 using Puzzles;
+using Scalar = NumberWords.Scalar;
 
 namespace App.Screens2
 {
@@ -181,8 +182,8 @@ namespace App.Screens2
             this.trophyValue = new Scalar();
             // Both tweens are registered with the component group, so they advance with the
             // screen's components.
-            this.gaugeTween = componentGroup.A<ScalarTween>(new ScalarTween(gaugeValue));
-            this.trophyTween = componentGroup.A<ScalarTween>(new ScalarTween(trophyValue, 1.0f, 0.0f, TrophyDuration));
+            this.gaugeTween = componentGroup.Add<ScalarTween>(new ScalarTween(gaugeValue));
+            this.trophyTween = componentGroup.Add<ScalarTween>(new ScalarTween(trophyValue, 1.0f, 0.0f, TrophyDuration));
         }
 
         #region Method
@@ -197,7 +198,7 @@ namespace App.Screens2
         public static void Show(ScreenManager m, TransitionScreen parent)
         {
             // 鎖定資料，防止被非預料的變更
-            ((IGameSession)parent).Screen().E();
+            ((IGameSession)parent).Screen().Elapsed();
             var scene = new ReplayScreen(parent);
             LoadingScreen.ShowWithScreens(m, true, new TransitionScreen[] { scene });
         }
@@ -212,7 +213,7 @@ namespace App.Screens2
         /// <returns>項目的狀態。</returns>
         public static bool IsFinished(KeyboardInput context, IRotatableItem region)
         {
-            return region.f();
+            return region.IsReset();
         }
         #endregion
 
@@ -228,7 +229,7 @@ namespace App.Screens2
             // 指定
             if (q == ScoreKind.Bronze)
             {
-                this.levelController.Board().a(true);
+                this.levelController.Board().SetEnabled(true);
                 this.levelController.Board().Reset();
             }
         }
@@ -249,7 +250,7 @@ namespace App.Screens2
             this.gaugeOrigin = new Microsoft.Xna.Framework.Vector2(290, 0f);
 
             // 是否為滿分
-            this.isPerfect = (manager1.B() == manager1.Value()) && (manager1.B() > 0);
+            this.isPerfect = (manager1.Limit() == manager1.Value()) && (manager1.Limit() > 0);
         }
 
         /// <summary>
@@ -303,7 +304,7 @@ namespace App.Screens2
             }
 
             // 決定目前使用時間的顯示字串
-            timeText = string.Format(StringTable.aan(), info.A().Minutes, info.A().Seconds);
+            timeText = string.Format(StringTable.aan(), info.Duration().Minutes, info.Duration().Seconds);
 
             // 取得文字的描繪尺寸。
             var localTimeSize = textRenderer.Measure(timeText); // 時間
@@ -314,7 +315,7 @@ namespace App.Screens2
             localErrorSize = Math.Min(TimeArea.Height / localTimeSize.Y, localErrorSize);
 
             // 決定目前使用分數的顯示字串
-            scoreText = string.Format(StringTable.aau(), info.Value(), info.B());
+            scoreText = string.Format(StringTable.aau(), info.Value(), info.Limit());
 
             // 取得文字的描繪尺寸。
             var localCountSize = textRenderer.Measure(scoreText); // 得分
@@ -367,7 +368,7 @@ namespace App.Screens2
             {
                 // The fill fraction is Value / B, for example 3 / 4 = 0.75. With gauge height 506
                 // this fills 379.5 px over 1.5 × 0.75 = 1.125 s.
-                value = (float)information.Value() / information.B();
+                value = (float)information.Value() / information.Limit();
             }
             else
             {
@@ -376,13 +377,13 @@ namespace App.Screens2
             }
 
             // 設定動畫的時間。
-            this.gaugeTween.Duration(Math.Max(GaugeDuration * value, 0.1f));
+            ((TimedAnimation<float>)this.gaugeTween).Duration = Math.Max(GaugeDuration * value, 0.1f);
 
             // 設定初始值。
-            this.gaugeTween.A(0f);
+            this.gaugeTween.SetStartValue(0f);
 
             // 設定變化量。
-            this.gaugeTween.a(gaugeBounds.Height * value);
+            this.gaugeTween.SetEndValue(gaugeBounds.Height * value);
 
             // 開始動畫。
             this.gaugeTween.Open();

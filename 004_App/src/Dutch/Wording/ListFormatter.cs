@@ -18,7 +18,7 @@ namespace Dutch.Wording
         /// </summary>
         protected override void SetAnswerText(QuizContent p, int q, int r)
         {
-            ((ContentItem) p).Content = string.Format(StringTable.Text918(), unitNames[r], q);
+            ((ContentItem) p).Content(string.Format(StringTable.Text918(), unitNames[r], q));
         }
     }
 }

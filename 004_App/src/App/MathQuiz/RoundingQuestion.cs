@@ -9,14 +9,14 @@ namespace App.MathQuiz
     /// <summary>
     /// Hundreds version: four consecutive hundreds, and a number within 50 of one of them.
     /// </summary>
-    internal class HundredsSequenceQuestion : CoreNestedSelector
+    internal class RoundingQuestion : CoreNestedSelector
     {
         private int[] values;
         private int[] sortedValues;
         private WeightedSelector valueSelector;
         private Pattern[] patterns;
         private BoundedList<int> repeated;
-        public HundredsSequenceQuestion()
+        public RoundingQuestion()
         {
             this.category = StringTable.SequenceCategory();
             this.leafName = StringTable.HundredsSequenceName();

@@ -1,0 +1,206 @@
+using System.Linq;
+using System.Reflection;
+using App.Strings;
+using Audio;
+using Core;
+using Core2;
+using NumberWords;
+using Xunit;
+using Assert = Xunit.Assert;
+
+namespace Game.Tests
+{
+    /// <summary>
+    /// One test per exercise family: the first item of that family in the real catalogue is
+    /// cloned and started as its screen does, the right answer is found the way the screen finds
+    /// it, and a right and a wrong answer are recorded through the call the screen makes.
+    /// </summary>
+    public class ExerciseTests
+    {
+        [Fact]
+        public void Catalogue_UnlocksOnlyTheLicensedGrades()
+        {
+            try
+            {
+                SetLicense(null);
+                Assert.Empty(new Curriculum().GetCategories());
+                SetLicense(new[] { GradeKeys[3] });
+                Assert.Single(new Curriculum().GetCategories());
+            }
+            finally
+            {
+                SetLicense(null);
+            }
+        }
+
+        [Fact]
+        public void Balloon_RightPickCountsAWin_WrongPickOnlyAnAttempt()
+        {
+            var game = StartFirst<CoreBalloonSelector>();
+            // RaceScreen: a racer is right when Model.Owner().Content()[racer].IsCorrect().
+            var answers = ((Stopwatch<QuizContent>)game).Owner().Content();
+            Assert.Single(answers, a => a.IsCorrect());
+            Assert.Contains(answers, a => !a.IsCorrect());
+
+            game.SetRotation(answers.Single(a => a.IsCorrect()).IsCorrect());
+            AssertCounters(1, 1, ((CountedActivity<QuizContent>)game).Value(), game.Limit());
+            game.SetRotation(answers.First(a => !a.IsCorrect()).IsCorrect());
+            AssertCounters(1, 2, ((CountedActivity<QuizContent>)game).Value(), game.Limit());
+            AssertResetAtTarget<QuizContent>(game);
+        }
+
+        [Fact]
+        public void Grid_RightRowCountsForThatPlayer_BothWrongOnlyAnAttempt()
+        {
+            var game = StartFirst<CoreGridSelector>();
+            // LevelScreen: row i is right when Owner().Content()[i].IsCorrect() (LevelData.Flags).
+            var rows = ((Stopwatch<QuizContent>)game).Owner().Content();
+            Assert.Single(rows, r => r.IsCorrect());
+            Assert.Contains(rows, r => !r.IsCorrect());
+
+            game.SetFlip(true, false);   // player 0 picked the right row
+            AssertCounters(1, 1, ((TimedActivity<QuizContent>)game).Owner(), game.Limit());
+            Assert.Equal(0, ((TimedActivity<QuizContent>)game).Value());
+            game.SetFlip(false, false);  // both players picked a wrong row
+            AssertCounters(1, 2, ((TimedActivity<QuizContent>)game).Owner(), game.Limit());
+            AssertResetAtTarget<QuizContent>(game);
+        }
+
+        [Fact]
+        public void Basket_DropInTargetBasketCountsAWin_OtherBasketOnlyAnAttempt()
+        {
+            var game = StartFirst<CoreBasketSelector>();
+            // GameScene: the item's target basket is Owner().Content(), baskets are Duration().
+            int baskets = game.Duration().Count;
+            int target = ((Stopwatch<ChoiceAnswer>)game).Owner().Content();
+            Assert.InRange(target, 0, baskets - 1);
+            int wrongBasket = Enumerable.Range(0, baskets).First(b => b != target);
+
+            int droppedIn = target;
+            game.SetRotation(droppedIn == target);
+            AssertCounters(1, 1, ((CountedActivity<ChoiceAnswer>)game).Value(), game.Limit());
+            droppedIn = wrongBasket;
+            game.SetRotation(droppedIn == target);
+            AssertCounters(1, 2, ((CountedActivity<ChoiceAnswer>)game).Value(), game.Limit());
+            AssertResetAtTarget<ChoiceAnswer>(game);
+        }
+
+        [Fact]
+        public void Nested_RightActionCountsForThatPlayer_BothWrongOnlyAnAttempt()
+        {
+            var game = StartFirst<CoreNestedSelector>();
+            // The question's ActionContent holds the right Pattern; the picker offers ActionItems.
+            Pattern right = ((Stopwatch<ActionContent>)game).Owner().Content();
+            var offered = ((ActionPicker)game).Owner();
+            Assert.Single(offered, i => i.Action() == right);
+            Assert.Contains(offered, i => i.Action() != right);
+
+            game.SetFlip(true, false);   // player 0 picked the right action
+            AssertCounters(1, 1, ((TimedActivity<ActionContent>)game).Owner(), game.Limit());
+            Assert.Equal(0, ((TimedActivity<ActionContent>)game).Value());
+            game.SetFlip(false, false);  // both wrong
+            AssertCounters(1, 2, ((TimedActivity<ActionContent>)game).Owner(), game.Limit());
+            AssertResetAtTarget<ActionContent>(game);
+        }
+
+        [Fact]
+        public void Timed_ItemOnItsOwnSideCountsAWin_OtherSideOnlyAnAttempt()
+        {
+            var game = StartFirst<TimedExerciseBase>();
+            // GameScreen3: the slot accepts the item only on the side of Placement.Position
+            // (Wide = left pile, Stacked = right pile).
+            Layout right = ((Stopwatch<Placement>)game).Owner().Position;
+            Assert.Contains(right, new[] { Layout.Wide, Layout.Stacked });
+            Layout wrong = right == Layout.Wide ? Layout.Stacked : Layout.Wide;
+
+            game.SetRotation(right == ((Stopwatch<Placement>)game).Owner().Position);
+            AssertCounters(1, 1, ((CountedActivity<Placement>)game).Value(), game.Limit());
+            game.SetRotation(wrong == ((Stopwatch<Placement>)game).Owner().Position);
+            AssertCounters(1, 2, ((CountedActivity<Placement>)game).Value(), game.Limit());
+            AssertResetAtTarget<Placement>(game);
+        }
+
+        [Fact]
+        public void Carrier_ItemInItsLaneCountsAWin_OtherLaneOnlyAnAttempt()
+        {
+            var game = StartFirst<ExerciseBase>();
+            // GameScreen2: the item's lane is TweenSettings.Duration(); lanes are ChoiceGroup.Owner().
+            int right = ((Stopwatch<TweenSettings>)game).Owner().Duration();
+            var lanes = ((ChoiceGroup)game).Owner();
+            Assert.Single(lanes, c => c.Index == right);
+            int wrong = lanes.First(c => c.Index != right).Index;
+
+            game.SetRotation(right == ((Stopwatch<TweenSettings>)game).Owner().Duration());
+            AssertCounters(1, 1, ((CountedActivity<TweenSettings>)game).Value(), game.Limit());
+            game.SetRotation(wrong == ((Stopwatch<TweenSettings>)game).Owner().Duration());
+            AssertCounters(1, 2, ((CountedActivity<TweenSettings>)game).Value(), game.Limit());
+            AssertResetAtTarget<TweenSettings>(game);
+        }
+
+        // ---- shared helpers ----
+
+        /// <summary>
+        /// The first item of the family in the catalogue, cloned and started as the screens do.
+        /// The grades are licensed one at a time: with the hidden strings returning their own
+        /// names, the grade of Text586 can't be built (Core2.Fraction reads its format from them).
+        /// </summary>
+        private static T StartFirst<T>() where T : class, ITimedItem
+        {
+            try
+            {
+                foreach (string key in GradeKeys)
+                {
+                    SetLicense(new[] { key });
+                    IDescribedItem item = new Curriculum().GetCategories()
+                        .SelectMany(g => g.Count()).SelectMany(t => t.games).FirstOrDefault(g => g is T);
+                    if (item == null) continue;
+                    var game = (T)((ITimedItem)item).Clone();
+                    game.Start();
+                    Assert.NotNull(game.Owner());
+                    return game;
+                }
+                throw new Xunit.Sdk.XunitException("no " + typeof(T).Name + " in the catalogue");
+            }
+            finally
+            {
+                SetLicense(null);
+            }
+        }
+
+        private static readonly string[] GradeKeys = { StringTable.Text582(), StringTable.Text583(), StringTable.Text584(),
+                                                       StringTable.Text585(), StringTable.Text586(), StringTable.Text587() };
+
+        private static void SetLicense(string[] features)
+        {
+            LicenseData data = null;
+            if (features != null)
+            {
+                data = new LicenseData();
+                data.SetFeatures(features);
+            }
+            typeof(LicenseStore).GetMethod("SetCurrentLicense", BindingFlags.NonPublic | BindingFlags.Static)
+                .Invoke(null, new object[] { data });
+        }
+
+        private static void AssertCounters(int wins, int attempts, int actualWins, int actualAttempts)
+        {
+            Assert.Equal(wins, actualWins);
+            Assert.Equal(attempts, actualAttempts);
+        }
+
+        /// <summary>The game is over (IsReset) exactly when the wins reach the target count.</summary>
+        private static void AssertResetAtTarget<TContent>(CountedActivity<TContent> game) where TContent : ContentItem
+        {
+            Assert.False(game.IsReset());
+            while (game.Value() < ((Stopwatch<TContent>)game).Count()) game.SetRotation(true);
+            Assert.True(game.IsReset());
+        }
+
+        private static void AssertResetAtTarget<TContent>(TimedActivity<TContent> game) where TContent : ContentItem
+        {
+            Assert.False(game.IsReset());
+            while (game.Owner() < ((Stopwatch<TContent>)game).Count()) game.SetFlip(true, false);
+            Assert.True(game.IsReset());
+        }
+    }
+}
