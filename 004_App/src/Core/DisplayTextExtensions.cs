@@ -43,17 +43,17 @@ namespace Core
             switch (phase)
             {
                 case Phase.Active:
-                    return "Balloons";
+                    return GameText.BalloonsLabel;
                 case Phase.Failed:
-                    return "Sorting";
+                    return GameText.SortingLabel;
                 case Phase.Paused:
-                    return "Football";
+                    return GameText.FootballLabel;
                 case Phase.Completed:
-                    return "Events";
+                    return GameText.EventsLabel;
                 case Phase.Exited:
-                    return "Baskets";
+                    return GameText.BasketsLabel;
                 case Phase.Resumed:
-                    return "Routes";
+                    return GameText.RoutesLabel;
                 default:
                     return phase.ToString();
             }
