@@ -1,24 +1,25 @@
 using System;
 using System.Reflection;
 using System.Runtime.CompilerServices;
+using System.Runtime.Loader;
 using App.Strings;
 
 namespace Core
 {
     /// <summary>
-    /// Owns a temporary AppDomain named after the probed assembly; Dispose unloads it and is safe
-    /// to call twice.
+    /// Owns a temporary collectible load context named after the probed assembly (.NET has no
+    /// AppDomains to create); Dispose unloads it and is safe to call twice.
     /// </summary>
     internal class ProbeDomain : IDisposable
     {
         private static readonly string AssemblyNameFormat = StringTable.Text078();
         private static readonly string ProbeTypeName = StringTable.Text079();
-        private AppDomain domain;
+        private AssemblyLoadContext domain;
         private string assemblyName;
 
         public ProbeDomain(string name)
         {
-            domain = AppDomain.CreateDomain(name);
+            domain = new AssemblyLoadContext(name, true);
             assemblyName = name;
         }
 
@@ -31,7 +32,7 @@ namespace Core
             try
             {
                 var name = new AssemblyName(string.Format(AssemblyNameFormat, assemblyName));
-                domain.CreateInstanceAndUnwrap(name.ToString(), ProbeTypeName).ToString();
+                domain.LoadFromAssemblyName(name).CreateInstance(ProbeTypeName).ToString();
                 return true;
             }
             catch (Exception)
@@ -44,7 +45,7 @@ namespace Core
         {
             if (domain != null)
             {
-                AppDomain.Unload(domain);
+                domain.Unload();
                 domain = null;
             }
         }

@@ -10,12 +10,19 @@ namespace Game
     {
         private static MainGame instance;
         private readonly GraphicsDeviceManager graphics;
+        private readonly string startId;
 
-        public MainGame()
+        public MainGame(string startId)
         {
             instance = this;
+            this.startId = startId;
             this.graphics = new GraphicsDeviceManager(this);
         }
+
+        /// <summary>
+        /// The device name of the monitor the launcher was on.
+        /// </summary>
+        public static string PreferredAdapterName { get; set; }
 
         public static MainGame Instance()
         {
