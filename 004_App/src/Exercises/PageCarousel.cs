@@ -248,8 +248,8 @@ namespace Exercises
             }
 
             // Only the current page's sprites are ticked; sprites on hidden pages receive no
-            // updates.
-            foreach (TexturedSprite sprite in pageSprites[currentPage])
+            // updates. With no items there is no page: currentPage is -1.
+            foreach (TexturedSprite sprite in currentPage < 0 ? new TexturedSprite[0] : pageSprites[currentPage])
             {
                 sprite.Tick(gameTime);
             }
@@ -387,7 +387,7 @@ namespace Exercises
                 nextButton.Tally(gameTime);
             }
 
-            foreach (TexturedSprite sprite in pageSprites[currentPage])
+            foreach (TexturedSprite sprite in currentPage < 0 ? new TexturedSprite[0] : pageSprites[currentPage])
             {
                 sprite.SetTint(color);
                 sprite.SetPosition(Vector2.Zero);

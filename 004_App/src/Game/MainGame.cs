@@ -26,6 +26,7 @@ namespace Game
         private static MainGame instance;
         private readonly GraphicsDeviceManager graphics;
         private readonly string startId;
+        private SpriteBatch spriteBatch;
         private ScreenManager screenManager;
         private KeyboardInput keyboard;
         private ScaledMouse mouse;
@@ -38,7 +39,7 @@ namespace Game
             this.graphics = new GraphicsDeviceManager(this);
             this.graphics.PreparingDeviceSettings += (sender, e) =>
                 e.GraphicsDeviceInformation.Adapter = GraphicsAdapter.Adapters.FirstOrDefault(a => a.Description == PreferredAdapterName) ?? e.GraphicsDeviceInformation.Adapter;
-            ScreenScale.ApplyDisplayMode(this.graphics, true);
+            ScreenScale.ApplyDisplayMode(this.graphics, false);
             this.Content.RootDirectory = StringTable.Fd();
         }
 
@@ -93,7 +94,8 @@ namespace Game
             this.mouse = new ScaledMouse();
             var banner = new RandomBannerScreen();
             ILevelController controller = BehaviorLoader.CreateBehavior(Alignment2.Top);
-            this.Services.AddService(typeof(SpriteBatch), new SpriteBatch(this.GraphicsDevice));
+            this.spriteBatch = new SpriteBatch(this.GraphicsDevice);
+            this.Services.AddService(typeof(SpriteBatch), this.spriteBatch);
             this.Services.AddService(typeof(ScreenManager), this.screenManager);
             this.Services.AddService(typeof(KeyboardInput), this.keyboard);
             this.Services.AddService(typeof(ScaledMouse), this.mouse);
@@ -132,8 +134,12 @@ namespace Game
         {
             this.GraphicsDevice.Clear(Color.Black);
             ScreenScale.ApplyViewport(this.graphics);
+            // Everything draws into one batch in the 1280x720 design space; a sprite with its own
+            // transform ends it and opens it again with this one.
+            this.spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, ScreenScale.Transform());
             this.screenManager.Draw(gameTime);
             this.rootScene.Draw(gameTime);
+            this.spriteBatch.End();
             if (this.keyboard.IsControlPOrPrintScreen())
             {
                 this.SaveScreenshot();
