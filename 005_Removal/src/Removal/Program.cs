@@ -123,7 +123,7 @@ namespace Removal
 
             //Delete all files without this uninstaller executable.
             foreach (string file in Directory.GetFiles(installationPath)) {
-                if (file != executingFile) {
+                if (Path.GetFileName(file) != executingFile) {
                     // Failures are ignored so one locked file does not stop the rest; leftovers
                     // are left for the helper.
                     try {
