@@ -153,7 +153,7 @@ namespace CyneLin.Zalronix.NoGameUI
 
 			// Only a lost connection or an invalid server reply opens the offline code exchange.
 			if(e.GetResult() == Gesture.JumpGesture ||
-			   e.GetResult() == Gesture.InvalidResponse)
+			   e.GetResult() == Gesture.Stand)
 			{
 				ExpandWindow();
 			}
@@ -370,7 +370,7 @@ namespace CyneLin.Zalronix.NoGameUI
 				var decoded = Convert.FromBase64String(response);
 
 				var a = LicenseStore.ValidateLicenseData(decoded);
-				if(a == Category.Valid)
+				if(a == Category.Addition)
 				{
 					LicenseStore.SaveLicenseBytes(decoded);
 					activation_Success(null, new ResultEventArgs());

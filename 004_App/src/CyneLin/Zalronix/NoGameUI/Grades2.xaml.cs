@@ -16,7 +16,7 @@ namespace CyneLin.Zalronix.NoGameUI
         {
             InitializeComponent();
 
-            var grades = ItemRegistry.GetCatalog().GetGrades();
+            var grades = ItemRegistry.GetCatalog().GetCategories();
 
             // The items panel is a 3-column, 2-row grid, so only six grades have a cell.
             if (grades.Length > 6)

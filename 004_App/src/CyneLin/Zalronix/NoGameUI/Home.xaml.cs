@@ -4,11 +4,6 @@ namespace CyneLin.Zalronix.NoGameUI
     using System.Windows;
     using System.Windows.Controls;
 
-    public class MenuEventArgs : EventArgs
-    {
-        public int ButtonIndex { get; set; }
-    }
-
     public partial class Home : Grid
     {
         public Home()
