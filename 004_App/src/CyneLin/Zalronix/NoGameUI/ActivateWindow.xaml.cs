@@ -207,7 +207,7 @@ namespace CyneLin.Zalronix.NoGameUI
 		{
 			try
 			{
-				Process.Start("https://secure.activation.example/activate");
+				Process.Start(new ProcessStartInfo("https://secure.activation.example/activate") { UseShellExecute = true });
 				// The browser opens first; if that throws, the clipboard is not set and the error
 				// is only logged.
 				Clipboard.SetText(model.ActivationRequest);
