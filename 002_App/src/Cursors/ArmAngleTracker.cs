@@ -1,4 +1,5 @@
 using System;
+using Core;
 using Microsoft.Kinect;
 
 namespace App.Cursors
@@ -6,7 +7,7 @@ namespace App.Cursors
     /// <summary>
     /// 左右手相对肩中心的角度
     /// </summary>
-    internal class ArmAngleTracker : IAngleTracker
+    internal class ArmAngleTracker : IOffsetAdjustable
     {
         private SkeletonTracker tracker;
 
@@ -21,10 +22,10 @@ namespace App.Cursors
         /// hand drives rightAngle. With only one player, both come from that player. With neither,
         /// the ref values are left unchanged.
         /// </summary>
-        public void GetAngles(ref float leftAngle, ref float rightAngle)
+        public void Adjust(ref float leftAngle, ref float rightAngle)
         {
-            Skeleton primary = TrackedSkeleton.ToRawSkeleton(tracker.PrimarySkeleton);
-            Skeleton secondary = TrackedSkeleton.ToRawSkeleton(tracker.SecondarySkeleton);
+            Skeleton primary = TrackedSkeleton.ToRawSkeleton(tracker.Hint());
+            Skeleton secondary = TrackedSkeleton.ToRawSkeleton(tracker.Target());
 
             if (primary != null)
             {

@@ -1,11 +1,10 @@
 using System;
-using L;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 
 namespace App.Cursors;
 
-internal class CursorMapper : TrackerBase
+internal class CursorMapper : Exercises.GameComponent
 {
 	private Vector2 m_origin;
 
@@ -21,7 +20,7 @@ internal class CursorMapper : TrackerBase
 	/// Weight is 1 inside [0, size] and falls linearly to 0 at 1.5 sizes beyond either edge. With
 	/// size 1280, x = -640 gives 0.5 and x = 1920 gives 0.5.
 	/// </summary>
-	public float EdgeWeight(float value, float size)
+	public float Scale(float value, float size)
 	{
 		float weight = 1f;
 		if (value < 0f)
@@ -77,7 +76,7 @@ internal class CursorMapper : TrackerBase
 		}
 		}
 		// Weight is taken before clamping, because clamped values would always give 1.
-		segmentation = Math.Min(EdgeWeight(x, 1280f), EdgeWeight(y, 720f));
+		segmentation = Math.Min(Scale(x, 1280f), Scale(y, 720f));
 		x = MathHelper.Clamp(x, 0f, 1280f);
 		y = MathHelper.Clamp(y, 0f, 720f);
 		// Moves 20% toward the target each frame to damp jitter.

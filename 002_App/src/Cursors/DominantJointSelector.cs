@@ -1,4 +1,7 @@
 using System;
+using Core;
+using Exercises;
+using Game;
 using Microsoft.Kinect;
 
 namespace App.Cursors
@@ -6,13 +9,13 @@ namespace App.Cursors
     /// <summary>
     /// 选择控制光标的玩家与手
     /// </summary>
-    internal class DominantJointSelector : HandCursorBase
+    internal class DominantJointSelector : CursorSprite
     {
         private JointType selectedJoint;
-        private ISkeletonProvider source;
+        private ILevelController source;
         private CursorMapper mapper;
 
-        public DominantJointSelector(ISkeletonProvider source)
+        public DominantJointSelector(ILevelController source)
         {
             // Starts on a joint that is neither hand, so the first pick always takes whichever
             // hand is in front.
@@ -25,7 +28,7 @@ namespace App.Cursors
         /// Returns false with no usable skeleton. Otherwise it moves the cursor from the chosen
         /// hand before reporting which hand it is.
         /// </summary>
-        protected override bool TryGetSelectedHand(out bool isLeftHand)
+        protected override bool ShouldStartHold(out bool isLeftHand)
         {
             Skeleton skeleton = GetSkeleton(SelectSide());
 
@@ -36,7 +39,7 @@ namespace App.Cursors
             }
 
             JointType joint = SelectHand(skeleton);
-            mapper.UpdateCursor(skeleton, joint, ref cursorPosition, ref cursorDepth);
+            mapper.UpdateCursor(skeleton, joint, ref Position, ref Alpha);
             isLeftHand = joint == JointType.HandLeft;
             return true;
         }
@@ -65,56 +68,56 @@ namespace App.Cursors
             return joint;
         }
 
-        private Skeleton GetSkeleton(SkeletonSide side)
+        private Skeleton GetSkeleton(Orientation side)
         {
-            if (side == SkeletonSide.None)
+            if (side == Orientation.Both)
             {
                 return null;
             }
 
-            if (side == SkeletonSide.Primary)
+            if (side == Orientation.Horizontal)
             {
-                return TrackedSkeleton.ToRawSkeleton(source.PrimarySkeleton);
+                return TrackedSkeleton.ToRawSkeleton(source.Hint());
             }
 
-            return TrackedSkeleton.ToRawSkeleton(source.SecondarySkeleton);
+            return TrackedSkeleton.ToRawSkeleton(source.Target());
         }
 
         /// <summary>
         /// 选择更靠前的玩家
         /// </summary>
-        private SkeletonSide SelectSide()
+        private Orientation SelectSide()
         {
-            Skeleton primary = TrackedSkeleton.ToRawSkeleton(source.PrimarySkeleton);
-            Skeleton secondary = TrackedSkeleton.ToRawSkeleton(source.SecondarySkeleton);
-            SkeletonSide side;
+            Skeleton primary = TrackedSkeleton.ToRawSkeleton(source.Hint());
+            Skeleton secondary = TrackedSkeleton.ToRawSkeleton(source.Target());
+            Orientation side;
 
             if (primary == null && secondary != null)
             {
-                side = SkeletonSide.Secondary;
+                side = Orientation.Vertical;
             }
             else if (secondary == null && primary != null)
             {
-                side = SkeletonSide.Primary;
+                side = Orientation.Horizontal;
             }
             else if (primary == null && secondary == null)
             {
-                side = SkeletonSide.None;
+                side = Orientation.Both;
             }
             else
             {
                 // The nearer player wins. Switching players needs more than 0.3 m of depth
                 // difference, unless there was no active side before.
                 float difference = primary.Position.Z - secondary.Position.Z;
-                side = difference < 0f ? SkeletonSide.Primary : SkeletonSide.Secondary;
+                side = difference < 0f ? Orientation.Horizontal : Orientation.Vertical;
 
-                if (side != activeSide && activeSide != SkeletonSide.None && Math.Abs(difference) < 0.3)
+                if (side != Style && Style != Orientation.Both && Math.Abs(difference) < 0.3)
                 {
-                    side = activeSide;
+                    side = Style;
                 }
             }
 
-            activeSide = side;
+            Style = side;
             return side;
         }
     }

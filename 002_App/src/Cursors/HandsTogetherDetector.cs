@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using App.Hands;
+using Core;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 
@@ -8,7 +9,7 @@ namespace App.Cursors
     /// <summary>
     /// 双手合拢检测
     /// </summary>
-    internal class HandsTogetherDetector : IGestureDetector
+    internal class HandsTogetherDetector : IUpdatable
     {
         private HandsTogetherState state;
         private List<SkeletonPoint> leftHandPositions;
@@ -23,12 +24,12 @@ namespace App.Cursors
             rightHandPositions = new List<SkeletonPoint>(10);
         }
 
-        public void Reset()
+        public void Initialize()
         {
             state = HandsTogetherState.Idle;
         }
 
-        public bool Update(IGestureInput input, GameTime gameTime)
+        public bool Update(IPositioned input, GameTime gameTime)
         {
             Skeleton skeleton = TrackedSkeleton.ToRawSkeleton(input);
 

@@ -1,5 +1,7 @@
 using System;
 using App.Hands;
+using Core;
+using Core2;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 
@@ -8,7 +10,7 @@ namespace App.Cursors
     /// <summary>
     /// 跳起、蹲下与前倾检测
     /// </summary>
-    internal class PostureMonitor : IPostureDetector
+    internal class PostureMonitor : IGameScreen
     {
         private bool isDropping;
         private bool isRising;
@@ -19,11 +21,11 @@ namespace App.Cursors
         private DateTime lastRise;
         private DateTime lastDrop;
 
-        public bool IsDropping => isDropping;
+        public bool IsActive() => isDropping;
 
-        public bool IsRising => isRising;
+        public bool IsPaused() => isRising;
 
-        public bool IsForwardLean => isForwardLean;
+        public bool IsExiting() => isForwardLean;
 
         private readonly TimeSpan riseInterval = TimeSpan.FromSeconds(0.3);
         private readonly TimeSpan dropInterval = TimeSpan.FromSeconds(0.3);
@@ -38,7 +40,7 @@ namespace App.Cursors
         /// Results are reset every frame, and at most one of rise, drop or lean is reported per
         /// frame, checked in that order.
         /// </summary>
-        public void Update(IGestureInput input, GameTime gameTime)
+        public void Run(IPositioned input, GameTime gameTime)
         {
             isRising = false;
             isDropping = false;
@@ -46,7 +48,7 @@ namespace App.Cursors
 
             // The motion detector is updated before the null check, so it also sees frames with no
             // player.
-            motion.Update(input, gameTime);
+            motion.Interact(input, gameTime);
 
             if (input == null)
             {
@@ -62,7 +64,7 @@ namespace App.Cursors
 
             // Posture is only judged while the player is not stepping toward or away from the
             // sensor.
-            if (!motion.IsStill)
+            if (!motion.IsPressed())
             {
                 return;
             }

@@ -1,16 +1,16 @@
 namespace App.Cursors
 {
-    using a;
-    using A;
+    using Audio;
+    using Core;
+    using Core2;
     using App.Hands;
-    using b;
-    using B;
-    using D;
-    using L;
+    using Exercises;
+    using Game;
     using Microsoft.Kinect;
     using Microsoft.Xna.Framework;
     using Microsoft.Xna.Framework.Content;
     using Microsoft.Xna.Framework.Graphics;
+    using NumberWords;
     using Resources;
     using System;
     using System.Collections.Generic;
@@ -25,7 +25,7 @@ namespace App.Cursors
     using Rectangle = System.Drawing.Rectangle;
     using Vector2 = Microsoft.Xna.Framework.Vector2;
 
-    internal class SkeletonTracker : TrackerBase, Dj, DH, av, IDisposable
+    internal class SkeletonTracker : Exercises.GameComponent, ILevelController, global::Game.IGameComponent, IScreen, IDisposable
     {
         /// <summary>
         /// Depth window in metres for a body to count as an active player.
@@ -45,8 +45,8 @@ namespace App.Cursors
         private Texture2D pixelTexture;
         private readonly JointType[][] boneChains;
         private List<Vector2[]> boneLines;
-        private IGestureInput[] skeletons;
-        private IGestureInput[] trackedSkeletons;
+        private IPositioned[] skeletons;
+        private IPositioned[] trackedSkeletons;
         private bool isStarted;
         private bool captureEnabled;
         private bool colorOnly;
@@ -73,22 +73,22 @@ namespace App.Cursors
         private j session;
         private CaptureMode captureMode;
 
-        public string StatusMessage()
+        public string Title()
         {
             return this.statusMessage;
         }
 
-        public bool IsStarted()
+        public bool IsComplete()
         {
             return this.isStarted;
         }
 
-        public bool IsCaptureEnabled()
+        public bool IsStarted()
         {
             return this.captureEnabled;
         }
 
-        public void SetCaptureEnabled(bool ad)
+        public void SetStarted(bool ad)
         {
             if (this.isDisposed)
             {
@@ -130,12 +130,12 @@ namespace App.Cursors
             this.captureEnabled = ad;
         }
 
-        public bool IsColorOnly()
+        public bool IsLocked()
         {
             return this.colorOnly;
         }
 
-        public void SetColorOnly(bool ad)
+        public void SetLocked(bool ad)
         {
             if (!this.isDisposed)
             {
@@ -156,47 +156,47 @@ namespace App.Cursors
             }
         }
 
-        public int GetSkeletonCount()
+        public int Lives()
         {
             return this.skeletonCount;
         }
 
-        public int GetTrackedCount()
+        public int Level()
         {
             return this.trackedCount;
         }
 
-        public IGestureInput[] Skeletons()
+        public IPositioned[] Hints()
         {
             return this.skeletons;
         }
 
-        public IGestureInput[] TrackedSkeletons()
+        public IPositioned[] Tiles()
         {
             return this.trackedSkeletons;
         }
 
-        public IGestureInput PrimarySkeleton()
+        public IPositioned Hint()
         {
             return this.trackedSkeletons[0];
         }
 
-        public IGestureInput SecondarySkeleton()
+        public IPositioned Target()
         {
             return this.trackedSkeletons[1];
         }
 
-        public DK GetSkeletonHandler()
+        public IGameBoard Board()
         {
             return this.jointSelector;
         }
 
-        public IHandTracker GetFrameBuffer()
+        public IScaler Scoring()
         {
             return this.handStateTracker;
         }
 
-        public Vector2 GetFrameSize()
+        public Vector2 Position()
         {
             return FrameSize;
         }
@@ -214,9 +214,9 @@ namespace App.Cursors
             };
 
             this.skeletonCount = 0;
-            this.skeletons = new IGestureInput[6];
+            this.skeletons = new IPositioned[6];
             this.trackedCount = 0;
-            this.trackedSkeletons = new IGestureInput[2];
+            this.trackedSkeletons = new IPositioned[2];
             this.isRetryPending = false;
             this.retryElapsed = TimeSpan.Zero;
             this.boneLines = new List<Vector2[]>();
@@ -236,16 +236,16 @@ namespace App.Cursors
 
         private void ReleaseSensor()
         {
-            this.sensor = (KinectSensor) BB.A(this.sensor);
+            this.sensor = (KinectSensor) CoreHelpers.DisposeAndClear(this.sensor);
             this.isStarted = false;
         }
 
-        public override void H(GameTime ad)
+        public override void Tick(GameTime ad)
         {
-            base.H(ad);
+            base.Tick(ad);
             if (this.isDisposed)
             {
-                base.a(false);
+                base.SetEnabled(false);
             }
             else
             {
@@ -385,7 +385,7 @@ namespace App.Cursors
                     // effect.
                     if (((TrackedSkeleton) this.trackedSkeletons[0]).RawSkeleton.Joints[JointType.Spine].Position.X >= ((TrackedSkeleton) this.trackedSkeletons[1]).RawSkeleton.Joints[JointType.Spine].Position.X)
                     {
-                        IGestureInput first = this.trackedSkeletons[0];
+                        IPositioned first = this.trackedSkeletons[0];
                         this.trackedSkeletons[0] = this.trackedSkeletons[1];
                         this.trackedSkeletons[1] = first;
                     }
@@ -393,7 +393,7 @@ namespace App.Cursors
             }
         }
 
-        public void QueueCapture(string ad)
+        public void AddLabel(string ad)
         {
             // A request is only queued when the capture folder is usable and snapshot mode is on;
             // otherwise it is dropped silently.
@@ -401,6 +401,19 @@ namespace App.Cursors
             {
                 string path = System.IO.Path.Combine(this.captureFolder, BuildCaptureFileName(ad));
                 this.pendingSaves.Add(new FrameSaver(path));
+                // ProcessCaptures shuts both streams off while nothing is pending, so they are
+                // switched on again here for this capture.
+                if (this.sensor != null)
+                {
+                    if (!this.sensor.ColorStream.IsEnabled)
+                    {
+                        this.sensor.ColorStream.Enable(ColorImageFormat.RgbResolution640x480Fps30);
+                    }
+                    if (!this.sensor.DepthStream.IsEnabled)
+                    {
+                        this.sensor.DepthStream.Enable(DepthImageFormat.Resolution80x60Fps30);
+                    }
+                }
             }
         }
 
@@ -440,14 +453,14 @@ namespace App.Cursors
             }
         }
 
-        public void DrawOverlay(Vector2 ad, Vector2 ag)
+        public void MoveBetween(Vector2 ad, Vector2 ag)
         {
             if (((this.sensor != null) && this.captureEnabled) && (this.colorTexture != null))
             {
                 // Scale the 640x480 frame to the requested size ag, then move it to ad, then apply
                 // the shared transform. For example, ag = 320x240 gives a scale of 0.5 on both
                 // axes.
-                Matrix matrix = Matrix.CreateScale(ag.X / FrameSize.X, ag.Y / FrameSize.Y, 1f) * Matrix.CreateTranslation(ad.X, ad.Y, 0f) * BZ.B();
+                Matrix matrix = Matrix.CreateScale(ag.X / FrameSize.X, ag.Y / FrameSize.Y, 1f) * Matrix.CreateTranslation(ad.X, ad.Y, 0f) * ScreenScale.Transform();
                 // The batch is assumed to be open on entry. It is restarted with the overlay
                 // matrix and reopened afterwards with the plain shared transform, so callers can
                 // keep drawing.
@@ -465,7 +478,7 @@ namespace App.Cursors
                     }
                 }
                 this.spriteBatch.End();
-                this.spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, new Matrix?(BZ.B()));
+                this.spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, new Matrix?(ScreenScale.Transform()));
             }
         }
 
@@ -482,7 +495,7 @@ namespace App.Cursors
         {
             // Release the previous frame's texture before building a new one, so only one colour
             // texture is alive at a time.
-            this.colorTexture = (Texture2D) BB.A(this.colorTexture);
+            this.colorTexture = (Texture2D) CoreHelpers.DisposeAndClear(this.colorTexture);
             if ((this.convertedPixels == null) || (this.convertedPixels.Length != this.colorPixels.Length))
             {
                 this.convertedPixels = new byte[this.colorPixels.Length];
@@ -490,7 +503,7 @@ namespace App.Cursors
             // This is one call per 4-byte pixel. The output size follows the colour buffer, so it
             // has to match the 640x480 texture created below.
             Parallel.For(0, this.convertedPixels.Length / 4, new Action<int>(this.ConvertPixel));
-            Texture2D texture = new Texture2D(DJ.A().GraphicsDevice, (int) FrameSize.X, (int) FrameSize.Y, false, SurfaceFormat.Color);
+            Texture2D texture = new Texture2D(MainGame.Instance().GraphicsDevice, (int) FrameSize.X, (int) FrameSize.Y, false, SurfaceFormat.Color);
             texture.SetData<byte>(this.convertedPixels);
             this.colorTexture = texture;
         }
@@ -733,14 +746,14 @@ namespace App.Cursors
             }
         }
 
-        protected override void InitializeOutput()
+        protected override void OnAttach()
         {
-            base.InitializeOutput();
-            this.spriteBatch = zW.d<SpriteBatch>();
-            this.captureFolder = BB.B(StringTable.TextEntry10());
+            base.OnAttach();
+            this.spriteBatch = host.GetService<SpriteBatch>();
+            this.captureFolder = CoreHelpers.GetPersonalFilePath(StringTable.TextEntry10());
             // Captures stay disabled unless the check passes and the folder exists or can be
             // created; a creation failure is logged rather than thrown.
-            if (!Ba.B())
+            if (!Settings2.SnapshotsEnabled())
             {
                 this.capturesDisabled = true;
             }
@@ -756,23 +769,23 @@ namespace App.Cursors
                     catch (Exception exception)
                     {
                         this.capturesDisabled = true;
-                        Bo.A(StringTable.TextEntry11(), exception);
+                        Log.LogWarning(StringTable.TextEntry11(), exception);
                     }
                 }
             }
         }
 
-        public override void LoadContent(ContentManager ad)
+        public override void LoadContent2(ContentManager ad)
         {
-            base.LoadContent(ad);
-            this.pixelTexture = new Texture2D(DJ.A().GraphicsDevice, 1, 1, false, SurfaceFormat.Color);
+            base.LoadContent2(ad);
+            this.pixelTexture = new Texture2D(MainGame.Instance().GraphicsDevice, 1, 1, false, SurfaceFormat.Color);
             this.pixelTexture.SetData<Color>(new Color[] { Color.White });
         }
 
         public override void UnloadContent()
         {
-            this.colorTexture = (Texture2D) BB.A(this.colorTexture);
-            this.pixelTexture = (Texture2D) BB.A(this.pixelTexture);
+            this.colorTexture = (Texture2D) CoreHelpers.DisposeAndClear(this.colorTexture);
+            this.pixelTexture = (Texture2D) CoreHelpers.DisposeAndClear(this.pixelTexture);
             base.UnloadContent();
         }
 
@@ -782,8 +795,8 @@ namespace App.Cursors
             // teardown proceeds.
             this.isDisposed = true;
             this.isStarted = false;
-            this.pixelTexture = (Texture2D) BB.A(this.pixelTexture);
-            this.colorTexture = (Texture2D) BB.A(this.colorTexture);
+            this.pixelTexture = (Texture2D) CoreHelpers.DisposeAndClear(this.pixelTexture);
+            this.colorTexture = (Texture2D) CoreHelpers.DisposeAndClear(this.colorTexture);
             if (this.sensor != null)
             {
                 this.sensor.Stop();
@@ -793,58 +806,58 @@ namespace App.Cursors
             base.Dispose();
         }
 
-        public IGestureInput GetRootSkeleton()
+        public IPositioned Options()
         {
             return this.rootSkeleton;
         }
 
-        public IGestureDetector CreateHeadStage()
+        public IUpdatable Timer()
         {
             return new HandsTogetherDetector();
         }
 
-        public IGestureDetector CreateTorsoStage()
+        public IUpdatable Sounds()
         {
             return new ArmRaiseDetector();
         }
 
-        public IGestureDetector CreateLimbStage()
+        public IUpdatable Animations()
         {
             return new JointAngleChecker();
         }
 
-        public IMotionDetector CreateJointStage()
+        public IInteractive Input()
         {
             return new MotionStabilityDetector();
         }
 
-        public IPostureDetector CreateOverlayLayer()
+        public IGameScreen Output()
         {
             return new PostureMonitor();
         }
 
-        public bg CreateWriter()
+        public IClickable Result()
         {
             return new PoseHoldDetector();
         }
 
-        public IAngleTracker CreateInput()
+        public IOffsetAdjustable Bounds()
         {
             return new ArmAngleTracker(this);
         }
 
-        public ISwipeDetector CreateMonitor()
+        public IContentSlot Effects()
         {
             return new SwipeDetector(this);
         }
 
-        public void MarkSaveRequested(string ad)
+        public void SetLabel(string ad)
         {
             this.captureMode = CaptureMode.SaveRequested;
             this.saveRequestedAt = DateTime.UtcNow;
         }
 
-        public void OnFrameNotified(string ad)
+        public void ShowLabel(string ad)
         {
         }
 
@@ -900,7 +913,7 @@ namespace App.Cursors
                         this.isStarted = true;
                         // The live colour buffer is passed by reference, so the writer reads
                         // whatever the next colour frame has written into it by then.
-                        aT.A(new Action<object>(this.WriteBitmap), new object[] { ad.colorPixels, ColorImageFormat.RgbResolution640x480Fps30 });
+                        TaskRunner.QueueWithState(new Action<object>(this.WriteBitmap), new object[] { ad.colorPixels, ColorImageFormat.RgbResolution640x480Fps30 });
                     }
                 }
             }
@@ -947,7 +960,7 @@ namespace App.Cursors
                 }
                 catch (Exception exception)
                 {
-                    Bo.a(StringTable.TextEntry12(), exception);
+                    Log.LogError(StringTable.TextEntry12(), exception);
                 }
                 this.isDone = true;
             }

@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using Core;
+using Core2;
 using Microsoft.Kinect;
 
 namespace App.Cursors
@@ -6,7 +8,7 @@ namespace App.Cursors
     /// <summary>
     /// 挥手方向检测
     /// </summary>
-    internal class SwipeDetector : ISwipeDetector
+    internal class SwipeDetector : IContentSlot
     {
         /// <summary>
         /// At most this many X samples are kept per hand, which is a fixed frame count rather than
@@ -15,18 +17,18 @@ namespace App.Cursors
         private const int HistorySize = 60;
 
         private SkeletonTracker tracker;
-        private SwipeState leftState;
-        private SwipeState rightState;
+        private Layout leftState;
+        private Layout rightState;
         private bool isComplete;
         private bool isSucceeded;
 
-        public bool IsComplete => isComplete;
+        public bool IsLoaded() => isComplete;
 
-        public bool IsSucceeded => isSucceeded;
+        public bool IsReady() => isSucceeded;
 
-        public SwipeState LeftState => leftState;
+        public Layout Content() => leftState;
 
-        public SwipeState RightState => rightState;
+        public Layout Resource() => rightState;
 
         /// <summary>
         /// There is one window per player per hand. The primary player is treated as the left
@@ -40,13 +42,13 @@ namespace App.Cursors
         public SwipeDetector(SkeletonTracker tracker)
         {
             this.tracker = tracker;
-            Reset();
+            Release();
         }
 
-        public void Reset()
+        public void Release()
         {
-            leftState = SwipeState.None;
-            rightState = SwipeState.None;
+            leftState = Layout.Compact;
+            rightState = Layout.Compact;
             isSucceeded = false;
             isComplete = false;
             leftPlayerLeftHand.Clear();
@@ -59,10 +61,10 @@ namespace App.Cursors
         /// Call once per frame. Each player's state is set at most once until Reset, so a later
         /// swipe cannot overwrite the first one.
         /// </summary>
-        public void Update(SwipeState target)
+        public void SetState(Layout target)
         {
-            Skeleton primary = TrackedSkeleton.ToRawSkeleton(tracker.PrimarySkeleton);
-            Skeleton secondary = TrackedSkeleton.ToRawSkeleton(tracker.SecondarySkeleton);
+            Skeleton primary = TrackedSkeleton.ToRawSkeleton(tracker.Hint());
+            Skeleton secondary = TrackedSkeleton.ToRawSkeleton(tracker.Target());
 
             // A missing player adds no samples, and that player's history stays as it was.
             TrackSkeleton(primary, true);
@@ -135,28 +137,28 @@ namespace App.Cursors
                     // state.
                     if (isLeftPlayer)
                     {
-                        if (leftState == SwipeState.None && !isLeftHand)
+                        if (leftState == Layout.Compact && !isLeftHand)
                         {
-                            leftState = SwipeState.Left;
+                            leftState = Layout.Wide;
                         }
                     }
-                    else if (rightState == SwipeState.None && !isLeftHand)
+                    else if (rightState == Layout.Compact && !isLeftHand)
                     {
-                        rightState = SwipeState.Left;
+                        rightState = Layout.Wide;
                     }
                 }
                 else if (minIndex < maxIndex)
                 {
                     if (isLeftPlayer)
                     {
-                        if (leftState == SwipeState.None && isLeftHand)
+                        if (leftState == Layout.Compact && isLeftHand)
                         {
-                            leftState = SwipeState.Right;
+                            leftState = Layout.Stacked;
                         }
                     }
-                    else if (rightState == SwipeState.None && isLeftHand)
+                    else if (rightState == Layout.Compact && isLeftHand)
                     {
-                        rightState = SwipeState.Right;
+                        rightState = Layout.Stacked;
                     }
                 }
 
@@ -166,10 +168,10 @@ namespace App.Cursors
             }
         }
 
-        private void Evaluate(SwipeState target, Skeleton primary, Skeleton secondary)
+        private void Evaluate(Layout target, Skeleton primary, Skeleton secondary)
         {
-            bool leftDone = leftState != SwipeState.None;
-            bool rightDone = rightState != SwipeState.None;
+            bool leftDone = leftState != Layout.Compact;
+            bool rightDone = rightState != Layout.Compact;
 
             // Finishes once every present player has swiped. With one player, that player's swipe
             // is enough.

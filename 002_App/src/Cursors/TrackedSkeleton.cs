@@ -1,21 +1,21 @@
 namespace App.Cursors
 {
-    using A;
+    using Core;
     using Microsoft.Kinect;
     using Microsoft.Xna.Framework;
 
-    internal class TrackedSkeleton : IGestureInput
+    internal class TrackedSkeleton : IPositioned
     {
         public readonly Skeleton RawSkeleton;
         private readonly Vector3 position;
         private readonly int trackingId;
 
-        public Vector3 Position()
+        public Vector3 Location()
         {
             return this.position;
         }
 
-        public int TrackingId()
+        public int Index()
         {
             return this.trackingId;
         }
@@ -45,7 +45,7 @@ namespace App.Cursors
         /// Returns null for any input that is not a TrackedSkeleton, so callers must check for
         /// null.
         /// </summary>
-        public static Skeleton ToRawSkeleton(IGestureInput b)
+        public static Skeleton ToRawSkeleton(IPositioned b)
         {
             if (b is TrackedSkeleton)
             {

@@ -1,4 +1,5 @@
 using App.Cursors;
+using Core;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 
@@ -7,12 +8,12 @@ namespace App.Hands
     /// <summary>
     /// 放下后举手检测
     /// </summary>
-    internal class ArmRaiseDetector : IGestureDetector
+    internal class ArmRaiseDetector : IUpdatable
     {
         private ArmRaiseState leftState;
         private ArmRaiseState rightState;
 
-        public void Reset()
+        public void Initialize()
         {
             leftState = ArmRaiseState.Neutral;
             rightState = ArmRaiseState.Neutral;
@@ -22,7 +23,7 @@ namespace App.Hands
         /// Fires when either arm reaches Raised. Raised lasts a single frame before the arm returns
         /// to Neutral.
         /// </summary>
-        public bool Update(IGestureInput input, GameTime gameTime)
+        public bool Update(IPositioned input, GameTime gameTime)
         {
             Skeleton skeleton = TrackedSkeleton.ToRawSkeleton(input);
             leftState = Step(skeleton, JointType.HandLeft, JointType.ShoulderLeft, leftState);

@@ -1,4 +1,4 @@
-using A;
+using Core;
 using App.Cursors;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
@@ -9,7 +9,7 @@ namespace App.Hands;
 /// Chooses the hand held nearer the camera as the cursor hand and keeps that choice until the other
 /// hand passes it by 0.1 in Z.
 /// </summary>
-internal class HandStateTracker : CursorMapper, IHandTracker
+internal class HandStateTracker : CursorMapper, IScaler
 {
 	private enum DepthState
 	{
@@ -34,7 +34,7 @@ internal class HandStateTracker : CursorMapper, IHandTracker
 		}
 	}
 
-	public void ProcessFrame(int playerId, IGestureInput input, ref Vector2 position, ref float segmentation)
+	public void ComputeScale(int playerId, IPositioned input, ref Vector2 position, ref float segmentation)
 	{
 		Skeleton skeleton = TrackedSkeleton.ToRawSkeleton(input);
 		if (skeleton == null)

@@ -1,4 +1,5 @@
 using App.Cursors;
+using Core;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 
@@ -7,7 +8,7 @@ namespace App.Hands
     /// <summary>
     /// 双臂水平伸展检测
     /// </summary>
-    internal class JointAngleChecker : IGestureDetector
+    internal class JointAngleChecker : IUpdatable
     {
         public const int FirstRow = 0;
         public const int SecondRow = 1;
@@ -28,14 +29,14 @@ namespace App.Hands
             ranges[SecondRow, SecondColumn] = new JointAngleRange(JointType.ShoulderRight, JointType.ElbowRight, 0d, 10d);
         }
 
-        public void Reset()
+        public void Initialize()
         {
         }
 
         /// <summary>
         /// Every one of the four ranges must match. A null skeleton fails the first range.
         /// </summary>
-        public bool Evaluate(IGestureInput input, GameTime gameTime)
+        public bool Update(IPositioned input, GameTime gameTime)
         {
             Skeleton skeleton = TrackedSkeleton.ToRawSkeleton(input);
 

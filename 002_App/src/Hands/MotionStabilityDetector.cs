@@ -1,5 +1,6 @@
 using System;
 using App.Cursors;
+using Core;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 
@@ -8,7 +9,7 @@ namespace App.Hands
     /// <summary>
     /// 前后移动与静止检测
     /// </summary>
-    internal class MotionStabilityDetector : IMotionDetector
+    internal class MotionStabilityDetector : IInteractive
     {
         private const float MovementThreshold = 0.1f;
         private TimeSpan sampleTime;
@@ -20,15 +21,15 @@ namespace App.Hands
         private bool isStill;
         private bool hasChangedState;
 
-        public bool IsMoving => isMoving;
+        public bool IsEnabled() => isMoving;
 
-        public bool IsApproaching => isMoving && depthDelta < 0f;
+        public bool IsVisible() => isMoving && depthDelta < 0f;
 
-        public bool IsReceding => isMoving && depthDelta > 0f;
+        public bool IsHovered() => isMoving && depthDelta > 0f;
 
-        public bool IsStill => isStill;
+        public bool IsPressed() => isStill;
 
-        public bool HasChangedState => hasChangedState;
+        public bool IsSelected() => hasChangedState;
 
         /// <summary>
         /// Depth is sampled every 0.25 s. A change of more than 0.1 m between samples, about 0.4
@@ -37,7 +38,7 @@ namespace App.Hands
         private readonly TimeSpan sampleInterval = TimeSpan.FromSeconds(0.25);
         private readonly TimeSpan stillDuration = TimeSpan.FromSeconds(1d);
 
-        public void Update(IGestureInput input, GameTime gameTime)
+        public void Interact(IPositioned input, GameTime gameTime)
         {
             Skeleton skeleton = TrackedSkeleton.ToRawSkeleton(input);
 

@@ -1,5 +1,8 @@
 using System;
 using App.Cursors;
+using Core;
+using Core2;
+using NumberWords;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 
@@ -8,41 +11,41 @@ namespace App.Hands
     /// <summary>
     /// 单臂姿势保持检测
     /// </summary>
-    internal class PoseHoldDetector : GestureComponent, IGestureDetector
+    internal class PoseHoldDetector : IClickable, IUpdatable
     {
         private TimeSpan leftHoldTime;
         private TimeSpan rightHoldTime;
-        private EventHandler<HoldProgressArgs> progressHandler;
+        private EventHandler<ProgressEventArgs> progressHandler;
 
         /// <summary>
         /// Handlers are called on every update with the current progress. Progress is 0 whenever no
         /// arm is holding the pose.
         /// </summary>
-        public void AddProgressHandler(EventHandler<HoldProgressArgs> handler)
+        public void AddClicked(EventHandler<ProgressEventArgs> handler)
         {
             progressHandler += handler;
         }
 
-        public void RemoveProgressHandler(EventHandler<HoldProgressArgs> handler)
+        public void RemoveClicked(EventHandler<ProgressEventArgs> handler)
         {
             progressHandler -= handler;
         }
 
         public PoseHoldDetector()
         {
-            ResetHold();
+            Initialize();
         }
 
-        private void OnProgress(HoldProgressArgs args)
+        private void OnProgress(ProgressEventArgs args)
         {
-            EventHandler<HoldProgressArgs> handler = progressHandler;
+            EventHandler<ProgressEventArgs> handler = progressHandler;
             if (handler != null)
             {
                 handler(this, args);
             }
         }
 
-        public void ResetHold()
+        public void Initialize()
         {
             leftHoldTime = TimeSpan.Zero;
             rightHoldTime = TimeSpan.Zero;
@@ -52,12 +55,12 @@ namespace App.Hands
         /// The left arm is checked first. While it holds the pose, the right arm's timer is neither
         /// advanced nor reset.
         /// </summary>
-        public bool Update(IGestureInput input, GameTime gameTime)
+        public bool Update(IPositioned input, GameTime gameTime)
         {
             if (input == null)
             {
-                ResetHold();
-                OnProgress(new HoldProgressArgs(0f, false));
+                Initialize();
+                OnProgress(new ProgressEventArgs(0f, false));
                 return false;
             }
 
@@ -74,7 +77,7 @@ namespace App.Hands
                 return completed;
             }
 
-            OnProgress(new HoldProgressArgs(0f, false));
+            OnProgress(new ProgressEventArgs(0f, false));
             return false;
         }
 
@@ -86,7 +89,7 @@ namespace App.Hands
         {
             if (!IsPoseHeld(skeleton, arm))
             {
-                OnProgress(new HoldProgressArgs(0f, false));
+                OnProgress(new ProgressEventArgs(0f, false));
                 holdTime = TimeSpan.Zero;
                 completed = false;
                 return false;
@@ -101,7 +104,7 @@ namespace App.Hands
                 // s held, (2 - 1) / 2.5 = 0.4. The value is not clamped, so it goes above 1 if the
                 // hold continues.
                 float progress = (float)((holdTime - HoldDelay).TotalSeconds / HoldDuration.TotalSeconds);
-                OnProgress(new HoldProgressArgs(progress, true));
+                OnProgress(new ProgressEventArgs(progress, true));
             }
 
             // Stays true on every frame after the full hold, until the pose breaks.
@@ -137,14 +140,14 @@ namespace App.Hands
             }
 
             // The elbow must be nearly straight, within 180 ± 30 degrees in the X/Y plane.
-            if (!MathUtil.IsNear(Angle(Direction(elbow, hand), Direction(elbow, shoulder)), 180f, 30f))
+            if (!RandomUtil.IsWithin(Angle(Direction(elbow, hand), Direction(elbow, shoulder)), 180f, 30f))
             {
                 return false;
             }
 
             // The arm must point about 60 ± 15 degrees away from the side of the body, measured
             // from the shoulder-to-hip direction.
-            return MathUtil.IsNear(Angle(Direction(shoulder, hand), Direction(shoulder, hip)), 60f, 15f);
+            return RandomUtil.IsWithin(Angle(Direction(shoulder, hand), Direction(shoulder, hip)), 60f, 15f);
         }
 
         /// <summary>

@@ -16,6 +16,8 @@ namespace Audio
 
         private static PropertyChangedEventHandler propertyChanged;
 
+        private static bool snapshotsEnabled = true;
+
         public static bool SoundEnabled()
         {
             return soundEnabled;
@@ -33,6 +35,14 @@ namespace Audio
 
             soundEnabled = value;
             OnPropertyChanged(StringTable.SoundEnabledKey());
+        }
+
+        /// <summary>
+        /// Whether the body-tracking plug-ins save snapshots of the players at the end of a round.
+        /// </summary>
+        public static bool SnapshotsEnabled()
+        {
+            return snapshotsEnabled;
         }
 
         public static void AddPropertyChanged(PropertyChangedEventHandler handler)

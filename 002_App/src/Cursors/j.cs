@@ -1,0 +1,9 @@
+namespace App.Cursors
+{
+    /// <summary>
+    /// Named nowhere else: SkeletonTracker only creates one and keeps it.
+    /// </summary>
+    internal class j
+    {
+    }
+}
