@@ -247,11 +247,6 @@ namespace KinectV1.Tests
             return count;
         }
 
-        private static Vector2 Round(Vector2 v)
-        {
-            return new Vector2((float)Math.Round(v.X), (float)Math.Round(v.Y));
-        }
-
         private class Tile : IHitbox
         {
             private readonly Rectangle area;
