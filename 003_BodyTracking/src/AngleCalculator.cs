@@ -1,9 +1,9 @@
 namespace BodyTracking {
 using System;
-using A;
+using Core;
 using Microsoft.Kinect;
 
-internal class AngleCalculator : IAngleCalculator {
+internal class AngleCalculator : IOffsetAdjustable {
   private KinectOverlay overlay;
 
   public AngleCalculator(KinectOverlay kinect) {
@@ -14,9 +14,9 @@ internal class AngleCalculator : IAngleCalculator {
   /// The left primary player drives the anchor angle with the left hand, the right one drives the
   /// follower with the right hand; a lone player drives both.
   /// </summary>
-  public void ComputeArmAngles(ref float out_anchorAngle, ref float out_followerAngle) {
-    Body me = TrackedBody.ToSensorBody(overlay.FirstPrimaryBody());
-    Body foe = TrackedBody.ToSensorBody(overlay.SecondPrimaryBody());
+  public void Adjust(ref float out_anchorAngle, ref float out_followerAngle) {
+    Body me = TrackedBody.ToSensorBody(overlay.Hint());
+    Body foe = TrackedBody.ToSensorBody(overlay.Target());
 
     if (me != null) {
       CameraSpacePoint handLeft = me.Joints[JointType.HandLeft].Position;

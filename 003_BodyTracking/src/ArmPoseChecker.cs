@@ -1,4 +1,3 @@
-using a;
 using Microsoft.Kinect;
 
 namespace BodyTracking
@@ -7,7 +6,7 @@ namespace BodyTracking
     /// Matches a T-pose: both arms horizontal, the left pointing at 180 degrees and the right at 0
     /// degrees, within 10 degrees.
     /// </summary>
-    class ArmPoseChecker : A.IFrameHandler
+    class ArmPoseChecker : Core.IUpdatable
     {
         public const int LeftRow = 0;
 
@@ -32,11 +31,11 @@ namespace BodyTracking
             this.angleRanges[1, 1] = new JointAngleRange(JointType.ShoulderRight, JointType.ElbowRight, 0.0, 10.0);
         }
 
-        public void Reset()
+        public void Initialize()
         {
         }
 
-        public bool IsPoseMatched(A.IBodyFrame frame, Microsoft.Xna.Framework.GameTime gameTime)
+        public bool Update(Core.IPositioned frame, Microsoft.Xna.Framework.GameTime gameTime)
         {
             Body body = TrackedBody.ToSensorBody(frame);
             JointAngleRange[,] array = this.angleRanges;

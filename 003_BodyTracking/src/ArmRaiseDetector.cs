@@ -1,4 +1,3 @@
-using a;
 using Microsoft.Kinect;
 
 namespace BodyTracking
@@ -6,13 +5,13 @@ namespace BodyTracking
     /// <summary>
     /// Detects an arm being raised above the head after first being held below the shoulder.
     /// </summary>
-    class ArmRaiseDetector : A.IFrameHandler
+    class ArmRaiseDetector : Core.IUpdatable
     {
         private ArmRaiseDetector.ArmPhase leftArm;
 
         private ArmRaiseDetector.ArmPhase rightArm;
 
-        public void Reset()
+        public void Initialize()
         {
             this.leftArm = ArmRaiseDetector.ArmPhase.Neutral;
             this.rightArm = ArmRaiseDetector.ArmPhase.Neutral;
@@ -20,7 +19,7 @@ namespace BodyTracking
             return;
         }
 
-        public bool Evaluate(A.IBodyFrame frame, Microsoft.Xna.Framework.GameTime gameTime)
+        public bool Update(Core.IPositioned frame, Microsoft.Xna.Framework.GameTime gameTime)
         {
             Body body = TrackedBody.ToSensorBody(frame);
             this.leftArm = this.NextPhase(body, JointType.HandLeft, JointType.ShoulderLeft, this.leftArm);

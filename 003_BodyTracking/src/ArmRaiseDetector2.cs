@@ -8,30 +8,21 @@ namespace BodyTracking
     /// Reports rising, dropping and a stepping stance from the spine base height, only while the
     /// player stands still in depth.
     /// </summary>
-    class ArmRaiseDetector2 : A.IPoseListener
+    class ArmRaiseDetector2 : Core.IGameScreen
     {
-        public bool IsLowered
+        public bool IsActive()
         {
-            get
-            {
-                return this.lowered;
-            }
+            return this.lowered;
         }
 
-        public bool IsRaised
+        public bool IsPaused()
         {
-            get
-            {
-                return this.raised;
-            }
+            return this.raised;
         }
 
-        public bool ArmsCrossed
+        public bool IsExiting()
         {
-            get
-            {
-                return this.armsCrossed;
-            }
+            return this.armsCrossed;
         }
 
         private bool lowered;
@@ -48,7 +39,7 @@ namespace BodyTracking
         /// </summary>
         private const float SmoothingFactor = 0.01f;
 
-        private a.Smoother baseline;
+        private Core2.Smoother baseline;
 
         private DateTime lastRaise;
 
@@ -61,17 +52,17 @@ namespace BodyTracking
         public ArmRaiseDetector2()
         {
             this.motionDetector = new DepthMotionDetector();
-            this.baseline = new a.Smoother(SmoothingFactor);
+            this.baseline = new Core2.Smoother(SmoothingFactor);
             return;
         }
 
-        public void Update(A.IBodyFrame frame, Microsoft.Xna.Framework.GameTime gameTime)
+        public void Run(Core.IPositioned frame, Microsoft.Xna.Framework.GameTime gameTime)
         {
             // All three flags are one-frame results and are cleared before each evaluation.
             this.raised = false;
             this.lowered = false;
             this.armsCrossed = false;
-            this.motionDetector.Update(frame, gameTime);
+            this.motionDetector.Interact(frame, gameTime);
             if (frame == null)
             {
                 // Losing the player restarts the baseline and cooldowns so a returning player
@@ -85,14 +76,14 @@ namespace BodyTracking
             Body body = TrackedBody.ToSensorBody(frame);
             // Movement toward or away from the camera changes the measured height, so detection
             // waits for idleness.
-            if (!this.motionDetector.IsIdle)
+            if (!this.motionDetector.IsPressed())
             {
                 return;
             }
             float y = body.Joints[JointType.SpineBase].Position.Y;
             // The baseline absorbs the current sample before comparing, slightly damping the
             // measured offset.
-            this.baseline.Update(y);
+            this.baseline.Add(y);
             if (this.IsAboveBaseline(y))
             {
                 this.raised = true;

@@ -9,7 +9,7 @@ namespace BodyTracking
     /// Detects a clap from averaged hand positions, reporting true only on the frame the hands
     /// first come together.
     /// </summary>
-    class ClapDetector : A.IFrameHandler
+    class ClapDetector : Core.IUpdatable
     {
         private ClapDetector.ClapState state;
 
@@ -27,14 +27,14 @@ namespace BodyTracking
             return;
         }
 
-        public void Reset()
+        public void Initialize()
         {
             this.state = ClapDetector.ClapState.Apart;
 
             return;
         }
 
-        public bool DetectClap(A.IBodyFrame frame, Microsoft.Xna.Framework.GameTime gameTime)
+        public bool Update(Core.IPositioned frame, Microsoft.Xna.Framework.GameTime gameTime)
         {
             // Assumes a body is present; a null frame body is not handled here.
             Microsoft.Kinect.Body body = TrackedBody.ToSensorBody(frame);

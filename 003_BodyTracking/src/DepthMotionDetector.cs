@@ -1,4 +1,3 @@
-using a;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 using System;
@@ -9,46 +8,31 @@ namespace BodyTracking
     /// Samples spine depth every 0.25 s to classify the player as moving toward or away from the
     /// camera, or as idle after 1 s without movement.
     /// </summary>
-    class DepthMotionDetector : A.IMotionDetector
+    class DepthMotionDetector : Core.IInteractive
     {
-        public bool IsMoving
+        public bool IsEnabled()
         {
-            get
-            {
-                return this.moving;
-            }
+            return this.moving;
         }
 
-        public bool IsApproaching
+        public bool IsVisible()
         {
-            get
-            {
-                return this.moving && this.deltaZ < 0f;
-            }
+            return this.moving && this.deltaZ < 0f;
         }
 
-        public bool IsRetreating
+        public bool IsHovered()
         {
-            get
-            {
-                return this.moving && this.deltaZ > 0f;
-            }
+            return this.moving && this.deltaZ > 0f;
         }
 
-        public bool IsIdle
+        public bool IsPressed()
         {
-            get
-            {
-                return this.idle;
-            }
+            return this.idle;
         }
 
-        public bool HasChanged
+        public bool IsSelected()
         {
-            get
-            {
-                return this.changed;
-            }
+            return this.changed;
         }
 
         private readonly TimeSpan sampleInterval = TimeSpan.FromSeconds(0.25);
@@ -77,7 +61,7 @@ namespace BodyTracking
         {
         }
 
-        public void Update(A.IBodyFrame frame, Microsoft.Xna.Framework.GameTime gameTime)
+        public void Interact(Core.IPositioned frame, Microsoft.Xna.Framework.GameTime gameTime)
         {
             Body body = TrackedBody.ToSensorBody(frame);
             if (body == null)

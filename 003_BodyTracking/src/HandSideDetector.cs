@@ -7,13 +7,13 @@ namespace BodyTracking
     /// Picks the active player by depth and the active hand by depth, with hysteresis so small
     /// differences do not flip the choice.
     /// </summary>
-    class HandSideDetector : L.TrackedGesture
+    class HandSideDetector : Exercises.CursorSprite
     {
         private JointType activeHand;
-        private D.BodyProvider bodyProvider;
+        private Game.ILevelController bodyProvider;
         private ScreenMapperBase screenMapper;
 
-        public HandSideDetector(D.BodyProvider provider)
+        public HandSideDetector(Game.ILevelController provider)
         {
             // AnkleLeft matches neither hand, so the first SelectHand call always adopts whichever
             // hand it computes.
@@ -23,9 +23,9 @@ namespace BodyTracking
             return;
         }
 
-        protected override bool TryGetHandSide(out bool isLeftHand)
+        protected override bool ShouldStartHold(out bool isLeftHand)
         {
-            A.BodySide side = this.DetermineSide();
+            Core.Orientation side = this.DetermineSide();
             Body body = this.GetBody(side);
             if (body == null)
             {
@@ -33,7 +33,7 @@ namespace BodyTracking
                 return false;
             }
             JointType joint = this.SelectHand(body);
-            this.screenMapper.MapJointToScreen(body, joint, ref this.ScreenPosition, ref this.Opacity);
+            this.screenMapper.MapJointToScreen(body, joint, ref this.Position, ref this.Alpha);
             isLeftHand = (joint == JointType.HandLeft);
             return true;
         }
@@ -58,40 +58,40 @@ namespace BodyTracking
             return joint;
         }
 
-        private Body GetBody(A.BodySide side)
+        private Body GetBody(Core.Orientation side)
         {
-            if (side == A.BodySide.None)
+            if (side == Core.Orientation.Both)
             {
                 return null;
             }
-            if (side == A.BodySide.Left)
+            if (side == Core.Orientation.Horizontal)
             {
-                return TrackedBody.ToSensorBody(this.bodyProvider.FirstPrimaryBody());
+                return TrackedBody.ToSensorBody(this.bodyProvider.Hint());
             }
-            return TrackedBody.ToSensorBody(this.bodyProvider.SecondPrimaryBody());
+            return TrackedBody.ToSensorBody(this.bodyProvider.Target());
         }
 
-        private A.BodySide DetermineSide()
+        private Core.Orientation DetermineSide()
         {
-            Body firstBody = TrackedBody.ToSensorBody(this.bodyProvider.FirstPrimaryBody());
-            Body secondBody = TrackedBody.ToSensorBody(this.bodyProvider.SecondPrimaryBody());
-            A.BodySide sight = A.BodySide.None;
+            Body firstBody = TrackedBody.ToSensorBody(this.bodyProvider.Hint());
+            Body secondBody = TrackedBody.ToSensorBody(this.bodyProvider.Target());
+            Core.Orientation sight = Core.Orientation.Both;
             // With one body present that body is chosen without comparing depth.
             if (firstBody == null && secondBody != null)
             {
-                sight = A.BodySide.Right;
+                sight = Core.Orientation.Vertical;
             }
             else
             {
                 if (secondBody == null && firstBody != null)
                 {
-                    sight = A.BodySide.Left;
+                    sight = Core.Orientation.Horizontal;
                 }
                 else
                 {
                     if (firstBody == null && secondBody == null)
                     {
-                        sight = A.BodySide.None;
+                        sight = Core.Orientation.Both;
                     }
                     else
                     {
@@ -99,22 +99,22 @@ namespace BodyTracking
                         // The body whose spine is nearer the camera becomes active.
                         if (diff < 0f)
                         {
-                            sight = A.BodySide.Left;
+                            sight = Core.Orientation.Horizontal;
                         }
                         else
                         {
-                            sight = A.BodySide.Right;
+                            sight = Core.Orientation.Vertical;
                         }
                         // Under 0.3 m of depth difference the current side is kept, unless no side
                         // was active yet.
-                        if (sight != this.ActiveSide && this.ActiveSide != A.BodySide.None && Math.Abs((double)(diff)) < 0.3)
-                        sight = this.ActiveSide;
+                        if (sight != this.Style && this.Style != Core.Orientation.Both && Math.Abs((double)(diff)) < 0.3)
+                        sight = this.Style;
                     }
                 }
             }
-            if (sight != this.ActiveSide)
+            if (sight != this.Style)
             {
-                this.ActiveSide = sight;
+                this.Style = sight;
             }
             return sight;
         }

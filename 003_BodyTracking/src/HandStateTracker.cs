@@ -1,5 +1,5 @@
 namespace BodyTracking {
-using A;
+using Core;
 using Microsoft.Xna.Framework;
 using Microsoft.Kinect;
 
@@ -7,7 +7,7 @@ using Microsoft.Kinect;
 /// Picks which hand steers each player, using depth with a 0.1 m hysteresis so the choice does not
 /// flicker.
 /// </summary>
-internal class HandStateTracker : ScreenMapperBase, IHandTracker {
+internal class HandStateTracker : ScreenMapperBase, IScaler {
   private enum HandState {
     Near = 0,
     Unknown = 1,
@@ -20,7 +20,7 @@ internal class HandStateTracker : ScreenMapperBase, IHandTracker {
   private HandState[] handStates;
 
   public HandStateTracker(int maxTrackedPlayerCount) : base(maxTrackedPlayerCount) {
-    // One state per player slot; ProcessBody indices must stay below the count given here.
+    // One state per player slot; ComputeScale indices must stay below the count given here.
     handStates = new HandState[maxTrackedPlayerCount];
     for (int i = 0; i < maxTrackedPlayerCount; i++) {
       handStates[i] = HandState.Unknown;
@@ -30,7 +30,7 @@ internal class HandStateTracker : ScreenMapperBase, IHandTracker {
   /// <summary>
   /// Updates the desired position of the (i + 1) th player.
   /// </summary>
-  public void ProcessBody(int i, IBodyFrame player, ref Vector2 out_position, ref float out_clampScale) {
+  public void ComputeScale(int i, IPositioned player, ref Vector2 out_position, ref float out_clampScale) {
     Body body = TrackedBody.ToSensorBody(player);
     // Non-TrackedBody or empty frames leave position, scale and state untouched.
     if (body == null) return;

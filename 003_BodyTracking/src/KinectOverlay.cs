@@ -9,10 +9,10 @@ using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Content;
 using Microsoft.Xna.Framework.Graphics;
 
-using A;
-using L;
+using Core;
+using Exercises;
 using Microsoft.Kinect;
-using D;
+using Game;
 using Resources;
 using System.Runtime.InteropServices;
 using System.Drawing.Imaging;
@@ -21,7 +21,7 @@ using System.Drawing.Imaging;
 /// Reads Kinect color and body frames, picks two primary players, draws the skeleton overlay and
 /// writes JPEG snapshots.
 /// </summary>
-internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.av, IDisposable {
+internal class KinectOverlay : Exercises.GameComponent, ILevelController, global::Game.IGameComponent, global::Core2.IScreen, IDisposable {
   private class BodyDepthComparer : IComparer<Body> {
 
     public int Compare(Body a, Body b) {
@@ -54,7 +54,7 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
         if (owner.colorData != null) {
           // Set before the background save starts so later Run calls do not start a second save.
           isStarted = true;
-          global::a.aT.A(SaveImage, new object[] {
+          global::Core2.TaskRunner.QueueWithState(SaveImage, new object[] {
             owner.colorData,
             owner.colorFrameDescription
           });
@@ -95,7 +95,7 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
           temp.Save(target, ImageFormat.Jpeg);
         }
       } catch(Exception e) {
-        global::B.Bo.a(StringTable.GetString6(), e);
+        global::Audio.Log.LogError(StringTable.GetString6(), e);
       }
 
       // Set even after a failure so the entry is still removed from the queue.
@@ -181,13 +181,13 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
   /// <summary>
   /// All bodies found in the last body frame.
   /// </summary>
-  private IBodyFrame[] trackedBodies;
+  private IPositioned[] trackedBodies;
   private int trackedBodyCount = 0;
 
   /// <summary>
   /// The two closest players, ordered from left to right.
   /// </summary>
-  private IBodyFrame[] primaryBodies;
+  private IPositioned[] primaryBodies;
 
   /// <summary>
   /// Flag whether the kinect sensor is currently available.
@@ -237,63 +237,63 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
   private bool hasBodyFrame;
   private static int instanceCount;
 
-  public string StatusText() {
+  public string Title() {
     return statusText;
   }
 
-  public bool IsSensorAvailable() {
+  public bool IsComplete() {
     return isSensorAvailable;
   }
 
-  public bool IsActive() {
+  public bool IsStarted() {
     return isActive;
   }
 
-  public void SetActive(bool value) {
+  public void SetStarted(bool value) {
     isActive = value;
   }
 
-  public bool IsRecording() {
+  public bool IsLocked() {
     return isRecording;
   }
 
-  public void SetRecording(bool value) {
+  public void SetLocked(bool value) {
     isRecording = value;
   }
 
-  public int TrackedBodyCount() {
+  public int Lives() {
     return trackedBodyCount;
   }
 
-  public int PrimaryBodyCount() {
+  public int Level() {
     return primaryBodyCount;
   }
 
-  public IBodyFrame[] TrackedBodies() {
+  public IPositioned[] Hints() {
     return trackedBodies;
   }
 
-  public IBodyFrame[] PrimaryBodies() {
+  public IPositioned[] Tiles() {
     return primaryBodies;
   }
 
-  public IBodyFrame FirstPrimaryBody() {
+  public IPositioned Hint() {
     return primaryBodies[0];
   }
 
-  public IBodyFrame SecondPrimaryBody() {
+  public IPositioned Target() {
     return primaryBodies[1];
   }
 
-  public DK GestureInput() {
+  public IGameBoard Board() {
     return handSideDetector;
   }
 
-  public IHandTracker HandTracker() {
+  public IScaler Scoring() {
     return handStateTracker;
   }
 
-  public Vector2 ColorSize() {
+  public Vector2 Position() {
     return colorSize;
   }
 
@@ -301,9 +301,9 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
     System.Threading.Interlocked.Increment(ref instanceCount);
 
     // Sized for six bodies, the body count the SDK reports.
-    trackedBodies = new IBodyFrame[6];
+    trackedBodies = new IPositioned[6];
     trackedBodyCount = 0;
-    primaryBodies = new IBodyFrame[2];
+    primaryBodies = new IPositioned[2];
 
     boneLines = new List<BoneLine>();
 
@@ -319,8 +319,8 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
     pendingSaves = new List<PendingSave>();
   }
 
-  public override void Update(GameTime gameTime) {
-    base.Update(gameTime);
+  public override void Tick(GameTime gameTime) {
+    base.Tick(gameTime);
 
     statusText = UpdateStatus();
 
@@ -409,14 +409,14 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
     if (primaryBodyCount == 2) {
       // Swaps so slot 0 holds the player with the smaller camera X.
       if (((TrackedBody)primaryBodies[0]).sensorBody.Joints[JointType.SpineMid].Position.X >= ((TrackedBody)primaryBodies[1]).sensorBody.Joints[JointType.SpineMid].Position.X) {
-        IBodyFrame temp = primaryBodies[0];
+        IPositioned temp = primaryBodies[0];
         primaryBodies[0] = primaryBodies[1];
         primaryBodies[1] = temp;
       }
     }
   }
 
-  public void QueueSave(string message) {
+  public void AddLabel(string message) {
     // Ignored when saving was never enabled, the folder failed, or recording is off.
     if (saveDisabled || !isRecording) return;
 
@@ -440,7 +440,7 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
     }
   }
 
-  public void DrawOverlay(Vector2 screenCenter, Vector2 screenSize) {
+  public void MoveBetween(Vector2 screenCenter, Vector2 screenSize) {
     if (sensor == null) return;
     if (!isActive || colorTexture == null) return;
     // A zero screen size would give a zero scale.
@@ -451,7 +451,7 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
     // Alignment to stage.
     Matrix translationMatrix = Matrix.CreateTranslation(screenCenter.X, screenCenter.Y, 0f);
     // Letterboxing scaling matrix.
-    Matrix letterboxMatrix = global::B.BZ.B();
+    Matrix letterboxMatrix = global::Audio.ScreenScale.Transform();
     // Restarts the caller's batch with overlay transforms, then restores the plain letterbox
     // transform; a batch must already be begun.
     spriteBatch.End();
@@ -462,7 +462,7 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
       DrawLine(pixelTexture, 12f, Color.Yellow, i.Start, i.End);
     }
     spriteBatch.End();
-    spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, global::B.BZ.B());
+    spriteBatch.Begin(SpriteSortMode.Deferred, null, null, null, null, null, global::Audio.ScreenScale.Transform());
   }
 
   private void DrawLine(Texture2D target, float thickness, Color color, Vector2 p1, Vector2 p2) {
@@ -486,10 +486,10 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
 
   private void UpdateColorTexture() {
     // The previous texture is released before a new one is built each frame.
-    colorTexture = (Texture2D)global::B.BB.A(colorTexture);
+    colorTexture = (Texture2D)global::Audio.CoreHelpers.DisposeAndClear(colorTexture);
     if (colorData == null) return;
     Texture2D textureData = new Texture2D(
-          D.DJ.A().GraphicsDevice,
+          global::Game.MainGame.Instance().GraphicsDevice,
           colorFrameDescription.Width,
           colorFrameDescription.Height,
           false,
@@ -577,8 +577,8 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
     }
   }
 
-  protected override void Initialize() {
-    base.Initialize();
+  protected override void OnAttach() {
+    base.OnAttach();
 
     sensor = KinectSensor.GetDefault();
     colorReader = sensor.ColorFrameSource.OpenReader();
@@ -592,11 +592,11 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
     // Readers are opened before Open so no early frames are lost.
     sensor.Open();
 
-    spriteBatch = zW.d<SpriteBatch>();
+    spriteBatch = host.GetService<SpriteBatch>();
 
-    saveFolder = global::B.BB.B(StringTable.GetString4());
+    saveFolder = global::Audio.CoreHelpers.GetPersonalFilePath(StringTable.GetString4());
     // Saving stays disabled when this check fails; the folder is never created then.
-    if (!global::B.Ba.B()) {
+    if (!global::Audio.Settings2.SnapshotsEnabled()) {
       saveDisabled = true;
       return;
     }
@@ -607,33 +607,33 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
       } catch (Exception e) {
         // Snapshots are turned off if the folder cannot be created, instead of failing each save.
         saveDisabled = true;
-        global::B.Bo.A(StringTable.GetString5(), e);
+        global::Audio.Log.LogWarning(StringTable.GetString5(), e);
       }
     }
   }
 
-  public override void LoadContent(ContentManager content) {
-    base.LoadContent(content);
+  public override void LoadContent2(ContentManager content) {
+    base.LoadContent2(content);
 
     // A 1x1 white texture lets DrawLine tint and stretch it into any line.
-    pixelTexture = new Texture2D(DJ.A().GraphicsDevice, 1, 1, false, SurfaceFormat.Color);
+    pixelTexture = new Texture2D(global::Game.MainGame.Instance().GraphicsDevice, 1, 1, false, SurfaceFormat.Color);
     pixelTexture.SetData(new Color[] { Color.White });
   }
 
   public override void UnloadContent() {
-    colorTexture = (Texture2D)global::B.BB.A(colorTexture);
-    pixelTexture = (Texture2D)global::B.BB.A(pixelTexture);
+    colorTexture = (Texture2D)global::Audio.CoreHelpers.DisposeAndClear(colorTexture);
+    pixelTexture = (Texture2D)global::Audio.CoreHelpers.DisposeAndClear(pixelTexture);
 
     base.UnloadContent();
   }
 
   public override void Dispose() {
     isSensorAvailable = false;
-    colorTexture = (Texture2D)global::B.BB.A(colorTexture);
-    pixelTexture = (Texture2D)global::B.BB.A(pixelTexture);
-    bodyReader = (BodyFrameReader)global::B.BB.A(bodyReader);
-    colorReader = (ColorFrameReader)global::B.BB.A(colorReader);
-    depthReader = (DepthFrameReader)global::B.BB.A(depthReader);
+    colorTexture = (Texture2D)global::Audio.CoreHelpers.DisposeAndClear(colorTexture);
+    pixelTexture = (Texture2D)global::Audio.CoreHelpers.DisposeAndClear(pixelTexture);
+    bodyReader = (BodyFrameReader)global::Audio.CoreHelpers.DisposeAndClear(bodyReader);
+    colorReader = (ColorFrameReader)global::Audio.CoreHelpers.DisposeAndClear(colorReader);
+    depthReader = (DepthFrameReader)global::Audio.CoreHelpers.DisposeAndClear(depthReader);
     if (sensor != null) {
       sensor.Close();
     }
@@ -641,40 +641,46 @@ internal class KinectOverlay : KinectComponentBase, BodyProvider, DH, global::a.
     base.Dispose();
   }
 
-  public IBodyFrame GetPlaceholderBody() {
+  public IPositioned Options() {
     return placeholderBody;
   }
 
-  public IFrameHandler CreateIdleHandler() {
+  public IUpdatable Timer() {
     return new ClapDetector();
   }
 
-  public IFrameHandler CreateRecordHandler() {
+  public IUpdatable Sounds() {
     return new ArmRaiseDetector();
   }
 
-  public IFrameHandler CreateOverlayHandler() {
+  public IUpdatable Animations() {
     return new ArmPoseChecker();
   }
 
-  public IMotionDetector CreateJointHandler() {
+  public IInteractive Input() {
     return new DepthMotionDetector();
   }
 
-  public IPoseListener CreateDepthHandler() {
+  public IGameScreen Output() {
     return new ArmRaiseDetector2();
   }
 
-  public global::b.GestureHostBase CreateBodyHandler() {
+  public global::NumberWords.IClickable Result() {
     return new PoseHoldDetector();
   }
 
-  public IAngleCalculator CreateAngleCalculator() {
+  public IOffsetAdjustable Bounds() {
     return new AngleCalculator(this);
   }
 
-  public IBodyGesture CreateLayoutHandler() {
+  public IContentSlot Effects() {
     return new SwipeDetector(this);
+  }
+
+  public void SetLabel(string text) {
+  }
+
+  public void ShowLabel(string text) {
   }
 }
 }

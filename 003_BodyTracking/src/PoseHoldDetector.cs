@@ -1,10 +1,7 @@
-using a;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 using System;
 using System.Linq;
-using A;
-using b;
 
 namespace BodyTracking
 {
@@ -12,13 +9,23 @@ namespace BodyTracking
     /// Raises Progress while one arm is held in an extended pose, completing after a 1 s delay plus
     /// 2.5 s of holding.
     /// </summary>
-    class PoseHoldDetector : GestureHostBase, A.IFrameHandler
+    class PoseHoldDetector : NumberWords.IClickable, Core.IUpdatable
     {
-        public event EventHandler<A.GestureProgressEventArgs> Progress;
+        public event EventHandler<Core.ProgressEventArgs> Progress;
 
-        private void OnProgress(A.GestureProgressEventArgs args)
+        public void AddClicked(EventHandler<Core.ProgressEventArgs> handler)
         {
-            EventHandler<A.GestureProgressEventArgs> eventHandler = this.Progress;
+            this.Progress += handler;
+        }
+
+        public void RemoveClicked(EventHandler<Core.ProgressEventArgs> handler)
+        {
+            this.Progress -= handler;
+        }
+
+        private void OnProgress(Core.ProgressEventArgs args)
+        {
+            EventHandler<Core.ProgressEventArgs> eventHandler = this.Progress;
 
             if (eventHandler != null)
             {
@@ -61,22 +68,22 @@ namespace BodyTracking
 
         public PoseHoldDetector()
         {
-            this.ResetHold();
+            this.Initialize();
         }
 
-        public void ResetHold()
+        public void Initialize()
         {
             this.leftHoldTime = TimeSpan.Zero;
             this.rightHoldTime = TimeSpan.Zero;
             return;
         }
 
-        public bool Update(A.IBodyFrame frame, Microsoft.Xna.Framework.GameTime gameTime)
+        public bool Update(Core.IPositioned frame, Microsoft.Xna.Framework.GameTime gameTime)
         {
             if (frame == null)
             {
-                this.ResetHold();
-                this.OnProgress(new A.GestureProgressEventArgs(0f, false));
+                this.Initialize();
+                this.OnProgress(new Core.ProgressEventArgs(0f, false));
                 return false;
             }
             Body body = TrackedBody.ToSensorBody(frame);
@@ -90,13 +97,13 @@ namespace BodyTracking
                     // Ratio of hold time beyond the delay; for example 2.25 s held gives (2.25 -
                     // 1) / 2.5 = 0.5.
                     float progressRatio = (float)((this.leftHoldTime - PoseHoldDetector.HoldDelay).TotalSeconds / PoseHoldDetector.HoldDuration.TotalSeconds);
-                    this.OnProgress(new A.GestureProgressEventArgs(progressRatio, true));
+                    this.OnProgress(new Core.ProgressEventArgs(progressRatio, true));
                 }
                 // Keeps returning true on every frame after completion until the arm drops or
-                // ResetHold is called.
+                // Initialize is called.
                 return this.leftHoldTime - PoseHoldDetector.HoldDelay >= PoseHoldDetector.HoldDuration;
             }
-            this.OnProgress(new A.GestureProgressEventArgs(0f, false));
+            this.OnProgress(new Core.ProgressEventArgs(0f, false));
             this.leftHoldTime = TimeSpan.Zero;
             if (PoseHoldDetector.IsArmExtended(body, PoseHoldDetector.RightArmJoints))
             {
@@ -104,13 +111,13 @@ namespace BodyTracking
                 if (this.rightHoldTime > PoseHoldDetector.HoldDelay)
                 {
                     float progressRatio = (float)((this.rightHoldTime - PoseHoldDetector.HoldDelay).TotalSeconds / PoseHoldDetector.HoldDuration.TotalSeconds);
-                    this.OnProgress(new A.GestureProgressEventArgs(progressRatio, true));
+                    this.OnProgress(new Core.ProgressEventArgs(progressRatio, true));
                 }
                 return this.rightHoldTime - PoseHoldDetector.HoldDelay >= PoseHoldDetector.HoldDuration;
             }
-            this.OnProgress(new A.GestureProgressEventArgs(0f, false));
+            this.OnProgress(new Core.ProgressEventArgs(0f, false));
             this.rightHoldTime = TimeSpan.Zero;
-            this.OnProgress(new A.GestureProgressEventArgs(0f, false));
+            this.OnProgress(new Core.ProgressEventArgs(0f, false));
             return false;
         }
 
@@ -127,7 +134,7 @@ namespace BodyTracking
             Joint spine = body.Joints[JointType.SpineMid];
             // Requires a straight elbow (180 ± 30 degrees), the arm about 60 ± 15 degrees from the
             // torso in the XY plane, and the hand no more than 0.1 m behind the spine.
-            return hand.TrackingState == TrackingState.Tracked && hip.TrackingState == TrackingState.Tracked && shoulder.TrackingState == TrackingState.Tracked && elbow.TrackingState == TrackingState.Tracked && hand.Position.Z >= spine.Position.Z - 0.1f && AngleRange.IsWithin(AngleBetween(Direction(elbow, hand), Direction(elbow, shoulder)), 180f, 30f) && AngleRange.IsWithin(AngleBetween(Direction(shoulder, hand), Direction(shoulder, hip)), 60f, 15f);
+            return hand.TrackingState == TrackingState.Tracked && hip.TrackingState == TrackingState.Tracked && shoulder.TrackingState == TrackingState.Tracked && elbow.TrackingState == TrackingState.Tracked && hand.Position.Z >= spine.Position.Z - 0.1f && Core2.RandomUtil.IsWithin(AngleBetween(Direction(elbow, hand), Direction(elbow, shoulder)), 180f, 30f) && Core2.RandomUtil.IsWithin(AngleBetween(Direction(shoulder, hand), Direction(shoulder, hip)), 60f, 15f);
         }
 
         private static float AngleBetween(Microsoft.Xna.Framework.Vector2 first, Microsoft.Xna.Framework.Vector2 second)

@@ -1,12 +1,10 @@
 namespace BodyTracking {
 using System;
-using L;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 using Microsoft.Xna.Framework.Graphics;
-using D;
 
-internal class ScreenMapperBase : KinectComponentBase {
+internal class ScreenMapperBase : Exercises.GameComponent {
   /// <summary>
   /// Top-left corner of our fixed camera space.
   /// </summary>
@@ -35,7 +33,7 @@ internal class ScreenMapperBase : KinectComponentBase {
   /// <param name="position">position value on either x or y (both are calculated in this same routine separately)</param>
   /// <param name="max">value representing 1280 for the x, and 720 for the y</param>
   /// <returns>0f (cannot move) to 1f (can move) indicating how viable it is to move to that direction</returns>
-  public float ComputeEdgeFade(float position, float max) {
+  public float Scale(float position, float max) {
     // Multiplier that stays 1 while the position lies within 0..max.
     float value = 1f;
 
@@ -92,8 +90,8 @@ internal class ScreenMapperBase : KinectComponentBase {
 
     // Fade uses the unclamped values, so it still reflects how far outside the box the hand is.
     out_clampScale = Math.Min(
-        ComputeEdgeFade(std_x, 1280f),
-        ComputeEdgeFade(std_y, 720f)
+        Scale(std_x, 1280f),
+        Scale(std_y, 720f)
       );
     std_x = MathHelper.Clamp(std_x, 0f, 1280f);
     std_y = MathHelper.Clamp(std_y, 0f, 720f);

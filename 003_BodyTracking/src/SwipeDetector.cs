@@ -1,4 +1,4 @@
-using a;
+using Core2;
 using Microsoft.Kinect;
 using System.Collections.Generic;
 
@@ -8,44 +8,32 @@ namespace BodyTracking
     /// Detects horizontal hand swipes for up to two players, the first primary body filling
     /// LeftSwipe and the second filling RightSwipe.
     /// </summary>
-    class SwipeDetector : A.IBodyGesture
+    class SwipeDetector : Core.IContentSlot
     {
-        public bool InProgress
+        public bool IsLoaded()
         {
-            get
-            {
-                return this.inProgress;
-            }
+            return this.inProgress;
         }
 
-        public bool Completed
+        public bool IsReady()
         {
-            get
-            {
-                return this.completed;
-            }
+            return this.completed;
         }
 
         private KinectOverlay overlay;
 
-        public SwipeState LeftSwipe
+        public Layout Content()
         {
-            get
-            {
-                return this.leftSwipe;
-            }
+            return this.leftSwipe;
         }
 
-        public SwipeState RightSwipe
+        public Layout Resource()
         {
-            get
-            {
-                return this.rightSwipe;
-            }
+            return this.rightSwipe;
         }
 
-        private SwipeState leftSwipe;
-        private SwipeState rightSwipe;
+        private Layout leftSwipe;
+        private Layout rightSwipe;
         private bool inProgress;
         private bool completed;
         /// <summary>
@@ -59,15 +47,15 @@ namespace BodyTracking
         public SwipeDetector(KinectOverlay overlay)
         {
             this.overlay = overlay;
-            this.Reset();
+            this.Release();
 
             return;
         }
 
-        public void Reset()
+        public void Release()
         {
-            this.leftSwipe = SwipeState.None;
-            this.rightSwipe = SwipeState.None;
+            this.leftSwipe = Layout.Compact;
+            this.rightSwipe = Layout.Compact;
             this.completed = false;
             this.inProgress = false;
             this.firstLeftHand.Clear();
@@ -78,12 +66,12 @@ namespace BodyTracking
             return;
         }
 
-        public void Update(SwipeState expected)
+        public void SetState(Layout expected)
         {
             // Both bodies are read each call; a missing one leaves its histories untouched rather
             // than cleared.
-            Body first = TrackedBody.ToSensorBody(this.overlay.FirstPrimaryBody());
-            Body second = TrackedBody.ToSensorBody(this.overlay.SecondPrimaryBody());
+            Body first = TrackedBody.ToSensorBody(this.overlay.Hint());
+            Body second = TrackedBody.ToSensorBody(this.overlay.Target());
             this.TrackBody(first, true);
             this.TrackBody(second, false);
             this.EvaluateCompletion(expected, first, second);
@@ -147,14 +135,14 @@ namespace BodyTracking
                     if (isFirst)
                     {
                         // The first swipe per player sticks until Reset; later swipes are ignored.
-                        if (this.leftSwipe == SwipeState.None && !isLeftHand)
+                        if (this.leftSwipe == Layout.Compact && !isLeftHand)
                         {
-                            this.leftSwipe = SwipeState.Left;
+                            this.leftSwipe = Layout.Wide;
                         }
                     }
-                    else if (this.rightSwipe == SwipeState.None && !isLeftHand)
+                    else if (this.rightSwipe == Layout.Compact && !isLeftHand)
                     {
-                        this.rightSwipe = SwipeState.Left;
+                        this.rightSwipe = Layout.Wide;
                     }
                 }
                 else if (minIndex < maxIndex)
@@ -163,14 +151,14 @@ namespace BodyTracking
                     // left hand.
                     if (isFirst)
                     {
-                        if (this.leftSwipe == SwipeState.None && isLeftHand)
+                        if (this.leftSwipe == Layout.Compact && isLeftHand)
                         {
-                            this.leftSwipe = SwipeState.Right;
+                            this.leftSwipe = Layout.Stacked;
                         }
                     }
-                    else if (this.rightSwipe == SwipeState.None && isLeftHand)
+                    else if (this.rightSwipe == Layout.Compact && isLeftHand)
                     {
-                        this.rightSwipe = SwipeState.Right;
+                        this.rightSwipe = Layout.Stacked;
                     }
                 }
                 // Clearing after a detected swipe stops the same motion from being reported on the
@@ -181,11 +169,11 @@ namespace BodyTracking
             return;
         }
 
-        private void EvaluateCompletion(SwipeState expected, Body first, Body second)
+        private void EvaluateCompletion(Layout expected, Body first, Body second)
         {
             // Ready to judge once every present player has swiped: one player alone, or both
             // players both swiped.
-            if (this.leftSwipe != SwipeState.None && second == null || (this.rightSwipe != SwipeState.None && first == null || this.leftSwipe != SwipeState.None && this.rightSwipe != SwipeState.None))
+            if (this.leftSwipe != Layout.Compact && second == null || (this.rightSwipe != Layout.Compact && first == null || this.leftSwipe != Layout.Compact && this.rightSwipe != Layout.Compact))
             {
                 this.inProgress = true;
                 // With two players, completion needs both swipes to equal the expected direction.

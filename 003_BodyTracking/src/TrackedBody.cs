@@ -1,23 +1,23 @@
 namespace BodyTracking {
-using A;
+using Core;
 using Microsoft.Kinect;
 using Microsoft.Xna.Framework;
 
 /// <summary>
 /// Wraps a sensor Body behind IBodyFrame; a null body is a placeholder with tracking id -1.
 /// </summary>
-internal class TrackedBody : IBodyFrame {
+internal class TrackedBody : IPositioned {
   /// <summary>
   /// Underlying Kinect v2 body instance.
   /// </summary>
   public readonly Body sensorBody;
   private readonly int trackingId;
 
-  public int TrackingId() {
+  public int Index() {
     return trackingId;
   }
 
-  public Vector3 SpineMidPosition() {
+  public Vector3 Location() {
     if (sensorBody != null) {
       CameraSpacePoint p = sensorBody.Joints[JointType.SpineMid].Position;
       return new Vector3(p.X, p.Y, p.Z);
@@ -40,8 +40,8 @@ internal class TrackedBody : IBodyFrame {
     }
   }
 
-  public static Body ToSensorBody(IBodyFrame gPlayer) {
-    // Any other IBodyFrame implementation yields null, which callers treat as no player.
+  public static Body ToSensorBody(IPositioned gPlayer) {
+    // Any other IPositioned implementation yields null, which callers treat as no player.
     if (gPlayer is TrackedBody) {
       return ((TrackedBody)gPlayer).sensorBody;
     }

@@ -1,16 +1,12 @@
-// Stand-in part of the Kinect SDK v1 sensor: reads a recorded skeleton file (format in the README) into
-// the frames the sensor plays back.
+// Stand-in part of the Kinect SDK v1 sensor: turns a recorded skeleton file (read by the shared
+// stubs/KinectRecording reader, format in the README) into the frames the sensor plays back.
 using System;
 using System.Collections.Generic;
-using System.Globalization;
-using System.IO;
 
 namespace Microsoft.Kinect
 {
     internal static class SkeletonRecording
     {
-        private const int SkeletonSlots = 6;
-
         // Joints of a player standing with the arms hanging, relative to the player's position (spine).
         private static readonly float[,] RestPose =
         {
@@ -42,56 +38,7 @@ namespace Microsoft.Kinect
         /// </summary>
         public static List<Skeleton[]> Read(string path)
         {
-            var frames = new List<Skeleton[]>();
-            var slots = new Player[SkeletonSlots];
-            Player player = null;
-            int repeat = 0;
-            int number = 0;
-            foreach (string raw in File.ReadAllLines(path))
-            {
-                number++;
-                string[] word = raw.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
-                if (word.Length == 0 || word[0].StartsWith("#"))
-                {
-                    continue;
-                }
-                try
-                {
-                    if (word[0] == "frame")
-                    {
-                        AddFrames(frames, slots, repeat);
-                        repeat = word.Length > 1 ? int.Parse(word[1], CultureInfo.InvariantCulture) : 1;
-                    }
-                    else if (word[0] == "player")
-                    {
-                        int id = int.Parse(word[1], CultureInfo.InvariantCulture);
-                        player = Find(slots, id);
-                        if (player == null)
-                        {
-                            player = new Player(id);
-                            slots[Array.IndexOf(slots, null)] = player;
-                        }
-                        player.Position = Point(word, 2);
-                    }
-                    else if (word[0] == "leave")
-                    {
-                        int id = int.Parse(word[1], CultureInfo.InvariantCulture);
-                        slots[Array.IndexOf(slots, Find(slots, id))] = null;
-                    }
-                    else
-                    {
-                        int joint = (int)Enum.Parse<JointType>(word[0]);
-                        player.Offsets[joint] = Point(word, 1);
-                        player.States[joint] = word.Length > 4 ? Enum.Parse<JointTrackingState>(word[4], true) : JointTrackingState.Tracked;
-                    }
-                }
-                catch (Exception e) when (!(e is IOException))
-                {
-                    throw new InvalidDataException(path + ":" + number + ": " + raw.Trim(), e);
-                }
-            }
-            AddFrames(frames, slots, repeat);
-            return frames;
+            return BodyFileReader.Read<JointType, JointTrackingState>(path, RestPose).ConvertAll(frame => Array.ConvertAll(frame, ToSkeleton));
         }
 
         public static Skeleton Copy(Skeleton source)
@@ -104,70 +51,30 @@ namespace Microsoft.Kinect
             return copy;
         }
 
-        private static Player Find(Player[] slots, int id)
+        private static Skeleton ToSkeleton(RecordedPlayer player)
         {
-            return Array.Find(slots, p => p != null && p.Id == id);
-        }
-
-        private static SkeletonPoint Point(string[] word, int first)
-        {
-            return new SkeletonPoint
+            var skeleton = new Skeleton();
+            if (player != null)
             {
-                X = float.Parse(word[first], CultureInfo.InvariantCulture),
-                Y = float.Parse(word[first + 1], CultureInfo.InvariantCulture),
-                Z = float.Parse(word[first + 2], CultureInfo.InvariantCulture)
-            };
-        }
-
-        private static void AddFrames(List<Skeleton[]> frames, Player[] slots, int repeat)
-        {
-            if (repeat == 0)
-            {
-                return;
-            }
-            var frame = new Skeleton[SkeletonSlots];
-            for (int i = 0; i < SkeletonSlots; i++)
-            {
-                frame[i] = slots[i] == null ? new Skeleton() : slots[i].ToSkeleton();
-            }
-            for (int i = 0; i < repeat; i++)
-            {
-                frames.Add(frame);
-            }
-        }
-
-        private class Player
-        {
-            public readonly int Id;
-            public readonly SkeletonPoint[] Offsets = new SkeletonPoint[20];
-            public readonly JointTrackingState[] States = new JointTrackingState[20];
-            public SkeletonPoint Position;
-
-            public Player(int id)
-            {
-                Id = id;
+                skeleton.Position = Point(player.Position);
+                skeleton.TrackingId = (int)player.Id;
+                skeleton.TrackingState = SkeletonTrackingState.Tracked;
                 for (int i = 0; i < 20; i++)
                 {
-                    Offsets[i] = new SkeletonPoint { X = RestPose[i, 0], Y = RestPose[i, 1], Z = RestPose[i, 2] };
-                    States[i] = JointTrackingState.Tracked;
-                }
-            }
-
-            public Skeleton ToSkeleton()
-            {
-                var skeleton = new Skeleton { Position = Position, TrackingId = Id, TrackingState = SkeletonTrackingState.Tracked };
-                for (int i = 0; i < 20; i++)
-                {
-                    SkeletonPoint offset = Offsets[i];
                     skeleton.Joints[(JointType)i] = new Joint
                     {
                         JointType = (JointType)i,
-                        Position = new SkeletonPoint { X = Position.X + offset.X, Y = Position.Y + offset.Y, Z = Position.Z + offset.Z },
-                        TrackingState = States[i]
+                        Position = Point(player.Joints[i]),
+                        TrackingState = (JointTrackingState)player.States[i]
                     };
                 }
-                return skeleton;
             }
+            return skeleton;
+        }
+
+        private static SkeletonPoint Point(float[] xyz)
+        {
+            return new SkeletonPoint { X = xyz[0], Y = xyz[1], Z = xyz[2] };
         }
     }
 }

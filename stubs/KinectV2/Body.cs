@@ -41,6 +41,7 @@ namespace Microsoft.Kinect
     /// <summary>One body slot of a body frame; the frame refreshes it in place.</summary>
     public sealed class Body
     {
+        private const int JointCount = 25;
         private readonly Dictionary<JointType, Joint> joints = new Dictionary<JointType, Joint>();
 
         internal Body()
@@ -55,15 +56,20 @@ namespace Microsoft.Kinect
         public IReadOnlyDictionary<JointType, Joint> Joints => joints;
 
         /// <summary>Takes the recorded body, or clears the slot to an untracked body when null.</summary>
-        internal void Refresh(RecordedBody recorded)
+        internal void Refresh(RecordedPlayer recorded)
         {
             IsTracked = recorded != null;
-            TrackingId = recorded == null ? 0UL : recorded.TrackingId;
-            for (int i = 0; i < RecordedBody.JointCount; i++)
+            TrackingId = recorded == null ? 0UL : recorded.Id;
+            for (int i = 0; i < JointCount; i++)
             {
                 joints[(JointType)i] = recorded == null
                     ? new Joint { JointType = (JointType)i, TrackingState = TrackingState.NotTracked }
-                    : recorded.Joints[i];
+                    : new Joint
+                    {
+                        JointType = (JointType)i,
+                        Position = new CameraSpacePoint { X = recorded.Joints[i][0], Y = recorded.Joints[i][1], Z = recorded.Joints[i][2] },
+                        TrackingState = (TrackingState)recorded.States[i]
+                    };
             }
         }
     }

@@ -31,10 +31,10 @@ namespace Microsoft.Kinect
     public sealed class KinectSensor
     {
         public const string RecordingSetting = "KINECT_V2_RECORDING";
-        internal const int BodyCount = 6;
+        internal const int BodyCount = BodyFileReader.Slots;
         private static KinectSensor defaultSensor;
         private string recordingPath;
-        private List<RecordedBody[]> recording;
+        private List<RecordedPlayer[]> recording;
 
         private KinectSensor()
         {
@@ -80,7 +80,7 @@ namespace Microsoft.Kinect
         }
 
         /// <summary>The recorded frame at a poll count; after the last one the recording starts again.</summary>
-        internal RecordedBody[] BodiesAt(long poll)
+        internal RecordedPlayer[] BodiesAt(long poll)
         {
             return recording.Count == 0 ? null : recording[(int)(poll % recording.Count)];
         }
@@ -199,9 +199,9 @@ namespace Microsoft.Kinect
 
     public sealed class BodyFrame : IDisposable
     {
-        private readonly RecordedBody[] recorded;
+        private readonly RecordedPlayer[] recorded;
 
-        internal BodyFrame(int bodyCount, RecordedBody[] recorded)
+        internal BodyFrame(int bodyCount, RecordedPlayer[] recorded)
         {
             BodyCount = bodyCount;
             this.recorded = recorded;
@@ -212,7 +212,7 @@ namespace Microsoft.Kinect
         /// <summary>The recorded frame at a poll count, or null for an empty recording.</summary>
         internal static BodyFrame At(KinectSensor sensor, long poll)
         {
-            RecordedBody[] bodies = sensor.BodiesAt(poll);
+            RecordedPlayer[] bodies = sensor.BodiesAt(poll);
             return bodies == null ? null : new BodyFrame(KinectSensor.BodyCount, bodies);
         }
 
