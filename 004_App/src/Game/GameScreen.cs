@@ -173,7 +173,7 @@ namespace Game
             {
                 if (keyboard.WasKeyReleased(Keys.D1 + i) || keyboard.WasKeyReleased(Keys.NumPad1 + i))
                 {
-                    this.PlayMoveSound();
+                    Play(this.moveSound, 0.1f);
                     this.Answer(i);
                     return;
                 }
@@ -215,11 +215,11 @@ namespace Game
             }
             if (correct)
             {
-                this.PlayRightSound();
+                Play(this.rightSound, 1f);
             }
             else
             {
-                this.PlayWrongSound();
+                Play(this.wrongSound, 0.5f);
             }
             this.feedbackRemaining = FeedbackSeconds;
             this.phase = GamePhase.Feedback;
@@ -365,27 +365,14 @@ namespace Game
             }
         }
 
-        private void PlayMoveSound()
+        /// <summary>
+        /// Plays a clip once, when sound is on.
+        /// </summary>
+        private static void Play(SoundClip clip, float volume)
         {
             if (Settings2.SoundEnabled())
             {
-                this.moveSound.Play(false, 0.1f, 0f);
-            }
-        }
-
-        private void PlayWrongSound()
-        {
-            if (Settings2.SoundEnabled())
-            {
-                this.wrongSound.Play(false, 0.5f, 0f);
-            }
-        }
-
-        private void PlayRightSound()
-        {
-            if (Settings2.SoundEnabled())
-            {
-                this.rightSound.Play(false, 1f, 0f);
+                clip.Play(false, volume, 0f);
             }
         }
 

@@ -118,7 +118,18 @@ namespace Game
         {
             this.screenManager.LoadContent2(this.Content);
             this.rootScene.LoadContent2(this.Content);
-            this.screenManager.DeferScreen(new FileBrowserScreen(this.startId));
+            // A game's id opens that game, as the browser does when one is picked (the browser
+            // opened at a game asks it to load before the browser itself is on the stack, so the
+            // loading screen would wait under it); a grade's or a theme's id opens the browser there.
+            var game = this.startId == null ? null : MenuItem.Create(ItemRegistry.FindByName(this.startId)) as IGameDescriptor;
+            if (game != null)
+            {
+                LoadingScreen.ShowScreenFor(this.screenManager, game);
+            }
+            else
+            {
+                this.screenManager.DeferScreen(new FileBrowserScreen(this.startId));
+            }
         }
 
         protected override void Update(GameTime gameTime)
