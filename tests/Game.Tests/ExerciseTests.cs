@@ -1,5 +1,8 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
 using App.Strings;
 using Audio;
 using Core;
@@ -30,6 +33,53 @@ namespace Game.Tests
             finally
             {
                 SetLicense(null);
+            }
+        }
+
+        /// <summary>
+        /// Every grade builds, and every game in it gives a question in each of a few rounds,
+        /// answered right and wrong as its screen answers. A game that never gives one is stopped
+        /// by the time limit and named.
+        /// </summary>
+        [Fact]
+        public void Catalogue_EveryGameGivesAQuestionEachRound()
+        {
+            try
+            {
+                SetLicense(GradeKeys);
+                NumberWords.Grade[] grades = new Curriculum().GetCategories();
+                Assert.Equal(GradeKeys.Length, grades.Length);
+                var failures = new List<string>();
+                foreach (var item in grades.SelectMany(g => g.Count()).SelectMany(t => t.games).Cast<ITimedItem>())
+                {
+                    var play = Task.Run(() => PlayRounds(item.Clone(), 4));
+                    string name = ((Core2.INode)item).Duration() + " (" + item.GetType().Name + ")";
+                    try
+                    {
+                        if (!play.Wait(TimeSpan.FromSeconds(5))) failures.Add(name + ": no question within 5 s");
+                    }
+                    catch (AggregateException e)
+                    {
+                        failures.Add(name + ": " + e.InnerException.GetType().Name + " " + e.InnerException.Message + " " + e.InnerException.StackTrace.Split('\n')[0]);
+                    }
+                }
+                Assert.True(failures.Count == 0, string.Join("\n", failures));
+            }
+            finally
+            {
+                SetLicense(null);
+            }
+        }
+
+        private static void PlayRounds(ITimedItem game, int rounds)
+        {
+            for (int round = 0; round < rounds; round++)
+            {
+                game.Start();
+                Assert.NotNull(game.Owner());
+                bool right = round % 2 == 0;
+                if (game is IRotatableItem rotatable) rotatable.SetRotation(right);
+                else ((IScalableItem)game).SetFlip(right, false);
             }
         }
 
@@ -139,27 +189,18 @@ namespace Game.Tests
 
         // ---- shared helpers ----
 
-        /// <summary>
-        /// The first item of the family in the catalogue, cloned and started as the screens do.
-        /// The grades are licensed one at a time: with the hidden strings returning their own
-        /// names, the grade of Text586 can't be built (Core2.Fraction reads its format from them).
-        /// </summary>
+        /// <summary>The first item of the family in the catalogue, cloned and started as the screens do.</summary>
         private static T StartFirst<T>() where T : class, ITimedItem
         {
             try
             {
-                foreach (string key in GradeKeys)
-                {
-                    SetLicense(new[] { key });
-                    IDescribedItem item = new Curriculum().GetCategories()
-                        .SelectMany(g => g.Count()).SelectMany(t => t.games).FirstOrDefault(g => g is T);
-                    if (item == null) continue;
-                    var game = (T)((ITimedItem)item).Clone();
-                    game.Start();
-                    Assert.NotNull(game.Owner());
-                    return game;
-                }
-                throw new Xunit.Sdk.XunitException("no " + typeof(T).Name + " in the catalogue");
+                SetLicense(GradeKeys);
+                IDescribedItem item = new Curriculum().GetCategories()
+                    .SelectMany(g => g.Count()).SelectMany(t => t.games).First(g => g is T);
+                var game = (T)((ITimedItem)item).Clone();
+                game.Start();
+                Assert.NotNull(game.Owner());
+                return game;
             }
             finally
             {

@@ -38,7 +38,7 @@ namespace NumberWords
 
         public override string FormatPair(Fraction first, Fraction second)
         {
-            return string.Format(Res.Text691(), new object[0]);
+            return string.Format(Res.Text691(), first, second);
         }
 
         /// <summary>
