@@ -208,10 +208,10 @@ namespace Game.Tests
             }
         }
 
-        private static readonly string[] GradeKeys = { StringTable.Text582(), StringTable.Text583(), StringTable.Text584(),
+        internal static readonly string[] GradeKeys = { StringTable.Text582(), StringTable.Text583(), StringTable.Text584(),
                                                        StringTable.Text585(), StringTable.Text586(), StringTable.Text587() };
 
-        private static void SetLicense(string[] features)
+        internal static void SetLicense(string[] features)
         {
             LicenseData data = null;
             if (features != null)

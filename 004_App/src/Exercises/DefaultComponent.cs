@@ -9,7 +9,8 @@ namespace Exercises
 {
     /// <summary>
     /// Fallback controller used when no plug-in loads: never completes, reports zero lives and
-    /// level, returns empty arrays, and returns null from Hint and Target.
+    /// level, returns the two player slots empty, as the plug-ins do with no one tracked, and
+    /// returns null from Hint and Target.
     /// </summary>
     internal class DefaultComponent : GameComponent, ILevelController
     {
@@ -31,8 +32,9 @@ namespace Exercises
             started = false;
             locked = false;
 
-            // One shared empty array avoids allocating on every Hints or Tiles call.
-            noItems = new IPositioned[0];
+            // One shared array of two empty player slots avoids allocating on every Hints or Tiles
+            // call.
+            noItems = new IPositioned[2];
 
             board = new CursorSprite();
 
