@@ -48,10 +48,14 @@ namespace Game.Tests
             };
             using (var host = Process.Start(start))
             {
+                var output = host.StandardOutput.ReadToEndAsync();
                 var error = host.StandardError.ReadToEndAsync();
-                string output = host.StandardOutput.ReadToEnd();
-                Assert.True(host.WaitForExit(60000), "the game did not end");
-                Assert.True(host.ExitCode == 0, "no " + screen.Name + " for " + id + ": " + output + error.Result);
+                if (!host.WaitForExit(60000))
+                {
+                    host.Kill();
+                    Assert.Fail("the game did not end");
+                }
+                Assert.True(host.ExitCode == 0, "no " + screen.Name + " for " + id + ": " + output.Result + error.Result);
             }
         }
     }
