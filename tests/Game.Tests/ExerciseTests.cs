@@ -50,7 +50,7 @@ namespace Game.Tests
                 NumberWords.Grade[] grades = new Curriculum().GetCategories();
                 Assert.Equal(GradeKeys.Length, grades.Length);
                 var failures = new List<string>();
-                foreach (var item in grades.SelectMany(g => g.Count()).SelectMany(t => t.games).Cast<ITimedItem>())
+                foreach (var item in Games(grades).Cast<ITimedItem>())
                 {
                     var play = Task.Run(() => PlayRounds(item.Clone(), 4));
                     string name = ((Core2.INode)item).Duration() + " (" + item.GetType().Name + ")";
@@ -195,8 +195,7 @@ namespace Game.Tests
             try
             {
                 SetLicense(GradeKeys);
-                IDescribedItem item = new Curriculum().GetCategories()
-                    .SelectMany(g => g.Count()).SelectMany(t => t.games).First(g => g is T);
+                IDescribedItem item = Games(new Curriculum().GetCategories()).First(g => g is T);
                 var game = (T)((ITimedItem)item).Clone();
                 game.Start();
                 Assert.NotNull(game.Owner());
@@ -206,6 +205,12 @@ namespace Game.Tests
             {
                 SetLicense(null);
             }
+        }
+
+        /// <summary>Every game of the grades, theme by theme, as the browser lists them.</summary>
+        internal static IEnumerable<IDescribedItem> Games(NumberWords.Grade[] grades)
+        {
+            return grades.SelectMany(g => g.Count()).SelectMany(t => t.games);
         }
 
         internal static readonly string[] GradeKeys = { StringTable.Text582(), StringTable.Text583(), StringTable.Text584(),
