@@ -40,5 +40,23 @@ namespace Game.Tests
                 File.Delete(path);
             }
         }
+
+        // With no licence file, LoadLicenseStatus checks the stored dates: a stored date later than
+        // today (the clock turned back) gives the expired status.
+        [Fact]
+        public void StoredDatesLaterThanToday_GiveExpiredStatus()
+        {
+            string[] dateFiles = { CoreHelpers.GetCommonDataFilePath(StringTable.Text571()),
+                                   CoreHelpers.GetCommonDataFilePath(StringTable.Text572()) };
+            try
+            {
+                LicenseStore.StoreDates(DateTime.Now.AddDays(1));
+                Assert.Equal(Category.Subtraction, LicenseStore.LoadLicenseStatus());
+            }
+            finally
+            {
+                foreach (string file in dateFiles) File.Delete(file);
+            }
+        }
     }
 }

@@ -1865,7 +1865,7 @@ namespace App.Strings
         public static string Text378() => nameof(Text378);
         public static string Text379() => nameof(Text379);
         public static string Text380() => nameof(Text380);
-        public static string Text381() => nameof(Text381);
+        public static string Text381() => "G";
         public static string Text382() => nameof(Text382);
         public static string Text383() => nameof(Text383) + " {0} {1}";
         public static string Text384() => nameof(Text384);
@@ -1918,7 +1918,7 @@ namespace App.Strings
         public static string Text431() => nameof(Text431) + " {0} {1}";
         public static string Text432() => nameof(Text432) + " {0} {1} {2}";
         public static string Text448() => nameof(Text448);
-        public static string Text468() => nameof(Text468);
+        public static string Text468() => "O";
         public static string Text470() => nameof(Text470);
         public static string Text472() => nameof(Text472);
         public static string Text473() => nameof(Text473);
@@ -1979,7 +1979,7 @@ namespace App.Strings
         public static string Text595() => nameof(Text595);
         public static string Text596() => nameof(Text596);
         public static string Text597() => nameof(Text597);
-        public static string Text598() => nameof(Text598);
+        public static string Text598() => "O";
         public static string Text640() => nameof(Text640) + " {0} {1}";
         public static string Text641() => nameof(Text641);
         public static string Text642() => nameof(Text642);
