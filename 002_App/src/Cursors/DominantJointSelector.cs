@@ -59,7 +59,7 @@ namespace App.Cursors
 
             // Switching hands needs more than 0.2 m of depth difference, which stops the cursor
             // flickering between hands held at similar depth.
-            if (joint != selectedJoint && Math.Abs(difference) < 0.2f)
+            if (joint != selectedJoint && selectedJoint != JointType.AnkleLeft && Math.Abs(difference) < 0.2f)
             {
                 joint = selectedJoint;
             }
