@@ -116,13 +116,13 @@ namespace App.Cursors
             }
             if ((this.captureEnabled && !ad) && (this.sensor != null))
             {
-                // When the overlay is switched off, colour stays on while snapshot mode still
-                // needs it, but depth is always switched off here.
+                // When the overlay is switched off, colour and depth stay on while snapshot mode
+                // still needs them.
                 if (!this.colorOnly && this.sensor.ColorStream.IsEnabled)
                 {
                     this.sensor.ColorStream.Disable();
                 }
-                if (this.sensor.DepthStream.IsEnabled)
+                if (!this.colorOnly && this.sensor.DepthStream.IsEnabled)
                 {
                     this.sensor.DepthStream.Disable();
                 }
@@ -593,12 +593,12 @@ namespace App.Cursors
                 {
                     this.coordinateMapper = new CoordinateMapper(this.sensor);
                     // The colour stream is needed both for snapshots (colorOnly) and for the live
-                    // overlay (captureEnabled). Depth is only enabled here for snapshots.
+                    // overlay (captureEnabled), and so is depth.
                     if (this.colorOnly || this.captureEnabled)
                     {
                         this.sensor.ColorStream.Enable(ColorImageFormat.RgbResolution640x480Fps30);
                     }
-                    if (this.colorOnly)
+                    if (this.colorOnly || this.captureEnabled)
                     {
                         this.sensor.DepthStream.Enable(DepthImageFormat.Resolution80x60Fps30);
                     }
