@@ -26,6 +26,10 @@ namespace App.Hands
         public bool Update(IPositioned input, GameTime gameTime)
         {
             Skeleton skeleton = TrackedSkeleton.ToRawSkeleton(input);
+            if (skeleton == null)
+            {
+                return false;
+            }
             leftState = Step(skeleton, JointType.HandLeft, JointType.ShoulderLeft, leftState);
             rightState = Step(skeleton, JointType.HandRight, JointType.ShoulderRight, rightState);
             return leftState == ArmRaiseState.Raised || rightState == ArmRaiseState.Raised;
