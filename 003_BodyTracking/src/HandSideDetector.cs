@@ -47,7 +47,7 @@ namespace BodyTracking
             JointType joint = (diff < 0f) ? JointType.HandLeft : JointType.HandRight;
             // Within 0.2 m the previous hand is kept, which prevents flicker when both hands are
             // at similar depth.
-            if (joint != this.activeHand && Math.Abs(diff) < 0.2f)
+            if (joint != this.activeHand && this.activeHand != JointType.AnkleLeft && Math.Abs(diff) < 0.2f)
             {
                 joint = this.activeHand;
             }
