@@ -67,7 +67,7 @@ namespace App.MathQuiz {
                 int factor = factors[i];
                 int divisor;
                 if (previous != factor) {
-                    power = 1;
+                    power = factor;
                     divisor = factor;
                 }
                 else {
