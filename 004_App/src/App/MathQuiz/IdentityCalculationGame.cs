@@ -90,9 +90,9 @@ namespace App.MathQuiz
             }
             else
             {
-                // When m is 0 in this branch nothing is appended, so a whole number of hours such
-                // as 120 is left out of the text entirely.
-                if (m > 0)
+                // In this branch the whole value n is appended in minutes, so a whole number of
+                // hours such as 120 becomes "120" plus the minute word.
+                if (n > 0)
                 {
                     builder.Append(n);
                     builder.Append(StringTable.EA());
