@@ -69,9 +69,9 @@ namespace App.Quizzes
             // Bases the third target on the smaller or larger of the first two at random.
             int randomFirstOperator = RandomUtil.NextBool() ? Math.Min(randomArr[0], randomArr[1]) : Math.Max(randomArr[0], randomArr[1]);
 
-            // When the base minus 10 is 10 or less, only values above the base are used, keeping
+            // When the base minus 10 is below 30, only values above the base are used, keeping
             // the third target away from small values.
-            if (randomFirstOperator + 10 <= 100 && randomFirstOperator - 10 > 10)
+            if (randomFirstOperator + 10 <= 100 && randomFirstOperator - 10 >= 30)
             {
                 minBase = randomFirstOperator - 10;
                 maxBase = randomFirstOperator + 10;
