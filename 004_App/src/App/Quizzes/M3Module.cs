@@ -63,8 +63,8 @@ namespace App.Quizzes
 
             data.Content().Add(new Answer(key.ToString(), true));
 
-            // From the later use, arrs[0] is taken as the ones digit and arrs[1] as the tens
-            // digit, e.g. 47 gives 7 and 4.
+            // ToDigits puts the leading digit first: arrs[0] is the tens digit and arrs[1] the
+            // ones digit, e.g. 47 gives 4 and 7.
             int[] arrs = RandomUtil.ToDigits((long)key);
             int sumCount = RandomUtil.GetRandom().Next(4, 6);
 
@@ -72,8 +72,7 @@ namespace App.Quizzes
 
             DISC.Add(key);
 
-            // Wrong options built from a digit, such as 10 plus the ones digit, or for 13 the
-            // value 10.
+            // Wrong options built from a digit, such as 14 for 40, or for 13 the value 30.
             if (key > 20 && key % 10 == 0)
             {
                 int num = 10 + arrs[0];
@@ -94,7 +93,7 @@ namespace App.Quizzes
 
             if (key >= 20)
             {
-                // Candidates built from the digits, e.g. 47 gives 14, 47 and 70. A candidate is
+                // Candidates built from the digits, e.g. 47 gives 17, 74 and 40. A candidate is
                 // added only when it is in range, new and not the key.
                 int[] iqrRandom = new int[] { 10 + arrs[1], (arrs[1]) * 10 + arrs[0], (arrs[0]) * 10 };
 
@@ -107,7 +106,7 @@ namespace App.Quizzes
                     {
                         DISC.Add(iqrRandom[i]);
 
-                        data.Content().Add(new Answer(iqrRandom[i].ToString(), true));
+                        data.Content().Add(new Answer(iqrRandom[i].ToString(), false));
                     }
                 }
             }
