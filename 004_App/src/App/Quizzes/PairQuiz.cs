@@ -152,17 +152,23 @@ namespace App.Quizzes
 
         /// <summary>
         /// First addend runs from 10 to sum minus 1, with no carry allowed. With few carry-free
-        /// splits and a full recent list, this loop can spin for a long time.
+        /// splits and a full recent list, the oldest recent pairs are dropped until one fits.
         /// </summary>
         private NumberPair TwoDigitPair(int mode, int total)
         {
             int sum = PickTotal(mode, total);
             NumberPair pair = default(NumberPair);
+            bool repeat;
             do
             {
                 pair.first = RandomUtil.GetRandom().Next(10, sum);
                 pair.second = sum - pair.first;
-            } while (recentPairs.Contains(pair) || RandomUtil.HasCarry(pair.first, pair.second));
+                repeat = !RandomUtil.HasCarry(pair.first, pair.second) && recentPairs.Contains(pair);
+                if (repeat)
+                {
+                    recentPairs.RemoveAt(0);
+                }
+            } while (repeat || RandomUtil.HasCarry(pair.first, pair.second));
             Remember(pair);
             if (RandomUtil.NextBool())
             {
@@ -180,11 +186,17 @@ namespace App.Quizzes
             int sum = PickTotal(mode, total);
             int tens = sum / 10;
             NumberPair pair = default(NumberPair);
+            bool repeat;
             do
             {
                 pair.first = RandomUtil.GetRandom().Next(1, tens + 1) * 10;
                 pair.second = sum - pair.first;
-            } while (recentPairs.Contains(pair) || RandomUtil.HasCarry(pair.first, pair.second));
+                repeat = !RandomUtil.HasCarry(pair.first, pair.second) && recentPairs.Contains(pair);
+                if (repeat)
+                {
+                    recentPairs.RemoveAt(0);
+                }
+            } while (repeat || RandomUtil.HasCarry(pair.first, pair.second));
             Remember(pair);
             if (RandomUtil.NextBool())
             {
