@@ -112,10 +112,13 @@ namespace App.Quizzes
 			Array.Copy(digits, changedDigits, length);
 			// Randomises the last three digits only; the leading digits are copied unchanged, so
 			// the comparison hinges on the tail.
-			for (int i = length - 4 + 1; i < length; i++)
+			do
 			{
-				changedDigits[i] = RandomUtil.GetRandom().Next(0, 10);
-			}
+				for (int i = length - 4 + 1; i < length; i++)
+				{
+					changedDigits[i] = RandomUtil.GetRandom().Next(0, 10);
+				}
+			} while (RandomUtil.FromDigits(changedDigits) == left);
 			// A leading zero would shorten the number, so the first digit is redrawn to be
 			// nonzero.
 			while (changedDigits[0] == 0)
