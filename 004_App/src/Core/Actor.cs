@@ -216,10 +216,8 @@ namespace Core
                     fadeIn = this.group.Add<ScalarTween>(ActorBuilder.CreateFade(this.alphaIn, this.fadeInFrom, this.fadeInTo, this.fadeInDuration));
                 }
 
-                // Arguments are passed as fadeOut then fadeIn while the constructor takes fadeIn
-                // then fadeOut, so Actor.FadeIn holds the fade-out tween and Actor.FadeOut the
-                // fade-in tween.
-                return new Actor(animation, motion, fadeOut, fadeIn, this.timeline, this.position, this.surface, this.alphaIn, this.alphaOut, this.origin);
+                // Arguments are passed in the constructor's order: fadeIn then fadeOut.
+                return new Actor(animation, motion, fadeIn, fadeOut, this.timeline, this.position, this.surface, this.alphaIn, this.alphaOut, this.origin);
             }
 
             /// <summary>
@@ -286,7 +284,13 @@ namespace Core
             {
                 PointTween motion;
 
-                // moveStart is never read; a motion always starts from the builder's position.
+                // When a start point is given, the builder's position is moved there first.
+                if (this.moveStart.HasValue)
+                {
+                    this.position.SetX(this.moveStart.Value.X);
+                    this.position.SetY(this.moveStart.Value.Y);
+                }
+
                 if (this.moveDuration.HasValue)
                 {
                     if (this.moveEnd.HasValue)
