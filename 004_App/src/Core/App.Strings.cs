@@ -940,8 +940,8 @@ namespace Core {
         /// Removes a placed item by swapping its slot with the last live slot (itemCount after the
         /// decrement), so the live items always occupy slots 0..itemCount-1. Every per-item array
         /// must be swapped here, or an item's text, position, target and fade would come apart;
-        /// heldItems is not remapped, so another hand holding the moved last item would point at
-        /// the old slot.
+        /// heldItems is remapped too, so another hand holding the moved last item follows it to
+        /// its new slot.
         /// </summary>
         private void RemoveItem(int item)
         {
@@ -959,6 +959,13 @@ namespace Core {
             Core2.RandomUtil.Swap<int>(ref itemTargets[itemCount], ref itemTargets[item]);
             Core2.RandomUtil.Swap<Microsoft.Xna.Framework.Vector2>(ref itemOrigins[itemCount], ref itemOrigins[item]);
             Core2.RandomUtil.Swap<Microsoft.Xna.Framework.Vector2>(ref grabOffsets[itemCount], ref grabOffsets[item]);
+            for (int hand = 0; hand < heldItems.Length; hand++)
+            {
+                if (heldItems[hand] == itemCount)
+                {
+                    heldItems[hand] = item;
+                }
+            }
         }
 
         private void MoveHeldItems()
