@@ -630,22 +630,22 @@ namespace Core
 				// the plank at 0.0 and a centre of -0.75, the plank moves to -0.075 this frame.
 				rightPlankAngle += snapFactor * ( ( rightSectors[ 1 ] - rightSectors[ 0 ] ) / 2f + rightSectors[ 0 ] - rightPlankAngle );
 			}
-			else if ( rightInputAngle > rightSectors[ rightSectors.Length - 1 ] )
+			else if ( rightInputAngle > rightSectors[ laneCount ] )
 			{
 				// The input is above the highest bound, so the plank is pulled toward the centre
 				// of the last sector.
-				rightPlankAngle += snapFactor * ( ( rightSectors[ rightSectors.Length - 1 ] - rightSectors[ rightSectors.Length - 2 ] ) / 2f
-																		  + rightSectors[ rightSectors.Length - 2 ] - rightPlankAngle );
+				rightPlankAngle += snapFactor * ( ( rightSectors[ laneCount ] - rightSectors[ laneCount - 1 ] ) / 2f
+																		  + rightSectors[ laneCount - 1 ] - rightPlankAngle );
 			}
 
 			if ( leftInputAngle < leftSectors[ 0 ] )
 			{
 				leftPlankAngle += snapFactor * ( ( leftSectors[ 1 ] - leftSectors[ 0 ] ) / 2f + leftSectors[ 0 ] - leftPlankAngle );
 			}
-			else if ( leftInputAngle > leftSectors[ leftSectors.Length - 1 ] )
+			else if ( leftInputAngle > leftSectors[ laneCount ] )
 			{
-				leftPlankAngle += snapFactor * ( ( leftSectors[ leftSectors.Length - 1 ] - leftSectors[ leftSectors.Length - 2 ] ) / 2f
-																		  + leftSectors[ leftSectors.Length - 2 ] - leftPlankAngle );
+				leftPlankAngle += snapFactor * ( ( leftSectors[ laneCount ] - leftSectors[ laneCount - 1 ] ) / 2f
+																		  + leftSectors[ laneCount - 1 ] - leftPlankAngle );
 			}
 
 			// Only the first laneCount + 1 bounds are set by SetupChoices, so the loop stays
