@@ -944,11 +944,11 @@ namespace Core
             // The landing slot is the next free position in the item's pile.
             if (((Stopwatch<Placement>) this.Model).Owner().Position == Layout.Wide)
             {
-                this.fallTarget = this.leftPilePositions[this.leftCount];
+                this.fallTarget = this.leftPilePositions[Math.Min(this.leftCount, this.leftPilePositions.Length - 1)];
             }
             else if (((Stopwatch<Placement>) this.Model).Owner().Position == Layout.Stacked)
             {
-                this.fallTarget = this.rightPilePositions[this.rightCount];
+                this.fallTarget = this.rightPilePositions[Math.Min(this.rightCount, this.rightPilePositions.Length - 1)];
             }
             this.itemTextureIndex = (int) (random.NextDouble() * 3.0);
             this.itemLabelSize = this.itemRenderer.Measure(this.currentItemText);
