@@ -51,16 +51,22 @@ namespace Core2
                 // Removing the pick keeps the result free of duplicates.
                 patterns.RemoveAt(index);
 
-                double removed = weights[index];
+                double lower = index == 0 ? 0d : weights[index - 1];
+                double removed = weights[index] - lower;
                 weights.RemoveAt(index);
 
-                double sum = weights.Sum();
+                for (int j = index; j < weights.Count; j++)
+                {
+                    weights[j] -= removed;
+                }
+
+                double sum = 1d - removed;
 
                 for (int j = 0; j < weights.Count; j++)
                 {
-                    // Each remaining weight gains a share of the removed one in proportion to its
-                    // size. Example: removing 0.3 leaves sum 1.75, so 0.1 becomes about 0.117.
-                    weights[j] += weights[j] / sum * removed;
+                    // The remaining bounds are rescaled so the last one is 1 again, keeping each
+                    // remaining pattern's share in proportion to its former size.
+                    weights[j] /= sum;
                 }
             }
 
