@@ -324,8 +324,8 @@ namespace Core2
             Assert.AssertNotNull(element, StringTable.Text412());
 
             descriptor.Kind = ReadKindElement(element, StringTable.Text413());
-            // The bounds are read from a child element that may be missing. ReadBoolAttribute then
-            // fails its null assertion instead of treating bounds as off.
+            // The bounds are read from a child element that may be missing. A missing element
+            // leaves bounds off.
             ReadBounds(element.Element(StringTable.Text399()), descriptor.Bounds);
             descriptor.Payload = ReadPayload(element.Element(StringTable.Text414()), descriptor.Kind);
         }
@@ -333,11 +333,12 @@ namespace Core2
         private static void ReadBounds(XElement element, BoundedValue bounds)
         {
             // Bounds are optional and default to off.
-            bounds.Enabled = ReadBoolAttribute(element, StringTable.Text415(), true, false);
+            bounds.Enabled = element != null && ReadBoolAttribute(element, StringTable.Text415(), true, false);
             if (bounds.Enabled)
             {
-                // Minimum is set before Maximum while Maximum is still 0, so a positive minimum
-                // fails the Minimum check. Current is set last so it is checked against both.
+                // Maximum is first opened to the widest value so any minimum can be set, then the
+                // real maximum is checked against it. Current is set last so it is checked against both.
+                bounds.Maximum = int.MaxValue;
                 bounds.Minimum = ReadIntElement(element, StringTable.Text416());
                 bounds.Maximum = ReadIntElement(element, StringTable.Text417());
                 bounds.Current = ReadIntElement(element, StringTable.Text418());
