@@ -45,9 +45,9 @@ internal struct FactorPair
 	/// <returns>このインスタンスのハッシュ コード</returns>
 	public override int GetHashCode()
 	{
-		// The hash depends on field order, while Equals does not. Equal pairs written in swapped
-		// order can therefore hash differently.
-		return (31 * 17 + this.FirstFactor) * 17 + this.SecondFactor;
+		// The hash does not depend on field order, like Equals. Equal pairs written in swapped
+		// order therefore hash the same.
+		return (31 * 17 + (this.FirstFactor + this.SecondFactor)) * 17 + this.FirstFactor * this.SecondFactor;
 	}
 
 	/// <summary>
