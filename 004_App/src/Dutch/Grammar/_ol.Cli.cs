@@ -129,7 +129,7 @@ namespace NumberWords
 			long lowerBound = (long)Math.Pow(10.0, 9.0);
 			// Billions group. AppendGroup is given form 2, which picks the row of digitForms used
 			// for a trailing units word in this position.
-			if (number > lowerBound)
+			if (number >= lowerBound)
 			{
 				int group = groupValue(lowerBound, upperBound);
 				this.AppendGroup(stringBuilder, group, 2);
@@ -152,7 +152,7 @@ namespace NumberWords
 			// Millions group. It is tested on number % 10^9, so a number such as 5,000,000,000
 			// does not enter here, because its millions part is 0. Form 0 selects the first
 			// digitForms row.
-			if (number % upperBound > lowerBound)
+			if (number % upperBound >= lowerBound)
 			{
 				int group = groupValue(lowerBound, upperBound);
 				this.AppendGroup(stringBuilder, group, 0);
@@ -171,7 +171,7 @@ namespace NumberWords
 			lowerBound = (long)Math.Pow(10.0, 3.0);
 			// Thousands group. It is tested on number % 10^6, in the same way as the millions
 			// group, and uses form 1.
-			if (number % upperBound > lowerBound)
+			if (number % upperBound >= lowerBound)
 			{
 				int group = groupValue(lowerBound, upperBound);
 				this.AppendGroup(stringBuilder, group, 1);
