@@ -208,9 +208,9 @@ namespace Exercises
             hundredths.Denominator = 100;
 
             bool tenthsFirst = RandomUtil.NextBool();
-            // Without a borrow, or when tenths lead, the tenths term is larger. For example, 0.7 −
+            // When a borrow is required, the tenths term leads and is larger. For example, 0.7 −
             // 0.43 gives 0.27.
-            if (!borrowRequired || tenthsFirst)
+            if (borrowRequired)
             {
                 tenths.Numerator = RandomUtil.GetRandom().Next(2, 10);
                 hundredths.Numerator = RandomUtil.GetRandom().Next(1, tenths.Numerator) * 10 + RandomUtil.GetRandom().Next(1, 10);
