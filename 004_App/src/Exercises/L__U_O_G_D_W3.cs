@@ -145,7 +145,7 @@ namespace Exercises {
             int minimum, maximum;
             if (limit.HasValue) {
                 minimum = 1;
-                maximum = limit.Value.Denominator;
+                maximum = limit.Value.Numerator;
             } else {
                 // With no limit the minimum is 2, so a value drawn here can later act as an
                 // exclusive upper bound with minimum 1 and still leave at least one choice.
@@ -247,11 +247,23 @@ namespace Exercises {
         }
         private static bool IsDuplicate(int count, Core2.Fraction[][] options, Core2.Fraction[] candidate) {
             for (int i = 0; i < count; i++) {
-                if (global::Core2.RandomUtil.ArraysEqual<Core2.Fraction>(options[i], candidate)) {
+                if (SameParts(options[i], candidate)) {
                     return true;
                 }
             }
             return false;
+        }
+        private static bool SameParts(Core2.Fraction[] first, Core2.Fraction[] second) {
+            if (first.Length != second.Length) {
+                return false;
+            }
+            System.Collections.Generic.List<Core2.Fraction> rest = new System.Collections.Generic.List<Core2.Fraction>((System.Collections.Generic.IEnumerable<Core2.Fraction>)second);
+            foreach (Core2.Fraction part in first) {
+                if (!rest.Remove(part)) {
+                    return false;
+                }
+            }
+            return rest.Count == 0;
         }
         private static bool SumsTo(Core2.Fraction target, Core2.Fraction[] parts) {
             Core2.Fraction sum;
