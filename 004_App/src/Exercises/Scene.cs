@@ -125,7 +125,7 @@ namespace Exercises {
         /// uses.
         /// </summary>
         protected virtual ContentManager ResolveContentManager(IScreenHost host) {
-            return host.Content();
+            return host != null ? host.Content() : null;
         }
 
         /// <summary>
