@@ -80,17 +80,17 @@ namespace Exercises
             // so the last label given is the one applied.
             if (hasPendingShow)
             {
-                second.ShowLabel(pendingLabel);
+                winner.ShowLabel(pendingLabel);
             }
             else if (hasPendingLabel)
             {
-                second.SetLabel(pendingLabel);
+                winner.SetLabel(pendingLabel);
             }
 
             board.SwapComponent(winner.Board(), loser.Board());
 
-            // Both locked and started come from the placeholder's started flag.
-            winner.SetLocked(current.IsStarted());
+            // Locked and started come from the placeholder's locked and started flags.
+            winner.SetLocked(current.IsLocked());
             winner.SetStarted(current.IsStarted());
 
             loser.Dispose();
