@@ -252,7 +252,7 @@ namespace Exercises2
                     do { second = RandomUtil.GetRandom().Next(5, 15); } while (first == second);
                 }
 
-                var total = RandomUtil.GetRandom().Next(10, 20);
+                var total = RandomUtil.GetRandom().Next(Math.Max(10, first), 20);
                 var difference = total - first;
                 text.Content(string.Format(StringTable.ZC(), total, difference, second));
 
