@@ -78,7 +78,7 @@ namespace Exercises2
 				second = RandomUtil.GetRandom().Next(100000, 1000000);
 			} while (RandomUtil.HasCarry(first, second));
 			int[] offsets = new int[] { 100000, -100000, 1, -1, 10, -10 };
-			// Level 2 always shows five options and so uses five of six offsets when the range
+			// Level 2 shows five options and so uses five of six offsets when the range
 			// allows.
 			FillAnswers(content, 5, first, second, offsets, 100000, 1000000);
 			return content;
@@ -88,8 +88,20 @@ namespace Exercises2
 		{
 			// The correct sum is placed at a random index; the other slots take offsets in list
 			// order.
-			int correctIndex = RandomUtil.GetRandom().Next(0, count);
 			int sum = first + second;
+			int valid = 0;
+			foreach (int offset in offsets)
+			{
+				if (lowerBound <= sum + offset && sum + offset < upperBound)
+				{
+					valid++;
+				}
+			}
+			if (count > valid + 1)
+			{
+				count = valid + 1;
+			}
+			int correctIndex = RandomUtil.GetRandom().Next(0, count);
 			if (RandomUtil.NextBool())
 			{
 				((ContentItem)content).Content(FormatNumbers(first, second));
