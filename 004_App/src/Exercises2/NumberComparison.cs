@@ -71,7 +71,7 @@ namespace Exercises2
                 }
                 else
                 {
-                    var total = RandomUtil.GetRandom().Next(1, 10);
+                    var total = RandomUtil.GetRandom().Next(number, 10);
                     var rest = total - number;
                     question.Content(string.Format(Res.Text1275(), total, symbol, rest));
                 }
