@@ -47,6 +47,7 @@ namespace Exercises2 {
             generator.owner = this;
             generator.value = 0;
             RandomUtil.RetryWhile<int> ( generator.Generate, generator.IsUsed, 20 );
+            this.usedNumbers.Add ( generator.value );
             QuizContent content = new QuizContent();
 
             content.Content ( RandomUtil.Capitalize ( this.numberWords.Format ( generator.value ) ) );
@@ -65,6 +66,7 @@ namespace Exercises2 {
             generator.kind = 0;
             generator.value = 0;
             RandomUtil.RetryWhile<int> ( generator.Generate, generator.IsUsed, 20 );
+            this.usedNumbers.Add ( generator.value );
 
             content.Content ( RandomUtil.Capitalize ( generator.owner.numberWords.Format ( generator.value ) ) );
 
@@ -113,6 +115,7 @@ namespace Exercises2 {
             generator.owner = this;
             generator.value = 0;
             RandomUtil.RetryWhile<int> ( generator.Generate, generator.IsUsed, 20 );
+            this.usedNumbers.Add ( generator.value );
             QuizContent content = new QuizContent();
 
             content.Content ( RandomUtil.Capitalize ( this.numberWords.Format ( generator.value ) ) );
