@@ -107,6 +107,7 @@ namespace Exercises2 {
             // Regenerates up to 20 times while the pair was recently seen; after that the last
             // pair is kept even if repeated.
             RandomUtil.RetryWhile<PairProblem.PairValues>(builder.Generate, builder.IsSeen, 20);
+            this.seenPairs.Add(builder.values);
 
             string text = String.Format(StringTable.MP(), builder.values.First, builder.values.Second);
             settings.Content(text);
