@@ -209,7 +209,7 @@ namespace Exercises2
 			do
 			{
 				state = CompleteMixedState(state);
-			} while (usedStates.Contains(state));
+			} while (usedStates.Contains(state) || state.Answer <= 0);
 			usedStates.Add(state);
 
 			return state;
@@ -237,7 +237,8 @@ namespace Exercises2
 
 			int amount = state.ComputeAmount();
 			// Next's upper bound is exclusive, so the offset is 1-4 for 20% and 1-3 for 75%;
-			// amounts are at least 1 and 3, so a below answer can reach 0.
+			// amounts are at least 1 and 3, so a below answer can reach 0 or less, which
+			// CreateMixedState redraws.
 			int offset = RandomUtil.GetRandom().Next(1, maxOffset);
 			if (state.Kind == KindBelow)
 			{
