@@ -94,11 +94,11 @@ namespace Exercises2
             var array = new int[4];
             var num2 = num/10;
             int num3;
-            // Same split as the easy level, but the second half uses unit digits that must not
-            // carry when added.
+            // Like the easy level, but the halves need not be round, and the second half uses unit
+            // digits that must not carry when added.
             do
             {
-                num3 = RandomUtil.GetRandom().Next(2, num2 - 2)*10;
+                num3 = RandomUtil.GetRandom().Next(20, (num2 - 2)*10);
                 array[0] = RandomUtil.GetRandom().Next(10, num3 - 10);
                 array[1] = num3 - array[0];
                 var num4 = num - num3;
