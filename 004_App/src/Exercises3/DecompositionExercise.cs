@@ -150,7 +150,7 @@ namespace Exercises3
          ((ContentItem)p).Content (
             FormatNumber (t));
 
-         // The numeral of the target is always the first correct answer.
+         // The numeral of the target is the only correct answer.
          p.Content ().Add (
             new Answer (
                s.ToString (),
@@ -215,7 +215,7 @@ namespace Exercises3
                   p.Content ().Add (
                      new Answer (
                         z [aa].ToString (),
-                        true));
+                        false));
                }
             }
          }
