@@ -40,9 +40,9 @@ namespace Exercises3
 
 			if(n >= lowerQuantity) {
 				value = extract(lowerQuantity, upperQuantity);
-				// Group values whose last two digits are 0 or 1 take the fixed single form instead
+				// Group values of 0 or 1 take the fixed single form instead
 				// of AppendGroup.
-				if(value%100 > 1) {
+				if(value > 1) {
 					result.Append(StringTable.Mq());
 					this.AppendGroup(result, value);
 				}
@@ -55,7 +55,7 @@ namespace Exercises3
 			// An empty millions group is skipped, so 1,000,005 writes no millions word.
 			if(n >= lowerQuantity && extract(lowerQuantity, upperQuantity) > 0) {
 				value = extract(lowerQuantity, upperQuantity);
-				if(value%100 > 1) {	
+				if(value > 1) {	
 					this.AppendGroup(result, value);
 					result.Append(StringTable.Mr());
 				}
@@ -67,7 +67,7 @@ namespace Exercises3
 			lowerQuantity = (long)Math.Pow(10, 3);
 			if(n >= lowerQuantity && extract(lowerQuantity, upperQuantity) > 0) {
 				value = extract(lowerQuantity, upperQuantity);
-				if(value%100 > 1) {	
+				if(value > 1) {	
 					this.AppendGroup(result, value);
 				}
 				result.Append(StringTable.Ms());
