@@ -146,55 +146,51 @@ namespace Exercises3
 
 			int actual;
 
-			if (number > divisor) {
+			if (number >= divisor) {
 				actual = locator(divisor, dividend);
 
-				// A group whose last two digits are 0 or 1 gets a fixed word instead of a spelled
-				// count, so 101 thousand uses the same word as 1 thousand.
-				if ((actual % 100) > 1) {
+				// A group of 1 gets a fixed word instead of a spelled count, in every scale.
+				if (actual > 1) {
 					builder.Append(StringTable.Text844());
 					FormatNumberScales(builder, actual, 0);
 				} else
 					builder.Append(StringTable.Text845());
 
-				// The result is discarded, so this call changes nothing.
-				roler(divisor, dividend);
-
-				builder.Append(StringTable.Text338());
+				// The separator is written only when lower digits follow.
+				if (roler(divisor, dividend) != 0)
+					builder.Append(StringTable.Text338());
 			}
 
 			dividend = (long)Math.Pow(10, 9);
 			divisor = (long)Math.Pow(10, 6);
 
-			if (number > divisor) {
+			if (number >= divisor && locator(divisor, dividend) != 0) {
 				actual = locator(divisor, dividend);
 
-				if ((actual % 100) > 1) {
+				if (actual > 1) {
 					FormatNumberScales(builder, actual, 0);
 					builder.Append(StringTable.Text846());
 				} else
 					builder.Append(StringTable.Text1350());
 
-				roler(divisor, dividend);
-
-				builder.Append(StringTable.Text338());
+				if (roler(divisor, dividend) != 0)
+					builder.Append(StringTable.Text338());
 			}
 
 			dividend = (long)Math.Pow(10, 6);
 			divisor = (long)Math.Pow(10, 3);
 
-			if (number > divisor) {
+			if (number >= divisor && locator(divisor, dividend) != 0) {
 				actual = locator(divisor, dividend);
 
-				if ((actual % 100) > 1) {
+				if (actual > 1) {
 					FormatNumberScales(builder, actual, 1);
 					builder.Append(StringTable.Text1351());
 				} else
 					builder.Append(StringTable.Text1352());
 
-				roler(divisor, dividend);
-
-				builder.Append(StringTable.Text338());
+				if (roler(divisor, dividend) != 0)
+					builder.Append(StringTable.Text338());
 			}
 
 			dividend = (long)Math.Pow(10, 3);
