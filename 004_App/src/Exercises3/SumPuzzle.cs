@@ -241,7 +241,7 @@ internal class SumPuzzle : Core2.ChoiceGroup
 		{
 			first = this.generators[generatorIndex].Invoke(this.equalIndex, total);
 			// Both calls share the same total, but the recent check makes the second expression
-			// differ from the first.
+			// differ from the first whenever another expression is available.
 			second = this.generators[generatorIndex].Invoke(this.equalIndex, total);
 		}
 		returnValue.Content(this.FormatPuzzle(first.First, first.Second, second.First, second.Second));
@@ -312,14 +312,28 @@ internal class SumPuzzle : Core2.ChoiceGroup
 	{
 		int total = this.PickTotal(p, q);
 
+		// 記録にない繰り上がりのない組が残っているか調べる
+		bool hasFresh = false;
+		for (int i = 10; i < total; i++)
+		{
+			SumPuzzle.UnorderedPair candidate;
+			candidate.First = i;
+			candidate.Second = total - i;
+			if (!this.recent.Contains(candidate) && !Core2.RandomUtil.HasCarry(candidate.First, candidate.Second))
+			{
+				hasFresh = true;
+				break;
+			}
+		}
+
 		SumPuzzle.UnorderedPair returnValue;
 		do
 		{
-			// The first number is 10..total − 1. Draws that HasCarry reports, or that are recent,
-			// are drawn again.
+			// The first number is 10..total − 1. Draws that HasCarry reports, or that are recent
+			// while a fresh pair remains, are drawn again.
 			returnValue.First = Core2.RandomUtil.GetRandom().Next(10, total);
 			returnValue.Second = total - returnValue.First;
-		} while (this.recent.Contains(returnValue) || Core2.RandomUtil.HasCarry(returnValue.First, returnValue.Second));
+		} while ((hasFresh && this.recent.Contains(returnValue)) || Core2.RandomUtil.HasCarry(returnValue.First, returnValue.Second));
 
 		this.Remember(returnValue);
 
