@@ -197,7 +197,7 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 			// Next(10, 10) returns 10 and the second number is also 10.
 			triple.First = Core2.RandomUtil.GetRandom().Next(10, sum - 10);
 			triple.Second = sum - triple.First;
-		} while (this.recent.Contains(triple));
+		} while (this.recent.Contains(triple) && this.recent.FindAll(t => t.Third == 0 && t.First >= 10 && t.First < System.Math.Max(11, sum - 10) && t.First + t.Second == sum).Count < System.Math.Max(1, sum - 20));
 		this.Remember(triple);
 
 		// 足す順序をランダムに決める
