@@ -85,7 +85,7 @@ namespace Game
         {
             this.graphicsService = (IGraphicsDeviceService)host.GetService(typeof(IGraphicsDeviceService));
             this.imagingFactory = new ImagingFactory();
-            // The bitmap uses premultiplied BGRA, whose bytes are copied directly into the
+            // The bitmap uses premultiplied BGRA; CopyToTexture swaps red and blue for the RGBA
             // texture.
             this.bitmap = new SharpDX.WIC.Bitmap(this.imagingFactory, this.size, this.size, SharpDX.WIC.PixelFormat.Format32bppPBGRA, BitmapCreateCacheOption.CacheOnLoad);
             this.factory = new Factory();
@@ -143,6 +143,14 @@ namespace Game
                 fixed (void* pointer = this.pixels)
                 {
                     this.bitmap.CopyPixels(this.size * 4, (IntPtr)pointer, this.pixels.Length);
+                }
+
+                // WIC writes BGRA, while the texture expects RGBA, so red and blue are swapped.
+                for (int i = 0; i < this.pixels.Length; i += 4)
+                {
+                    byte blue = this.pixels[i];
+                    this.pixels[i] = this.pixels[i + 2];
+                    this.pixels[i + 2] = blue;
                 }
 
                 // The texture is unbound from slot 0 before SetData, because data cannot be
