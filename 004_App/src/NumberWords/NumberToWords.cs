@@ -75,43 +75,43 @@ namespace NumberWords {
             long upper = (long)Math.Pow(10, 12);
             long lower = (long)Math.Pow(10, 9);
             long rest;
-            // Strictly greater, so a value equal to the divisor skips this group.
-            if (input.Data > lower) {
+            // A value equal to the divisor is included; a zero group is skipped.
+            if (input.Data >= lower && extractGroup(lower, upper) != 0) {
                 this.AppendHundreds(sb, extractGroup(lower, upper));
                 sb.Append(StringTable.BillionWord());
                 rest = getRemainder(lower, upper);
-                // A remainder above 100 gets the group separator and one below 100 gets Text338;
-                // exactly 100 gets neither.
-                if (rest > 100) {
+                // A remainder of 100 or more gets the group separator and one from 1 to 99 gets Text338;
+                // zero gets neither.
+                if (rest >= 100) {
                     sb.Append(StringTable.GroupSeparator());
                 }
-                else if (rest < 100) {
+                else if (rest > 0) {
                     sb.Append(StringTable.Text338());
                 }
             }
             upper = (long)Math.Pow(10, 9);
             lower = (long)Math.Pow(10, 6);
-            if (input.Data > lower) {
+            if (input.Data >= lower && extractGroup(lower, upper) != 0) {
                 this.AppendHundreds(sb, extractGroup(lower, upper));
                 sb.Append(StringTable.MillionWord());
                 rest = getRemainder(lower, upper);
-                if (rest > 100) {
+                if (rest >= 100) {
                     sb.Append(StringTable.GroupSeparator());
                 }
-                else if (rest < 100) {
+                else if (rest > 0) {
                     sb.Append(StringTable.Text338());
                 }
             }
             upper = (long)Math.Pow(10, 6);
             lower = (long)Math.Pow(10, 3);
-            if (input.Data > lower) {
+            if (input.Data >= lower && extractGroup(lower, upper) != 0) {
                 this.AppendHundreds(sb, extractGroup(lower, upper));
                 sb.Append(StringTable.ThousandWord());
                 rest = getRemainder(lower, upper);
-                if (rest > 100) {
+                if (rest >= 100) {
                     sb.Append(StringTable.GroupSeparator());
                 }
-                else if (rest < 100) {
+                else if (rest > 0) {
                     sb.Append(StringTable.Text338());
                 }
             }
