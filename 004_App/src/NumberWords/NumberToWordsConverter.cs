@@ -81,43 +81,43 @@ namespace NumberWords {
             Func<long, long, long> remainder = holder.RemainderSegment;
             var q = (long)Math.Pow(10, 12);
             var r = (long)Math.Pow(10, 9);
-            if (holder.Value > r) {
+            if (holder.Value >= r) {
                 int t = divide(r, q);
-                // Groups whose last two digits are 0 or 1 use a single fixed text. Larger ones are
+                // A group of exactly 1 uses a single fixed text. Larger ones are
                 // spelled through AppendGroup and then followed by the scale word.
-                if (t % 100 > 1) {
+                if (t > 1) {
                     s.Append(StringTable.Text844());
                     this.AppendGroup(s, t, DefaultForm);
                 }
                 else s.Append(StringTable.Text845());
-                remainder(r, q);
-                s.Append(StringTable.Text338());
+                holder.Value = remainder(r, q);
+                if (holder.Value > 0) s.Append(StringTable.Text338());
             }
             q = (long)Math.Pow(10, 9);
             r = (long)Math.Pow(10, 6);
-            if (holder.Value > r) {
+            if (holder.Value >= r) {
                 int t = divide(r, q);
-                if (t % 100 > 1) {
+                if (t > 1) {
                     this.AppendGroup(s, t, DefaultForm);
                     s.Append(StringTable.Text846());
                 }
                 else s.Append(StringTable.Text847());
-                remainder(r, q);
-                s.Append(StringTable.Text338());
+                holder.Value = remainder(r, q);
+                if (holder.Value > 0) s.Append(StringTable.Text338());
             }
             q = (long)Math.Pow(10, 6);
             r = (long)Math.Pow(10, 3);
-            if (holder.Value > r) {
+            if (holder.Value >= r) {
                 int t = divide(r, q);
-                if (t % 100 > 1) {
+                if (t > 1) {
                     // The thousands group is spelled with the second digit-form row, while the
                     // million and billion groups use the default row.
                     this.AppendGroup(s, t, SecondForm);
                     s.Append(StringTable.Text848());
                 }
                 else s.Append(StringTable.Text849());
-                remainder(r, q);
-                s.Append(StringTable.Text338());
+                holder.Value = remainder(r, q);
+                if (holder.Value > 0) s.Append(StringTable.Text338());
             }
             q = (long)Math.Pow(10, 3);
             r = (long)Math.Pow(10, 0);
@@ -125,7 +125,7 @@ namespace NumberWords {
                 int t = divide(r, q);
                 this.AppendGroup(s, t, DefaultForm);
             }
-            else if (holder.Value <= 9 && holder.Value >= 0) s.Append(this.DigitForms[DefaultForm, holder.Value]);
+            else if (holder.Value <= 9 && holder.Value >= 0 && (holder.Value > 0 || s.Length == 0)) s.Append(this.DigitForms[DefaultForm, holder.Value]);
             return s.ToString();
         }
 
