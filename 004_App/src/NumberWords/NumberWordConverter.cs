@@ -117,7 +117,10 @@ namespace NumberWords
             // the tens word.
             if (rest <= 20)
             {
-                p.Append(smallNumbers[rest]);
+                if ((rest != 0) || (q < 100))
+                {
+                    p.Append(smallNumbers[rest]);
+                }
             }
             else
             {
