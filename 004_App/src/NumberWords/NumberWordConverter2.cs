@@ -47,16 +47,16 @@ namespace NumberWords
             long single = (long)Math.Pow(10.0, (double)9);
             // Groups run from highest to lowest, so the scale words come out in reading order,
             // e.g. the thousands of 2,345 before the 345.
-            if (p > single)
+            if (p / single > 0)
             {
-                this.AppendHundreds(r, func(single, num));
+                r.Append(this.Format(p / single).TrimEnd());
                 r.Append(" ").Append(StringTable.KG()).Append(" ");
                 func1(single, num);
                 r.Append(" ");
             }
             num = (long)Math.Pow(10.0, (double)9);
             single = (long)Math.Pow(10.0, (double)6);
-            if (p > single)
+            if (func(single, num) > 0)
             {
                 this.AppendHundreds(r, func(single, num));
                 r.Append(" ").Append(StringTable.gB()).Append(" ");
@@ -65,7 +65,7 @@ namespace NumberWords
             }
             num = (long)Math.Pow(10.0, (double)6);
             single = (long)Math.Pow(10.0, (double)3);
-            if (p > single)
+            if (func(single, num) > 0)
             {
                 this.AppendHundreds(r, func(single, num));
                 r.Append(" ").Append(StringTable.Kg()).Append(" ");
@@ -73,9 +73,9 @@ namespace NumberWords
             }
             num = (long)Math.Pow(10.0, (double)3);
             single = (long)Math.Pow(10.0, (double)0);
-            // Values not above 1 skip the group path. Zero and one index the unit words directly,
+            // A zero low group skips the group path. Zero itself indexes the unit words directly,
             // and negative values append nothing.
-            if (p > single)
+            if (func(single, num) > 0)
             {
                 this.AppendHundreds(r, func(single, num));
             }
@@ -115,7 +115,10 @@ namespace NumberWords
             // 0 to 20 each have their own word, so the remainder indexes unitWords directly.
             if (num1 <= 20)
             {
-                p.Append(this.unitWords[num1]);
+                if (num1 != 0 || num == 0)
+                {
+                    p.Append(this.unitWords[num1]);
+                }
             }
             else if (num1 > 20 && num1 < 70)
             {
