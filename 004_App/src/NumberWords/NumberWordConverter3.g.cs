@@ -40,10 +40,10 @@ namespace NumberWords
             // Получим число на позиции биллионов и триллионов
             long high = (long)Math.Pow(10, 9);
             long max = (long)Math.Pow(10, 12);
-            if (number >= high)
+            if (number >= high && getNumber(high, max) > 0)
             {
                 int segment = getNumber(high, max);
-                if (segment % 100 > 1)
+                if (segment > 1)
                 {
                     GetUnderHundredNumber(result, segment);
                     result.Append(App.Strings.StringTable.Text1030());
@@ -59,10 +59,10 @@ namespace NumberWords
             // Число на позиции миллионов и биллионов.
             high = (long)Math.Pow(10, 6);
             max = (long)Math.Pow(10, 9);
-            if (number >= high)
+            if (number >= high && getNumber(high, max) > 0)
             {
                 int segment = getNumber(high, max);
-                if (segment % 100 > 1)
+                if (segment > 1)
                 {
                     GetUnderHundredNumber(result, segment);
                     result.Append(App.Strings.StringTable.Text1032());
@@ -78,10 +78,10 @@ namespace NumberWords
             // Число на позиции миллионов и тысяч.
             high = (long)Math.Pow(10, 3);
             max = (long)Math.Pow(10, 6);
-            if (number >= high)
+            if (number >= high && getNumber(high, max) > 0)
             {
                 int segment = getNumber(high, max);
-                if (segment % 100 > 1)
+                if (segment > 1)
                 {
                     GetUnderHundredNumber(result, segment);
                     result.Append(App.Strings.StringTable.Text1034());
