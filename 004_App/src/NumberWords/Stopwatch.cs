@@ -94,7 +94,8 @@ namespace NumberWords
         /// </summary>
         public void Stop()
         {
-            // pausedTotal is not cleared, so pauses from an earlier run are still subtracted.
+            // pausedTotal is cleared, so pauses from an earlier run are not subtracted.
+            this.pausedTotal = System.TimeSpan.Zero;
             this.startedAt = System.DateTime.Now;
             this.running = true;
             this.paused = false;
