@@ -128,17 +128,17 @@ namespace NumberWords
             // Math.Pow returns a double. Powers of ten up to 10^12 are exact in a double, so the
             // cast to long loses nothing.
             long upper = (long)Math.Pow(10, 12), lower = (long)Math.Pow(10, 9);
-            // Each group is written only when value is strictly greater than that group's lower
-            // bound. The billions group is the one at 10^9 up to 10^12.
-            if (value > lower) { AppendHundreds(sb, chunk(lower, upper)); sb.Append(' ').Append(StringTable.Text800()).Append(' '); sb.Append(' '); }
+            // Each group is written only when value reaches that group's lower bound and the
+            // group itself is not zero. The billions group is the one at 10^9 up to 10^12.
+            if (value >= lower && chunk(lower, upper) != 0) { AppendHundreds(sb, chunk(lower, upper)); sb.Append(' ').Append(StringTable.Text800()).Append(' '); sb.Append(' '); }
             // The bounds are reassigned before each group, so the chunk lambda always reads the
             // current pair. The groups must run from highest to lowest, because they append to sb
             // in reading order.
             upper = (long)Math.Pow(10, 9); lower = (long)Math.Pow(10, 6);
-            if (value > lower) { AppendHundreds(sb, chunk(lower, upper)); sb.Append(' ').Append(StringTable.Text801()).Append(' '); sb.Append(' '); }
+            if (value >= lower && chunk(lower, upper) != 0) { AppendHundreds(sb, chunk(lower, upper)); sb.Append(' ').Append(StringTable.Text801()).Append(' '); sb.Append(' '); }
             upper = (long)Math.Pow(10, 6); lower = (long)Math.Pow(10, 3);
             // The thousands group is followed by one space. Billions and millions each get two.
-            if (value > lower) { AppendHundreds(sb, chunk(lower, upper)); sb.Append(' ').Append(StringTable.Text802()).Append(' '); }
+            if (value >= lower && chunk(lower, upper) != 0) { AppendHundreds(sb, chunk(lower, upper)); sb.Append(' ').Append(StringTable.Text802()).Append(' '); }
             // Worked example for 2,500: the thousands group gives chunk = 2, which writes ones[2],
             // the thousands word, and a space. The units group then gives chunk = 500.
             upper = (long)Math.Pow(10, 3); lower = (long)Math.Pow(10, 0);
@@ -152,9 +152,9 @@ namespace NumberWords
         /// Spells 0 to 999 from the ones and tens tables. The digit word is written before the
         /// hundred word only when hundreds &gt; 1, so 100 reads as the hundred word alone. Example:
         /// 345 gives ones[3], the hundred word, tens[4], ones[5]. When rest &lt; 10,
-        /// ones[onesDigit] is appended even if it is zero, so 300 ends with ones[0].
+        /// ones[onesDigit] is appended only when it is not zero, so 300 ends with the hundred word.
         /// </summary>
-        private void AppendHundreds(StringBuilder sb, int number) { int hundreds = number / 100, rest = number - hundreds * 100, tensDigit = rest / 10, onesDigit = rest % 10; if (number >= 100) { if (hundreds > 1) { sb.Append(ones[hundreds]); sb.Append(' '); } sb.Append(StringTable.Text803()); sb.Append(' '); } if (rest >= 10) { sb.Append(tens[tensDigit]); if (onesDigit != 0) { sb.Append(' '); sb.Append(ones[onesDigit]); } } else { sb.Append(ones[onesDigit]); } }
+        private void AppendHundreds(StringBuilder sb, int number) { int hundreds = number / 100, rest = number - hundreds * 100, tensDigit = rest / 10, onesDigit = rest % 10; if (number >= 100) { if (hundreds > 1) { sb.Append(ones[hundreds]); sb.Append(' '); } sb.Append(StringTable.Text803()); sb.Append(' '); } if (rest >= 10) { sb.Append(tens[tensDigit]); if (onesDigit != 0) { sb.Append(' '); sb.Append(ones[onesDigit]); } } else if (onesDigit != 0) { sb.Append(ones[onesDigit]); } }
     }
 }
 
