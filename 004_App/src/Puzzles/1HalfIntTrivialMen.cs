@@ -362,39 +362,39 @@ namespace Quiz {
 			Int64 scaleSize=(Int64)Math.Pow(10d, 12d);
 			Int64 unitSize=(Int64)Math.Pow(10d, 9d);
 			Int64 rest;
-			if(p>unitSize) {
+			if(chunk(unitSize, scaleSize)!=0) {
 				AppendChunk(builder, chunk(unitSize, scaleSize));
 				builder.Append(StringTable.Billion());
 				rest=remainder(unitSize, scaleSize);
 				// More than 100 still to come takes a comma and less than 100 takes "and". Exactly
-				// 100 takes neither.
+				// 100, or nothing left, takes neither.
 				if(rest>100L) {
 					builder.Append(StringTable.Comma());
-				} else if(rest<100L) {
+				} else if(rest<100L && rest>0L) {
 					builder.Append(StringTable.And());
 				}
 			}
 			scaleSize=(Int64)Math.Pow(10d, 9d);
 			unitSize=(Int64)Math.Pow(10d, 6d);
-			if(p>unitSize) {
+			if(chunk(unitSize, scaleSize)!=0) {
 				AppendChunk(builder, chunk(unitSize, scaleSize));
 				builder.Append(StringTable.Million());
 				rest=remainder(unitSize, scaleSize);
 				if(rest>100L) {
 					builder.Append(StringTable.Comma());
-				} else if(rest<100L) {
+				} else if(rest<100L && rest>0L) {
 					builder.Append(StringTable.And());
 				}
 			}
 			scaleSize=(Int64)Math.Pow(10d, 6d);
 			unitSize=(Int64)Math.Pow(10d, 3d);
-			if(p>unitSize) {
+			if(chunk(unitSize, scaleSize)!=0) {
 				AppendChunk(builder, chunk(unitSize, scaleSize));
 				builder.Append(StringTable.Thousand());
 				rest=remainder(unitSize, scaleSize);
 				if(rest>100L) {
 					builder.Append(StringTable.Comma());
-				} else if(rest<100L) {
+				} else if(rest<100L && rest>0L) {
 					builder.Append(StringTable.And());
 				}
 			}
@@ -780,7 +780,7 @@ namespace Quiz {
 			p.Direction=selector.Pick();
 			do {
 				p=FillFromTable(p);
-			} while(recentStates.Contains(p));
+			} while(recentStates.Contains(p) || p.Result<=0);
 			Remember(p);
 			return p;
 		}
