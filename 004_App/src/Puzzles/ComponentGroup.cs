@@ -128,11 +128,12 @@ namespace Puzzles
                     this.pendingInit.Add(p);
                 }
                 // Without a content manager the part waits for the next LoadContent2.
-                if (this.contentLoaded && this.content != null)
+                if (this.initialized && this.contentLoaded && this.content != null)
                 {
                     p.LoadContent2(this.content);
+                    this.loaded.Add(p);
                 }
-                else
+                else if (this.initialized)
                 {
                     this.pendingLoad.Add(p);
                 }
