@@ -62,9 +62,8 @@ namespace Puzzles {
         /// The current position of the animation
         /// </summary>
         public Vector2 CurrentPoint() {
-            // This returns the vertex where the current segment starts, not the interpolated
-            // position.
-            return path[segmentIndex];
+            // This returns the interpolated position last applied by the animation.
+            return currentPosition;
         }
 
         /// <summary>
@@ -122,17 +121,19 @@ namespace Puzzles {
         /// <see cref="Exercises.Component2.Update(GameTime)"/>
         public override void Update(GameTime gameTime) {
             if (segmentIndex < path.Length - 1) {
-                // A segment ends once its elapsed time exceeds its share. The next Update only
-                // switches segment and moves nothing, and any leftover time is dropped.
+                // A segment ends once its elapsed time exceeds its share. The next Update snaps to
+                // the segment end and switches segment, and any leftover time is dropped.
                 if (elapsedTicks <= segmentTicks[segmentIndex]) {
                     // d runs from 0 at the segment start to about 1 at its end. It can overshoot 1
                     // slightly by one frame's ticks.
-                    float d = (float)elapsedTicks / (float)segmentTicks[segmentIndex];
+                    float d = segmentTicks[segmentIndex] > 0 ? (float)elapsedTicks / (float)segmentTicks[segmentIndex] : 1f;
                     currentPosition.X = path[segmentIndex].X + (path[segmentIndex + 1].X - path[segmentIndex].X) * d;
                     currentPosition.Y = path[segmentIndex].Y + (path[segmentIndex + 1].Y - path[segmentIndex].Y) * d;
                     elapsedTicks += gameTime.ElapsedGameTime.Ticks;
                     ApplyPosition();
                 } else {
+                    currentPosition = path[segmentIndex + 1];
+                    ApplyPosition();
                     elapsedTicks = 0;
                     segmentIndex++;
                 }
