@@ -134,7 +134,7 @@ namespace Puzzles {
 				PathSegment segment = segments[segmentIndex];
 				// Progress is the elapsed share of this node, so it can pass 1 for one frame when
 				// a large time step overshoots the node's end.
-				currentPosition.X = segment.From + segment.Delta * ((float)elapsedTicks / segment.DurationTicks);
+				currentPosition.X = segment.DurationTicks == 0 ? segment.To : segment.From + segment.Delta * ((float)elapsedTicks / segment.DurationTicks);
 
 				if (target != null) {
 					target.SetPosition(currentPosition);
@@ -182,9 +182,9 @@ namespace Puzzles {
 			// With SegmentCount 0 this is infinity and the loop below never stops adding nodes; it
 			// must be at least 1.
 			float distance = 1f / segmentCount;                   // The share of one part.
-			// For start 0, end 100 and 5 parts each step is 20. If end is below start this is
-			// negative, the check below always fails and only one swing node is kept.
-			float amount = (endValue - startValue) * distance;    // The length of one part.
+			// For start 0, end 100 and 5 parts each step is 20. If end is below start the step
+			// is still positive, so the swings shrink the same way.
+			float amount = Math.Abs(endValue - startValue) * distance;    // The length of one part.
 
 			// The first node moves from the local x to where the swing begins.
 			start.From = startPosition.X;                         // The starting position on x axis.
