@@ -59,9 +59,9 @@ namespace Puzzles {
 		/// Resets the timer and inner menu.
 		/// </summary>
 		public override void Open() {
-			// The hold itself is closed, not opened, here; only the inner menu is reset and
+			// The hold itself is opened here, and the inner menu is reset and
 			// opened.
-			base.Close();
+			base.Open();
 			if (inner.IsVisible()) {
 				inner.Close();
 			}
