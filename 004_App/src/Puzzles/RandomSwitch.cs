@@ -53,7 +53,7 @@ namespace Puzzles {
         public override void Update(Microsoft.Xna.Framework.GameTime gameTime) {
             // Only the chosen animation is watched. The switch closes when that animation stops
             // being visible.
-            if (!animations[currentIndex].IsVisible())
+            if (currentIndex >= animations.Count || !animations[currentIndex].IsVisible())
                 Close();
         }
 
