@@ -66,8 +66,8 @@ namespace Puzzles
                 this.elapsedTicks += p.ElapsedGameTime.Ticks;
                 return;
             }
-            // The loop stops before elapsed reaches duration, so it never writes endValue exactly
-            // and the last value can fall short of it.
+            // Once elapsed reaches duration the end value is written exactly before closing.
+            this.scalar.SetValue(this.endValue);
             this.Close();
         }
         public override void Open()
