@@ -310,8 +310,8 @@ namespace Puzzles
             // normal scale is nonzero.
             Vector2 zoom = temp.Scale / states[0].Scale;
             // Moves the sprite up and left by half the growth so it stays centred. Example: zoom
-            // 1.25 on a 200-pixel wide texture shifts it by 0.125 * 200 = 25 pixels.
-            temp.Position = states[0].Position - (zoom - Vector2.One) / 2 * textureSize;
+            // 1.25 on a 200-pixel wide drawn icon shifts it by 0.125 * 200 = 25 pixels.
+            temp.Position = states[0].Position - (zoom - Vector2.One) / 2 * textureSize * states[0].Scale;
             temp.TextPosition = temp.Position;
             temp.TextScale = zoom;
 
