@@ -109,10 +109,14 @@ namespace Puzzles
             base.LoadContent2(content);
             this.mainTexture = content.Load<Texture2D>(this.source.Subtitle());
             // The overlay is loaded only for a non-empty Description. Otherwise overlayTexture
-            // keeps whatever it held before.
+            // is cleared.
             if (!string.IsNullOrEmpty(this.source.Description()))
             {
                 this.overlayTexture = content.Load<Texture2D>(this.source.Description());
+            }
+            else
+            {
+                this.overlayTexture = null;
             }
             this.Layout();
         }
