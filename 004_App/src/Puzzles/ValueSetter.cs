@@ -48,6 +48,7 @@ namespace Puzzles {
         public override void Close() {
             // This stops every playing instance of the clip, not just the one started here.
             clip.StopAll();
+            base.Close();
         }
 
         /// <summary>
