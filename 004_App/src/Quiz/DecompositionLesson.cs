@@ -186,7 +186,7 @@ namespace Quiz
                     }
                     candidate = this.CreateAnswer(wrong, false);
                 }
-                while (wrong.Numerator <= 0 || wrong.Denominator <= 0 || content.Content().Any((Answer answer) => answer.Text() == candidate.Text()));
+                while (wrong.Numerator <= 0 || wrong.Denominator <= 0 || wrong.Numerator * reduced.Denominator == reduced.Numerator * wrong.Denominator || content.Content().Any((Answer answer) => answer.Text() == candidate.Text()));
                 content.Content().Add(candidate);
             }
             RandomUtil.Shuffle<Answer>(content.Content());
