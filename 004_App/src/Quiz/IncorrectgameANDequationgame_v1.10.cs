@@ -215,11 +215,11 @@ namespace Quiz
             long max_num = (long)Math.Pow(10.0, 12.0);
             long min_num = (long)Math.Pow(10.0, 9.0);
             int rem;
-            if (q > min_num) {
+            if (q >= min_num && s(min_num, max_num) != 0) {
                 rem = s(min_num, max_num);
-                // Group values whose last two digits are 0 or 1 take the fixed wording from the
-                // else branch instead of a hundreds-based phrase followed by the group word.
-                if (rem % 100 > 1) {
+                // A group value of 1 takes the fixed wording from the else branch instead of a
+                // hundreds-based phrase followed by the group word; a zero group is skipped.
+                if (rem > 1) {
                     r.Append(StringTable.Text1117());
                     AppendHundreds(r, rem);
                 }
@@ -233,9 +233,9 @@ namespace Quiz
 
             max_num = (long)Math.Pow(10.0, 9.0);
             min_num = (long)Math.Pow(10.0, 6.0);
-            if (q > min_num) {
+            if (q >= min_num && s(min_num, max_num) != 0) {
                 rem = s(min_num, max_num);
-                if (rem % 100 > 1) {
+                if (rem > 1) {
                     AppendHundreds(r, rem);
                     r.Append(StringTable.Text1119());
                 }
@@ -249,9 +249,9 @@ namespace Quiz
 
             max_num = (long)Math.Pow(10.0, 6.0);
             min_num = (long)Math.Pow(10.0, 3.0);
-            if (q > min_num) {
+            if (q >= min_num && s(min_num, max_num) != 0) {
                 rem = s(min_num, max_num);
-                if (rem % 100 > 1) {
+                if (rem > 1) {
                     AppendHundreds(r, rem);
                     r.Append(StringTable.Text1121());
                 }
@@ -266,7 +266,12 @@ namespace Quiz
             max_num = (long)Math.Pow(10.0, 3.0);
             min_num = (long)Math.Pow(10.0, 0.0);
             if (q > min_num) {
-                AppendHundreds(r, s(min_num, max_num));
+                if (s(min_num, max_num) != 0) {
+                    AppendHundreds(r, s(min_num, max_num));
+                }
+                else if (r.Length >= StringTable.Text338().Length) {
+                    r.Length -= StringTable.Text338().Length;
+                }
             }
             else if (q >= 0 && q <= 9) {
                 r.Append(Units[q]);
@@ -294,8 +299,8 @@ namespace Quiz
                 }
             }
 
-            // Remainders up to 30 have their own entry in Units. Only above 30 are the words built
-            // from a tens word and a units word.
+            // Remainders 1 to 30 have their own entry in Units, and a remainder of 0 adds nothing.
+            // Only above 30 are the words built from a tens word and a units word.
             if (s > 30) {
                 p.Append(Tens[t]);
                 if (s % 10 != 0) {
@@ -303,7 +308,7 @@ namespace Quiz
                     p.Append(Units[u]);
                 }
             }
-            else {
+            else if (s != 0) {
                 p.Append(Units[s]);
             }
         }
