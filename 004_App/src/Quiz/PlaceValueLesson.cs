@@ -127,6 +127,10 @@ namespace Quiz
                 Answer answer = new Answer();
                 if (index != correctIndex)
                 {
+                    while (System.Array.IndexOf(wrongAnswers, wrongAnswers[wrongIndex]) < wrongIndex)
+                    {
+                        wrongIndex++;
+                    }
                     answer.Text(RandomUtil.FormatDigits(wrongAnswers[wrongIndex]));
                     answer.IsCorrect(false);
                     wrongIndex++;
