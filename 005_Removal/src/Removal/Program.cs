@@ -63,7 +63,7 @@ namespace Removal
             using (RegistryKey userUninstallKey =
                 currentUserKey.OpenSubKey(StringTable.GetStringAt5(), true)) {
                 // Passing false makes a missing subkey a no-op rather than an exception.
-                userUninstallKey.DeleteSubKeyTree(StringTable.GetStringAt6(), false);
+                userUninstallKey?.DeleteSubKeyTree(StringTable.GetStringAt6(), false);
             }
             using (RegistryKey machineKey =
                 RegistryKey.OpenBaseKey(
