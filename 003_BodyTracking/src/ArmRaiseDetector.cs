@@ -22,6 +22,10 @@ namespace BodyTracking
         public bool Update(Core.IPositioned frame, Microsoft.Xna.Framework.GameTime gameTime)
         {
             Body body = TrackedBody.ToSensorBody(frame);
+            if (body == null)
+            {
+                return false;
+            }
             this.leftArm = this.NextPhase(body, JointType.HandLeft, JointType.ShoulderLeft, this.leftArm);
             this.rightArm = this.NextPhase(body, JointType.HandRight, JointType.ShoulderRight, this.rightArm);
             // True while either arm is in Raised; that phase lasts one frame before NextPhase

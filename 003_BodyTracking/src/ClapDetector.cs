@@ -36,8 +36,11 @@ namespace BodyTracking
 
         public bool Update(Core.IPositioned frame, Microsoft.Xna.Framework.GameTime gameTime)
         {
-            // Assumes a body is present; a null frame body is not handled here.
             Microsoft.Kinect.Body body = TrackedBody.ToSensorBody(frame);
+            if (body == null)
+            {
+                return false;
+            }
             // Dropping the oldest sample before adding keeps each list at its capacity of 10.
             if (this.leftHands.Count == this.leftHands.Capacity)
             {

@@ -33,6 +33,11 @@ namespace App.Cursors
         {
             Skeleton skeleton = TrackedSkeleton.ToRawSkeleton(input);
 
+            if (skeleton == null)
+            {
+                return false;
+            }
+
             if (leftHandPositions.Count == leftHandPositions.Capacity)
             {
                 leftHandPositions.RemoveAt(0);
