@@ -247,7 +247,7 @@ namespace Exercises3
                     {
                         options[i] = quotient + Core2.RandomUtil.GetRandom().Next(-5, 5);
                     }
-                    while (Array.IndexOf<int>(options, options[i], 0, i) != -1 || options[i] <= 0);
+                    while (Array.IndexOf<int>(options, options[i]) != i || Array.LastIndexOf<int>(options, options[i]) != i || options[i] <= 0);
                 }
             }
             Core2.RandomUtil.Shuffle<int>(options);

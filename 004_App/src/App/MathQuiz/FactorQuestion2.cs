@@ -168,7 +168,7 @@ namespace App.MathQuiz
                     do
                     {
                         products[i] = correct + RandomUtil.GetRandom().Next(-5, 5);
-                    } while (Array.IndexOf(products, products[i], 0, i) != -1 || products[i] <= 0);
+                    } while (Array.IndexOf(products, products[i]) != i || Array.LastIndexOf(products, products[i]) != i || products[i] <= 0);
                 }
             }
             RandomUtil.Shuffle(products);

@@ -110,7 +110,7 @@ namespace App.Quizzes
                 do
                 {
                     options[i] = quotient + RandomUtil.GetRandom().Next(-5, 5);
-                } while (Array.IndexOf(options, options[i], 0, i) != -1 || options[i] <= 0);
+                } while (Array.IndexOf(options, options[i]) != i || Array.LastIndexOf(options, options[i]) != i || options[i] <= 0);
             }
             RandomUtil.Shuffle(options);
             return options;
