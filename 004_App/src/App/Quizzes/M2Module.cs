@@ -249,7 +249,7 @@ namespace App.Quizzes
     }
 
     /// <summary>
-    /// Splits one of five targets from 20 to 100 into parts, remembering the last ten splits.
+    /// Splits one of five targets from 30 to 100 into parts, remembering the last ten splits.
     /// </summary>
     internal class SplitDrill : CoreBasketSelector, ICounter
     {
@@ -279,7 +279,7 @@ namespace App.Quizzes
 
         /// <summary>
         /// Draws five distinct targets within -20 to +19 of a center from 30 to 79, each kept
-        /// between 20 and 100.
+        /// between 30 and 100.
         /// </summary>
         private void fillNumbers()
         {
@@ -288,9 +288,9 @@ namespace App.Quizzes
             while (count < numbers.Length)
             {
                 int candidate = center + RandomUtil.GetRandom().Next(-20, 20);
-                // A zeroed slot would match candidate 0, but candidates below 20 are rejected
+                // A zeroed slot would match candidate 0, but candidates below 30 are rejected
                 // anyway, so this check only catches repeats.
-                if (Array.IndexOf(numbers, candidate) != -1 || candidate < 20 || candidate > 100)
+                if (Array.IndexOf(numbers, candidate) != -1 || candidate < 30 || candidate > 100)
                 {
                     continue;
                 }
@@ -389,8 +389,8 @@ namespace App.Quizzes
             var key = default(SplitKey);
             do
             {
-                // Needs a total of at least 30, since Next(2, tens) throws when tens is below 3,
-                // yet fillNumbers allows totals from 20.
+                // Needs a total of at least 30, which fillNumbers ensures; below it the third
+                // part can be 0.
                 int upper = RandomUtil.GetRandom().Next(2, tens) * 10;
                 do
                 {
