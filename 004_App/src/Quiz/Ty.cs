@@ -746,10 +746,13 @@ namespace Quiz
 			
 			// The loop redraws positions length − 3 through length − 1. For length 5 that is
 			// indices 2–4, and indices 0–1 are copied from the original.
-			for (int d = length - 4 + 1; d < length; d++)
+			do
 			{
-				changedDigits[d] = RandomUtil.GetRandom().Next(0, 10);
-			}
+				for (int d = length - 4 + 1; d < length; d++)
+				{
+					changedDigits[d] = RandomUtil.GetRandom().Next(0, 10);
+				}
+			} while (RandomUtil.FromDigits(changedDigits) == number);
 			
 			//	先頭ケタは1以上
 			while (changedDigits[0] == 0)
