@@ -358,6 +358,20 @@ internal class SumPuzzle : Core2.ChoiceGroup
 		// 和の十の位の数
 		int tens = total / 10;
 
+		// 記録にない組が残っているか調べる
+		bool hasFresh = false;
+		for (int i = 1; i <= tens; i++)
+		{
+			SumPuzzle.UnorderedPair candidate;
+			candidate.First = i * 10;
+			candidate.Second = total - candidate.First;
+			if (!this.recent.Contains(candidate) && !Core2.RandomUtil.HasCarry(candidate.First, candidate.Second))
+			{
+				hasFresh = true;
+				break;
+			}
+		}
+
 		SumPuzzle.UnorderedPair returnValue;
 		do
 		{
@@ -365,7 +379,7 @@ internal class SumPuzzle : Core2.ChoiceGroup
 			// giving 37..7 as the second number.
 			returnValue.First = Core2.RandomUtil.GetRandom().Next(1, tens + 1) * 10;
 			returnValue.Second = total - returnValue.First;
-		} while (this.recent.Contains(returnValue) || Core2.RandomUtil.HasCarry(returnValue.First, returnValue.Second));
+		} while ((hasFresh && this.recent.Contains(returnValue)) || Core2.RandomUtil.HasCarry(returnValue.First, returnValue.Second));
 
 		this.Remember(returnValue);
 
