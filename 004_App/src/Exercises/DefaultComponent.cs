@@ -66,10 +66,7 @@ namespace Exercises
 
         public bool IsLocked() { return locked; }
 
-        /// <summary>
-        /// Any call locks the controller; the argument is ignored, so it can never be unlocked.
-        /// </summary>
-        public void SetLocked(bool value) { locked = true; }
+        public void SetLocked(bool value) { locked = value; }
 
         public bool IsStarted() { return started; }
 
