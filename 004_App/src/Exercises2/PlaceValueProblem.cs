@@ -68,6 +68,7 @@ namespace Exercises2 {
             // 2 for hundreds.
             builder.variant = RandomUtil.ToDigits ( (long)builder.placeValue ).Length - 1;
             RandomUtil.RetryWhile<string> ( builder.Generate, builder.IsRecorded, 20 );
+            this.recorded.Add ( ((Core.ContentItem)builder.answer).Content() );
 
             base.Model ( builder.answer );
         }
