@@ -366,9 +366,9 @@ namespace Quiz {
 				AppendChunk(builder, chunk(unitSize, scaleSize));
 				builder.Append(StringTable.Billion());
 				rest=remainder(unitSize, scaleSize);
-				// More than 100 still to come takes a comma and less than 100 takes "and". Exactly
-				// 100, or nothing left, takes neither.
-				if(rest>100L) {
+				// 100 or more still to come takes a comma and less than 100 takes "and". Nothing
+				// left takes neither.
+				if(rest>=100L) {
 					builder.Append(StringTable.Comma());
 				} else if(rest<100L && rest>0L) {
 					builder.Append(StringTable.And());
@@ -380,7 +380,7 @@ namespace Quiz {
 				AppendChunk(builder, chunk(unitSize, scaleSize));
 				builder.Append(StringTable.Million());
 				rest=remainder(unitSize, scaleSize);
-				if(rest>100L) {
+				if(rest>=100L) {
 					builder.Append(StringTable.Comma());
 				} else if(rest<100L && rest>0L) {
 					builder.Append(StringTable.And());
@@ -392,7 +392,7 @@ namespace Quiz {
 				AppendChunk(builder, chunk(unitSize, scaleSize));
 				builder.Append(StringTable.Thousand());
 				rest=remainder(unitSize, scaleSize);
-				if(rest>100L) {
+				if(rest>=100L) {
 					builder.Append(StringTable.Comma());
 				} else if(rest<100L && rest>0L) {
 					builder.Append(StringTable.And());
