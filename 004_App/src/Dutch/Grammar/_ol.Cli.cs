@@ -143,9 +143,11 @@ namespace NumberWords
 				{
 					stringBuilder.Append(StringTable.Text962());
 				}
-				remainder(lowerBound, upperBound);
-				// A separator follows every scale word, so the next group is appended after it.
-				stringBuilder.Append(StringTable.Text338());
+				// A separator follows a scale word only when lower digits follow it.
+				if (remainder(lowerBound, upperBound) != 0)
+				{
+					stringBuilder.Append(StringTable.Text338());
+				}
 			}
 			upperBound = (long)Math.Pow(10.0, 9.0);
 			lowerBound = (long)Math.Pow(10.0, 6.0);
@@ -164,8 +166,10 @@ namespace NumberWords
 				{
 					stringBuilder.Append(StringTable.Text964());
 				}
-				remainder(lowerBound, upperBound);
-				stringBuilder.Append(StringTable.Text338());
+				if (remainder(lowerBound, upperBound) != 0)
+				{
+					stringBuilder.Append(StringTable.Text338());
+				}
 			}
 			upperBound = (long)Math.Pow(10.0, 6.0);
 			lowerBound = (long)Math.Pow(10.0, 3.0);
@@ -183,8 +187,10 @@ namespace NumberWords
 				{
 					stringBuilder.Append(StringTable.Text966());
 				}
-				remainder(lowerBound, upperBound);
-				stringBuilder.Append(StringTable.Text338());
+				if (remainder(lowerBound, upperBound) != 0)
+				{
+					stringBuilder.Append(StringTable.Text338());
+				}
 			}
 			upperBound = (long)Math.Pow(10.0, 3.0);
 			lowerBound = (long)Math.Pow(10.0, 0.0);
@@ -1634,11 +1640,10 @@ namespace NumberWords
 			if (remaining >= lowerBound)
 			{
 				int group = groupValue(lowerBound, upperBound);
-				// When group % 100 is 0 or 1, only the singular scale word is written and the
-				// count is left out. For example, 1,000,000 becomes just the singular million
-				// form, while 3,000,000 becomes the group words for 3, a space, and the plural
-				// form.
-				if (group % 100 > 1)
+				// When group is 1, only the singular scale word is written and the count is left
+				// out. For example, 1,000,000 becomes just the singular million form, while
+				// 3,000,000 becomes the group words for 3, a space, and the plural form.
+				if (group > 1)
 				{
 					this.AppendGroup(stringBuilder, group);
 					stringBuilder.Append(' ').Append(billionForms[PluralForm]);
@@ -1662,7 +1667,7 @@ namespace NumberWords
 			if (remaining >= lowerBound)
 			{
 				int group = groupValue(lowerBound, upperBound);
-				if (group % 100 > 1)
+				if (group > 1)
 				{
 					this.AppendGroup(stringBuilder, group);
 					stringBuilder.Append(' ').Append(millionForms[PluralForm]);
@@ -1682,7 +1687,7 @@ namespace NumberWords
 			if (remaining >= lowerBound)
 			{
 				int group = groupValue(lowerBound, upperBound);
-				if (group % 100 > 1)
+				if (group > 1)
 				{
 					this.AppendGroup(stringBuilder, group);
 					stringBuilder.Append(' ');
