@@ -47,7 +47,7 @@ namespace Exercises3
 					this.AppendGroup(result, value);
 				}
 				else { result.Append(StringTable.MR()); }
-				result.Append(StringTable.Text338());
+				if(n%lowerQuantity != 0) { result.Append(StringTable.Text338()); }
 			} 
 
 			upperQuantity = (long)Math.Pow(10, 9);
@@ -60,7 +60,7 @@ namespace Exercises3
 					result.Append(StringTable.Mr());
 				}
 				else { result.Append(StringTable.MS()); }
-				result.Append(StringTable.Text338());
+				if(n%lowerQuantity != 0) { result.Append(StringTable.Text338()); }
 			} 
 
 			upperQuantity = (long)Math.Pow(10, 6);
