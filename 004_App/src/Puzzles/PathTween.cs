@@ -44,6 +44,9 @@ namespace Puzzles
                 this.elapsedTicks += p.ElapsedGameTime.Ticks;
                 return;
             }
+            // Once elapsed reaches duration the last path X, and its Y, are written exactly.
+            this.point.SetX(this.startX + this.deltaX);
+            this.point.SetY(Easing.InterpolateInverseDistance(this.point.X(), this.path));
             this.Close();
         }
         public override void Open()

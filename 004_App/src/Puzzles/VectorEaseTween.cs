@@ -98,7 +98,15 @@ namespace Puzzles
                 this.elapsedTicks += p.ElapsedGameTime.Ticks;
                 return;
             }
-            // Finishes without snapping to the end, so the point can stop just short of it.
+            // Once elapsed reaches duration the end is written exactly before closing.
+            if (this.animateX)
+            {
+                this.point.SetX(this.end.X);
+            }
+            if (this.animateY)
+            {
+                this.point.SetY(this.end.Y);
+            }
             this.Close();
         }
         public override void Open()

@@ -522,7 +522,7 @@ namespace App.Quizzes
             do {
                 p = CompleteFixedProblem(p);
             }
-            while (recentProblems.Contains(p));
+            while (recentProblems.Contains(p) || p.Answer <= 0);
             recentProblems.Add(p);
             return p;
         }
