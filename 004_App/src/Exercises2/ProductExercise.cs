@@ -114,6 +114,9 @@ namespace Exercises2 {
                 var answer = new Answer();
 
                 if (index != correctIndex) {
+                    while (Array.IndexOf(wrongProducts, wrongProducts[wrongIndex]) < wrongIndex) {
+                        wrongIndex++;
+                    }
                     answer.Text(RandomUtil.FormatDigits(wrongProducts[wrongIndex]));
                     answer.IsCorrect(false);
                     wrongIndex++;
