@@ -169,7 +169,7 @@ namespace Exercises {
             return fraction;
         }
         protected string FormatText(Core2.Fraction fraction, decimal number) {
-            return string.Format(App.Strings.StringTable.Text2091(), new object[]{fraction.Numerator, fraction.Denominator, global::Core2.ExpressionFormatter.GetInstance().equalSymbol, number});
+            return string.Format(App.Strings.StringTable.Text2091(), new object[]{fraction.Numerator, fraction.Denominator, global::Core2.ExpressionFormatter.GetInstance().blankSymbol, number});
         }
         private enum DecimalScale : int {
             Tenths = 0,
@@ -558,7 +558,7 @@ namespace Exercises {
             int factor = factors[((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Duration()];
             Core2.Fraction fraction = fractions[fractionSelector.Pick()];
             Core2.Fraction product = fraction * factor;
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2105(), new object[]{fraction, global::Core2.ExpressionFormatter.GetInstance().lessEqualSymbol, global::Core2.ExpressionFormatter.GetInstance().equalSymbol, product}));
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2105(), new object[]{fraction, global::Core2.ExpressionFormatter.GetInstance().timesSymbol, global::Core2.ExpressionFormatter.GetInstance().blankSymbol, product}));
         }
     }
 }
@@ -591,7 +591,7 @@ namespace Exercises {
             minuend += global::Core2.RandomUtil.GetRandom().Next(1, 6);
             Core2.Fraction subtrahend = minuend;
             subtrahend.Numerator = global::Core2.RandomUtil.GetRandom().Next(1, minuend.Denominator);
-            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2107(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().greaterSymbol, (object)subtrahend));
+            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2107(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol, (object)subtrahend));
             Core2.Fraction difference = minuend - subtrahend;
             global::Core2.RandomUtil.FillFractionOptions(global::Core2.RandomUtil.GetRandom().Next(3, 5), ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content(), difference, App.Strings.StringTable.Text2084());
         }
@@ -612,7 +612,7 @@ namespace Exercises {
             }
             minuend += minuendWhole;
             subtrahend += subtrahendWhole;
-            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2108(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().greaterSymbol, (object)subtrahend));
+            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2108(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol, (object)subtrahend));
             Core2.Fraction difference = minuend - subtrahend;
             global::Core2.RandomUtil.FillFractionOptions(global::Core2.RandomUtil.GetRandom().Next(4, 6), ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content(), difference, App.Strings.StringTable.Text2084());
         }
@@ -638,7 +638,7 @@ namespace Exercises {
             if (subtrahend > minuend) {
                 global::Core2.RandomUtil.Swap<Core2.Fraction>(ref subtrahend, ref minuend);
             }
-            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2108(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().greaterSymbol, (object)subtrahend));
+            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2108(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol, (object)subtrahend));
             Core2.Fraction difference = minuend - subtrahend;
             global::Core2.RandomUtil.FillFractionOptions(global::Core2.RandomUtil.GetRandom().Next(4, 6), ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content(), difference, App.Strings.StringTable.Text2084());
         }
@@ -760,10 +760,10 @@ namespace Exercises {
             // IsKnown can steer away from them.
             usedPairs.Add(search.Pair);
             if (search.Direction == SearchSide.Below) {
-                ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2113(), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.First), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.Second), (object)global::Core2.ExpressionFormatter.GetInstance().lessSymbol));
+                ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2113(), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.First), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.Second), (object)global::Core2.ExpressionFormatter.GetInstance().plusSymbol));
                 return;
             }
-            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2113(), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.First), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.Second), (object)global::Core2.ExpressionFormatter.GetInstance().greaterSymbol));
+            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2113(), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.First), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.Second), (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol));
         }
         private enum SearchSide : int {
             Below = 0,

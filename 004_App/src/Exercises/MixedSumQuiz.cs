@@ -51,7 +51,7 @@ namespace Exercises
             // survives depends on Fraction's layout.
             Fraction num2 = num1;
             num2.Numerator = RandomUtil.GetRandom().Next(1, num1.Denominator);
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.FractionSumFormat(), num1, num2, ExpressionFormatter.GetInstance().lessSymbol));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.FractionSumFormat(), num1, num2, ExpressionFormatter.GetInstance().plusSymbol));
             Fraction result = num1 + num2;
             RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Owner().Content(), result, StringTable.FractionFormat());
         }
@@ -66,7 +66,7 @@ namespace Exercises
             Fraction num2 = num1;
             num2.Numerator = RandomUtil.GetRandom().Next(1, num1.Denominator);
             num2 += RandomUtil.GetRandom().Next(1, 6);
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.FractionSumFormatAlt(), num1, num2, ExpressionFormatter.GetInstance().lessSymbol));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.FractionSumFormatAlt(), num1, num2, ExpressionFormatter.GetInstance().plusSymbol));
             Fraction result = num1 + num2;
             RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Owner().Content(), result, StringTable.FractionFormat());
         }
@@ -88,7 +88,7 @@ namespace Exercises
             num2.Numerator = RandomUtil.GetRandom().Next(1, num2.Denominator);
             num2 += RandomUtil.GetRandom().Next(1, 6);
 
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.FractionSumFormatAlt(), num1, num2, ExpressionFormatter.GetInstance().lessSymbol));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.FractionSumFormatAlt(), num1, num2, ExpressionFormatter.GetInstance().plusSymbol));
             Fraction result = num1 + num2;
             RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Owner().Content(), result, StringTable.FractionFormat());
         }

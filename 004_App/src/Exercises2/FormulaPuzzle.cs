@@ -70,7 +70,7 @@ namespace Exercises2
                         }
                     }
                 } while (!flag2);
-                text = ExpressionFormatter.GetInstance().lessSymbol;
+                text = ExpressionFormatter.GetInstance().plusSymbol;
             }
             else
             {
@@ -95,7 +95,7 @@ namespace Exercises2
                         }
                     }
                 } while (!flag3);
-                text = ExpressionFormatter.GetInstance().greaterSymbol;
+                text = ExpressionFormatter.GetInstance().minusSymbol;
             }
             // Wide layout shows the correct result; stacked shows it shifted by one offset, e.g.
             // 450 becomes 350 with -100.

@@ -138,12 +138,12 @@ namespace Exercises2
 
         protected string FormatAddition(int p, int q)
         {
-            return string.Format(StringTable.ModeChoiceFormat(), p, q, ExpressionFormatter.GetInstance().lessSymbol, ExpressionFormatter.GetInstance().equalSymbol);
+            return string.Format(StringTable.ModeChoiceFormat(), p, q, ExpressionFormatter.GetInstance().plusSymbol, ExpressionFormatter.GetInstance().blankSymbol);
         }
 
         protected string FormatSubtraction(int p, int q)
         {
-            return string.Format(StringTable.ModeChoiceFormat(), p, q, ExpressionFormatter.GetInstance().greaterSymbol, ExpressionFormatter.GetInstance().equalSymbol);
+            return string.Format(StringTable.ModeChoiceFormat(), p, q, ExpressionFormatter.GetInstance().minusSymbol, ExpressionFormatter.GetInstance().blankSymbol);
         }
     }
 }

@@ -48,7 +48,7 @@ namespace Exercises2
                 Core2.RandomUtil.GetRandom().Next(11, num - 11);
             var m = num - n;
             // The options are drawn from 20 to 100.
-            result.Content(string.Format(App.Strings.StringTable.Text2245(), n, m, Core2.ExpressionFormatter.GetInstance().lessSymbol));
+            result.Content(string.Format(App.Strings.StringTable.Text2245(), n, m, Core2.ExpressionFormatter.GetInstance().plusSymbol));
             Core2.RandomUtil.FillIntOptions(Core2.RandomUtil.GetRandom().Next(3, 5), result.Content(), num, 20, 100, 1, 6, null, null);
             return result;
         }
@@ -70,7 +70,7 @@ namespace Exercises2
                 _21,
                 _20,
                 second, 
-                Core2.ExpressionFormatter.GetInstance().lessSymbol));
+                Core2.ExpressionFormatter.GetInstance().plusSymbol));
             Core2.RandomUtil.FillIntOptions(Core2.RandomUtil.GetRandom().Next(4, 6), result.Content(), num, 20, 100, 1, 6, null, null);
             return result;
         }
@@ -93,7 +93,7 @@ namespace Exercises2
             result.Content(string.Format(App.Strings.StringTable.Text2341(), 
                 _21, _20, 
                 _31, _30,
-                Core2.ExpressionFormatter.GetInstance().lessSymbol));
+                Core2.ExpressionFormatter.GetInstance().plusSymbol));
 
             Core2.RandomUtil.FillIntOptions(Core2.RandomUtil.GetRandom().Next(4, 6), result.Content(), num, 20, 100, 1, 6, null, null);
             return result;

@@ -145,7 +145,7 @@ namespace Exercises2
 		{
 			string firstText = RandomUtil.FormatDigits(first);
 			string secondText = RandomUtil.FormatDigits(second);
-			return string.Format(StringTable.PlaceValueFormat(), new object[] { firstText, secondText, ExpressionFormatter.GetInstance().lessSymbol, ExpressionFormatter.GetInstance().equalSymbol });
+			return string.Format(StringTable.PlaceValueFormat(), new object[] { firstText, secondText, ExpressionFormatter.GetInstance().plusSymbol, ExpressionFormatter.GetInstance().blankSymbol });
 		}
 	}
 }

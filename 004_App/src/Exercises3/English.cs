@@ -21,8 +21,8 @@ namespace Exercises3
 			notEqualSymbol = StringTable.Text1318();
 			andWord = StringTable.Text1319();
 			orWord = StringTable.Text1320();
-			lessEqualSymbol = StringTable.Text1321();
-			greaterEqualSymbol = StringTable.Text901();
+			timesSymbol = StringTable.Text1321();
+			divideSymbol = StringTable.Text901();
 			notWord = StringTable.Text1322();
 			existsWord = StringTable.Text1323();
 			rootNode = new RussianNumberWords();
@@ -109,10 +109,10 @@ namespace Exercises3
 			StringBuilder builder = new StringBuilder();
 			appendRange(builder, first);
 
-			builder.Append(' ').Append(lessSymbol).Append(' ');
+			builder.Append(' ').Append(plusSymbol).Append(' ');
 			appendRange(builder, second);
 
-			builder.Append(' ').Append(lessSymbol).Append(' ');
+			builder.Append(' ').Append(plusSymbol).Append(' ');
 			appendRange(builder, third);
 
 
@@ -214,7 +214,7 @@ namespace Exercises3
 		/// </summary>
 		public override string FormatDecimalRange(decimal first, decimal second, decimal third)
 		{
-			return string.Format(StringTable.Text1345(), first, second, equalSymbol, third);
+			return string.Format(StringTable.Text1345(), first, second, blankSymbol, third);
 		}
 
 

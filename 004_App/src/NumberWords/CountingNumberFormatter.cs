@@ -60,12 +60,12 @@ namespace NumberWords
 
         public override string FormatAtLeast(int p, int q)
         {
-            return string.Format(StringTable.ke(), p, q, this.lessEqualSymbol);
+            return string.Format(StringTable.ke(), p, q, this.timesSymbol);
         }
 
         public override string FormatAtMost(int p, int q)
         {
-            return string.Format(StringTable.ke(), p, q, this.greaterEqualSymbol);
+            return string.Format(StringTable.ke(), p, q, this.divideSymbol);
         }
 
         /// <summary>
@@ -124,9 +124,9 @@ namespace NumberWords
             };
             StringBuilder s = new StringBuilder();
             appendUnitPhrase(s, p);
-            s.Append(' ').Append(this.lessSymbol).Append(' ');
+            s.Append(' ').Append(this.plusSymbol).Append(' ');
             appendUnitPhrase(s, q);
-            s.Append(' ').Append(this.lessSymbol).Append(' ');
+            s.Append(' ').Append(this.plusSymbol).Append(' ');
             appendUnitPhrase(s, r);
             return s.ToString();
         }
@@ -204,7 +204,7 @@ namespace NumberWords
         public override string FormatDecimalRange(decimal p, decimal q, decimal r)
         {
             // {2} takes the equals symbol, so r sits after it in the template.
-            return string.Format(StringTable.kL(), p, q, this.equalSymbol, r);
+            return string.Format(StringTable.kL(), p, q, this.blankSymbol, r);
         }
 
         public override string FormatIndexed(int p, int q)

@@ -23,7 +23,7 @@ namespace NumberWords
             base.notEqualSymbol = StringTable.Text898();
             base.andWord = StringTable.Text899();
             base.orWord = StringTable.Text900();
-            base.greaterEqualSymbol = StringTable.Text901();
+            base.divideSymbol = StringTable.Text901();
             base.notWord = StringTable.Text902();
             base.existsWord = StringTable.Text903();
             // Number spelling is delegated to the Dutch word converter.
@@ -69,7 +69,7 @@ namespace NumberWords
         /// </summary>
         public override string FormatAtLeast(int p, int q)
         {
-            return string.Format(StringTable.Text910(), p, q, base.lessEqualSymbol);
+            return string.Format(StringTable.Text910(), p, q, base.timesSymbol);
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace NumberWords
         /// </summary>
         public override string FormatAtMost(int p, int q)
         {
-            return string.Format(StringTable.Text910(), p, q, base.greaterEqualSymbol);
+            return string.Format(StringTable.Text910(), p, q, base.divideSymbol);
         }
 
         /// <summary>
@@ -89,9 +89,9 @@ namespace NumberWords
             Action<StringBuilder, IntRange> action = AppendAtom;
             StringBuilder builder = new StringBuilder();
             action(builder, p);
-            builder.Append(' ').Append(base.lessSymbol).Append(' ');
+            builder.Append(' ').Append(base.plusSymbol).Append(' ');
             action(builder, q);
-            builder.Append(' ').Append(base.lessSymbol).Append(' ');
+            builder.Append(' ').Append(base.plusSymbol).Append(' ');
             action(builder, r);
             return builder.ToString();
         }

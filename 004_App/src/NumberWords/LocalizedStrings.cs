@@ -88,9 +88,9 @@ namespace NumberWords
             var stringBuilder = new StringBuilder();
             append(stringBuilder, first);
             // Three ranges are joined as first < second < third, with spaces around each symbol.
-            stringBuilder.Append(' ').Append(lessSymbol).Append(' ');
+            stringBuilder.Append(' ').Append(plusSymbol).Append(' ');
             append(stringBuilder, second);
-            stringBuilder.Append(' ').Append(lessSymbol).Append(' ');
+            stringBuilder.Append(' ').Append(plusSymbol).Append(' ');
             append(stringBuilder, third);
             return stringBuilder.ToString();
         }
@@ -99,7 +99,7 @@ namespace NumberWords
         {
             // FormatAtMost and FormatAtLeast share one template and differ only in the symbol.
             // Here greater-or-equal goes between match and play.
-            return string.Format(Res.Text696(), match, greaterEqualSymbol, play);
+            return string.Format(Res.Text696(), match, divideSymbol, play);
         }
 
         public override string FormatLessThan(int count, int total)
@@ -124,7 +124,7 @@ namespace NumberWords
 
         public override string FormatAtLeast(int count, int total)
         {
-            return string.Format(Res.Text696(), count, lessEqualSymbol, total);
+            return string.Format(Res.Text696(), count, timesSymbol, total);
         }
 
         public override string FormatSpan(int count, int total)
@@ -176,7 +176,7 @@ namespace NumberWords
 
         public override string FormatDecimalRange(decimal par, decimal score, decimal overCount)
         {
-            return string.Format(Res.Text709(), par, score, equalSymbol, overCount);
+            return string.Format(Res.Text709(), par, score, blankSymbol, overCount);
         }
 
         public override string FormatDecimal(decimal part, decimal parameter)

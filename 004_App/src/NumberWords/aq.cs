@@ -461,11 +461,11 @@ namespace Core2
 		public string betweenEnd;
 		public string rangeLow;
 		public string rangeHigh;
-		public string lessSymbol;
-		public string greaterSymbol;
-		public string lessEqualSymbol;
-		public string greaterEqualSymbol;
-		public string equalSymbol;
+		public string plusSymbol;
+		public string minusSymbol;
+		public string timesSymbol;
+		public string divideSymbol;
+		public string blankSymbol;
 		public string notEqualSymbol;
 		public string andWord;
 		public string orWord;
@@ -476,68 +476,68 @@ namespace Core2
 
 		protected ExpressionFormatter()
 		{
-			lessSymbol = StringTable.Text329();
-			greaterSymbol = StringTable.Text048();
-			lessEqualSymbol = StringTable.Text330();
-			greaterEqualSymbol = StringTable.Text331();
-			equalSymbol = StringTable.Text332();
+			plusSymbol = StringTable.Text329();
+			minusSymbol = StringTable.Text048();
+			timesSymbol = StringTable.Text330();
+			divideSymbol = StringTable.Text331();
+			blankSymbol = StringTable.Text332();
 		}
 
 		public string FormatLeftOpen(int first, int second)
 		{
-			// The output joins lessSymbol, equalSymbol and a literal '=' with no spaces in
+			// The output joins plusSymbol, blankSymbol and a literal '=' with no spaces in
 			// between.
-			return RandomUtil.FormatDigits(first) + lessSymbol + equalSymbol + '=' + RandomUtil.FormatDigits(second);
+			return RandomUtil.FormatDigits(first) + plusSymbol + blankSymbol + '=' + RandomUtil.FormatDigits(second);
 		}
 
 		public string FormatRightOpen(int first, int second)
 		{
-			return RandomUtil.FormatDigits(first) + greaterSymbol + equalSymbol + '=' + RandomUtil.FormatDigits(second);
+			return RandomUtil.FormatDigits(first) + minusSymbol + blankSymbol + '=' + RandomUtil.FormatDigits(second);
 		}
 
 		public string FormatFlipped(int first, int second)
 		{
-			return RandomUtil.FormatDigits(first) + '=' + equalSymbol + lessSymbol + RandomUtil.FormatDigits(second);
+			return RandomUtil.FormatDigits(first) + '=' + blankSymbol + plusSymbol + RandomUtil.FormatDigits(second);
 		}
 
 		public string FormatFlippedAlt(int first, int second)
 		{
-			return RandomUtil.FormatDigits(first) + '=' + equalSymbol + greaterSymbol + RandomUtil.FormatDigits(second);
+			return RandomUtil.FormatDigits(first) + '=' + blankSymbol + minusSymbol + RandomUtil.FormatDigits(second);
 		}
 
 		public string FormatSpaced(int first, int second)
 		{
-			return RandomUtil.FormatDigits(first) + ' ' + lessSymbol + ' ' + RandomUtil.FormatDigits(second) + StringTable.Text333() + equalSymbol;
+			return RandomUtil.FormatDigits(first) + ' ' + plusSymbol + ' ' + RandomUtil.FormatDigits(second) + StringTable.Text333() + blankSymbol;
 		}
 
 		public string FormatSpacedAlt(int first, int second)
 		{
-			return RandomUtil.FormatDigits(first) + ' ' + greaterSymbol + ' ' + RandomUtil.FormatDigits(second) + StringTable.Text333() + equalSymbol;
+			return RandomUtil.FormatDigits(first) + ' ' + minusSymbol + ' ' + RandomUtil.FormatDigits(second) + StringTable.Text333() + blankSymbol;
 		}
 
 		public string FormatReversed(int first, int second)
 		{
-			return equalSymbol + StringTable.Text333() + RandomUtil.FormatDigits(first) + ' ' + lessSymbol + ' ' + RandomUtil.FormatDigits(second);
+			return blankSymbol + StringTable.Text333() + RandomUtil.FormatDigits(first) + ' ' + plusSymbol + ' ' + RandomUtil.FormatDigits(second);
 		}
 
 		public string FormatReversedAlt(int first, int second)
 		{
-			return equalSymbol + StringTable.Text333() + RandomUtil.FormatDigits(first) + ' ' + greaterSymbol + ' ' + RandomUtil.FormatDigits(second);
+			return blankSymbol + StringTable.Text333() + RandomUtil.FormatDigits(first) + ' ' + minusSymbol + ' ' + RandomUtil.FormatDigits(second);
 		}
 
 		public string FormatSum(int first, int second, int third)
 		{
-			return RandomUtil.FormatDigits(first) + lessSymbol + RandomUtil.FormatDigits(second) + '=' + RandomUtil.FormatDigits(third);
+			return RandomUtil.FormatDigits(first) + plusSymbol + RandomUtil.FormatDigits(second) + '=' + RandomUtil.FormatDigits(third);
 		}
 
 		public string FormatSumAlt(int first, int second, int third)
 		{
-			return RandomUtil.FormatDigits(first) + greaterSymbol + RandomUtil.FormatDigits(second) + '=' + RandomUtil.FormatDigits(third);
+			return RandomUtil.FormatDigits(first) + minusSymbol + RandomUtil.FormatDigits(second) + '=' + RandomUtil.FormatDigits(third);
 		}
 
 		public string FormatSumCompare(int first, int second, int third)
 		{
-			return RandomUtil.FormatDigits(first) + equalSymbol + RandomUtil.FormatDigits(second) + '=' + RandomUtil.FormatDigits(third);
+			return RandomUtil.FormatDigits(first) + blankSymbol + RandomUtil.FormatDigits(second) + '=' + RandomUtil.FormatDigits(third);
 		}
 
 		abstract public string FormatLessThan(int first, int second);

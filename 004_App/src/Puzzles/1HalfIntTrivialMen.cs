@@ -82,7 +82,7 @@ namespace Puzzles {
 			return BuildLargeProblem();
 		}
 		protected String FormatQuestion(Int32 p, Int32 q) {
-			return String.Format(StringTable.ArithmeticQuestionFormat(), p, q, ExpressionFormatter.GetInstance().lessSymbol);
+			return String.Format(StringTable.ArithmeticQuestionFormat(), p, q, ExpressionFormatter.GetInstance().plusSymbol);
 		}
 	}
 }

@@ -93,7 +93,7 @@ namespace Puzzles
         protected string FormatComparison(DifferencePair statement, DifferencePair answer)
         {
             return string.Format(StringTable.Yx(), statement.Minuend, statement.Subtrahend, answer.Minuend, answer.Subtrahend,
-                ExpressionFormatter.GetInstance().greaterSymbol, ExpressionFormatter.GetInstance().equalSymbol);
+                ExpressionFormatter.GetInstance().minusSymbol, ExpressionFormatter.GetInstance().blankSymbol);
         }
     }
 
@@ -214,7 +214,7 @@ namespace Puzzles
 
         protected string FormatDifferenceEquation(int value1, int value2)
         {
-            return string.Format(StringTable.Uq(), value1, value2, ExpressionFormatter.GetInstance().equalSymbol);
+            return string.Format(StringTable.Uq(), value1, value2, ExpressionFormatter.GetInstance().blankSymbol);
         }
 
         private ActionContent GetThreeNumberProblem()
@@ -304,14 +304,14 @@ namespace Puzzles
 
         protected string FormatSumEquation(int value1, int value2, int value3)
         {
-            return string.Format(StringTable.YZ(), value1, value2, value3, ExpressionFormatter.GetInstance().lessSymbol,
-                ExpressionFormatter.GetInstance().equalSymbol);
+            return string.Format(StringTable.YZ(), value1, value2, value3, ExpressionFormatter.GetInstance().plusSymbol,
+                ExpressionFormatter.GetInstance().blankSymbol);
         }
 
         protected string FormatSumEquationAlt(int value1, int value2, int value3)
         {
-            return string.Format(StringTable.YZ(), value1, value2, value3, ExpressionFormatter.GetInstance().greaterSymbol,
-                ExpressionFormatter.GetInstance().equalSymbol);
+            return string.Format(StringTable.YZ(), value1, value2, value3, ExpressionFormatter.GetInstance().minusSymbol,
+                ExpressionFormatter.GetInstance().blankSymbol);
         }
     }
 
@@ -493,15 +493,15 @@ namespace Puzzles
         [MethodMarker]
         protected string FormatThreeNumbers(int value1, int value2, int value3)
         {
-            return string.Format(StringTable.VX(), value1, value2, value3, ExpressionFormatter.GetInstance().lessSymbol,
-                ExpressionFormatter.GetInstance().equalSymbol);
+            return string.Format(StringTable.VX(), value1, value2, value3, ExpressionFormatter.GetInstance().plusSymbol,
+                ExpressionFormatter.GetInstance().blankSymbol);
         }
 
         [MethodMarker]
         protected string FormatFourNumbers(int value11, int value21, int value12, int value22)
         {
-            return string.Format(StringTable.Yx(), value11, value21, value12, value22, ExpressionFormatter.GetInstance().lessSymbol,
-                ExpressionFormatter.GetInstance().equalSymbol);
+            return string.Format(StringTable.Yx(), value11, value21, value12, value22, ExpressionFormatter.GetInstance().plusSymbol,
+                ExpressionFormatter.GetInstance().blankSymbol);
         }
 
         private sealed class FirstVariantBuilder

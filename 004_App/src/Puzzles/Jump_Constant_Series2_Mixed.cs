@@ -158,7 +158,7 @@ namespace Puzzles
 
             public override string ToString()
             {
-                return string.Format(StringTable.ve(), First, Second, ExpressionFormatter.GetInstance().lessSymbol);
+                return string.Format(StringTable.ve(), First, Second, ExpressionFormatter.GetInstance().plusSymbol);
             }
         }
 
@@ -284,14 +284,14 @@ namespace Puzzles
 
         protected string FormatPair(int p, int q, int r, int s)
         {
-            string problem1 = string.Concat(p, ExpressionFormatter.GetInstance().lessSymbol, q);
-            string problem2 = string.Concat(r, ExpressionFormatter.GetInstance().lessSymbol, s);
+            string problem1 = string.Concat(p, ExpressionFormatter.GetInstance().plusSymbol, q);
+            string problem2 = string.Concat(r, ExpressionFormatter.GetInstance().plusSymbol, s);
 
             // Indents the equals line to about the middle of the longer expression. For a
             // 5-character expression, Ceiling(2.5) + 1 gives 3 spaces.
             int numberOfSpaces = (int)Math.Ceiling(Math.Max(problem1.Length, problem2.Length) / 2d) + 1;
 
-            string problemLine = new string(' ', numberOfSpaces) + ExpressionFormatter.GetInstance().equalSymbol;
+            string problemLine = new string(' ', numberOfSpaces) + ExpressionFormatter.GetInstance().blankSymbol;
 
             return problem1 + "\n" + problemLine + "\n" + problem2;
         }

@@ -190,11 +190,11 @@ namespace App.MathQuiz {
         }
 
         protected string FormatAnswer(int result, int bcd, int replacement) {
-            return string.Format(StringTable.ComparisonFormat(), result, bcd, replacement, ExpressionFormatter.GetInstance().lessEqualSymbol);
+            return string.Format(StringTable.ComparisonFormat(), result, bcd, replacement, ExpressionFormatter.GetInstance().timesSymbol);
         }
 
         protected string FormatDivisionAnswer(int result, int bcd, int replacement) {
-            return string.Format(StringTable.ComparisonFormat(), result, bcd, replacement, ExpressionFormatter.GetInstance().greaterEqualSymbol);
+            return string.Format(StringTable.ComparisonFormat(), result, bcd, replacement, ExpressionFormatter.GetInstance().divideSymbol);
         }
 
         private bool IsAvailableOnAppearance(ActionContent range) {

@@ -129,8 +129,8 @@ namespace App.MathQuiz
 			{
 				n1,
 				n2,
-				ExpressionFormatter.GetInstance().lessEqualSymbol,
-				ExpressionFormatter.GetInstance().equalSymbol
+				ExpressionFormatter.GetInstance().timesSymbol,
+				ExpressionFormatter.GetInstance().blankSymbol
 			});
 		}
 

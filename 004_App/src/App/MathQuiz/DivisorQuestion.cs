@@ -92,7 +92,7 @@ namespace App.MathQuiz {
         }
 
         protected string FormatQuestion(int c, int sb) {
-            return string.Format(StringTable.DivisorFormat(), c, sb, ExpressionFormatter.GetInstance().greaterEqualSymbol);
+            return string.Format(StringTable.DivisorFormat(), c, sb, ExpressionFormatter.GetInstance().divideSymbol);
         }
     }
 }

@@ -102,7 +102,7 @@ namespace App.MathQuiz {
         }
 
         protected string FormatQuestion(int first, int second, int product) {
-            return string.Format(StringTable.FactorFormat(), first, second, product, ExpressionFormatter.GetInstance().lessEqualSymbol);
+            return string.Format(StringTable.FactorFormat(), first, second, product, ExpressionFormatter.GetInstance().timesSymbol);
         }
     }
 }

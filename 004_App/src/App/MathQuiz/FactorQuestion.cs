@@ -93,7 +93,7 @@ namespace App.MathQuiz {
         }
 
         protected string FormatQuestion(int product, int factor, int other) {
-            return string.Format(StringTable.FactorFormat(), product, factor, other, ExpressionFormatter.GetInstance().greaterEqualSymbol);
+            return string.Format(StringTable.FactorFormat(), product, factor, other, ExpressionFormatter.GetInstance().divideSymbol);
         }
     }
 }

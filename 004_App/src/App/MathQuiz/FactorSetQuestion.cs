@@ -133,7 +133,7 @@ namespace App.MathQuiz {
         }
 
         protected string FormatQuestion(int result, int bcd) {
-            return string.Concat(result, ExpressionFormatter.GetInstance().lessEqualSymbol, bcd);
+            return string.Concat(result, ExpressionFormatter.GetInstance().timesSymbol, bcd);
         }
     }
 }

@@ -134,11 +134,11 @@ namespace App.MathQuiz
         }
         protected string Model(Fraction fraction)
         {
-            return string.Format(StringTable.FractionFormat(), fraction, ExpressionFormatter.GetInstance().equalSymbol);
+            return string.Format(StringTable.FractionFormat(), fraction, ExpressionFormatter.GetInstance().blankSymbol);
         }
         protected string FormatFractionWithCount(Fraction fraction, int count)
         {
-            return string.Format(StringTable.FractionCountFormat(), fraction, ExpressionFormatter.GetInstance().equalSymbol, count);
+            return string.Format(StringTable.FractionCountFormat(), fraction, ExpressionFormatter.GetInstance().blankSymbol, count);
         }
         private enum FractionStyle
         {

@@ -111,7 +111,7 @@ namespace App.MathQuiz
 				Dividend,
 				Divisor,
 				Quotient,
-				ExpressionFormatter.GetInstance().greaterEqualSymbol
+				ExpressionFormatter.GetInstance().divideSymbol
 			});
 		}
 

@@ -64,7 +64,7 @@ namespace App.MathQuiz
 			RandomUtil.Pair<int, int> r = RandomUtil.GenerateUnique<RandomUtil.Pair<int, int>>(SuccessN1N2, new Func<RandomUtil.Pair<int, int>>(state.Generate), 20);
 
 			// 結果を表示する
-			string msg = RandomUtil.FormatDigits(r.First) + ExpressionFormatter.GetInstance().greaterEqualSymbol + r.Second;
+			string msg = RandomUtil.FormatDigits(r.First) + ExpressionFormatter.GetInstance().divideSymbol + r.Second;
 			((Stopwatch<ChoiceAnswer>)this).Owner().Content(msg);
 		}
 

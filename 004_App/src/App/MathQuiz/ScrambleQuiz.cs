@@ -119,7 +119,7 @@ namespace App.MathQuiz
 				Quotient,
 				Divisor,
 				Dividend,
-				ExpressionFormatter.GetInstance().lessEqualSymbol
+				ExpressionFormatter.GetInstance().timesSymbol
 			});
 		}
 

@@ -49,7 +49,7 @@ namespace App.MathQuiz
         var second = RandomUtil.GetRandom().Next( 1, 10 );
         total = first + second;
         ((ContentItem)content).Content( string.Format( StringTable.SumComparisonFormat(), first, second,
-          ExpressionFormatter.GetInstance().lessSymbol ) );
+          ExpressionFormatter.GetInstance().plusSymbol ) );
         return ((ContentItem)content).Content();
       }, text => m_recentSums.Contains( text ), 20 );
 
@@ -77,7 +77,7 @@ namespace App.MathQuiz
         }
         while ( total >= 100 );
         ((ContentItem)content).Content( string.Format( StringTable.SumComparisonFormat(), first, second,
-          ExpressionFormatter.GetInstance().lessSymbol ) );
+          ExpressionFormatter.GetInstance().plusSymbol ) );
         return ((ContentItem)content).Content();
       }, text => m_recentSums.Contains( text ), 20 );
 
@@ -104,7 +104,7 @@ namespace App.MathQuiz
         }
         while ( total >= 100 || !RandomUtil.HasCarry( first, second ) );
         ((ContentItem)content).Content( string.Format( StringTable.SumComparisonFormat(), first, second,
-          ExpressionFormatter.GetInstance().lessSymbol ) );
+          ExpressionFormatter.GetInstance().plusSymbol ) );
         return ((ContentItem)content).Content();
       }, text => m_recentSums.Contains( text ), 20 );
 

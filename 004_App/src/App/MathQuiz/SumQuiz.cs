@@ -37,7 +37,7 @@ namespace App.MathQuiz
 			{
 				state.Pair.First,
 				StringTable.Text338(),
-				ExpressionFormatter.GetInstance().lessEqualSymbol,
+				ExpressionFormatter.GetInstance().timesSymbol,
 				StringTable.Text338(),
 				state.Pair.Second
 			}));

@@ -112,7 +112,7 @@ namespace App.Quizzes
         protected string Model(DifferencePair p)
         {
             // Minuend comes first, with the greater-than symbol between the operands.
-            return string.Format(StringTable.Uq(), p.Minuend, p.Subtrahend, ExpressionFormatter.GetInstance().greaterSymbol);
+            return string.Format(StringTable.Uq(), p.Minuend, p.Subtrahend, ExpressionFormatter.GetInstance().minusSymbol);
         }
 
         private WeightedSelector numberSelector;

@@ -104,17 +104,17 @@ namespace App.Quizzes
 
         protected String FormatAddition(int first, int second)
         {
-            return string.Format(StringTable.xQ(), first, second, ExpressionFormatter.GetInstance().equalSymbol, ExpressionFormatter.GetInstance().lessSymbol);
+            return string.Format(StringTable.xQ(), first, second, ExpressionFormatter.GetInstance().blankSymbol, ExpressionFormatter.GetInstance().plusSymbol);
         }
 
         protected String FormatSubtraction(int first, int second)
         {
-            return string.Format(StringTable.UX(), first, second, ExpressionFormatter.GetInstance().lessSymbol, ExpressionFormatter.GetInstance().equalSymbol);
+            return string.Format(StringTable.UX(), first, second, ExpressionFormatter.GetInstance().plusSymbol, ExpressionFormatter.GetInstance().blankSymbol);
         }
 
         protected String FormatAlternate(int first, int second)
         {
-            return string.Format(StringTable.UX(), first, second, ExpressionFormatter.GetInstance().greaterSymbol, ExpressionFormatter.GetInstance().equalSymbol);
+            return string.Format(StringTable.UX(), first, second, ExpressionFormatter.GetInstance().minusSymbol, ExpressionFormatter.GetInstance().blankSymbol);
         }
 
         private bool validate(TweenSettings item)

@@ -108,7 +108,7 @@ namespace App.Quizzes
 
         protected string Model(DifferencePair p)
         {
-            return string.Format(StringTable.ve(), p.Minuend, p.Subtrahend, ExpressionFormatter.GetInstance().greaterSymbol);
+            return string.Format(StringTable.ve(), p.Minuend, p.Subtrahend, ExpressionFormatter.GetInstance().minusSymbol);
         }
 
         private readonly int[] choiceCounts = new[]

@@ -142,7 +142,7 @@ namespace App.Quizzes
                     throw new System.ArgumentOutOfRangeException("kind");
             }
             // The operator symbol depends on isAddition, and the comparison word comes from kind.
-            return string.Format(StringTable.MJ(), left, isAddition ? ExpressionFormatter.GetInstance().lessSymbol : ExpressionFormatter.GetInstance().greaterSymbol, right, text, compared);
+            return string.Format(StringTable.MJ(), left, isAddition ? ExpressionFormatter.GetInstance().plusSymbol : ExpressionFormatter.GetInstance().minusSymbol, right, text, compared);
         }
 
         private const Layout CorrectLayout = Layout.Wide;

@@ -211,12 +211,12 @@ namespace App.Quizzes
 
         protected string FormatTwoPart(int num, int num2)
         {
-            return string.Format(StringTable.ve(), num, num2, ExpressionFormatter.GetInstance().lessSymbol);
+            return string.Format(StringTable.ve(), num, num2, ExpressionFormatter.GetInstance().plusSymbol);
         }
         [MethodMarker]
         protected string FormatThreePart(int num, int num2, int num3)
         {
-            return string.Format(StringTable.wA(), num, num2, num3, ExpressionFormatter.GetInstance().lessSymbol);
+            return string.Format(StringTable.wA(), num, num2, num3, ExpressionFormatter.GetInstance().plusSymbol);
         }
 
         /// <summary>
@@ -409,12 +409,12 @@ namespace App.Quizzes
 
         protected string FormatTwoPart(int first, int second)
         {
-            return string.Format(StringTable.Uq(), first, second, ExpressionFormatter.GetInstance().lessSymbol);
+            return string.Format(StringTable.Uq(), first, second, ExpressionFormatter.GetInstance().plusSymbol);
         }
 
         protected string FormatThreePart(int first, int second, int third)
         {
-            return string.Format(StringTable.xr(), first, second, third, ExpressionFormatter.GetInstance().lessSymbol);
+            return string.Format(StringTable.xr(), first, second, third, ExpressionFormatter.GetInstance().plusSymbol);
         }
 
         private struct SplitKey

@@ -111,7 +111,7 @@ namespace App.Quizzes
 
         protected string FormatPairText(int p, int q)
         {
-            return string.Format(StringTable.Uq(), p, q, ExpressionFormatter.GetInstance().lessSymbol);
+            return string.Format(StringTable.Uq(), p, q, ExpressionFormatter.GetInstance().plusSymbol);
         }
 
         private WeightedSelector numberSelector;

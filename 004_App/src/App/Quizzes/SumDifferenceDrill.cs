@@ -22,8 +22,8 @@ namespace App.Quizzes
             // Keeps the last five question texts, which validate uses to reject repeats.
             queueList = new BoundedList<string>(5);
 
-            Hint = ExpressionFormatter.GetInstance().lessSymbol;
-            Explanation = ExpressionFormatter.GetInstance().greaterSymbol;
+            Hint = ExpressionFormatter.GetInstance().plusSymbol;
+            Explanation = ExpressionFormatter.GetInstance().minusSymbol;
         }
 
         public override void SetValue(int currentIndex)
@@ -105,7 +105,7 @@ namespace App.Quizzes
 
         protected String FormatQuestion(int num, int num1, int num2)
         {
-            return String.Format(StringTable.Ut(), num, num1, num2, ExpressionFormatter.GetInstance().equalSymbol);
+            return String.Format(StringTable.Ut(), num, num1, num2, ExpressionFormatter.GetInstance().blankSymbol);
         }
 
         private Placement produceFunc()

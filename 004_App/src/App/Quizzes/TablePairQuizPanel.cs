@@ -120,7 +120,7 @@ namespace App.Quizzes
 
         protected string FormatPairText(int p, int q)
         {
-            return string.Format(StringTable.ve(), p, q, ExpressionFormatter.GetInstance().lessSymbol);
+            return string.Format(StringTable.ve(), p, q, ExpressionFormatter.GetInstance().plusSymbol);
         }
 
         private readonly int[] numbers;
