@@ -236,7 +236,7 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 	/// 解答の結果を記録して次の難易度を決める
 	/// </summary>
 	/// <param name="p">解答が正解だった場合は <see langword="true" /></param>
-	/// <param name="q">解答が不正解だった場合は <see langword="true" /></param>
+	/// <param name="q">2 人目の解答が正解だった場合は <see langword="true" /></param>
 	public override void SetFlip(bool p, bool q)
 	{
 		// 解答回数に 1 を加算する
@@ -256,10 +256,10 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 			return;
 		}
 
-		// 解答が不正解だった場合
+		// 2 人目の解答が正解だった場合
 		if (q)
 		{
-			// 誤答回数に 1 を加算する
+			// 2 人目の正答回数に 1 を加算する
 			count = base.Value();
 			// The wrong-answer count is read from base.Value(), not from this class's Value(),
 			// which always returns 2.
