@@ -207,7 +207,6 @@ namespace Exercises
             Fraction hundredths = default(Fraction);
             hundredths.Denominator = 100;
 
-            bool tenthsFirst = RandomUtil.NextBool();
             // When a borrow is required, the tenths term leads and is larger. For example, 0.7 −
             // 0.43 gives 0.27.
             if (borrowRequired)
