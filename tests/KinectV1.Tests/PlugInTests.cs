@@ -103,6 +103,12 @@ namespace KinectV1.Tests
         }
 
         [Fact]
+        public void ArmRaise_NobodyInViewAtFirst_NoGestureUntilThePlayerRaisesAHand()
+        {
+            Assert.Equal(1, CountTrue(Load("enter.txt"), g => g.Sounds(), 11));
+        }
+
+        [Fact]
         public void TPose_OnlyWithBothArmsOut()
         {
             var game = Load("tpose.txt");
