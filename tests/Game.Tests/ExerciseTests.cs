@@ -79,7 +79,7 @@ namespace Game.Tests
                 Assert.NotNull(game.Owner());
                 bool right = round % 2 == 0;
                 if (game is IRotatableItem rotatable) rotatable.SetRotation(right);
-                else ((IScalableItem)game).SetFlip(right, false);
+                else ((IScalableItem)game).RecordAnswers(right, false);
             }
         }
 
@@ -108,11 +108,11 @@ namespace Game.Tests
             Assert.Single(rows, r => r.IsCorrect());
             Assert.Contains(rows, r => !r.IsCorrect());
 
-            game.SetFlip(true, false);   // player 0 picked the right row
-            AssertCounters(1, 1, ((TimedActivity<QuizContent>)game).Owner(), game.Limit());
-            Assert.Equal(0, ((TimedActivity<QuizContent>)game).Value());
-            game.SetFlip(false, false);  // both players picked a wrong row
-            AssertCounters(1, 2, ((TimedActivity<QuizContent>)game).Owner(), game.Limit());
+            game.RecordAnswers(true, false);   // player 0 picked the right row
+            AssertCounters(1, 1, ((TimedActivity<QuizContent>)game).PrimaryCount(), game.Limit());
+            Assert.Equal(0, ((TimedActivity<QuizContent>)game).SecondaryCount());
+            game.RecordAnswers(false, false);  // both players picked a wrong row
+            AssertCounters(1, 2, ((TimedActivity<QuizContent>)game).PrimaryCount(), game.Limit());
             AssertResetAtTarget<QuizContent>(game);
         }
 
@@ -145,11 +145,11 @@ namespace Game.Tests
             Assert.Single(offered, i => i.Action() == right);
             Assert.Contains(offered, i => i.Action() != right);
 
-            game.SetFlip(true, false);   // player 0 picked the right action
-            AssertCounters(1, 1, ((TimedActivity<ActionContent>)game).Owner(), game.Limit());
-            Assert.Equal(0, ((TimedActivity<ActionContent>)game).Value());
-            game.SetFlip(false, false);  // both wrong
-            AssertCounters(1, 2, ((TimedActivity<ActionContent>)game).Owner(), game.Limit());
+            game.RecordAnswers(true, false);   // player 0 picked the right action
+            AssertCounters(1, 1, ((TimedActivity<ActionContent>)game).PrimaryCount(), game.Limit());
+            Assert.Equal(0, ((TimedActivity<ActionContent>)game).SecondaryCount());
+            game.RecordAnswers(false, false);  // both wrong
+            AssertCounters(1, 2, ((TimedActivity<ActionContent>)game).PrimaryCount(), game.Limit());
             AssertResetAtTarget<ActionContent>(game);
         }
 
@@ -245,7 +245,7 @@ namespace Game.Tests
         private static void AssertResetAtTarget<TContent>(TimedActivity<TContent> game) where TContent : ContentItem
         {
             Assert.False(game.IsReset());
-            while (game.Owner() < ((Stopwatch<TContent>)game).Count()) game.SetFlip(true, false);
+            while (game.PrimaryCount() < ((Stopwatch<TContent>)game).Count()) game.RecordAnswers(true, false);
             Assert.True(game.IsReset());
         }
     }

@@ -344,8 +344,8 @@ namespace Core
 
             switch (playerIndex)
             {
-                case 0: positionPercentage = Model.Owner(); break;
-                case 1: positionPercentage = Model.Value(); break;
+                case 0: positionPercentage = Model.PrimaryCount(); break;
+                case 1: positionPercentage = Model.SecondaryCount(); break;
                 default: positionPercentage = 0f; break;
             }
 
@@ -775,18 +775,18 @@ namespace Core
             switch (playerIndex)
             {
                 case 0:
-                    Model.SetFlip(true, false);
+                    Model.RecordAnswers(true, false);
                     return;
 
                 case 1:
-                    Model.SetFlip(false, true);
+                    Model.RecordAnswers(false, true);
                     return;
             }
         }
 
         private void ClearHighlight(int playerIndex)
         {
-            Model.SetFlip(false, false);
+            Model.RecordAnswers(false, false);
         }
 
         private bool IsOtherPlayerDone(int playerIndex)

@@ -264,22 +264,22 @@ namespace Exercises2
 		/// A full win and a partial answer both raise the level; only a wrong answer records a
 		/// loss.
 		/// </summary>
-		public override void SetFlip(bool correct, bool partial)
+		public override void RecordAnswers(bool correct, bool partial)
 		{
 			int steps = Limit();
 			((Stopwatch<ActionContent>)this).StepCount(steps + 1);
 			if (correct)
 			{
 				range.RecordWin();
-				steps = ((TimedActivity<ActionContent>)this).Owner();
-				((TimedActivity<ActionContent>)this).Model(steps + 1);
+				steps = ((TimedActivity<ActionContent>)this).PrimaryCount();
+				((TimedActivity<ActionContent>)this).SetPrimaryCount(steps + 1);
 				return;
 			}
 			if (partial)
 			{
 				range.RecordWin();
-				steps = ((TimedActivity<ActionContent>)this).Value();
-				StepCount(steps + 1);
+				steps = ((TimedActivity<ActionContent>)this).SecondaryCount();
+				SetSecondaryCount(steps + 1);
 				return;
 			}
 			range.RecordLoss();

@@ -61,21 +61,21 @@ namespace Exercises3
         /// <summary>
         /// A half-correct answer counts as a difficulty win but advances only the step count.
         /// </summary>
-        public override void SetFlip(bool correct, bool halfCorrect)
+        public override void RecordAnswers(bool correct, bool halfCorrect)
         {
             int count = this.Limit();
             ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).StepCount(count + 1);
             if (correct)
             {
-                count = this.Owner();
-                this.Model(count + 1);
+                count = this.PrimaryCount();
+                this.SetPrimaryCount(count + 1);
                 this.difficulty.RecordWin();
                 return;
             }
             if (halfCorrect)
             {
-                count = base.Value();
-                this.StepCount(count + 1);
+                count = base.SecondaryCount();
+                this.SetSecondaryCount(count + 1);
                 this.difficulty.RecordWin();
                 return;
             }

@@ -69,7 +69,7 @@ namespace Exercises3
          recent.Add (((ContentItem)((Stopwatch<QuizContent>)this).Owner ()).Content ());
       }
 
-      public override void SetFlip (bool p, bool q)
+      public override void RecordAnswers (bool p, bool q)
       {
          int r;
 
@@ -79,16 +79,16 @@ namespace Exercises3
 
          if (p)
          {
-            r = Owner ();
-            Model (r + 1);
+            r = PrimaryCount ();
+            SetPrimaryCount (r + 1);
             level.RecordWin ();
             return;
          }
 
          if (q)
          {
-            r = base.Value ();
-            StepCount (r + 1);
+            r = base.SecondaryCount ();
+            SetSecondaryCount (r + 1);
             level.RecordWin ();
             return;
          }

@@ -65,21 +65,21 @@ namespace Exercises3
             this.recent.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
         }
 
-        public override void SetFlip(bool p, bool p2)
+        public override void RecordAnswers(bool p, bool p2)
         {
             int num = this.Limit();
             ((Stopwatch<QuizContent>)this).StepCount(num + 1);
             if (p)
             {
-                num = this.Owner();
-                this.Model(num + 1);
+                num = this.PrimaryCount();
+                this.SetPrimaryCount(num + 1);
                 level.RecordWin();
                 return;
             }
             if (p2)
             {
-                num = base.Value();
-                this.StepCount(num + 1);
+                num = base.SecondaryCount();
+                this.SetSecondaryCount(num + 1);
                 level.RecordWin();
                 return;
             }

@@ -207,7 +207,7 @@ namespace Exercises3
 			this.Model(task);
 		}
 
-		public override void SetFlip(bool keyPressedLeft, bool keyPressedRight)
+		public override void RecordAnswers(bool keyPressedLeft, bool keyPressedRight)
 		{
 			int currentRow = this.Limit();
 			((Stopwatch<ActionContent>)this).StepCount(currentRow + 1);
@@ -216,13 +216,13 @@ namespace Exercises3
 			{
 				// Either key counts as a win, and each advances its own counter.
 				level.RecordWin();							
-				currentRow = ((TimedActivity<ActionContent>)this).Owner();
-				((TimedActivity<ActionContent>)this).Model(currentRow + 1);
+				currentRow = ((TimedActivity<ActionContent>)this).PrimaryCount();
+				((TimedActivity<ActionContent>)this).SetPrimaryCount(currentRow + 1);
 			}
 			else if(keyPressedRight) {
 				level.RecordWin();
-				currentRow = base.Value();
-				this.StepCount(currentRow + 1);
+				currentRow = base.SecondaryCount();
+				this.SetSecondaryCount(currentRow + 1);
 			}
 			else
 			{ 

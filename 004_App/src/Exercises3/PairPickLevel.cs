@@ -134,21 +134,21 @@ namespace Exercises3
         /// A win on either flag counts toward the adaptive level; the two flags bump different
         /// counters.
         /// </summary>
-        public override void SetFlip(bool p, bool p2)
+        public override void RecordAnswers(bool p, bool p2)
         {
             int num = this.Limit();
             ((Stopwatch<QuizContent>)this).StepCount(num + 1);
             if (p)
             {
-                num = this.Owner();
-                base.Model(num + 1);
+                num = this.PrimaryCount();
+                base.SetPrimaryCount(num + 1);
                 this.level.RecordWin();
                 return;
             }
             if (p2)
             {
-                num = base.Value();
-                this.StepCount(num + 1);
+                num = base.SecondaryCount();
+                this.SetSecondaryCount(num + 1);
                 this.level.RecordWin();
                 return;
             }

@@ -38,7 +38,7 @@ namespace Exercises3 {
             }
         }
 
-        public override void SetFlip(bool first, bool second) {
+        public override void RecordAnswers(bool first, bool second) {
             if (first & second) {
                 throw new InvalidOperationException(StringTable.Text1440());
             }
@@ -46,16 +46,16 @@ namespace Exercises3 {
             var value = this.Limit();
             ((Stopwatch<ActionContent>)this).StepCount(value + 1);
             if (first) {
-                value = ((TimedActivity<ActionContent>)this).Owner();
-                ((TimedActivity<ActionContent>)this).Model(value + 1);
+                value = ((TimedActivity<ActionContent>)this).PrimaryCount();
+                ((TimedActivity<ActionContent>)this).SetPrimaryCount(value + 1);
             } else if (second) {
-                value = this.Value();
-                this.StepCount(value + 1);
+                value = this.SecondaryCount();
+                this.SetSecondaryCount(value + 1);
             } else {
                 this.remaining.Enqueue(((Stopwatch<ActionContent>)this).Owner());
             }
 
-            if (((TimedActivity<ActionContent>)this).Owner() == this.Count() || this.Value() == this.Count()) {
+            if (((TimedActivity<ActionContent>)this).PrimaryCount() == this.Count() || this.SecondaryCount() == this.Count()) {
                 this.remaining.Clear();
             }
         }

@@ -459,7 +459,7 @@ namespace Exercises3
          recent.Add (((ContentItem)((Stopwatch<ActionContent>)this).Owner ()).Content ());
       }
 
-      public override void SetFlip (bool p, bool q)
+      public override void RecordAnswers (bool p, bool q)
       {
          int r;
 
@@ -471,8 +471,8 @@ namespace Exercises3
          {
             level.RecordWin ();
 
-            r = ((TimedActivity<ActionContent>)this).Owner ();
-            ((TimedActivity<ActionContent>)this).Model (r + 1);
+            r = ((TimedActivity<ActionContent>)this).PrimaryCount ();
+            ((TimedActivity<ActionContent>)this).SetPrimaryCount (r + 1);
             return;
          }
 
@@ -480,8 +480,8 @@ namespace Exercises3
          {
             level.RecordWin ();
 
-            r = base.Value ();
-            StepCount (r + 1);
+            r = base.SecondaryCount ();
+            SetSecondaryCount (r + 1);
             return;
          }
 

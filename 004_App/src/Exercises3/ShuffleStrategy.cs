@@ -33,7 +33,7 @@ namespace Exercises3
 			// over.
 			base.Model((NumberWords.QuizContent)null);
 		}
-		public override void SetFlip(bool p, bool q)
+		public override void RecordAnswers(bool p, bool q)
 		{
 			// The two flags are mutually exclusive; passing both is rejected before any counter
 			// changes.
@@ -46,15 +46,15 @@ namespace Exercises3
 			((NumberWords.Stopwatch<NumberWords.QuizContent>)this).StepCount(num + 1);
 			if (p)
 			{
-				num = base.Owner();
-				base.Model(num + 1);
+				num = base.PrimaryCount();
+				base.SetPrimaryCount(num + 1);
 			}
 			else
 			{
 				if (q)
 				{
-					num = base.Value();
-					base.StepCount(num + 1);
+					num = base.SecondaryCount();
+					base.SetSecondaryCount(num + 1);
 				}
 				else
 				{
@@ -65,7 +65,7 @@ namespace Exercises3
 			}
 			// Once either tally reaches the target count the rest of the queue is dropped, so the
 			// next Start yields null and the set ends early.
-			if (base.Owner() == base.Count() || base.Value() == base.Count())
+			if (base.PrimaryCount() == base.Count() || base.SecondaryCount() == base.Count())
 			{
 				this.pending.Clear();
 			}

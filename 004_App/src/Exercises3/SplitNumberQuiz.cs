@@ -46,7 +46,7 @@ namespace Exercises3
 			this.recent.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
 		}
 
-		public override void SetFlip(bool kpr, bool kpl)
+		public override void RecordAnswers(bool kpr, bool kpl)
 		{
 			int currentRow = this.Limit();
 			((Stopwatch<QuizContent>)this).StepCount(currentRow + 1);
@@ -54,14 +54,14 @@ namespace Exercises3
 			if(kpr)
 			{
 				this.level.RecordWin();
-				currentRow = this.Owner();
-				this.Model(currentRow + 1);
+				currentRow = this.PrimaryCount();
+				this.SetPrimaryCount(currentRow + 1);
 			}
 			else if(kpl)
 			{
 				this.level.RecordWin();
-				currentRow = base.Value();
-				this.StepCount(currentRow + 1);
+				currentRow = base.SecondaryCount();
+				this.SetSecondaryCount(currentRow + 1);
 			}
 			else
 			{

@@ -57,7 +57,7 @@ namespace Exercises3
 			this.recent.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
 		}
 
-		public override void SetFlip(bool keyPressedLeft, bool keyPressedRight)
+		public override void RecordAnswers(bool keyPressedLeft, bool keyPressedRight)
 		{
 			int currentRow = this.Limit();
 			((Stopwatch<ActionContent>)this).StepCount(currentRow + 1);
@@ -65,13 +65,13 @@ namespace Exercises3
 			// Either key counts as a win, and each one advances a different counter.
 			if(keyPressedLeft)
 			{
-				currentRow = ((TimedActivity<ActionContent>)this).Owner();
-				((TimedActivity<ActionContent>)this).Model(currentRow + 1);
+				currentRow = ((TimedActivity<ActionContent>)this).PrimaryCount();
+				((TimedActivity<ActionContent>)this).SetPrimaryCount(currentRow + 1);
 				this.level.RecordWin(); 
 			}
 			else if(keyPressedRight) {
-				currentRow = base.Value();
-				this.StepCount(currentRow + 1);
+				currentRow = base.SecondaryCount();
+				this.SetSecondaryCount(currentRow + 1);
 				this.level.RecordWin();
 			}
 			else

@@ -295,7 +295,7 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 	/// </summary>
 	/// <param name="p">解答が正解だった場合は <see langword="true" /></param>
 	/// <param name="q">2 人目の解答が正解だった場合は <see langword="true" /></param>
-	public override void SetFlip(bool p, bool q)
+	public override void RecordAnswers(bool p, bool q)
 	{
 		// 解答回数に 1 を加算する
 		int count = this.Limit();
@@ -307,8 +307,8 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 			this.level.RecordWin();
 
 			// 正答回数に 1 を加算する
-			count = ((Game.TimedActivity<NumberWords.ActionContent>)this).Owner();
-			((Game.TimedActivity<NumberWords.ActionContent>)this).Model(count + 1);
+			count = ((Game.TimedActivity<NumberWords.ActionContent>)this).PrimaryCount();
+			((Game.TimedActivity<NumberWords.ActionContent>)this).SetPrimaryCount(count + 1);
 			// Each branch returns, so RecordLoss runs only when neither flag is set.
 			return;
 		}
@@ -319,8 +319,8 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 			this.level.RecordWin();
 
 			// 2 人目の正答回数に 1 を加算する
-			count = base.Value();
-			this.StepCount(count + 1);
+			count = base.SecondaryCount();
+			this.SetSecondaryCount(count + 1);
 			return;
 		}
 

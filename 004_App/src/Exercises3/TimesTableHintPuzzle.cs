@@ -88,22 +88,22 @@ namespace Exercises3
         /// A half-correct answer still counts as a win for difficulty, but it only advances the
         /// step count.
         /// </summary>
-        public override void SetFlip(bool correct, bool halfCorrect)
+        public override void RecordAnswers(bool correct, bool halfCorrect)
         {
             int count = this.Limit();
             ((Stopwatch<ActionContent>)this).StepCount(count + 1);
             if (correct)
             {
                 this.difficulty.RecordWin();
-                count = ((TimedActivity<ActionContent>)this).Owner();
-                ((TimedActivity<ActionContent>)this).Model(count + 1);
+                count = ((TimedActivity<ActionContent>)this).PrimaryCount();
+                ((TimedActivity<ActionContent>)this).SetPrimaryCount(count + 1);
                 return;
             }
             if (halfCorrect)
             {
                 this.difficulty.RecordWin();
-                count = base.Value();
-                this.StepCount(count + 1);
+                count = base.SecondaryCount();
+                this.SetSecondaryCount(count + 1);
                 return;
             }
             this.difficulty.RecordLoss();

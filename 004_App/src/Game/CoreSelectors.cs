@@ -312,21 +312,21 @@ namespace Game
         /// Each flag adds to its own counter. A single success in either counts as a win, and only
         /// when both fail is it a loss.
         /// </summary>
-        public override void SetFlip(bool first, bool second)
+        public override void RecordAnswers(bool first, bool second)
         {
             int steps = Limit();
             ((Stopwatch<ActionContent>)this).StepCount(steps + 1);
 
             if (first)
             {
-                steps = ((TimedActivity<ActionContent>)this).Owner();
-                ((TimedActivity<ActionContent>)this).Model(steps + 1);
+                steps = ((TimedActivity<ActionContent>)this).PrimaryCount();
+                ((TimedActivity<ActionContent>)this).SetPrimaryCount(steps + 1);
             }
 
             if (second)
             {
-                steps = base.Value();
-                StepCount(steps + 1);
+                steps = base.SecondaryCount();
+                SetSecondaryCount(steps + 1);
             }
 
             if (range != null)
@@ -425,21 +425,21 @@ namespace Game
             return copy;
         }
 
-        public override void SetFlip(bool first, bool second)
+        public override void RecordAnswers(bool first, bool second)
         {
             int steps = Limit();
             ((Stopwatch<QuizContent>)this).StepCount(steps + 1);
 
             if (first)
             {
-                steps = Owner();
-                Model(steps + 1);
+                steps = PrimaryCount();
+                SetPrimaryCount(steps + 1);
             }
 
             if (second)
             {
-                steps = base.Value();
-                StepCount(steps + 1);
+                steps = base.SecondaryCount();
+                SetSecondaryCount(steps + 1);
             }
 
             if (range != null)

@@ -201,7 +201,7 @@ namespace Game
             }
             Pattern expected = ((Stopwatch<ActionContent>) this.Model).Owner().Content();
             bool correct = this.Model.Owner()[index].Action() == expected;
-            this.Model.SetFlip(correct, false);
+            this.Model.RecordAnswers(correct, false);
             for (int i = 0; i < this.tiles.Length; i++)
             {
                 if (this.Model.Owner()[i].Action() == expected)
@@ -330,7 +330,7 @@ namespace Game
         private void DrawProgress()
         {
             int count = Math.Max(1, this.Model.Count());
-            this.bar.Bounds.Width = 24 + (int) (560f * (Math.Min(((TimedActivity<ActionContent>) this.Model).Owner(), count) / (float) count));
+            this.bar.Bounds.Width = 24 + (int) (560f * (Math.Min(((TimedActivity<ActionContent>) this.Model).PrimaryCount(), count) / (float) count));
             this.bar.Bounds.Height = 23;
             this.barHead.Offset.X = this.bar.Offset.X + this.bar.Bounds.Width;
             spriteBatch.Draw(this.bar.Texture, this.bar.Offset, this.bar.Bounds, Color.White);

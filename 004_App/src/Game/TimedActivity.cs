@@ -11,28 +11,28 @@ namespace Game
         private int primaryCount;
         private int secondaryCount;
 
-        public abstract void SetFlip(bool positive, bool send);
+        public abstract void RecordAnswers(bool firstRight, bool secondRight);
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        public new int Owner()
+        public int PrimaryCount()
         {
             return primaryCount;
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected internal new void Model(int value)
+        protected internal void SetPrimaryCount(int value)
         {
             primaryCount = value;
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int SecondaryCount()
         {
             return secondaryCount;
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected internal new void StepCount(int value)
+        protected internal void SetSecondaryCount(int value)
         {
             secondaryCount = value;
         }

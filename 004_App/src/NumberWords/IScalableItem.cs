@@ -5,17 +5,16 @@ namespace NumberWords
 	#endregion
 	
 	/// <summary>
-	/// Hides ITimedItem.Owner with an int version. Calls through ITimedItem still return
-	/// ContentItem.
+	/// Two players' counts of right answers, and the recording of an answer for each player.
 	/// </summary>
 	internal interface IScalableItem : ITimedItem
 	{
 		#region Properties
-		new int Owner();
-		int Value();
+		int PrimaryCount();
+		int SecondaryCount();
 		#endregion
 		#region Methods
-		void SetFlip(bool horizontal, bool vertical);
+		void RecordAnswers(bool firstRight, bool secondRight);
 		#endregion
 	}
 }

@@ -567,18 +567,18 @@ namespace Quiz {
 			}
 			recent.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
 		}
-		public override void SetFlip(Boolean p, Boolean q) {
+		public override void RecordAnswers(Boolean p, Boolean q) {
 			Int32 r=Limit();
 			((Stopwatch<QuizContent>)this).StepCount(r+1);
 			if(p) {
-				r=Owner();
-				Model(r+1);
+				r=PrimaryCount();
+				SetPrimaryCount(r+1);
 				pacer.RecordWin();
 				return;
 			}
 			if(q) {
-				r=base.Value();
-				StepCount(r+1);
+				r=base.SecondaryCount();
+				SetSecondaryCount(r+1);
 				pacer.RecordWin();
 			} else {
 				pacer.RecordLoss();
@@ -835,19 +835,19 @@ namespace Quiz {
 			}
 			((Stopwatch<ActionContent>)this).Owner().Content(FormatProblem((Decimal)q.Denominator, (Decimal)q.Factor, q.Result));
 		}
-		public override void SetFlip(Boolean p, Boolean q) {
+		public override void RecordAnswers(Boolean p, Boolean q) {
 			Int32 r=Limit();
 			((Stopwatch<ActionContent>)this).StepCount(r+1);
 			if(p) {
 				pacer.RecordWin();
-				r=((TimedActivity<ActionContent>)this).Owner();
-				((TimedActivity<ActionContent>)this).Model(r+1);
+				r=((TimedActivity<ActionContent>)this).PrimaryCount();
+				((TimedActivity<ActionContent>)this).SetPrimaryCount(r+1);
 				return;
 			}
 			if(q) {
 				pacer.RecordWin();
-				r=base.Value();
-				base.StepCount(r+1);
+				r=base.SecondaryCount();
+				base.SetSecondaryCount(r+1);
 			} else {
 				pacer.RecordLoss();
 			}

@@ -93,22 +93,22 @@ namespace Quiz
         /// A retried answer still counts as a win for the level, so only a failed retry or no retry
         /// lowers it.
         /// </summary>
-        public override void SetFlip(bool correct, bool retried)
+        public override void RecordAnswers(bool correct, bool retried)
         {
             int count = Limit();
             ((Stopwatch<QuizContent>)this).StepCount(count + 1);
             if (correct)
             {
                 level.RecordWin();
-                count = Owner();
-                Model(count + 1);
+                count = PrimaryCount();
+                SetPrimaryCount(count + 1);
                 return;
             }
             if (retried)
             {
                 level.RecordWin();
-                count = base.Value();
-                StepCount(count + 1);
+                count = base.SecondaryCount();
+                SetSecondaryCount(count + 1);
                 return;
             }
             level.RecordLoss();

@@ -137,21 +137,21 @@ namespace Quiz
         /// The first flag bumps one counter and the second flag bumps another; either counts as a
         /// win for the adaptive level, and neither counts as a loss.
         /// </summary>
-        public override void SetFlip(bool first, bool second)
+        public override void RecordAnswers(bool first, bool second)
         {
             int count = this.Limit();
             ((Stopwatch<ActionContent>)this).StepCount(count + 1);
             if (first)
             {
-                count = ((TimedActivity<ActionContent>)this).Owner();
-                ((TimedActivity<ActionContent>)this).Model(count + 1);
+                count = ((TimedActivity<ActionContent>)this).PrimaryCount();
+                ((TimedActivity<ActionContent>)this).SetPrimaryCount(count + 1);
             }
             else
             {
                 if (second)
                 {
-                    count = base.Value();
-                    this.StepCount(count + 1);
+                    count = base.SecondaryCount();
+                    this.SetSecondaryCount(count + 1);
                 }
             }
             if (first || second)

@@ -47,21 +47,21 @@ namespace Quiz
             }
             this.Model(this.CreateDifferentDenominatorSum());
         }
-        public override void SetFlip(bool first, bool second)
+        public override void RecordAnswers(bool first, bool second)
         {
             int count = this.Limit();
             ((Stopwatch<QuizContent>)this).StepCount(count + 1);
             if (first)
             {
-                count = this.Owner();
-                this.Model(count + 1);
+                count = this.PrimaryCount();
+                this.SetPrimaryCount(count + 1);
                 this.level.RecordWin();
                 return;
             }
             if (second)
             {
-                count = base.Value();
-                this.StepCount(count + 1);
+                count = base.SecondaryCount();
+                this.SetSecondaryCount(count + 1);
                 this.level.RecordWin();
                 return;
             }

@@ -101,7 +101,7 @@ internal class MixedChoiceQuiz : Core2.ResultScreenBase, Core2.ICounter
 	/// </summary>
 	/// <param name="p">解答が正解だった場合は <see langword="true" /></param>
 	/// <param name="q">2 人目の解答が正解だった場合は <see langword="true" /></param>
-	public override void SetFlip(bool p, bool q)
+	public override void RecordAnswers(bool p, bool q)
 	{
 		// 解答回数に 1 を加算する
 		int count = this.Limit();
@@ -111,9 +111,9 @@ internal class MixedChoiceQuiz : Core2.ResultScreenBase, Core2.ICounter
 		if (p)
 		{
 			// 正答回数に 1 を加算する
-			count = this.Owner();
+			count = this.PrimaryCount();
 			// The correct-answer count comes from Owner() and is written back through Model.
-			this.Model(count + 1);
+			this.SetPrimaryCount(count + 1);
 
 			// 次の難易度を提供する
 			this.level.RecordWin();
@@ -124,10 +124,10 @@ internal class MixedChoiceQuiz : Core2.ResultScreenBase, Core2.ICounter
 		if (q)
 		{
 			// 2 人目の正答回数に 1 を加算する
-			count = base.Value();
+			count = base.SecondaryCount();
 			// The wrong-answer count is read from base.Value(), not from this class's Value(),
 			// which always returns 2.
-			this.StepCount(count + 1);
+			this.SetSecondaryCount(count + 1);
 
 			// 次の難易度を提供する
 			this.level.RecordWin();

@@ -237,7 +237,7 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 	/// </summary>
 	/// <param name="p">解答が正解だった場合は <see langword="true" /></param>
 	/// <param name="q">2 人目の解答が正解だった場合は <see langword="true" /></param>
-	public override void SetFlip(bool p, bool q)
+	public override void RecordAnswers(bool p, bool q)
 	{
 		// 解答回数に 1 を加算する
 		int count = this.Limit();
@@ -247,8 +247,8 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 		if (p)
 		{
 			// 正答回数に 1 を加算する
-			count = ((Game.TimedActivity<NumberWords.ActionContent>)this).Owner();
-			((Game.TimedActivity<NumberWords.ActionContent>)this).Model(count + 1);
+			count = ((Game.TimedActivity<NumberWords.ActionContent>)this).PrimaryCount();
+			((Game.TimedActivity<NumberWords.ActionContent>)this).SetPrimaryCount(count + 1);
 
 			// 次の難易度を提供する
 			this.level.RecordWin();
@@ -260,10 +260,10 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 		if (q)
 		{
 			// 2 人目の正答回数に 1 を加算する
-			count = base.Value();
+			count = base.SecondaryCount();
 			// The wrong-answer count is read from base.Value(), not from this class's Value(),
 			// which always returns 2.
-			this.StepCount(count + 1);
+			this.SetSecondaryCount(count + 1);
 
 			// 次の難易度を提供する
 			this.level.RecordWin();

@@ -64,7 +64,7 @@ namespace Quiz
             }
         }
 
-        public override void SetFlip(bool correct, bool nearlyCorrect)
+        public override void RecordAnswers(bool correct, bool nearlyCorrect)
         {
             // 增加總回合數。
             int r = Limit();
@@ -72,15 +72,15 @@ namespace Quiz
 
             if (correct)
             {
-                r = Owner();
-                Model(r + 1);
+                r = PrimaryCount();
+                SetPrimaryCount(r + 1);
 
                 this.level.RecordWin();
             }
             else if (nearlyCorrect)
             {
-                r = base.Value();
-                StepCount(r + 1);
+                r = base.SecondaryCount();
+                SetSecondaryCount(r + 1);
 
                 this.level.RecordWin();
             }

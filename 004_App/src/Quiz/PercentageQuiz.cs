@@ -43,7 +43,7 @@ namespace Quiz
         {
             ((NumberWords.Stopwatch<Data>)this).Model(10);
 
-            // Difficulty moves between 0 and 2 from the wins and losses recorded in SetFlip.
+            // Difficulty moves between 0 and 2 from the wins and losses recorded in RecordAnswers.
             this.level = new Core2.AdaptiveLevel(MaxLevel, MinLevel);
             this.history = new List<string>(HistorySize);
         }
@@ -96,7 +96,7 @@ namespace Quiz
             history.Add(((Core.ContentItem)((NumberWords.Stopwatch<Data>)this).Owner()).Content());
         }
 
-        public override void SetFlip(bool correct, bool nearlyCorrect)
+        public override void RecordAnswers(bool correct, bool nearlyCorrect)
         {
             // 增加總回合數。
             int r = Limit();
@@ -106,15 +106,15 @@ namespace Quiz
             // they bump different counters.
             if (correct)
             {
-                r = Owner();
-                Model(r + 1);
+                r = PrimaryCount();
+                SetPrimaryCount(r + 1);
 
                 this.level.RecordWin();
             }
             else if (nearlyCorrect)
             {
-                r = base.Value();
-                StepCount(r + 1);
+                r = base.SecondaryCount();
+                SetSecondaryCount(r + 1);
 
                 this.level.RecordWin();
             }

@@ -79,21 +79,21 @@ namespace Quiz
         /// A retried answer counts as a win for the level; only a failed first try without retry
         /// lowers it.
         /// </summary>
-        public override void SetFlip(bool correct, bool retried)
+        public override void RecordAnswers(bool correct, bool retried)
         {
             int count = Limit();
             ((Stopwatch<QuizContent>)this).StepCount(count + 1);
             if (correct)
             {
-                count = Owner();
-                base.Model(count + 1);
+                count = PrimaryCount();
+                base.SetPrimaryCount(count + 1);
                 level.RecordWin();
                 return;
             }
             if (retried)
             {
-                count = base.Value();
-                StepCount(count + 1);
+                count = base.SecondaryCount();
+                SetSecondaryCount(count + 1);
                 level.RecordWin();
                 return;
             }

@@ -50,22 +50,22 @@ namespace Quiz
         /// A true first or second flag records a win and bumps its own counter; otherwise a loss is
         /// recorded.
         /// </summary>
-        public override void SetFlip(bool first, bool second)
+        public override void RecordAnswers(bool first, bool second)
         {
             int count = this.Limit();
             ((Stopwatch<QuizContent>)this).StepCount(count + 1);
             if (first)
             {
                 this.level.RecordWin();
-                count = this.Owner();
-                this.Model(count + 1);
+                count = this.PrimaryCount();
+                this.SetPrimaryCount(count + 1);
                 return;
             }
             if (second)
             {
                 this.level.RecordWin();
-                count = base.Value();
-                this.StepCount(count + 1);
+                count = base.SecondaryCount();
+                this.SetSecondaryCount(count + 1);
                 return;
             }
             this.level.RecordLoss();

@@ -97,22 +97,22 @@ namespace Quiz
             }
             this.Model(this.CreateHard());
         }
-        public override void SetFlip(bool first, bool second)
+        public override void RecordAnswers(bool first, bool second)
         {
             int count = this.Limit();
             ((Stopwatch<ActionContent>)this).StepCount(count + 1);
             if (first)
             {
                 this.level.RecordWin();
-                count = ((TimedActivity<ActionContent>)this).Owner();
-                ((TimedActivity<ActionContent>)this).Model(count + 1);
+                count = ((TimedActivity<ActionContent>)this).PrimaryCount();
+                ((TimedActivity<ActionContent>)this).SetPrimaryCount(count + 1);
                 return;
             }
             if (second)
             {
                 this.level.RecordWin();
-                count = base.Value();
-                this.StepCount(count + 1);
+                count = base.SecondaryCount();
+                this.SetSecondaryCount(count + 1);
                 return;
             }
             this.level.RecordLoss();

@@ -58,7 +58,7 @@ namespace Quiz
 		/// A first-flag result and a second-flag result both count as wins but advance different
 		/// counters. Only when neither is set is a loss recorded.
 		/// </summary>
-		public override void SetFlip(bool p, bool q)
+		public override void RecordAnswers(bool p, bool q)
 		{
 			int r = Limit();
 			((Stopwatch<QuizContent>)this).StepCount(r + 1);
@@ -66,16 +66,16 @@ namespace Quiz
 			{
 				_level.RecordWin();
 
-				r = Owner();
-				Model(r + 1);
+				r = PrimaryCount();
+				SetPrimaryCount(r + 1);
 				
 			}
 			else if (q)
 			{
 				_level.RecordWin();
 
-				r = base.Value();
-				StepCount(r + 1);
+				r = base.SecondaryCount();
+				SetSecondaryCount(r + 1);
 			}
 			else
 			{
@@ -797,7 +797,7 @@ namespace Quiz
 			}
 		}
 
-		public override void SetFlip(bool p, bool q)
+		public override void RecordAnswers(bool p, bool q)
 		{
 			int r = Limit();
 			((Stopwatch<ActionContent>)this).StepCount(r + 1);
@@ -805,16 +805,16 @@ namespace Quiz
 			{
 				_level.RecordWin();
 
-				r = ((TimedActivity<ActionContent>)this).Owner();
+				r = ((TimedActivity<ActionContent>)this).PrimaryCount();
 
-				((TimedActivity<ActionContent>)this).Model(r + 1);
+				((TimedActivity<ActionContent>)this).SetPrimaryCount(r + 1);
 			}
 			else if (q)
 			{
 				_level.RecordWin();
 
-				r = base.Value();
-				StepCount(r + 1);
+				r = base.SecondaryCount();
+				SetSecondaryCount(r + 1);
 			}
 			else
 			{
@@ -888,7 +888,7 @@ namespace Quiz
 			}
 		}
 
-		public override void SetFlip(bool p, bool q)
+		public override void RecordAnswers(bool p, bool q)
 		{
 			int r = Limit();
 			((Stopwatch<QuizContent>)this).StepCount(r + 1);
@@ -896,15 +896,15 @@ namespace Quiz
 			{
 				_level.RecordWin();
 
-				r = Owner();
-				Model(r + 1);
+				r = PrimaryCount();
+				SetPrimaryCount(r + 1);
 			}
 			else if (q)
 			{
 				_level.RecordWin();
 
-				r = base.Value();
-				StepCount(r + 1);
+				r = base.SecondaryCount();
+				SetSecondaryCount(r + 1);
 			}
 			else
 			{
@@ -1081,7 +1081,7 @@ namespace Quiz
 			_recent.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
 		}
 
-		public override void SetFlip(bool p, bool q)
+		public override void RecordAnswers(bool p, bool q)
 		{
 			int r = Limit();
 			((Stopwatch<ActionContent>)this).StepCount(r + 1);
@@ -1089,16 +1089,16 @@ namespace Quiz
 			{
 				_level.RecordWin();
 
-				r = ((TimedActivity<ActionContent>)this).Owner();
+				r = ((TimedActivity<ActionContent>)this).PrimaryCount();
 
-				((TimedActivity<ActionContent>)this).Model(r + 1);
+				((TimedActivity<ActionContent>)this).SetPrimaryCount(r + 1);
 			}
 			else if (q)
 			{
 				_level.RecordWin();
 
-				r = base.Value();
-				StepCount(r + 1);
+				r = base.SecondaryCount();
+				SetSecondaryCount(r + 1);
 			}
 			else
 			{

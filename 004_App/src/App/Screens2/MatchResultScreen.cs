@@ -210,7 +210,7 @@ namespace App.Screens2
             var info = (IScalableItem)this.session.Screen();
             // The marker goes to the left spot when Owner exceeds Value, and to the right spot
             // otherwise.
-            if (info.Owner() > info.Value())
+            if (info.PrimaryCount() > info.SecondaryCount())
             {
                 markerPosition.X = 72f;
                 markerPosition.Y = 517f;
@@ -222,7 +222,7 @@ namespace App.Screens2
             }
 
             // When the two counts are equal, no marker is drawn at all.
-            this.showMarker = info.Owner() != info.Value();
+            this.showMarker = info.PrimaryCount() != info.SecondaryCount();
 
             // 表示基於成績檔案的使用時間。
             timeText = string.Format(StringTable.aan(), info.Duration().Minutes, info.Duration().Seconds);
@@ -238,7 +238,7 @@ namespace App.Screens2
             localErrorSize = Math.Min(TimeArea.Height / localTimeSize.Y, localErrorSize);
 
             // 表示基於成績檔案的次數。
-            countText = string.Format(StringTable.aaO(), info.Owner());
+            countText = string.Format(StringTable.aaO(), info.PrimaryCount());
 
             // 取得繪圖處理量。
             var localCountSize = textRenderer.Measure(countText); // 次數
@@ -249,7 +249,7 @@ namespace App.Screens2
             localCountRatio = Math.Min(CountArea.Height / localCountSize.Y, localCountRatio);
 
             // 表示基於成績檔案的限制次數。
-            limitText = string.Format(StringTable.aaO(), info.Value());
+            limitText = string.Format(StringTable.aaO(), info.SecondaryCount());
 
             // 取得繪圖處理量。
             var localLimitSize = textRenderer.Measure(limitText); // 限制次數
