@@ -9,8 +9,8 @@ namespace Core2
 	internal interface ICounter
 	{
 		#region Properties
-		int Value();
-		int Maximum();
+		int HighestLevel();
+		int InitialLevel();
 		#endregion
 		#region Methods
 		/// <summary>

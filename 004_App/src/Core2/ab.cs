@@ -144,7 +144,7 @@ namespace Core2
 		/// </summary>
 		static string DescribeIndex(int index, ICounter ask)
 		{
-			if ((ask.Value() == 2) && (index <= ask.Value()))
+			if ((ask.HighestLevel() == 2) && (index <= ask.HighestLevel()))
 			{
 				if (index == 0)
 				{
@@ -159,7 +159,7 @@ namespace Core2
 					return StringTable.Text343();
 				}
 			}
-			else if ((ask.Value() == 1) && (index <= ask.Value()))
+			else if ((ask.HighestLevel() == 1) && (index <= ask.HighestLevel()))
 			{
 				if (index == 0)
 				{
@@ -172,7 +172,7 @@ namespace Core2
 			}
 			else
 			{
-				return string.Format(StringTable.Text344(), index, ask.Value());
+				return string.Format(StringTable.Text344(), index, ask.HighestLevel());
 			}
 		}
 
@@ -189,7 +189,7 @@ namespace Core2
 		{
 			if (ask is ICounter labeled)
 			{
-				for (int i = 0; i <= labeled.Value(); i++)
+				for (int i = 0; i <= labeled.HighestLevel(); i++)
 				{
 					if (i != 0)
 					{

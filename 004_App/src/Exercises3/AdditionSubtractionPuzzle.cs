@@ -14,14 +14,14 @@ namespace Exercises3
         public AdditionSubtractionPuzzle()
         {
             ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model(10);
-            this.difficulty = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
+            this.difficulty = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.recentQuestions = new Core2.BoundedList<string>(5);
         }
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
-        public int Maximum()
+        public int InitialLevel()
         {
             return 0;
         }

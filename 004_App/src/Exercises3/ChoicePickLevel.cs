@@ -54,13 +54,13 @@ namespace Exercises3
         private int lastSum;
 
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }
@@ -68,7 +68,7 @@ namespace Exercises3
         public ChoicePickLevel()
         {
             ((Stopwatch<TweenSettings>)this).Model(10);
-            this.level = new AdaptiveLevel(Value(), Maximum());
+            this.level = new AdaptiveLevel(HighestLevel(), InitialLevel());
             this.Model(ChoicePickLevel.Timings[this.level.GetLevel()]);
             this.Model(3);
             this.isFirst = true;

@@ -27,13 +27,13 @@ namespace Exercises3
         private AdaptiveLevel level;
         private BoundedList<string> recent;
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }
@@ -41,7 +41,7 @@ namespace Exercises3
         {
             ((Stopwatch<Placement>)this).Model(16);
             recent = new BoundedList<string>(5);
-            level = new AdaptiveLevel(Value(), Maximum());
+            level = new AdaptiveLevel(HighestLevel(), InitialLevel());
             Hint = Parent();
             Explanation = RightLabel();
         }

@@ -32,12 +32,12 @@ namespace Exercises3
 
       ShuffledCycle<Pose> poses;
 
-      public int Value()
+      public int HighestLevel()
       {
         return 2;
       }
 
-      public int Maximum()
+      public int InitialLevel()
       {
         return 1;
       }

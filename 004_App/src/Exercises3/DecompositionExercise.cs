@@ -22,12 +22,12 @@ namespace Exercises3
 
       BoundedList<string> recent;
 
-      public int Value()
+      public int HighestLevel()
       {
         return 2;
       }
 
-      public int Maximum()
+      public int InitialLevel()
       {
         return 0;
       }
@@ -36,8 +36,8 @@ namespace Exercises3
       {
          ((Stopwatch<QuizContent>)this).Model (10);
          level = new AdaptiveLevel (
-            Value (),
-            Maximum ());
+            HighestLevel (),
+            InitialLevel ());
          recent = new BoundedList<string> (5);
          numberLabel = CreateNumberFormatter ();
       }

@@ -17,20 +17,20 @@ namespace Exercises3
         private AdaptiveLevel level;
         private BoundedList<string> recent;
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }
 
         public EquationLevel()
         {
-            level = new AdaptiveLevel(Value(), Maximum());
+            level = new AdaptiveLevel(HighestLevel(), InitialLevel());
             ((Stopwatch<QuizContent>)this).Model(10);
             // Keeps the texts of the last five questions to avoid showing them again.
             recent = new BoundedList<string>(5);

@@ -31,13 +31,13 @@ namespace Exercises3
 		private bool isFirst;
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public int Value()
+		public int HighestLevel()
 		{
 			return 2;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public int Maximum()
+		public int InitialLevel()
 		{
 			return 1;
 		}

@@ -15,16 +15,16 @@ namespace Exercises3
 		public MixedOperationPuzzle()
 		{
 			((Stopwatch<Placement>)this).Model(16);
-			this.difficulty = new AdaptiveLevel(this.Value(), this.Maximum());
+			this.difficulty = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 			this.recentQuestions = new BoundedList<string>(5);
 			base.Hint = App.Strings.StringTable.Text329();
 			base.Explanation = App.Strings.StringTable.Text048();
 		}
-		public int Value()
+		public int HighestLevel()
 		{
 			return 2;
 		}
-		public int Maximum()
+		public int InitialLevel()
 		{
 			return 1;
 		}

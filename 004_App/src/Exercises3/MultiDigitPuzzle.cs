@@ -21,11 +21,11 @@ namespace Exercises3
             this.difficulty = new Core2.AdaptiveLevel(2, 1);
             this.previousSequences = new int[3][];
         }
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }

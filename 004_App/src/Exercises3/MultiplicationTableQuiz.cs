@@ -20,8 +20,8 @@ namespace Exercises3
 		private readonly     int[] numbers;
 		private readonly     BoundedList<string> recent;
 
-		public int Value() { return 2; }
-		public int Maximum() { return 1; }
+		public int HighestLevel() { return 2; }
+		public int InitialLevel() { return 1; }
 
 		public MultiplicationTableQuiz()
 		{
@@ -29,7 +29,7 @@ namespace Exercises3
 
 			// Holds the last five task texts so that a new task repeating one of them is retried.
 			this.recent = new BoundedList<string>(5);
-			this.level = new AdaptiveLevel(this.Value(), this.Maximum());
+			this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 			
 			this.Model(4);
 

@@ -25,8 +25,8 @@ namespace Exercises3
 		private              WeightedSelector selector;
 		private              string lastTask;
 
-		public int Value() { return 1; }
-		public int Maximum() { return 0; }
+		public int HighestLevel() { return 1; }
+		public int InitialLevel() { return 0; }
 
 		public OperationTripleQuiz()
 		{

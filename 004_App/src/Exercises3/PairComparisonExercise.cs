@@ -25,12 +25,12 @@ namespace Exercises3
 
       WeightedSelector selector;
 
-      public int Value()
+      public int HighestLevel()
       {
         return 2;
       }
 
-      public int Maximum()
+      public int InitialLevel()
       {
         return 1;
       }
@@ -38,8 +38,8 @@ namespace Exercises3
       public PairComparisonExercise ()
       {
          level = new AdaptiveLevel (
-            Value (),
-            Maximum ());
+            HighestLevel (),
+            InitialLevel ());
 
          ((Stopwatch<Placement>)this).Model (16);
 

@@ -38,13 +38,13 @@ namespace Exercises3
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 0;
         }
@@ -110,7 +110,7 @@ namespace Exercises3
         public PairPickLevel()
         {
             ((Stopwatch<QuizContent>)this).Model(10);
-            this.level = new AdaptiveLevel(Value(), Maximum());
+            this.level = new AdaptiveLevel(HighestLevel(), InitialLevel());
             this.pairs = new List<int[]>();
             // Unlike the other pair exercises, every pair summing to 10 or less is kept, 45 in
             // all.

@@ -22,12 +22,12 @@ namespace Exercises3
 
       List<string> recent;
 
-      public int Value()
+      public int HighestLevel()
       {
         return 2;
       }
 
-      public int Maximum()
+      public int InitialLevel()
       {
         return 1;
       }
@@ -35,8 +35,8 @@ namespace Exercises3
       public PairSumExercise ()
       {
          level = new AdaptiveLevel (
-            Value (),
-            Maximum ());
+            HighestLevel (),
+            InitialLevel ());
 
          ((Stopwatch<Placement>)this).Model (16);
 

@@ -29,7 +29,7 @@ internal class ProductQuizWithHints : Core2.Question, Core2.ICounter
 	/// 難易度の識別子の最大値を取得する
 	/// </summary>
 	/// <returns>識別子の最大値</returns>
-	public int Value()
+	public int HighestLevel()
 	{
 		return 2;
 	}
@@ -38,7 +38,7 @@ internal class ProductQuizWithHints : Core2.Question, Core2.ICounter
 	/// 難易度の識別子の最小値を取得する
 	/// </summary>
 	/// <returns>識別子の最小値</returns>
-	public int Maximum()
+	public int InitialLevel()
 	{
 		// The level manager receives 2 and 1 from these methods.
 		return 1;
@@ -53,7 +53,7 @@ internal class ProductQuizWithHints : Core2.Question, Core2.ICounter
 		this.mediumFactors = new int[] { 3, 4, 5 };
 		this.hardFactors = new int[] { 6, 7, 8, 9 };
 
-		this.level = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
+		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
 		((NumberWords.Stopwatch<NumberWords.Placement>)this).Model(16);
 

@@ -24,12 +24,12 @@ namespace Exercises3
 
       WeightedSelector selector;
 
-      public int Value()
+      public int HighestLevel()
       {
         return 2;
       }
 
-      public int Maximum()
+      public int InitialLevel()
       {
         return 0;
       }
@@ -46,8 +46,8 @@ namespace Exercises3
          thirdPattern = p [2];
 
          level = new AdaptiveLevel (
-            Value (),
-            Maximum ());
+            HighestLevel (),
+            InitialLevel ());
 
          ((Stopwatch<ActionContent>)this).Model (10);
 

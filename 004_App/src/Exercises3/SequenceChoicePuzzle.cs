@@ -32,7 +32,7 @@ namespace Exercises3
             int? defaultSize = RandomUtil.DefaultSize;
             ((Stopwatch<TweenSettings>)this).Model(defaultSize ?? 20);
             this.Model(3);
-            this.difficulty = new AdaptiveLevel(this.Value(), this.Maximum());
+            this.difficulty = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.recentQuestions = new List<string>(5);
             this.Model(4f);
             int[] array = new int[]
@@ -58,11 +58,11 @@ namespace Exercises3
             this.isFirst = true;
             this.selector = new WeightedSelector(base.Owner().Count);
         }
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }

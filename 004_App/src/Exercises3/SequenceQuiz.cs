@@ -22,8 +22,8 @@ namespace Exercises3
 		readonly     int[][] previous;
 		private              AdaptiveLevel level;
 
-		public int Value() { return 2; }
-		public int Maximum() { return MinLevel; }
+		public int HighestLevel() { return 2; }
+		public int InitialLevel() { return MinLevel; }
 
 		public SequenceQuiz()
 		{

@@ -17,12 +17,12 @@ namespace Exercises3
 		private              AdaptiveLevel level;
 		private readonly     BoundedList<string> recent;
 
-		public int Value() { return 2; }
-		public int Maximum() { return 0; }
+		public int HighestLevel() { return 2; }
+		public int InitialLevel() { return 0; }
 
 		public SplitNumberQuiz()
 		{
-			this.level = new AdaptiveLevel(this.Value(), this.Maximum());
+			this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
 			((Stopwatch<QuizContent>)this).Model(10);
 

@@ -16,12 +16,12 @@ namespace Exercises3
 
       AdaptiveLevel level;
 
-      public int Value()
+      public int HighestLevel()
       {
         return 2;
       }
 
-      public int Maximum()
+      public int InitialLevel()
       {
         return 1;
       }
@@ -33,8 +33,8 @@ namespace Exercises3
          var val = RandomUtil.DefaultSize;
          ((Stopwatch<QuizContent>)this).Model (val ?? 20);
          level = new AdaptiveLevel (
-            Value (),
-            Maximum ());
+            HighestLevel (),
+            InitialLevel ());
          recent = new BoundedList<string> (5);
       }
 

@@ -19,8 +19,8 @@ namespace Exercises3
 		private              WeightedSelector selector;
 		private readonly     BoundedList<string> recent;
 
-		public int Value() { return 1; }
-		public int Maximum() { return 0; }		
+		public int HighestLevel() { return 1; }
+		public int InitialLevel() { return 0; }		
 
 		public SumPairQuiz()
 		{
@@ -32,7 +32,7 @@ namespace Exercises3
 
 			this.recent = new BoundedList<string>(5);	
 
-			this.level = new AdaptiveLevel(this.Value(), this.Maximum());
+			this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 			// Weight two means direction 0 is addition and 1 is subtraction.
 			this.selector = new WeightedSelector(2);
 

@@ -16,13 +16,13 @@ namespace Exercises3
 		private BoundedList<string> recent;
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public int Value()
+		public int HighestLevel()
 		{
 			return 2;
 		}
 
 		[System.Runtime.CompilerServices.SpecialName]
-		public int Maximum()
+		public int InitialLevel()
 		{
 			return 1;
 		}
@@ -31,7 +31,7 @@ namespace Exercises3
 		{
 			((Stopwatch<QuizContent>)this).Model(10);
 			this.recent = new BoundedList<string>(5);
-			this.level = new AdaptiveLevel(Value(), Maximum());
+			this.level = new AdaptiveLevel(HighestLevel(), InitialLevel());
         }
 
         public override void Start()

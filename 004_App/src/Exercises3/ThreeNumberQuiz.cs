@@ -36,7 +36,7 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 	/// 難易度の識別子の最大値を取得する
 	/// </summary>
 	/// <returns>識別子の最大値</returns>
-	public int Value()
+	public int HighestLevel()
 	{
 		return 2;
 	}
@@ -45,7 +45,7 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 	/// 難易度の識別子の最小値を取得する
 	/// </summary>
 	/// <returns>識別子の最小値</returns>
-	public int Maximum()
+	public int InitialLevel()
 	{
 		return 0;
 	}
@@ -67,7 +67,7 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 		this.selector = new Core2.WeightedSelector(3);
 
 		// 提供する難易度を特定する識別子を管理するクラスを初期化する
-		this.level = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
+		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
 		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).Model(10);
 		this.Model(new List<Core2.ActionItem>());

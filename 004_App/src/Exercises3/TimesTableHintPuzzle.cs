@@ -38,7 +38,7 @@ namespace Exercises3
             Pattern[] actions = ActionPicker.Model(2);
             this.trueAction = actions[0];
             this.falseAction = actions[1];
-            this.difficulty = new AdaptiveLevel(this.Value(), this.Maximum());
+            this.difficulty = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             // The selector picks between 2 outcomes. Outcome 0 forces a correct statement.
             this.selector = new WeightedSelector(2);
             int? defaultSize = RandomUtil.DefaultSize;
@@ -50,11 +50,11 @@ namespace Exercises3
             base.Owner().Add(new ActionItem(this.FormatHintText(), this.falseAction));
             this.recentQuestions = new BoundedList<string>(5);
         }
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }

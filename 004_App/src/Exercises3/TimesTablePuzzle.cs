@@ -33,15 +33,15 @@ namespace Exercises3
             ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model(10);
             // The level starts at Value (2) and Maximum is 1. GetLevel decides which of the three
             // generators SetValue uses.
-            this.difficulty = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
+            this.difficulty = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             // Only the last five question texts are remembered for the repeat check.
             this.recentQuestions = new Core2.BoundedList<string>(5);
         }
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }

@@ -31,7 +31,7 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 	/// 難易度の識別子の最大値を取得する
 	/// </summary>
 	/// <returns>識別子の最大値</returns>
-	public int Value()
+	public int HighestLevel()
 	{
 		return 2;
 	}
@@ -40,7 +40,7 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 	/// 難易度の識別子の最小値を取得する
 	/// </summary>
 	/// <returns>識別子の最小値</returns>
-	public int Maximum()
+	public int InitialLevel()
 	{
 		return 1;
 	}
@@ -58,7 +58,7 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 
 		// There is one weight per sum, and the picked index is an index into sums.
 		this.sumSelector = new Core2.WeightedSelector(this.sums.Length);
-		this.level = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
+		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
 		((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Model(20);
 		// The choice list is filled in sums order, so a choice's position equals its sums index.
@@ -105,7 +105,7 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 	/// <param name="p">難易度クラスの識別子</param>
 	public void SetValue(int p)
 	{
-		int clamped = System.Math.Max(0, System.Math.Min(this.Value(), p));
+		int clamped = System.Math.Max(0, System.Math.Min(this.HighestLevel(), p));
 		if (clamped == 0)
 		{
 			this.Model(this.CreateEasyTask());

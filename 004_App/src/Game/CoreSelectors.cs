@@ -24,12 +24,12 @@ namespace Game
         /// Value returns the maximum and Maximum returns the minimum. Both have the same crossed
         /// pairing in every selector here and in the rotators.
         /// </summary>
-        public new int Value()
+        public int HighestLevel()
         {
             return maximum;
         }
 
-        public int Maximum()
+        public int InitialLevel()
         {
             return minimum;
         }
@@ -132,12 +132,12 @@ namespace Game
 
         public abstract void SetValue(int value);
 
-        public new int Value()
+        public int HighestLevel()
         {
             return maximum;
         }
 
-        public int Maximum()
+        public int InitialLevel()
         {
             return minimum;
         }
@@ -239,12 +239,12 @@ namespace Game
 
         public abstract void SetValue(int value);
 
-        public new int Value()
+        public int HighestLevel()
         {
             return maximum;
         }
 
-        public int Maximum()
+        public int InitialLevel()
         {
             return minimum;
         }
@@ -356,12 +356,12 @@ namespace Game
 
         public abstract void SetValue(int value);
 
-        public new int Value()
+        public int HighestLevel()
         {
             return maximum;
         }
 
-        public int Maximum()
+        public int InitialLevel()
         {
             return minimum;
         }

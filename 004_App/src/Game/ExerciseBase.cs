@@ -28,11 +28,11 @@ namespace Game {
         /// Reports Stage as the current value and Tier as the maximum, so a fresh exercise reads 2
         /// of 1 until a subclass changes them.
         /// </summary>
-        public int Value() {
+        public int HighestLevel() {
             return this.Stage;
         }
 
-        public int Maximum() {
+        public int InitialLevel() {
             return this.Tier;
         }
 

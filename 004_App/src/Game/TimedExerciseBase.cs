@@ -18,11 +18,11 @@ namespace Game {
         private INode parent;
         protected AdaptiveLevel Pacer;
 
-        public int Value() {
+        public int HighestLevel() {
             return this.Stage;
         }
 
-        public int Maximum() {
+        public int InitialLevel() {
             return this.Tier;
         }
 

@@ -41,12 +41,12 @@ namespace NumberWords
         private int index;
         private int lastGroup;
 
-        public new int Value()
+        public int HighestLevel()
         {
             return maxLevel;
         }
 
-        public int Maximum()
+        public int InitialLevel()
         {
             return startLevel;
         }
@@ -203,12 +203,12 @@ namespace Game
             lastTarget = -1;
         }
 
-        public new int Value()
+        public int HighestLevel()
         {
             return configuration.Descriptor.Bounds.Maximum;
         }
 
-        public int Maximum()
+        public int InitialLevel()
         {
             return configuration.Descriptor.Bounds.Current;
         }

@@ -444,10 +444,10 @@ namespace Quiz {
 
 namespace Quiz {
 	internal class RecentBlockPuzzle: QuizScreenBase, ICounter {
-		public Int32 Value() {
+		public Int32 HighestLevel() {
 			return 2;
 		}
-		public Int32 Maximum() {
+		public Int32 InitialLevel() {
 			return 1;
 		}
 		public RecentBlockPuzzle() {
@@ -538,10 +538,10 @@ namespace Quiz {
 
 namespace Quiz {
 	internal class DecimalRatioPuzzle: ResultScreenBase, ICounter {
-		public Int32 Value() {
+		public Int32 HighestLevel() {
 			return 2;
 		}
-		public Int32 Maximum() {
+		public Int32 InitialLevel() {
 			return 0;
 		}
 		public DecimalRatioPuzzle() {
@@ -672,10 +672,10 @@ namespace Quiz {
 
 namespace Quiz {
 	internal class CoinProblemGenerator: ActionPicker, ICounter {
-		public Int32 Value() {
+		public Int32 HighestLevel() {
 			return 2;
 		}
-		public Int32 Maximum() {
+		public Int32 InitialLevel() {
 			return 1;
 		}
 		public CoinProblemGenerator() {

@@ -341,7 +341,7 @@ namespace Puzzles
 
             _equalPattern = temp[2];
 
-            range = new AdaptiveLevel(this.Value(), this.Maximum());
+            range = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
             ((Stopwatch<ActionContent>)this).Model(10);
 

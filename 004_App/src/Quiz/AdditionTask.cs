@@ -37,12 +37,12 @@ namespace Quiz
         /// Returns the highest level, not a running count; AdaptiveLevel is built from the same
         /// constants.
         /// </summary>
-        public int Value()
+        public int HighestLevel()
         {
             return MaxLevel;
         }
 
-        public int Maximum()
+        public int InitialLevel()
         {
             return MinLevel;
         }

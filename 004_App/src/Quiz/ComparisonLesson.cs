@@ -16,12 +16,12 @@ namespace Quiz
         private const int FirstPatternIndex = 0;
         private const int SecondPatternIndex = 1;
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 1;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 0;
         }
@@ -32,7 +32,7 @@ namespace Quiz
         public ComparisonLesson()
         {
             ((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 10);
-            this.level = new AdaptiveLevel(this.Value(), this.Maximum());
+            this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.recentItems = new BoundedList<string>(10);
             this.patterns = ActionPicker.Model(3);
             this.Owner().Add(new ActionItem(StringTable.GreaterLabel(), this.patterns[0]));

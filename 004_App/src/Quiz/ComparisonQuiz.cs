@@ -32,8 +32,8 @@ namespace Quiz
 
         #region 屬性
 
-        public int Value() { return MaxLevel; }
-        public int Maximum() { return MinLevel; }
+        public int HighestLevel() { return MaxLevel; }
+        public int InitialLevel() { return MinLevel; }
 
         #endregion
 

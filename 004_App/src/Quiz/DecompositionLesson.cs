@@ -12,19 +12,19 @@ namespace Quiz
         private readonly AdaptiveLevel level;
         private readonly BoundedList<string> recentItems;
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 0;
         }
         public DecompositionLesson()
         {
             ((Stopwatch<QuizContent>)this).Model(10);
-            this.level = new AdaptiveLevel(this.Value(), this.Maximum());
+            this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.recentItems = new BoundedList<string>(5);
         }
         public override void Start()

@@ -19,7 +19,7 @@ internal class DivisionQuiz : Core.QuizScreenBase, Core2.ICounter
 	/// 難易度の識別子の最大値を取得する
 	/// </summary>
 	/// <returns>識別子の最大値</returns>
-	public int Value()
+	public int HighestLevel()
 	{
 		return 2;
 	}
@@ -28,7 +28,7 @@ internal class DivisionQuiz : Core.QuizScreenBase, Core2.ICounter
 	/// 難易度の識別子の最小値を取得する
 	/// </summary>
 	/// <returns>識別子の最小値</returns>
-	public int Maximum()
+	public int InitialLevel()
 	{
 		return 0;
 	}
@@ -44,7 +44,7 @@ internal class DivisionQuiz : Core.QuizScreenBase, Core2.ICounter
 
 		((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model(10);
 
-		this.level = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
+		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
 		// 提供した問題の内容を記録する
 		this.recent = new Core2.BoundedList<Core2.ProductTriple>(5);

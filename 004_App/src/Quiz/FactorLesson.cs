@@ -14,19 +14,19 @@ namespace Quiz
         private readonly BoundedList<string> recentItems;
         private readonly AdaptiveLevel level;
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }
         public FactorLesson()
         {
             ((Stopwatch<Placement>)this).Model(16);
-            this.level = new AdaptiveLevel(this.Value(), this.Maximum());
+            this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.Hint = StringTable.RatioHint();
             this.Explanation = StringTable.RatioExplanation();
             this.recentItems = new BoundedList<string>(5);

@@ -25,13 +25,13 @@ namespace Quiz
 
         #region Properties
 
-        public int Value()
+        public int HighestLevel()
         {
             // These constants also give the level range for AdaptiveLevel in the constructor.
             return 2;
         }
 
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }
@@ -47,7 +47,7 @@ namespace Quiz
         public LargeNumberTask()
         {
             ((Stopwatch<Placement>)this).Model(16);
-            level = new AdaptiveLevel(Value(), Maximum());
+            level = new AdaptiveLevel(HighestLevel(), InitialLevel());
             recentTexts = new BoundedList<string>(5);
             Hint = Parent();
             Explanation = GetHint();

@@ -33,12 +33,12 @@ namespace Quiz
         /// <summary>
         /// Returns the constant MaxLevel, not a running count.
         /// </summary>
-        public int Value()
+        public int HighestLevel()
         {
             return MaxLevel;
         }
 
-        public int Maximum()
+        public int InitialLevel()
         {
             return MinLevel;
         }

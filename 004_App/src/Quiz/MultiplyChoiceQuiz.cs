@@ -44,7 +44,7 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 	/// 難易度の識別子の最大値を取得する
 	/// </summary>
 	/// <returns>識別子の最大値</returns>
-	public int Value()
+	public int HighestLevel()
 	{
 		return 2;
 	}
@@ -53,7 +53,7 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 	/// 難易度の識別子の最小値を取得する
 	/// </summary>
 	/// <returns>識別子の最小値</returns>
-	public int Maximum()
+	public int InitialLevel()
 	{
 		return 1;
 	}
@@ -76,7 +76,7 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 
 		// The arguments are Value() = 2 and Maximum() = 1 as this class defines them, whatever
 		// their names say.
-		this.level = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
+		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
 		// The three patterns are split by position. CreateContent depends on this order through
 		// lessIndex (0) and greaterIndex (1); anything else counts as equal.
@@ -135,7 +135,7 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 	public void SetValue(int p)
 	{
 		// 難易度クラスの境界値を調整する
-		int clamped = System.Math.Max(0, System.Math.Min(this.Value(), p));
+		int clamped = System.Math.Max(0, System.Math.Min(this.HighestLevel(), p));
 
 		// 難易度クラスの識別子に応じて因数の候補を切り替える
 		if (clamped == 0)

@@ -32,8 +32,8 @@ namespace Quiz
         /// These return the level constants crossed over: Value gives MaxLevel and Maximum gives
         /// MinLevel.
         /// </summary>
-        public int Value() { return MaxLevel; }
-        public int Maximum() { return MinLevel; }
+        public int HighestLevel() { return MaxLevel; }
+        public int InitialLevel() { return MinLevel; }
 
         #endregion
 

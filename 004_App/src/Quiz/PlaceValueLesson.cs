@@ -11,12 +11,12 @@ namespace Quiz
         private const int LevelFloor = 1;
         private readonly AdaptiveLevel level;
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }

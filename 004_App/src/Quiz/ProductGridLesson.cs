@@ -14,12 +14,12 @@ namespace Quiz
         private const int LevelFloor = 0;
         private readonly AdaptiveLevel level;
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 0;
         }

@@ -29,7 +29,7 @@ internal class ProductQuiz : Core2.Question, Core2.ICounter
 	/// 難易度の識別子の最大値を取得する
 	/// </summary>
 	/// <returns>識別子の最大値</returns>
-	public int Value()
+	public int HighestLevel()
 	{
 		return 2;
 	}
@@ -38,7 +38,7 @@ internal class ProductQuiz : Core2.Question, Core2.ICounter
 	/// 難易度の識別子の最小値を取得する
 	/// </summary>
 	/// <returns>識別子の最小値</returns>
-	public int Maximum()
+	public int InitialLevel()
 	{
 		return 0;
 	}
@@ -55,7 +55,7 @@ internal class ProductQuiz : Core2.Question, Core2.ICounter
 		this.hardFactors = new int[] { 6, 7, 8, 9 };
 
 		// 提供する難易度を特定する識別子を管理するクラスを初期化する
-		this.level = new Core2.AdaptiveLevel(this.Value(), this.Maximum());
+		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
 		((NumberWords.Stopwatch<NumberWords.Placement>)this).Model(16);
 

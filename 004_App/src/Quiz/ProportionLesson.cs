@@ -18,19 +18,19 @@ namespace Quiz
         private bool firstItem;
         private readonly Fraction[] baseFractions;
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }
         public ProportionLesson()
         {
             ((Stopwatch<TweenSettings>)this).Model(RandomUtil.DefaultSize ?? 10);
-            this.level = new AdaptiveLevel(this.Value(), this.Maximum());
+            this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             // The pose cycle holds a single default entry.
             this.poses = new ShuffledCycle<Pose>(new Pose[1]);
             this.recentItems = new BoundedList<string>(10);

@@ -32,12 +32,12 @@ namespace Quiz
 
         #region Properties
 
-        public int Value()
+        public int HighestLevel()
         {
             return MaxLevel;
         }
 
-        public int Maximum()
+        public int InitialLevel()
         {
             return MinLevel;
         }

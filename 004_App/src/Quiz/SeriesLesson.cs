@@ -14,12 +14,12 @@ namespace Quiz
         private readonly AdaptiveLevel level;
         private readonly WeightedSelector modeSelector;
         [System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int HighestLevel()
         {
             return 2;
         }
         [System.Runtime.CompilerServices.SpecialName]
-        public int Maximum()
+        public int InitialLevel()
         {
             return 1;
         }

@@ -21,8 +21,8 @@ namespace Quiz
 		private AdaptiveLevel _level;
 	
 		#region ICounter Members
-		public int Value() { return LevelMax; }
-		public int Maximum()
+		public int HighestLevel() { return LevelMax; }
+		public int InitialLevel()
 		{
 			return LevelMin;
 		}
@@ -252,8 +252,8 @@ namespace Quiz
 		private bool _firstRound;
 
 		#region ICounter Members
-		public int Value() { return LevelMax; }
-		public int Maximum()
+		public int HighestLevel() { return LevelMax; }
+		public int InitialLevel()
 		{
 			return LevelMin;
 		}
@@ -446,8 +446,8 @@ namespace Quiz
 
 		private readonly string[] _placeNames;
 
-		public int Value() { return LevelMax; }
-		public int Maximum() { return LevelMin; }
+		public int HighestLevel() { return LevelMax; }
+		public int InitialLevel() { return LevelMin; }
 
 		public OrderingTrial()
 		{
@@ -648,8 +648,8 @@ namespace Quiz
 		private WeightedSelector _selector;
 		
 		#region ICounter Members
-		public int Value() { return LevelMax; }
-		public int Maximum() { return LevelMin; }
+		public int HighestLevel() { return LevelMax; }
+		public int InitialLevel() { return LevelMin; }
 
 		public RoundingTrial()
 		{
@@ -858,8 +858,8 @@ namespace Quiz
 
 		private AdaptiveLevel _level;
 
-		public int Value() { return LevelMax; }
-		public int Maximum() { return LevelMin; }
+		public int HighestLevel() { return LevelMax; }
+		public int InitialLevel() { return LevelMin; }
 
 		public CountingTrial()
 		{
@@ -1030,8 +1030,8 @@ namespace Quiz
 		private WeightedSelector _selector;
 		
 		#region ICounter Members
-		public int Value() { return 2; }
-		public int Maximum() { return 1; }
+		public int HighestLevel() { return 2; }
+		public int InitialLevel() { return 1; }
 
 		public DivisibilityTrial()
 		{
@@ -1040,7 +1040,7 @@ namespace Quiz
 			_truePattern = patterns[0];
 			_falsePattern = patterns[1];
 
-			_level = new AdaptiveLevel(Value(), Maximum());
+			_level = new AdaptiveLevel(HighestLevel(), InitialLevel());
 			
 			_selector = new WeightedSelector(2);
 
@@ -1206,8 +1206,8 @@ namespace Quiz
 		private bool _firstRound;
 	
 		#region ICounter Members
-		public int Value() { return LevelMax; }
-		public int Maximum()
+		public int HighestLevel() { return LevelMax; }
+		public int InitialLevel()
 		{
 			return LevelMin;
 		}
@@ -1368,12 +1368,12 @@ namespace Quiz
 
 		private AdaptiveLevel _level;
 
-		public int Value() { return 2; }
-		public int Maximum() { return 1; }
+		public int HighestLevel() { return 2; }
+		public int InitialLevel() { return 1; }
 
 		public ScaleTrial()
 		{
-			_level = new AdaptiveLevel(Value(), Maximum());
+			_level = new AdaptiveLevel(HighestLevel(), InitialLevel());
 			((Stopwatch<Placement>)this).Model(16);
 			Hint = GetFirstLabel();
 			Explanation = GetSecondLabel();

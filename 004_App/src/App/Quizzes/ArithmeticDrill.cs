@@ -22,7 +22,7 @@ namespace App.Quizzes
             leafName = StringTable.xn();
             // Holds the five most recent question texts, used by SetValue to reject repeats.
             queueList = new BoundedList<string>(5);
-            range = new AdaptiveLevel(Value(), Maximum());
+            range = new AdaptiveLevel(HighestLevel(), InitialLevel());
         }
 
         /// <summary>

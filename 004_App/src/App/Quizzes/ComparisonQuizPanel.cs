@@ -17,7 +17,7 @@ namespace App.Quizzes
             this.Category = StringTable.xY();
             this.Title4 = StringTable.xy();
             this.recentQuestions = new BoundedList<string>(5);
-            this.Pacer = new AdaptiveLevel(base.Value(), base.Maximum());
+            this.Pacer = new AdaptiveLevel(base.HighestLevel(), base.InitialLevel());
             base.Hint = ExpressionFormatter.GetInstance().betweenStart;
             base.Explanation = ExpressionFormatter.GetInstance().betweenEnd;
         }

@@ -161,7 +161,7 @@ namespace App.Quizzes
             category = StringTable.xV();
             leafName = StringTable.xv();
             queueList = new BoundedList<string>(5);
-            range = new AdaptiveLevel(Value(), Maximum());
+            range = new AdaptiveLevel(HighestLevel(), InitialLevel());
         }
 
         public override void SetValue(int currentIndex)

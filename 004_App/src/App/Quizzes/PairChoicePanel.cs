@@ -18,7 +18,7 @@ namespace App.Quizzes
         {
             this.category = StringTable.YB();
             this.leafName = StringTable.Yb();
-            this.range = new AdaptiveLevel(base.Value(), base.Maximum());
+            this.range = new AdaptiveLevel(base.HighestLevel(), base.InitialLevel());
             this.pairs = new List<int[]>();
             for (int i = 1; i < 10; i++)
             {

@@ -17,7 +17,7 @@ namespace App.Quizzes
         {
             this.category = StringTable.xZ();
             this.leafName = StringTable.xz();
-            this.range = new AdaptiveLevel(base.Value(), base.Maximum());
+            this.range = new AdaptiveLevel(base.HighestLevel(), base.InitialLevel());
             this.recentQuestions = new BoundedList<string>(5);
         }
 

@@ -18,7 +18,7 @@ namespace App.Quizzes
         {
             Category = StringTable.xO();
             Title4 = StringTable.xo();
-            Pacer = new AdaptiveLevel(Value(), Maximum());
+            Pacer = new AdaptiveLevel(HighestLevel(), InitialLevel());
             // Keeps the last five question texts, which validate uses to reject repeats.
             queueList = new BoundedList<string>(5);
 

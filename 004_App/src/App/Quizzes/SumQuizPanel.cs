@@ -19,7 +19,7 @@ namespace App.Quizzes
             this.maximum = 2;
             this.minimum = 1;
             this.recentQuestions = new BoundedList<string>(5);
-            this.range = new AdaptiveLevel(base.Value(), base.Maximum());
+            this.range = new AdaptiveLevel(base.HighestLevel(), base.InitialLevel());
             base.Model(4);
             this.numbers = new int[5];
             int num = 0;
