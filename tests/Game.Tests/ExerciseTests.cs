@@ -53,7 +53,7 @@ namespace Game.Tests
                 foreach (var item in Games(grades).Cast<ITimedItem>())
                 {
                     var play = Task.Run(() => PlayRounds(item.Clone(), 4));
-                    string name = ((Core2.INode)item).Duration() + " (" + item.GetType().Name + ")";
+                    string name = ((Core2.INode)item).Name() + " (" + item.GetType().Name + ")";
                     try
                     {
                         if (!play.Wait(TimeSpan.FromSeconds(5))) failures.Add(name + ": no question within 5 s");
@@ -76,7 +76,7 @@ namespace Game.Tests
             for (int round = 0; round < rounds; round++)
             {
                 game.Start();
-                Assert.NotNull(game.Owner());
+                Assert.NotNull(game.Model());
                 bool right = round % 2 == 0;
                 if (game is IRotatableItem rotatable) rotatable.SetRotation(right);
                 else ((IScalableItem)game).RecordAnswers(right, false);
@@ -88,14 +88,14 @@ namespace Game.Tests
         {
             var game = StartFirst<CoreBalloonSelector>();
             // RaceScreen: a racer is right when Model.Owner().Content()[racer].IsCorrect().
-            var answers = ((Stopwatch<QuizContent>)game).Owner().Content();
+            var answers = ((Stopwatch<QuizContent>)game).Model().Content();
             Assert.Single(answers, a => a.IsCorrect());
             Assert.Contains(answers, a => !a.IsCorrect());
 
             game.SetRotation(answers.Single(a => a.IsCorrect()).IsCorrect());
-            AssertCounters(1, 1, ((CountedActivity<QuizContent>)game).Value(), game.Limit());
+            AssertCounters(1, 1, ((CountedActivity<QuizContent>)game).Value(), game.Attempts());
             game.SetRotation(answers.First(a => !a.IsCorrect()).IsCorrect());
-            AssertCounters(1, 2, ((CountedActivity<QuizContent>)game).Value(), game.Limit());
+            AssertCounters(1, 2, ((CountedActivity<QuizContent>)game).Value(), game.Attempts());
             AssertResetAtTarget<QuizContent>(game);
         }
 
@@ -104,15 +104,15 @@ namespace Game.Tests
         {
             var game = StartFirst<CoreGridSelector>();
             // LevelScreen: row i is right when Owner().Content()[i].IsCorrect() (LevelData.Flags).
-            var rows = ((Stopwatch<QuizContent>)game).Owner().Content();
+            var rows = ((Stopwatch<QuizContent>)game).Model().Content();
             Assert.Single(rows, r => r.IsCorrect());
             Assert.Contains(rows, r => !r.IsCorrect());
 
             game.RecordAnswers(true, false);   // player 0 picked the right row
-            AssertCounters(1, 1, ((TimedActivity<QuizContent>)game).PrimaryCount(), game.Limit());
+            AssertCounters(1, 1, ((TimedActivity<QuizContent>)game).PrimaryCount(), game.Attempts());
             Assert.Equal(0, ((TimedActivity<QuizContent>)game).SecondaryCount());
             game.RecordAnswers(false, false);  // both players picked a wrong row
-            AssertCounters(1, 2, ((TimedActivity<QuizContent>)game).PrimaryCount(), game.Limit());
+            AssertCounters(1, 2, ((TimedActivity<QuizContent>)game).PrimaryCount(), game.Attempts());
             AssertResetAtTarget<QuizContent>(game);
         }
 
@@ -122,16 +122,16 @@ namespace Game.Tests
             var game = StartFirst<CoreBasketSelector>();
             // GameScene: the item's target basket is Owner().Content(), baskets are Duration().
             int baskets = game.Duration().Count;
-            int target = ((Stopwatch<ChoiceAnswer>)game).Owner().Content();
+            int target = ((Stopwatch<ChoiceAnswer>)game).Model().Index();
             Assert.InRange(target, 0, baskets - 1);
             int wrongBasket = Enumerable.Range(0, baskets).First(b => b != target);
 
             int droppedIn = target;
             game.SetRotation(droppedIn == target);
-            AssertCounters(1, 1, ((CountedActivity<ChoiceAnswer>)game).Value(), game.Limit());
+            AssertCounters(1, 1, ((CountedActivity<ChoiceAnswer>)game).Value(), game.Attempts());
             droppedIn = wrongBasket;
             game.SetRotation(droppedIn == target);
-            AssertCounters(1, 2, ((CountedActivity<ChoiceAnswer>)game).Value(), game.Limit());
+            AssertCounters(1, 2, ((CountedActivity<ChoiceAnswer>)game).Value(), game.Attempts());
             AssertResetAtTarget<ChoiceAnswer>(game);
         }
 
@@ -140,16 +140,16 @@ namespace Game.Tests
         {
             var game = StartFirst<CoreNestedSelector>();
             // The question's ActionContent holds the right Pattern; the picker offers ActionItems.
-            Pattern right = ((Stopwatch<ActionContent>)game).Owner().Content();
+            Pattern right = ((Stopwatch<ActionContent>)game).Model().Content();
             var offered = ((ActionPicker)game).Owner();
             Assert.Single(offered, i => i.Action() == right);
             Assert.Contains(offered, i => i.Action() != right);
 
             game.RecordAnswers(true, false);   // player 0 picked the right action
-            AssertCounters(1, 1, ((TimedActivity<ActionContent>)game).PrimaryCount(), game.Limit());
+            AssertCounters(1, 1, ((TimedActivity<ActionContent>)game).PrimaryCount(), game.Attempts());
             Assert.Equal(0, ((TimedActivity<ActionContent>)game).SecondaryCount());
             game.RecordAnswers(false, false);  // both wrong
-            AssertCounters(1, 2, ((TimedActivity<ActionContent>)game).PrimaryCount(), game.Limit());
+            AssertCounters(1, 2, ((TimedActivity<ActionContent>)game).PrimaryCount(), game.Attempts());
             AssertResetAtTarget<ActionContent>(game);
         }
 
@@ -159,14 +159,14 @@ namespace Game.Tests
             var game = StartFirst<TimedExerciseBase>();
             // GameScreen3: the slot accepts the item only on the side of Placement.Position
             // (Wide = left pile, Stacked = right pile).
-            Layout right = ((Stopwatch<Placement>)game).Owner().Position;
+            Layout right = ((Stopwatch<Placement>)game).Model().Position;
             Assert.Contains(right, new[] { Layout.Wide, Layout.Stacked });
             Layout wrong = right == Layout.Wide ? Layout.Stacked : Layout.Wide;
 
-            game.SetRotation(right == ((Stopwatch<Placement>)game).Owner().Position);
-            AssertCounters(1, 1, ((CountedActivity<Placement>)game).Value(), game.Limit());
-            game.SetRotation(wrong == ((Stopwatch<Placement>)game).Owner().Position);
-            AssertCounters(1, 2, ((CountedActivity<Placement>)game).Value(), game.Limit());
+            game.SetRotation(right == ((Stopwatch<Placement>)game).Model().Position);
+            AssertCounters(1, 1, ((CountedActivity<Placement>)game).Value(), game.Attempts());
+            game.SetRotation(wrong == ((Stopwatch<Placement>)game).Model().Position);
+            AssertCounters(1, 2, ((CountedActivity<Placement>)game).Value(), game.Attempts());
             AssertResetAtTarget<Placement>(game);
         }
 
@@ -175,15 +175,15 @@ namespace Game.Tests
         {
             var game = StartFirst<ExerciseBase>();
             // GameScreen2: the item's lane is TweenSettings.Duration(); lanes are ChoiceGroup.Owner().
-            int right = ((Stopwatch<TweenSettings>)game).Owner().Duration();
+            int right = ((Stopwatch<TweenSettings>)game).Model().Duration();
             var lanes = ((ChoiceGroup)game).Owner();
             Assert.Single(lanes, c => c.Index == right);
             int wrong = lanes.First(c => c.Index != right).Index;
 
-            game.SetRotation(right == ((Stopwatch<TweenSettings>)game).Owner().Duration());
-            AssertCounters(1, 1, ((CountedActivity<TweenSettings>)game).Value(), game.Limit());
-            game.SetRotation(wrong == ((Stopwatch<TweenSettings>)game).Owner().Duration());
-            AssertCounters(1, 2, ((CountedActivity<TweenSettings>)game).Value(), game.Limit());
+            game.SetRotation(right == ((Stopwatch<TweenSettings>)game).Model().Duration());
+            AssertCounters(1, 1, ((CountedActivity<TweenSettings>)game).Value(), game.Attempts());
+            game.SetRotation(wrong == ((Stopwatch<TweenSettings>)game).Model().Duration());
+            AssertCounters(1, 2, ((CountedActivity<TweenSettings>)game).Value(), game.Attempts());
             AssertResetAtTarget<TweenSettings>(game);
         }
 
@@ -198,7 +198,7 @@ namespace Game.Tests
                 IDescribedItem item = Games(new Curriculum().GetCategories()).First(g => g is T);
                 var game = (T)((ITimedItem)item).Clone();
                 game.Start();
-                Assert.NotNull(game.Owner());
+                Assert.NotNull(game.Model());
                 return game;
             }
             finally

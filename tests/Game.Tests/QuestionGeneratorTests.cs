@@ -26,7 +26,7 @@ namespace Game.Tests
                 for (int round = 0; round < 20; round++)
                 {
                     drill.SetValue(2);
-                    Assert.Single(((Stopwatch<QuizContent>)drill).Owner().Content(), a => a.IsCorrect());
+                    Assert.Single(((Stopwatch<QuizContent>)drill).Model().Content(), a => a.IsCorrect());
                 }
             });
             Assert.True(run.Wait(TimeSpan.FromSeconds(5)), "no question within 5 s");

@@ -32,7 +32,7 @@ namespace Game.Tests
             try
             {
                 ExerciseTests.SetLicense(ExerciseTests.GradeKeys);
-                id = ((Core2.INode)ExerciseTests.Games(new Curriculum().GetCategories()).First(family.IsInstanceOfType)).Duration();
+                id = ((Core2.INode)ExerciseTests.Games(new Curriculum().GetCategories()).First(family.IsInstanceOfType)).Name();
             }
             finally
             {

@@ -1110,7 +1110,7 @@ namespace Core {
         {
             PlaySpawnSound();
             Model.Start();
-            if (Model.Owner() == null || App.Screens2.ReplayScreen.IsFinished(keyboard, Model))
+            if (Model.Model() == null || App.Screens2.ReplayScreen.IsFinished(keyboard, Model))
             {
                 phase = ScenePhase.Finishing;
                 return;
@@ -1120,7 +1120,7 @@ namespace Core {
             itemHidden[itemCount] = true;
             int item = itemCount;
             itemCount++;
-            itemTexts[item] = ((ContentItem)Model.Owner()).Content();
+            itemTexts[item] = ((ContentItem)Model.Model()).Content();
             itemRenderer.Preload(itemTexts[item]);
             Microsoft.Xna.Framework.Vector2 size = itemRenderer.Measure(itemTexts[item]);
             // Scales text down to fit the 150x150 item box and never scales it up; text of 300x100
@@ -1135,7 +1135,7 @@ namespace Core {
             itemFadeTweens[item].SetScalar(itemAlphas[item]);
             itemFadeTweens[item].Open();
             spawnEffect.Open();
-            itemTargets[item] = Model.Owner().Content();
+            itemTargets[item] = Model.Model().Index();
             itemHidden[item] = false;
         }
 

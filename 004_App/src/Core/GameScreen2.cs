@@ -1300,13 +1300,13 @@ namespace Core
 		{
 			Model.Start();
 
-			if ( ( (Stopwatch<TweenSettings>)Model ).Owner() == null )
+			if ( ( (Stopwatch<TweenSettings>)Model ).Model() == null )
 			{
 				return;
 			}
 
 			noPendingItem = false;
-			nextItemDelay = ( (Stopwatch<TweenSettings>)Model ).Owner().Scale();
+			nextItemDelay = ( (Stopwatch<TweenSettings>)Model ).Model().Scale();
 			spawnElapsed  = zero;
 		}
 
@@ -1318,7 +1318,7 @@ namespace Core
 		/// </summary>
 		private void SpawnItem()
 		{
-			TweenSettings item = ( (Stopwatch<TweenSettings>)Model ).Owner();
+			TweenSettings item = ( (Stopwatch<TweenSettings>)Model ).Model();
 
 			carrierPositions.Add( Vector2.Zero );
 			if ( laneCount == 1 )

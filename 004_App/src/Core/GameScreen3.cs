@@ -573,7 +573,7 @@ namespace Core
                     // The item joins the pile on its side, up to the eight slot positions. Its
                     // label position and scale are stored already multiplied by PileScale,
                     // matching the shrunken item.
-                    if (((Stopwatch<Placement>) this.Model).Owner().Position == Layout.Wide)
+                    if (((Stopwatch<Placement>) this.Model).Model().Position == Layout.Wide)
                     {
                         if (this.leftCount < this.leftPilePositions.Length)
                         {
@@ -586,7 +586,7 @@ namespace Core
                             this.PlayLeftSound();
                         }
                     }
-                    else if ((((Stopwatch<Placement>) this.Model).Owner().Position == Layout.Stacked) && (this.rightCount < this.rightPilePositions.Length))
+                    else if ((((Stopwatch<Placement>) this.Model).Model().Position == Layout.Stacked) && (this.rightCount < this.rightPilePositions.Length))
                     {
                         this.rightPileTextures[this.rightCount] = this.itemTextures[this.itemTextureIndex];
                         this.rightPileLabels[this.rightCount] = this.currentItemText;
@@ -633,7 +633,7 @@ namespace Core
         /// </summary>
         private void CheckLanding()
         {
-            this.contentSlot.SetState(((Stopwatch<Placement>) this.Model).Owner().Position);
+            this.contentSlot.SetState(((Stopwatch<Placement>) this.Model).Model().Position);
             if (this.contentSlot.IsLoaded())
             {
                 if ((this.phase == GamePhase.Ready) || (this.phase == GamePhase.Started))
@@ -918,11 +918,11 @@ namespace Core
         /// </summary>
         private void NextOrExit(KeyboardInput keyboard)
         {
-            if (((keyboard != null) && (((Stopwatch<Placement>) this.Model).Owner() == null)) || ReplayScreen.IsFinished(keyboard, (IRotatableItem) this.Model))
+            if (((keyboard != null) && (((Stopwatch<Placement>) this.Model).Model() == null)) || ReplayScreen.IsFinished(keyboard, (IRotatableItem) this.Model))
             {
                 this.phase = GamePhase.Exiting;
             }
-            else if (((Stopwatch<Placement>) this.Model).Owner() != null)
+            else if (((Stopwatch<Placement>) this.Model).Model() != null)
             {
                 this.isPreparingItem = true;
                 TaskRunner.Queue(new Action(this.PrepareNextItemInBackground));
@@ -936,17 +936,17 @@ namespace Core
         private void PrepareNextItem()
         {
             this.Model.Start();
-            this.currentItemText = ((ContentItem) ((Stopwatch<Placement>) this.Model).Owner()).Content();
+            this.currentItemText = ((ContentItem) ((Stopwatch<Placement>) this.Model).Model()).Content();
             this.itemRenderer.Preload(this.currentItemText);
             // The item starts at a random x from 410 to 710, fully above the top edge.
             this.fallPosition.SetX(410f + (((float) random.NextDouble()) * 300f));
             this.fallPosition.SetY((float) -this.itemTextures[this.itemTextureIndex].Height);
             // The landing slot is the next free position in the item's pile.
-            if (((Stopwatch<Placement>) this.Model).Owner().Position == Layout.Wide)
+            if (((Stopwatch<Placement>) this.Model).Model().Position == Layout.Wide)
             {
                 this.fallTarget = this.leftPilePositions[Math.Min(this.leftCount, this.leftPilePositions.Length - 1)];
             }
-            else if (((Stopwatch<Placement>) this.Model).Owner().Position == Layout.Stacked)
+            else if (((Stopwatch<Placement>) this.Model).Model().Position == Layout.Stacked)
             {
                 this.fallTarget = this.rightPilePositions[Math.Min(this.rightCount, this.rightPilePositions.Length - 1)];
             }

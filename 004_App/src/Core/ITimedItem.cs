@@ -13,9 +13,9 @@ namespace Core
 		TimeSpan Duration();
 		int Count();
 		bool IsRunning();
-		ContentItem Owner();
-		int Limit();
-		bool IsDone();
+		ContentItem Model();
+		int Attempts();
+		bool IsPaused();
 		#endregion
 		#region Methods
 		/// <summary>
@@ -23,7 +23,7 @@ namespace Core
 		/// </summary>
 		void Start();
 		ITimedItem Clone();
-		void Stop();
+		void StartTimer();
 		TimeSpan Elapsed();
 		void Pause();
 		void Resume();

@@ -49,7 +49,7 @@ namespace Core
 
             public void LoadFrom(ResultScreenBase model)
             {
-                QuizContent question = ((Stopwatch<QuizContent>)model).Owner();
+                QuizContent question = ((Stopwatch<QuizContent>)model).Model();
                 Title = ((ContentItem)question).Content();
                 Count = question.Content().Count;
 
@@ -1043,7 +1043,7 @@ namespace Core
             // Model.Start advances to the next question. A null Owner afterwards means there is
             // nothing to build, and the current level stays shown.
             Model.Start();
-            if (((Stopwatch<QuizContent>)Model).Owner == null)
+            if (((Stopwatch<QuizContent>)Model).Model == null)
             {
                 return;
             }
@@ -1069,7 +1069,7 @@ namespace Core
 
         private void SnapshotLevel()
         {
-            if (((Stopwatch<QuizContent>)Model).Owner == null)
+            if (((Stopwatch<QuizContent>)Model).Model == null)
             {
                 return;
             }

@@ -727,7 +727,7 @@ namespace Core
                 if (racerStates[racer] == RacerState.Racing)
                 {
                     this.RemoveRacer(racer);
-                    if (Model.Owner().Content()[racer].IsCorrect())
+                    if (Model.Model().Content()[racer].IsCorrect())
                     {
                         this.WinRound();
                     }
@@ -1086,7 +1086,7 @@ namespace Core
                     // Index i reads the shuffled texture array, so a racer's look changes each
                     // round.
                     spriteBatch.Draw(racerTextures[i], racerPositions[i].Position(), null, Color.White, racerRotations[i].Value(), racerOrigin, 1, SpriteEffects.None, 0);
-                    answerRenderer.Draw(spriteBatch, Model.Owner().Content()[i].Text(), racerPositions[i].Position(), answerScales[i], racerRotations[i].Value(), answerOrigins[i]);
+                    answerRenderer.Draw(spriteBatch, Model.Model().Content()[i].Text(), racerPositions[i].Position(), answerScales[i], racerRotations[i].Value(), answerOrigins[i]);
                 }
                 if (racerPopAnimations[i].IsVisible())
                 {
@@ -1437,7 +1437,7 @@ namespace Core
             for (int i = 0; i < racerCount; i++)
             {
                 racerRotations[i].SetValue(0);
-                Vector2 size = answerRenderer.Measure(Model.Owner().Content()[i].Text());
+                Vector2 size = answerRenderer.Measure(Model.Model().Content()[i].Text());
                 answerOrigins[i].X = size.X / 2;
                 answerOrigins[i].Y = size.Y / 2;
                 // Answer text is shrunk to fit within 160 by 176 px and is never enlarged.
@@ -1492,7 +1492,7 @@ namespace Core
         {
             // With no current question the saved text is left as it was, so the board keeps
             // showing the last question.
-            if (Model.Owner() == null)
+            if (Model.Model() == null)
             {
                 return;
             }
@@ -1508,15 +1508,15 @@ namespace Core
             // the background task has finished.
             roundStartSoundPending = true;
 
-            if (Model.Owner() != null)
+            if (Model.Model() != null)
             {
-                questionText = ((ContentItem)Model.Owner()).Content();
+                questionText = ((ContentItem)Model.Model()).Content();
                 // racerCount comes from the answer count. It must not exceed MaxRacers, since
                 // every racer array is sized to it.
-                racerCount = Model.Owner().Content().Count;
+                racerCount = Model.Model().Content().Count;
 
                 questionRenderer.Preload(questionText);
-                foreach (Answer answer in Model.Owner().Content())
+                foreach (Answer answer in Model.Model().Content())
                 {
                     answerRenderer.Preload(answer.Text());
                 }

@@ -10,13 +10,13 @@ namespace Core2
 	internal interface INode
 	{
 		#region Properties
-		string Duration();
+		string Name();
 
 		INode Parent();
 
 		void SetParent(INode value);
 
-		INode[] Count();
+		INode[] Children();
 		#endregion
 	}
 }

@@ -45,7 +45,7 @@ namespace Core2
                     }
                     foreach (IDescribedItem item in theme.games)
                     {
-                        if (string.Equals(name, ((INode) item).Duration(), System.StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(name, ((INode) item).Name(), System.StringComparison.OrdinalIgnoreCase))
                         {
                             return item;
                         }

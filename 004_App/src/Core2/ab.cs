@@ -244,7 +244,7 @@ namespace Core2
 					break;
 				}
 
-				var objective = ((Stopwatch<TweenSettings>)ask).Owner();
+				var objective = ((Stopwatch<TweenSettings>)ask).Model();
 				// Single throws unless exactly one choice has an Index equal to the target's
 				// Duration. That exception is not caught here, so a faulty item stops the whole
 				// report.
@@ -279,7 +279,7 @@ namespace Core2
 					break;
 				}
 
-				Save(stream, ((Stopwatch<QuizContent>)ask).Owner());
+				Save(stream, ((Stopwatch<QuizContent>)ask).Model());
 			}
 		}
 
@@ -320,7 +320,7 @@ namespace Core2
 					break;
 				}
 
-				var objective = ((Stopwatch<Placement>)ask).Owner();
+				var objective = ((Stopwatch<Placement>)ask).Model();
 				string position = StringTable.Text032();
 				// An empty Owner means the question shows two labelled sides, so Hint and
 				// Explanation name the target side. Otherwise fixed texts are used. Any other
@@ -383,7 +383,7 @@ namespace Core2
 					break;
 				}
 
-				var objective = ((Stopwatch<ActionContent>)ask).Owner();
+				var objective = ((Stopwatch<ActionContent>)ask).Model();
 				// Single requires exactly one action matching the target content. Otherwise it
 				// throws outside the try block.
 				var chosen = ask.Owner().Single(w => w.Action() == objective.Content());
@@ -423,8 +423,8 @@ namespace Core2
 					break;
 				}
 
-				var objective = ask.Owner();
-				var chosen = ask.Duration()[objective.Content()];
+				var objective = ask.Model();
+				var chosen = ask.Duration()[objective.Index()];
 				stream.WriteLine(StringTable.Text353(), ((ContentItem)objective).Content(), chosen.Text());
 			}
 		}
@@ -453,7 +453,7 @@ namespace Core2
 					break;
 				}
 
-				var objective = ask.Owner();
+				var objective = ask.Model();
 				Save(stream, objective);
 			}
 		}

@@ -26,7 +26,7 @@ namespace Exercises
             Hint = StringTable.BinaryHint();
             Explanation = StringTable.BinaryExplanation();
 
-            Model(new Placement());
+            SetModel(new Placement());
             Pacer = new AdaptiveLevel(Stage, Tier);
 
             queue = new BoundedList<int>(10);
@@ -56,9 +56,9 @@ namespace Exercises
                     break;
             }
 
-            ((Stopwatch<Placement>)this).Owner().Position = ((Question)this).Parent();
+            ((Stopwatch<Placement>)this).Model().Position = ((Question)this).Parent();
 
-            bool symbolIsActive = ((Stopwatch<Placement>)this).Owner().Position == MultipleSymbolChance;
+            bool symbolIsActive = ((Stopwatch<Placement>)this).Model().Position == MultipleSymbolChance;
             int number = 0;
             RandomUtil.RetryWhile(() =>
             {
@@ -72,7 +72,7 @@ namespace Exercises
 
             queue.Add(number);
 
-            ((Stopwatch<Placement>)this).Owner().Content(number.ToString());
+            ((Stopwatch<Placement>)this).Model().Content(number.ToString());
         }
     }
 }

@@ -25,7 +25,7 @@ namespace Exercises
             range = new AdaptiveLevel(maximum, minimum);
 
             symbolPicker = new WeightedSelector(RandomUtil.Symbols.Length);
-            Model(new QuizContent());
+            SetModel(new QuizContent());
 
             usedSums = new BoundedList<int>(3);
         }
@@ -49,16 +49,16 @@ namespace Exercises
         void Do(int minSum, int maxSum, int minCount, int maxCount)
         {
             int sum = 0;
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
             // Redraws the count up to 20 times while it matches one of the last three counts;
             // after that the repeat is accepted.
             RandomUtil.RetryWhile(() => sum = RandomUtil.GetRandom().Next(minSum, maxSum + 1), s => usedSums.Contains(s), 20);
             usedSums.Add(sum);
 
             char symbol = RandomUtil.Symbols[symbolPicker.Pick()];
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(GetExpressionString(symbol, sum));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(GetExpressionString(symbol, sum));
 
-            RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(minCount, maxCount + 1), ((Stopwatch<QuizContent>)this).Owner().Content(), sum,
+            RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(minCount, maxCount + 1), ((Stopwatch<QuizContent>)this).Model().Content(), sum,
             minSum, maxSum, 1, 6, null, null);
         }
 

@@ -24,12 +24,12 @@ namespace Exercises
         {
             category = StringTable.NumbersCategory();
             leafName = StringTable.MissingNumberDescription();
-            Model(new QuizContent());
+            SetModel(new QuizContent());
         }
 
         public override void SetValue(int level)
         {
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
 
             int[] summands;
             do
@@ -42,11 +42,11 @@ namespace Exercises
             numbers[0] = summands;
 
             int index = RandomUtil.GetRandom().Next(0, summands.Length);
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(RandomUtil.SequenceToString(summands, index, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(RandomUtil.SequenceToString(summands, index, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
 
             int remainingTasksCount = RandomUtil.GetRandom().Next(3, 5);
 
-            AddRandomAnswers(((Stopwatch<QuizContent>)this).Owner(), remainingTasksCount, summands[index]);
+            AddRandomAnswers(((Stopwatch<QuizContent>)this).Model(), remainingTasksCount, summands[index]);
         }
 
         void AddRandomAnswers(QuizContent content, int count, params int[] correctNumbers)

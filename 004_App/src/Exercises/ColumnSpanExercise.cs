@@ -49,7 +49,7 @@ namespace Exercises {
             // runs.
             this.range = new AdaptiveLevel(this.maximum, this.minimum);
             this.symbolSelector = new WeightedSelector(RandomUtil.Symbols.Length);
-            this.Model(new ActionContent());
+            this.SetModel(new ActionContent());
             this.usedPairs = new BoundedList<RandomUtil.UnorderedPair<int, int>>(5);
         }
         /// <summary>
@@ -116,8 +116,8 @@ namespace Exercises {
             this.usedPairs.Add(pair);
             // Symbol weights come from symbolSelector, sized to RandomUtil.Symbols.
             char symbol = RandomUtil.Symbols[this.symbolSelector.Pick()];
-            ((Stopwatch<ActionContent>)this).Owner().Action(this.patterns[(int)kind]);
-            ((Stopwatch<ActionContent>)this).Owner().Content(BuildColumns(symbol, pair.First, pair.Second));
+            ((Stopwatch<ActionContent>)this).Model().Action(this.patterns[(int)kind]);
+            ((Stopwatch<ActionContent>)this).Model().Content(BuildColumns(symbol, pair.First, pair.Second));
         }
 
         /// <summary>

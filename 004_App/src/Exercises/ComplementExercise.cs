@@ -18,7 +18,7 @@ namespace Exercises {
             this.Category = StringTable.ComplementCategory();
             this.Title4 = StringTable.ComplementTitle();
             this.Pacer = new AdaptiveLevel(2, 1);
-            this.Model(new Placement());
+            this.SetModel(new Placement());
             this.Hint = StringTable.ChoiceLabelA();
             this.Explanation = StringTable.ChoiceLabelB();
             this.usedPairs = new BoundedList<RandomUtil.Pair<int, int>>(5);
@@ -29,7 +29,7 @@ namespace Exercises {
         /// <param name="level">The difficulty.</param>
         public override void SetValue(int level) {
             ((Question)this).Model(Game.TimedExerciseBase.Model(this.Pacer.GetLevel()));
-            ((Stopwatch<Placement>)this).Owner().Position = ((Question)this).Parent();
+            ((Stopwatch<Placement>)this).Model().Position = ((Question)this).Parent();
             var pair = RandomUtil.MakePair<int, int>(0, 0);
             RandomUtil.RetryWhile<RandomUtil.Pair<int, int>>(() => {
                 // First is 11 to 19, so second starts as its units digit, 1 to 9.
@@ -37,7 +37,7 @@ namespace Exercises {
                 pair.Second = pair.First - 10;
                 // The stacked layout shifts the units 1 to 3 away, kept within 1 to 9, so the
                 // shown pair no longer matches.
-                if (((Stopwatch<Placement>)this).Owner().Position == StackedLayout) {
+                if (((Stopwatch<Placement>)this).Model().Position == StackedLayout) {
                     int tmp;
                     do {
                         tmp = pair.Second + RandomUtil.NextSign() * RandomUtil.GetRandom().Next(1, 4);
@@ -51,7 +51,7 @@ namespace Exercises {
             }, 20);
             // Recorded so the next few questions are less likely to reuse the same pair.
             this.usedPairs.Add(pair);
-            ((Stopwatch<Placement>)this).Owner().Content(pair.First + StringTable.ComplementSeparator() + pair.Second);
+            ((Stopwatch<Placement>)this).Model().Content(pair.First + StringTable.ComplementSeparator() + pair.Second);
         }
     }
 }

@@ -45,14 +45,14 @@ namespace Exercises
                 array[i] = rnd;
                 Duration().Add(new Choice(rnd.Format(StringTable.DecimalFormat())));
             }
-            Model(new ChoiceAnswer());
+            SetModel(new ChoiceAnswer());
         }
 
         public override void SetValue(int level)
         {
-            ((Stopwatch<ChoiceAnswer>)this).Owner().Index(random.Pick());
+            ((Stopwatch<ChoiceAnswer>)this).Model().Index(random.Pick());
 
-            Fraction num = array[((Stopwatch<ChoiceAnswer>)this).Owner().Content()];
+            Fraction num = array[((Stopwatch<ChoiceAnswer>)this).Model().Index()];
 
             // Numerator / 10 counts whole tenths; Next(1, first) needs first ≥ 2 and yields a
             // tenths part below it.
@@ -77,7 +77,7 @@ namespace Exercises
                 RandomUtil.Swap(ref pair.First, ref pair.Second);
             }
 
-            ((Stopwatch<ChoiceAnswer>)this).Owner().Content(string.Format(StringTable.SumFormat(), pair.First, pair.Second));
+            ((Stopwatch<ChoiceAnswer>)this).Model().Content(string.Format(StringTable.SumFormat(), pair.First, pair.Second));
         }
     }
 }

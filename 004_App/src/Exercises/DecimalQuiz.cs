@@ -25,7 +25,7 @@ namespace Exercises
             queue = new BoundedList<RandomUtil.Pair<Fraction, Fraction>>(20);
             random = new ShuffledCycle<ArithmeticMode>(new ArithmeticMode[0]);
 
-            Model(new QuizContent());
+            SetModel(new QuizContent());
         }
 
         enum ArithmeticMode
@@ -80,7 +80,7 @@ namespace Exercises
                 // unchanged by this.
                 RandomUtil.Swap(ref pair.First, ref pair.Second);
             }
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.SumFormat(), pair.First, pair.Second));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.SumFormat(), pair.First, pair.Second));
 
             Fraction num = pair.First + pair.Second;
             // A sum with denominator 1000 is scaled by 0.1 before the options are built; the
@@ -89,20 +89,20 @@ namespace Exercises
             {
                 num = num.Scale(0.1m);
             }
-            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Owner().Content(), num, StringTable.DecimalFormat());
+            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Model().Content(), num, StringTable.DecimalFormat());
         }
 
         void Subtract()
         {
             RandomUtil.Pair<Fraction, Fraction> pair = RandomUtil.GenerateUnique(queue, MakeDifferencePair, 20);
 
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.DifferenceFormat(), pair.First, pair.Second));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.DifferenceFormat(), pair.First, pair.Second));
             Fraction num = pair.First - pair.Second;
             if (num.Denominator == 1000)
             {
                 num = num.Scale(0.1m);
             }
-            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Owner().Content(), num, StringTable.DecimalFormat());
+            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Model().Content(), num, StringTable.DecimalFormat());
         }
 
         void AddWithCarry(bool carryRequired)
@@ -113,27 +113,27 @@ namespace Exercises
             {
                 RandomUtil.Swap(ref pair.First, ref pair.Second);
             }
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.SumFormat(), pair.First, pair.Second));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.SumFormat(), pair.First, pair.Second));
 
             Fraction num = pair.First + pair.Second;
             if (num.Denominator == 1000)
             {
                 num = num.Scale(0.1m);
             }
-            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Owner().Content(), num, StringTable.DecimalFormat());
+            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Model().Content(), num, StringTable.DecimalFormat());
         }
 
         void SubtractWithBorrow(bool borrowRequired)
         {
             RandomUtil.Pair<Fraction, Fraction> pair = RandomUtil.GenerateUnique(queue, () => MakeBorrowPair(borrowRequired), 20);
 
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.DifferenceFormat(), pair.First, pair.Second));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.DifferenceFormat(), pair.First, pair.Second));
             Fraction num = pair.First - pair.Second;
             if (num.Denominator == 1000)
             {
                 num = num.Scale(0.1m);
             }
-            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Owner().Content(), num, StringTable.DecimalFormat());
+            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Model().Content(), num, StringTable.DecimalFormat());
         }
 
         /// <summary>

@@ -32,7 +32,7 @@ namespace Exercises {
                 this.Duration().Add(new Core.Choice(value.ToString()));
                 ++i;
             };
-            this.Model(new ChoiceAnswer());
+            this.SetModel(new ChoiceAnswer());
             this.usedAnswers = new BoundedList<int>(5);
             this.Model(7);
         }
@@ -41,9 +41,9 @@ namespace Exercises {
         /// </summary>
         /// <param name="level">The difficulty.</param>
         public override void SetValue(int level) {
-            ((Stopwatch<ChoiceAnswer>)this).Owner().Index(this.valueSelector.Pick());
+            ((Stopwatch<ChoiceAnswer>)this).Model().Index(this.valueSelector.Pick());
             // The chosen choice index picks the known part.
-            int known = this.values[((Stopwatch<ChoiceAnswer>)this).Owner().Content()];
+            int known = this.values[((Stopwatch<ChoiceAnswer>)this).Model().Index()];
             int answer = 0;
             RandomUtil.RetryWhile<int>(() => {
                 // The answer is above the known part and at most 10, so rest is at least 1; e.g.
@@ -57,10 +57,10 @@ namespace Exercises {
             this.usedAnswers.Add(answer);
             int rest = answer - known;
             if (RandomUtil.NextBool()) {
-                ((Stopwatch<ChoiceAnswer>)this).Owner().Content(answer + StringTable.DistinctSeparator() + rest);
+                ((Stopwatch<ChoiceAnswer>)this).Model().Content(answer + StringTable.DistinctSeparator() + rest);
             }
             else {
-                ((Stopwatch<ChoiceAnswer>)this).Owner().Content(answer + StringTable.EqualLabel() + rest + StringTable.DistinctSuffix());
+                ((Stopwatch<ChoiceAnswer>)this).Model().Content(answer + StringTable.EqualLabel() + rest + StringTable.DistinctSuffix());
             }
         }
     }

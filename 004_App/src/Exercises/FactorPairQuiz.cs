@@ -44,7 +44,7 @@ namespace Exercises
             }
 
             RandomUtil.Shuffle(s.Content());
-            Model(s);
+            SetModel(s);
         }
 
         Answer CreateItem(bool isCorrect, int[] f, int[] s)

@@ -14,7 +14,7 @@ namespace Exercises {
             System.Array.Sort<Core2.Fraction>(unitFractions);
             multipliers = new int[]{1, 2, 3, 10};
             modes = new Core2.ShuffledCycle<PairProductExercise.ValueMode>(new PairProductExercise.ValueMode[0]);
-            this.Model(new NumberWords.TweenSettings());
+            this.SetModel(new NumberWords.TweenSettings());
             Pacer = new Core2.AdaptiveLevel(Stage, Tier);
             ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.Text1176(), 0));
             ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.Text1178(), 1));
@@ -25,14 +25,14 @@ namespace Exercises {
             selector.Owner = this;
             selector.Mode = modes.Next();
             this.Model(global::Game.ExerciseBase.Model(Pacer.GetLevel()));
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Delay(Pool.Pick());
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Scale(this.ComputeWeight(Pacer.GetLevel()));
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Ease(Deck.Next());
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Duration((int)selector.Mode);
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Delay(Pool.Pick());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(this.ComputeWeight(Pacer.GetLevel()));
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Ease(Deck.Next());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Duration((int)selector.Mode);
             // Allows up to 20 tries to avoid the last 10 pairs. Because the pair is unordered, a
             // pair and its swap count as the same.
             Core2.RandomUtil.UnorderedPair<Core2.Fraction, Core2.Fraction> pair = global::Core2.RandomUtil.GenerateUnique<Core2.RandomUtil.UnorderedPair<Core2.Fraction, Core2.Fraction>>(recentPairs, new System.Func<Core2.RandomUtil.UnorderedPair<Core2.Fraction, Core2.Fraction>>(selector.Select), 20);
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Content(global::Core2.ExpressionFormatter.GetInstance().FormatPair(pair.First, pair.Second));
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Content(global::Core2.ExpressionFormatter.GetInstance().FormatPair(pair.First, pair.Second));
         }
         private Core2.RandomUtil.UnorderedPair<Core2.Fraction, Core2.Fraction> BuildDescendingPair() {
             // Starting at 1 guarantees that the smaller index range [0, largerIndex) is not empty.
@@ -107,9 +107,9 @@ namespace Exercises {
             modeSelector = new Core2.WeightedSelector(((Core2.ChoiceGroup)this).Owner().Count);
         }
         public override void SetValue(int level) {
-            this.Model(this.BuildQuestion());
+            this.SetModel(this.BuildQuestion());
             this.Model(global::Game.ExerciseBase.Model(level));
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Scale(this.ComputeWeight(level));
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(this.ComputeWeight(level));
         }
         private NumberWords.TweenSettings BuildQuestion() {
             NumberWords.TweenSettings question = new NumberWords.TweenSettings();
@@ -183,7 +183,7 @@ namespace Exercises {
             category = App.Strings.StringTable.Text2092();
             leafName = App.Strings.StringTable.Text2093();
             range = new Core2.AdaptiveLevel(maximum, minimum);
-            this.Model(new NumberWords.QuizContent());
+            this.SetModel(new NumberWords.QuizContent());
         }
         public override void SetValue(int level) {
             // Levels other than 0 and 2 use medium difficulty.
@@ -206,28 +206,28 @@ namespace Exercises {
             // least two parts.
             target.Denominator = global::Core2.RandomUtil.GetRandom().Next(3, 11);
             target.Numerator = global::Core2.RandomUtil.GetRandom().Next(2, target.Denominator);
-            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2094(), (object)target));
+            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model()).Content(string.Format(App.Strings.StringTable.Text2094(), (object)target));
             this.BuildAnswers(3, target);
         }
         private void BuildMedium() {
             Core2.Fraction target = default;
             target.Denominator = global::Core2.RandomUtil.GetRandom().Next(5, 21);
             target.Numerator = global::Core2.RandomUtil.GetRandom().Next(4, target.Denominator);
-            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2094(), (object)target));
+            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model()).Content(string.Format(App.Strings.StringTable.Text2094(), (object)target));
             this.BuildAnswers(4, target);
         }
         private void BuildHard() {
             Core2.Fraction target = default;
             target.Denominator = global::Core2.RandomUtil.GetRandom().Next(10, 101);
             target.Numerator = global::Core2.RandomUtil.GetRandom().Next(9, target.Denominator);
-            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2094(), (object)target));
+            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model()).Content(string.Format(App.Strings.StringTable.Text2094(), (object)target));
             this.BuildAnswers(5, target);
         }
         private void BuildAnswers(int count, Core2.Fraction target) {
-            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content().Clear();
+            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content().Clear();
             Core2.Fraction[][] options = new Core2.Fraction[count][];
             options[0] = this.Split(target);
-            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content().Add(CreateAnswer(true, options[0]));
+            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content().Add(CreateAnswer(true, options[0]));
             int index = 1;
             while (index < count) {
                 Core2.Fraction[] candidate = this.Mutate(target, options[0]);
@@ -238,12 +238,12 @@ namespace Exercises {
                     continue;
                 }
                 options[index] = candidate;
-                ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content().Add(CreateAnswer(false, candidate));
+                ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content().Add(CreateAnswer(false, candidate));
                 index++;
             }
             // The correct answer is always added first, so this shuffle is what hides its
             // position.
-            global::Core2.RandomUtil.Shuffle<Core.Answer>(((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content());
+            global::Core2.RandomUtil.Shuffle<Core.Answer>(((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content());
         }
         private static bool IsDuplicate(int count, Core2.Fraction[][] options, Core2.Fraction[] candidate) {
             for (int i = 0; i < count; i++) {
@@ -372,12 +372,12 @@ namespace Exercises {
             this.Owner().Add(new Core2.ActionItem(App.Strings.StringTable.Text2097(), actions[1]));
             // This must stay the index of the second action added above.
             wrongActionIndex = 1;
-            this.Model(new NumberWords.ActionContent());
+            this.SetModel(new NumberWords.ActionContent());
             actionSelector = new Core2.WeightedSelector(actions.Length);
         }
         public override void SetValue(int level) {
             int actionIndex = actionSelector.Pick();
-            ((NumberWords.Stopwatch<NumberWords.ActionContent>)this).Owner().Action(actions[actionIndex]);
+            ((NumberWords.Stopwatch<NumberWords.ActionContent>)this).Model().Action(actions[actionIndex]);
             Core2.Fraction first = default;
             do {
                 first.Denominator = global::Core2.RandomUtil.GetRandom().Next(2, 10);
@@ -404,7 +404,7 @@ namespace Exercises {
             if (global::Core2.RandomUtil.NextBool()) {
                 global::Core2.RandomUtil.Swap<Core2.Fraction>(ref first, ref second);
             }
-            ((NumberWords.Stopwatch<NumberWords.ActionContent>)this).Owner().Content(string.Format(App.Strings.StringTable.Text1196(), new object[]{first.Numerator, first.Denominator, second.Numerator, second.Denominator}));
+            ((NumberWords.Stopwatch<NumberWords.ActionContent>)this).Model().Content(string.Format(App.Strings.StringTable.Text1196(), new object[]{first.Numerator, first.Denominator, second.Numerator, second.Denominator}));
         }
     }
 }
@@ -417,21 +417,21 @@ namespace Exercises {
             Pacer = new Core2.AdaptiveLevel(Stage, Tier);
             this.Hint = App.Strings.StringTable.Text2070();
             this.Explanation = App.Strings.StringTable.Text2071();
-            this.Model(new NumberWords.Placement());
+            this.SetModel(new NumberWords.Placement());
             recentPairs = new Core2.BoundedList<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(20);
         }
         public override void SetValue(int level) {
             ((Core2.Question)this).Model(global::Game.TimedExerciseBase.Model(level));
-            ((NumberWords.Stopwatch<NumberWords.Placement>)this).Owner().Position = ((Core2.Question)this).Parent();
+            ((NumberWords.Stopwatch<NumberWords.Placement>)this).Model().Position = ((Core2.Question)this).Parent();
             Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction> pair;
             // The Wide layout shows two equal values. Otherwise the numerator of the second value
             // is shifted by 1 to 3 in either direction over the same denominator.
-            if (((NumberWords.Stopwatch<NumberWords.Placement>)this).Owner().Position == global::Core2.Layout.Wide) {
+            if (((NumberWords.Stopwatch<NumberWords.Placement>)this).Model().Position == global::Core2.Layout.Wide) {
                 pair = global::Core2.RandomUtil.GenerateUnique<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(recentPairs, new System.Func<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(CreateSimplePair), 20);
             } else {
                 pair = global::Core2.RandomUtil.GenerateUnique<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(recentPairs, new System.Func<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(CreateOffsetPair), 20);
             }
-            ((NumberWords.Stopwatch<NumberWords.Placement>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2100(), (object)pair.First, (object)pair.Second));
+            ((NumberWords.Stopwatch<NumberWords.Placement>)this).Model().Content(string.Format(App.Strings.StringTable.Text2100(), (object)pair.First, (object)pair.Second));
         }
         private static Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction> CreateSimplePair() {
             Core2.Fraction value = default;
@@ -476,20 +476,20 @@ namespace Exercises {
                 baselines[i] = baseline;
                 this.Duration().Add(new Core.Choice(baseline.Format(App.Strings.StringTable.Text2084())));
             }
-            this.Model(new NumberWords.ChoiceAnswer());
+            this.SetModel(new NumberWords.ChoiceAnswer());
         }
         public override void SetValue(int level) {
             PairBuilder builder = new PairBuilder();
-            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Index(baselineSelector.Pick());
+            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Model().Index(baselineSelector.Pick());
             builder.Side = sides.Next();
             // The baseline follows the index chosen by the selector, so the question and the
             // marked choice refer to the same value.
-            builder.Baseline = baselines[((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Content()];
+            builder.Baseline = baselines[((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Model().Index()];
             Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction> pair = global::Core2.RandomUtil.GenerateUnique<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(recentPairs, new System.Func<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(builder.BuildPair), 20);
             // The operator text follows Side, so it must match the way BuildPair combined the two
             // terms.
             string operatorText = builder.Side == SideChoice.LeftFirst ? App.Strings.StringTable.Text758() : App.Strings.StringTable.Text2034();
-            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2102(), (object)pair.First, (object)operatorText, (object)pair.Second));
+            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Model().Content(string.Format(App.Strings.StringTable.Text2102(), (object)pair.First, (object)operatorText, (object)pair.Second));
         }
         private enum SideChoice : int {
             LeftFirst = 0,
@@ -545,20 +545,20 @@ namespace Exercises {
                 factors[i] = factor;
                 ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(factor.ToString(), i));
             }
-            this.Model(new NumberWords.TweenSettings());
+            this.SetModel(new NumberWords.TweenSettings());
         }
         public override void SetValue(int level) {
             this.Model(global::Game.ExerciseBase.Model(level));
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Duration(factorSelector.Pick());
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Ease(Deck.Next());
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Delay(Pool.Pick());
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Scale(this.ComputeWeight(level));
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Duration(factorSelector.Pick());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Ease(Deck.Next());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Delay(Pool.Pick());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(this.ComputeWeight(level));
             // The factor index is read back from the model, so it must have been set through
             // Duration just above.
-            int factor = factors[((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Duration()];
+            int factor = factors[((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Duration()];
             Core2.Fraction fraction = fractions[fractionSelector.Pick()];
             Core2.Fraction product = fraction * factor;
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2105(), new object[]{fraction, global::Core2.ExpressionFormatter.GetInstance().timesSymbol, global::Core2.ExpressionFormatter.GetInstance().blankSymbol, product}));
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Content(string.Format(App.Strings.StringTable.Text2105(), new object[]{fraction, global::Core2.ExpressionFormatter.GetInstance().timesSymbol, global::Core2.ExpressionFormatter.GetInstance().blankSymbol, product}));
         }
     }
 }
@@ -568,7 +568,7 @@ namespace Exercises {
             category = App.Strings.StringTable.Text2081();
             leafName = App.Strings.StringTable.Text2106();
             range = new Core2.AdaptiveLevel(maximum, minimum);
-            this.Model(new NumberWords.QuizContent());
+            this.SetModel(new NumberWords.QuizContent());
         }
         public override void SetValue(int level) {
             switch (level) {
@@ -591,9 +591,9 @@ namespace Exercises {
             minuend += global::Core2.RandomUtil.GetRandom().Next(1, 6);
             Core2.Fraction subtrahend = minuend;
             subtrahend.Numerator = global::Core2.RandomUtil.GetRandom().Next(1, minuend.Denominator);
-            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2107(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol, (object)subtrahend));
+            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model()).Content(string.Format(App.Strings.StringTable.Text2107(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol, (object)subtrahend));
             Core2.Fraction difference = minuend - subtrahend;
-            global::Core2.RandomUtil.FillFractionOptions(global::Core2.RandomUtil.GetRandom().Next(3, 5), ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content(), difference, App.Strings.StringTable.Text2084());
+            global::Core2.RandomUtil.FillFractionOptions(global::Core2.RandomUtil.GetRandom().Next(3, 5), ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content(), difference, App.Strings.StringTable.Text2084());
         }
         private void BuildMedium() {
             Core2.Fraction minuend = default;
@@ -612,9 +612,9 @@ namespace Exercises {
             }
             minuend += minuendWhole;
             subtrahend += subtrahendWhole;
-            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2108(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol, (object)subtrahend));
+            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model()).Content(string.Format(App.Strings.StringTable.Text2108(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol, (object)subtrahend));
             Core2.Fraction difference = minuend - subtrahend;
-            global::Core2.RandomUtil.FillFractionOptions(global::Core2.RandomUtil.GetRandom().Next(4, 6), ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content(), difference, App.Strings.StringTable.Text2084());
+            global::Core2.RandomUtil.FillFractionOptions(global::Core2.RandomUtil.GetRandom().Next(4, 6), ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content(), difference, App.Strings.StringTable.Text2084());
         }
         private void BuildHard() {
             Core2.Fraction minuend = default;
@@ -638,9 +638,9 @@ namespace Exercises {
             if (subtrahend > minuend) {
                 global::Core2.RandomUtil.Swap<Core2.Fraction>(ref subtrahend, ref minuend);
             }
-            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content(string.Format(App.Strings.StringTable.Text2108(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol, (object)subtrahend));
+            ((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model()).Content(string.Format(App.Strings.StringTable.Text2108(), (object)minuend, (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol, (object)subtrahend));
             Core2.Fraction difference = minuend - subtrahend;
-            global::Core2.RandomUtil.FillFractionOptions(global::Core2.RandomUtil.GetRandom().Next(4, 6), ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content(), difference, App.Strings.StringTable.Text2084());
+            global::Core2.RandomUtil.FillFractionOptions(global::Core2.RandomUtil.GetRandom().Next(4, 6), ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content(), difference, App.Strings.StringTable.Text2084());
         }
     }
 }
@@ -665,19 +665,19 @@ namespace Exercises {
                 anchors[i] = anchor;
                 ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(anchor.Format(App.Strings.StringTable.Text365()), i));
             }
-            this.Model(new NumberWords.TweenSettings());
+            this.SetModel(new NumberWords.TweenSettings());
         }
         public override void SetValue(int level) {
             ComplementBuilder builder = new ComplementBuilder();
             this.Model(global::Game.ExerciseBase.Model(level));
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Ease(Deck.Next());
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Delay(Pool.Pick());
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Scale(this.ComputeWeight(level));
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Duration(anchorSelector.Pick());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Ease(Deck.Next());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Delay(Pool.Pick());
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(this.ComputeWeight(level));
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Duration(anchorSelector.Pick());
             // The anchor index is read back the same way, after Duration has been set.
-            builder.Anchor = anchors[((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Duration()];
+            builder.Anchor = anchors[((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Duration()];
             Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction> pair = global::Core2.RandomUtil.GenerateUnique<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(recentPairs, new System.Func<Core2.RandomUtil.Pair<Core2.Fraction, Core2.Fraction>>(builder.BuildComplement), 20);
-            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2110(), (object)pair.First, (object)pair.Second));
+            ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Content(string.Format(App.Strings.StringTable.Text2110(), (object)pair.First, (object)pair.Second));
         }
         private sealed class ComplementBuilder {
             public Core2.Fraction Anchor;
@@ -744,14 +744,14 @@ namespace Exercises {
                 this.Duration().Add(new Core.Choice(global::Core2.RandomUtil.FormatDigits(target)));
             }
             usedPairs = new Core2.BoundedList<Core2.RandomUtil.UnorderedPair<int, int>>(100);
-            this.Model(new NumberWords.ChoiceAnswer());
+            this.SetModel(new NumberWords.ChoiceAnswer());
         }
         public override void SetValue(int level) {
             PairSearch search = new PairSearch();
             search.Owner = this;
-            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Index(targetSelector.Pick());
+            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Model().Index(targetSelector.Pick());
             search.Direction = directions.Next();
-            search.Target = targets[((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Content()];
+            search.Target = targets[((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Model().Index()];
             search.Pair = global::Core2.RandomUtil.MakeUnorderedPair<int, int>(0, 0);
             // FindPair writes into search.Pair, so after the retries search.Pair holds the last
             // pair drawn. That pair is what gets recorded and shown below.
@@ -760,10 +760,10 @@ namespace Exercises {
             // IsKnown can steer away from them.
             usedPairs.Add(search.Pair);
             if (search.Direction == SearchSide.Below) {
-                ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2113(), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.First), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.Second), (object)global::Core2.ExpressionFormatter.GetInstance().plusSymbol));
+                ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Model().Content(string.Format(App.Strings.StringTable.Text2113(), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.First), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.Second), (object)global::Core2.ExpressionFormatter.GetInstance().plusSymbol));
                 return;
             }
-            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Owner().Content(string.Format(App.Strings.StringTable.Text2113(), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.First), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.Second), (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol));
+            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Model().Content(string.Format(App.Strings.StringTable.Text2113(), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.First), (object)global::Core2.RandomUtil.FormatDigits(search.Pair.Second), (object)global::Core2.ExpressionFormatter.GetInstance().minusSymbol));
         }
         private enum SearchSide : int {
             Below = 0,

@@ -18,7 +18,7 @@ namespace Exercises
             leafName = StringTable.FractionsDescription();
             range = new AdaptiveLevel(maximum, minimum);
 
-            Model(new QuizContent());
+            SetModel(new QuizContent());
         }
 
         public override void SetValue(int level)
@@ -51,9 +51,9 @@ namespace Exercises
             // survives depends on Fraction's layout.
             Fraction num2 = num1;
             num2.Numerator = RandomUtil.GetRandom().Next(1, num1.Denominator);
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.FractionSumFormat(), num1, num2, ExpressionFormatter.GetInstance().plusSymbol));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.FractionSumFormat(), num1, num2, ExpressionFormatter.GetInstance().plusSymbol));
             Fraction result = num1 + num2;
-            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Owner().Content(), result, StringTable.FractionFormat());
+            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Model().Content(), result, StringTable.FractionFormat());
         }
 
         void Remove()
@@ -66,9 +66,9 @@ namespace Exercises
             Fraction num2 = num1;
             num2.Numerator = RandomUtil.GetRandom().Next(1, num1.Denominator);
             num2 += RandomUtil.GetRandom().Next(1, 6);
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.FractionSumFormatAlt(), num1, num2, ExpressionFormatter.GetInstance().plusSymbol));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.FractionSumFormatAlt(), num1, num2, ExpressionFormatter.GetInstance().plusSymbol));
             Fraction result = num1 + num2;
-            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Owner().Content(), result, StringTable.FractionFormat());
+            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Model().Content(), result, StringTable.FractionFormat());
         }
 
         void Multiple()
@@ -88,9 +88,9 @@ namespace Exercises
             num2.Numerator = RandomUtil.GetRandom().Next(1, num2.Denominator);
             num2 += RandomUtil.GetRandom().Next(1, 6);
 
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.FractionSumFormatAlt(), num1, num2, ExpressionFormatter.GetInstance().plusSymbol));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.FractionSumFormatAlt(), num1, num2, ExpressionFormatter.GetInstance().plusSymbol));
             Fraction result = num1 + num2;
-            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Owner().Content(), result, StringTable.FractionFormat());
+            RandomUtil.FillFractionOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Model().Content(), result, StringTable.FractionFormat());
         }
     }
 }

@@ -29,7 +29,7 @@ namespace Exercises
             Owner().Add(new ActionItem(StringTable.ProductModeLabel(), items[0]));
             Owner().Add(new ActionItem(StringTable.AdjustedModeLabel(), items[1]));
 
-            Model(new ActionContent());
+            SetModel(new ActionContent());
 
             pairs = new BoundedList<RandomUtil.Pair<int, int>>(10);
         }
@@ -44,7 +44,7 @@ namespace Exercises
         {
             Mode mode = random.Next();
 
-            ((Stopwatch<ActionContent>)this).Owner().Action(items[(int)mode]);
+            ((Stopwatch<ActionContent>)this).Model().Action(items[(int)mode]);
 
             RandomUtil.Pair<int, int> pair = RandomUtil.MakePair(0, 0);
             RandomUtil.RetryWhile(() =>
@@ -90,7 +90,7 @@ namespace Exercises
 
             pairs.Add(pair);
 
-            ((Stopwatch<ActionContent>)this).Owner().Content(string.Format(StringTable.PairFormat(), pair.First, pair.Second));
+            ((Stopwatch<ActionContent>)this).Model().Content(string.Format(StringTable.PairFormat(), pair.First, pair.Second));
         }
     }
 }

@@ -26,21 +26,21 @@ namespace Exercises
 
             queue = new BoundedList<string>(5);
 
-            Model(new QuizContent());
+            SetModel(new QuizContent());
         }
 
         public override void SetValue(int level)
         {
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
 
             int[] arr = RandomUtil.RandomSequence(1, maxCountOfNumbers, 3, 3, bound, true);
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(StringTable.BetweenPrefix() + arr[0] + StringTable.BetweenInfix() + arr[2]);
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(StringTable.BetweenPrefix() + arr[0] + StringTable.BetweenInfix() + arr[2]);
 
             // Sorted so the distractor ranges below work whatever the order of the sequence ends.
             int minNum = Math.Min(arr[0], arr[2]);
             int maxNum = Math.Max(arr[0], arr[2]);
 
-            AddQuiestion(((Stopwatch<QuizContent>)this).Owner(), 3, maxCountOfNumbers / 3 + 2, arr[1], minNum, maxNum);
+            AddQuiestion(((Stopwatch<QuizContent>)this).Model(), 3, maxCountOfNumbers / 3 + 2, arr[1], minNum, maxNum);
         }
 
         /// <summary>

@@ -57,7 +57,7 @@ namespace Exercises
 				this.Owner().Add(new ActionItem(RandomUtil.FormatDigits(rnd), Buttons[i]));
 			}
 
-			this.Model(new ActionContent());
+			this.SetModel(new ActionContent());
 		}
 
 		public override void SetValue(int index)
@@ -87,7 +87,7 @@ namespace Exercises
 			// The picked button index becomes the expected answer, and its value is the target the
 			// pair must produce.
 			int answer = Rand.Pick();
-			((Stopwatch<ActionContent>)this).Owner().Action(Buttons[answer]);// the success answer;
+			((Stopwatch<ActionContent>)this).Model().Action(Buttons[answer]);// the success answer;
 			state.Mode = Operations.Next();
 			state.Target = Targets[answer];
 			state.Pair = RandomUtil.MakeUnorderedPair<int, int>(0, 0);
@@ -98,11 +98,11 @@ namespace Exercises
 
 			if(state.Mode == OperationKind.Subtract)
 			{
-				((Stopwatch<ActionContent>)this).Owner().Content(string.Format(StringTable.SumOfFormat(), RandomUtil.FormatDigits(state.Pair.First), RandomUtil.FormatDigits(state.Pair.Second)));
+				((Stopwatch<ActionContent>)this).Model().Content(string.Format(StringTable.SumOfFormat(), RandomUtil.FormatDigits(state.Pair.First), RandomUtil.FormatDigits(state.Pair.Second)));
 				return;
 			}
 
-			((Stopwatch<ActionContent>)this).Owner().Content(string.Format(StringTable.DifferenceOfFormat(), RandomUtil.FormatDigits(state.Pair.First), RandomUtil.FormatDigits(state.Pair.Second)));
+			((Stopwatch<ActionContent>)this).Model().Content(string.Format(StringTable.DifferenceOfFormat(), RandomUtil.FormatDigits(state.Pair.First), RandomUtil.FormatDigits(state.Pair.Second)));
 		}
 
 		#endregion

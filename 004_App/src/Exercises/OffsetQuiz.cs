@@ -28,7 +28,7 @@ namespace Exercises
             leafName = StringTable.NeighboursDescription();
 
             Model(7);
-            Model(new ChoiceAnswer());
+            SetModel(new ChoiceAnswer());
 
             previousArray = new int[maxCountOfSeries];
             series = new int[maxCountOfSeries];
@@ -54,10 +54,10 @@ namespace Exercises
 
         public override void SetValue(int level)
         {
-            ((Stopwatch<ChoiceAnswer>)this).Owner().Index(random.Pick());
+            ((Stopwatch<ChoiceAnswer>)this).Model().Index(random.Pick());
             // x is the chosen number. Its position in the run, rnd (0..2), is also the gap index,
             // so the hidden value is always x.
-            int x = arr[((Stopwatch<ChoiceAnswer>)this).Owner().Content()];
+            int x = arr[((Stopwatch<ChoiceAnswer>)this).Model().Index()];
 
             int rnd = 0;
             RandomUtil.RetryWhile(() =>
@@ -74,7 +74,7 @@ namespace Exercises
 
             // Copied, not referenced, because series is reused as the next round's buffer.
             Array.Copy(series, previousArray, maxCountOfSeries);
-            ((Stopwatch<ChoiceAnswer>)this).Owner().Content(RandomUtil.SequenceToString(series, rnd, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
+            ((Stopwatch<ChoiceAnswer>)this).Model().Content(RandomUtil.SequenceToString(series, rnd, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
         }
     }
 }

@@ -69,7 +69,7 @@ namespace Exercises
             }
 
             RandomUtil.Shuffle(s.Content());
-            Model(s);
+            SetModel(s);
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Exercises {
             this.Hint = StringTable.GreaterLabel();
             this.Explanation = StringTable.LessLabel();
             this.Pacer = new AdaptiveLevel(2, 1);
-            this.Model(new Placement());
+            this.SetModel(new Placement());
             this.usedPairs = new BoundedList<RandomUtil.UnorderedPair<int, int>>(5);
         }
         /// <summary>
@@ -28,12 +28,12 @@ namespace Exercises {
         /// </summary>
         /// <param name="level">The difficulty.</param>
         public override void SetValue(int level) {
-            ((Stopwatch<Placement>)this).Owner().Position = ((Question)this).Parent();
+            ((Stopwatch<Placement>)this).Model().Position = ((Question)this).Parent();
             var pair = RandomUtil.MakeUnorderedPair<int, int>(0, 0);
             RandomUtil.RetryWhile<RandomUtil.UnorderedPair<int, int>>(() => {
                 // In the wide layout first is larger; otherwise second is larger. The two numbers
                 // are never equal, e.g. 7 and 3.
-                if (((Stopwatch<Placement>)this).Owner().Position == WideLayout) {
+                if (((Stopwatch<Placement>)this).Model().Position == WideLayout) {
                     pair.First = RandomUtil.GetRandom().Next(2, 11);
                     pair.Second = RandomUtil.GetRandom().Next(1, pair.First);
                 }
@@ -48,7 +48,7 @@ namespace Exercises {
             }, 20);
             // Recorded so the next few questions are less likely to reuse the same pair.
             this.usedPairs.Add(pair);
-            ((Stopwatch<Placement>)this).Owner().Content(pair.First + StringTable.Text332() + pair.Second);
+            ((Stopwatch<Placement>)this).Model().Content(pair.First + StringTable.Text332() + pair.Second);
         }
     }
 }

@@ -18,12 +18,12 @@ namespace Exercises
         {
             category = StringTable.NumbersCategory();
             leafName = StringTable.MissingStepDescription();
-            Model(new QuizContent());
+            SetModel(new QuizContent());
         }
 
         public override void SetValue(int level)
         {
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
 
             int[] summands = null;
             // Retries up to 20 times while the sequence equals the previous one.
@@ -33,8 +33,8 @@ namespace Exercises
             int index = RandomUtil.GetRandom().Next(0, summands.Length);
             int correctResult = summands[index];
 
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(RandomUtil.SequenceToString(summands, index, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
-            RandomUtil.FillOptions(((Stopwatch<QuizContent>)this).Owner(),
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(RandomUtil.SequenceToString(summands, index, StringTable.GapSymbol(), StringTable.SequenceSeparator()));
+            RandomUtil.FillOptions(((Stopwatch<QuizContent>)this).Model(),
             3,
             5,
             correctResult,

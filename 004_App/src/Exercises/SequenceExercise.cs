@@ -37,7 +37,7 @@ namespace Exercises {
                 ((ChoiceGroup)this).Owner().Add(new Core2.Choice(step.ToString(), i));
                 ++i;
             };
-            this.Model(new TweenSettings());
+            this.SetModel(new TweenSettings());
             this.usedPairs = new BoundedList<RandomUtil.UnorderedPair<int, int>>(5);
             this.Pacer = new AdaptiveLevel(2, 1);
             this.directions = new ShuffledCycle<SequenceDirection>(new SequenceDirection[0]);
@@ -50,12 +50,12 @@ namespace Exercises {
             var direction = this.directions.Next();
             // Uses the Pacer level rather than the level argument.
             this.Model(Game.ExerciseBase.Model(this.Pacer.GetLevel()));
-            ((Stopwatch<TweenSettings>)this).Owner().Duration(this.stepSelector.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(this.Pacer.GetLevel()));
+            ((Stopwatch<TweenSettings>)this).Model().Duration(this.stepSelector.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
+            ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Scale(this.ComputeWeight(this.Pacer.GetLevel()));
             // The selected choice index picks the step value.
-            int step = this.steps[((Stopwatch<TweenSettings>)this).Owner().Duration()];
+            int step = this.steps[((Stopwatch<TweenSettings>)this).Model().Duration()];
             var pair = RandomUtil.MakeUnorderedPair<int, int>(0, 0);
             RandomUtil.RetryWhile<RandomUtil.UnorderedPair<int, int>>(() => {
                 // First is step+1 to 5, so second stays at least 1; e.g. step 3 gives first 4 or 5
@@ -70,14 +70,14 @@ namespace Exercises {
             // Forward shows the smaller number first and Backward the larger first.
             if (direction == SequenceDirection.Forward) {
                 if (RandomUtil.NextBool()) {
-                    ((Stopwatch<TweenSettings>)this).Owner().Content(string.Format(StringTable.SequenceFormatA(), pair.Second, pair.First));
+                    ((Stopwatch<TweenSettings>)this).Model().Content(string.Format(StringTable.SequenceFormatA(), pair.Second, pair.First));
                 }
                 else {
-                    ((Stopwatch<TweenSettings>)this).Owner().Content(string.Format(StringTable.SequenceFormatB(), pair.Second, pair.First));
+                    ((Stopwatch<TweenSettings>)this).Model().Content(string.Format(StringTable.SequenceFormatB(), pair.Second, pair.First));
                 }
             }
             else {
-                ((Stopwatch<TweenSettings>)this).Owner().Content(string.Format(StringTable.SequenceFormatC(), pair.First, pair.Second));
+                ((Stopwatch<TweenSettings>)this).Model().Content(string.Format(StringTable.SequenceFormatC(), pair.First, pair.Second));
             }
         }
     }

@@ -23,7 +23,7 @@ namespace Exercises {
             this.pairModes = new ShuffledCycle<PairMode>(new PairMode[0]);
             // Remembers the last five pairs so recent questions are less likely to repeat.
             this.usedPairs = new BoundedList<RandomUtil.UnorderedPair<int, int>>(5);
-            this.Model(new QuizContent());
+            this.SetModel(new QuizContent());
         }
 
         /// <summary>
@@ -31,7 +31,7 @@ namespace Exercises {
         /// </summary>
         /// <param name="level">The difficulty.</param>
         public override void SetValue(int level) {
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
             int total = 0;
             var pair = RandomUtil.MakeUnorderedPair<int, int>(0, 0);
             var mode = this.pairModes.Next();
@@ -49,12 +49,12 @@ namespace Exercises {
             this.usedPairs.Add(pair);
             int count = RandomUtil.GetRandom().Next(3, 5);
             if (mode == PairMode.Plain) {
-                ((Core.ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(pair.First + StringTable.PlusSign() + pair.Second);
-                RandomUtil.FillIntOptions(count, ((Stopwatch<QuizContent>)this).Owner().Content(), total, 1, 5, 1, 6, null, null);
+                ((Core.ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(pair.First + StringTable.PlusSign() + pair.Second);
+                RandomUtil.FillIntOptions(count, ((Stopwatch<QuizContent>)this).Model().Content(), total, 1, 5, 1, 6, null, null);
             }
             else {
-                ((Core.ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(total + StringTable.MinusSign() + pair.First);
-                RandomUtil.FillIntOptions(count, ((Stopwatch<QuizContent>)this).Owner().Content(), pair.Second, 1, 5, 1, 6, null, null);
+                ((Core.ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(total + StringTable.MinusSign() + pair.First);
+                RandomUtil.FillIntOptions(count, ((Stopwatch<QuizContent>)this).Model().Content(), pair.Second, 1, 5, 1, 6, null, null);
             }
         }
     }

@@ -16,14 +16,14 @@ namespace Exercises {
             this.category = StringTable.TenSplitCategory();
             this.leafName = StringTable.TenSplitTitle();
             this.usedFirsts = new BoundedList<int>(5);
-            this.Model(new QuizContent());
+            this.SetModel(new QuizContent());
         }
         /// <summary>
         /// Makes this instance to be formatted to a string.
         /// </summary>
         /// <param name="level">The difficulty.</param>
         public override void SetValue(int level) {
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
             int first = 0;
             int second = 0;
             RandomUtil.RetryWhile<int>(() => {
@@ -38,13 +38,13 @@ namespace Exercises {
             // Only the first number is tracked, which is enough because it fixes the second.
             this.usedFirsts.Add(first);
             if (RandomUtil.NextBool()) {
-                ((Core.ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(first + StringTable.TenSplitSuffix());
+                ((Core.ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(first + StringTable.TenSplitSuffix());
             }
             else {
-                ((Core.ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(StringTable.TenSplitPrefix() + first + StringTable.TenSplitSuffixAlt());
+                ((Core.ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(StringTable.TenSplitPrefix() + first + StringTable.TenSplitSuffixAlt());
             }
             // Fills 3 to 5 options around the correct complement.
-            RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(3, 6), ((Stopwatch<QuizContent>)this).Owner().Content(), second, 1, 10, 1, 6, null, null);
+            RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(3, 6), ((Stopwatch<QuizContent>)this).Model().Content(), second, 1, 10, 1, 6, null, null);
         }
     }
 }

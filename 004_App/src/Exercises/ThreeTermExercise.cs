@@ -32,7 +32,7 @@ namespace Exercises {
             this.patterns = ActionPicker.Model(2);
             this.Owner().Add(new ActionItem(StringTable.ChoiceLabelA(), this.patterns[0]));
             this.Owner().Add(new ActionItem(StringTable.ChoiceLabelB(), this.patterns[1]));
-            this.Model(new ActionContent());
+            this.SetModel(new ActionContent());
             this.usedTriples = new BoundedList<RandomUtil.Triple<int, int, int>>(5);
             this.orders = new ShuffledCycle<ThreeTermOrder>(new ThreeTermOrder[0]);
             this.modes = new ShuffledCycle<ThreeTermMode>(new ThreeTermMode[0]);
@@ -43,7 +43,7 @@ namespace Exercises {
         /// <param name="level">The difficulty.</param>
         public override void SetValue(int level) {
             var order = this.orders.Next();
-            ((Stopwatch<ActionContent>)this).Owner().Action(this.patterns[(int)order]);
+            ((Stopwatch<ActionContent>)this).Model().Action(this.patterns[(int)order]);
             var triple = RandomUtil.MakeTriple<int, int, int>(0, 0, 0);
             var mode = this.modes.Next();
             RandomUtil.RetryWhile<RandomUtil.Triple<int, int, int>>(() => {
@@ -67,10 +67,10 @@ namespace Exercises {
             }, 20);
             // Shuffled mode puts the third term first.
             if (mode == ThreeTermMode.Plain) {
-                ((Stopwatch<ActionContent>)this).Owner().Content(string.Format(StringTable.ThreeTermFormat(), triple.First, triple.Second, triple.Third));
+                ((Stopwatch<ActionContent>)this).Model().Content(string.Format(StringTable.ThreeTermFormat(), triple.First, triple.Second, triple.Third));
             }
             else {
-                ((Stopwatch<ActionContent>)this).Owner().Content(string.Format(StringTable.ThreeTermShuffledFormat(), triple.Third, triple.First, triple.Second));
+                ((Stopwatch<ActionContent>)this).Model().Content(string.Format(StringTable.ThreeTermShuffledFormat(), triple.Third, triple.First, triple.Second));
             }
         }
     }

@@ -47,13 +47,13 @@ namespace Exercises2
             {
                 // Case 2 equals GAP, so a GAP value reaches CreatePairTask, not the default
                 // branch.
-                case TOTAL: ((ChoiceGroup)this).Model(4f); Model(CreateSmallTask()); break;
-                case 1: Model(CreateLargeTask()); ((ChoiceGroup)this).Model(4f); break;
-                case 2: Model(CreatePairTask()); ((ChoiceGroup)this).Model(3f); break;
-                default: Model(CreateLargeTask()); ((ChoiceGroup)this).Model(4f); break;
+                case TOTAL: ((ChoiceGroup)this).Model(4f); SetModel(CreateSmallTask()); break;
+                case 1: SetModel(CreateLargeTask()); ((ChoiceGroup)this).Model(4f); break;
+                case 2: SetModel(CreatePairTask()); ((ChoiceGroup)this).Model(3f); break;
+                default: SetModel(CreateLargeTask()); ((ChoiceGroup)this).Model(4f); break;
             }
 
-            if (FirstRun) { FirstRun = false; ((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f); }
+            if (FirstRun) { FirstRun = false; ((Stopwatch<TweenSettings>)this).Model().Scale(0.5f); }
         }
 
         /// <summary>
@@ -262,7 +262,7 @@ namespace Exercises2
 
             // Only the accepted text is recorded, so rejected retries never enter history.
             history.Add(((ContentItem)text).Content());
-            Model(text);
+            SetModel(text);
         }
     }
 
@@ -279,9 +279,9 @@ namespace Exercises2
         {
             switch (t)
             {
-                case 0: Model(CreatePairTask()); break;
-                case 1: Model(CreateTermsTask()); break;
-                default: Model(CreateSumTask()); break;
+                case 0: SetModel(CreatePairTask()); break;
+                case 1: SetModel(CreateTermsTask()); break;
+                default: SetModel(CreateSumTask()); break;
             }
         }
 
@@ -443,7 +443,7 @@ namespace Exercises2
             text.Index(selector.Pick());
 
             var triple = new NumberTriple();
-            var target = targets[text.Content()];
+            var target = targets[text.Index()];
             int x = 0;
 
             do
@@ -462,7 +462,7 @@ namespace Exercises2
             triple = triple.Shuffle();
             text.Content(string.Format(StringTable.lV(), triple.Left, triple.Right, triple.Total));
 
-            Model(text);
+            SetModel(text);
         }
 
         struct NumberTriple
@@ -573,7 +573,7 @@ namespace Exercises2
                 text.Content(string.Format(StringTable.MN(), right, sum, letter));
             }
 
-            Model(text);
+            SetModel(text);
         }
     }
 
@@ -600,10 +600,10 @@ namespace Exercises2
         {
             switch (t)
             {
-                case 0: Model(CreateSmallSumTask()); break;
-                case 1: Model(CreateTenBridgeTask()); break;
-                case 2: Model(CreateTeenTask()); break;
-                default: Model(CreateTenBridgeTask()); break;
+                case 0: SetModel(CreateSmallSumTask()); break;
+                case 1: SetModel(CreateTenBridgeTask()); break;
+                case 2: SetModel(CreateTeenTask()); break;
+                default: SetModel(CreateTenBridgeTask()); break;
             }
         }
 

@@ -90,7 +90,7 @@ namespace Exercises2
                 s => { return mRepeatErrors.Contains(s); }, 20);
             
             mRepeatErrors.Add(((Core.ContentItem)result).Content());
-            Model(result);
+            SetModel(result);
         }
         #endregion 
     }

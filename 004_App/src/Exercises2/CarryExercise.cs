@@ -58,7 +58,7 @@ namespace Exercises2
       }, text => m_recentProblems.Contains( text ), 20 );
 
       m_recentProblems.Add( ((ContentItem)problem).Content() );
-      Model( problem );
+      SetModel( problem );
     }
   }
 }

@@ -67,8 +67,8 @@ namespace Exercises2 {
             // Generation repeats until a question exists and its text is not among the recent
             // ones, compared without case.
             do {
-                Model(Model(generator));
-            } while (((Stopwatch<Placement>)this).Owner() == null || recentTexts.Contains(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content(), System.StringComparer.OrdinalIgnoreCase));
+                SetModel(Model(generator));
+            } while (((Stopwatch<Placement>)this).Model() == null || recentTexts.Contains(((ContentItem)((Stopwatch<Placement>)this).Model()).Content(), System.StringComparer.OrdinalIgnoreCase));
 
             // Trimming before adding keeps the history at four entries at most: with four already
             // stored, the oldest is dropped first.
@@ -77,8 +77,8 @@ namespace Exercises2 {
             }
 
             // The loop above already guarantees a question, so this check only guards the add.
-            if (((Stopwatch<Placement>)this).Owner() != null) {
-                recentTexts.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+            if (((Stopwatch<Placement>)this).Model() != null) {
+                recentTexts.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
             }
         }
 

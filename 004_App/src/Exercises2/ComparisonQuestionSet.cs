@@ -47,9 +47,9 @@ namespace Exercises2
 			// shown.
 			do
 			{
-				Model(generator());
-			} while (usedQuestions.Contains(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(), StringComparer.OrdinalIgnoreCase));
-			usedQuestions.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+				SetModel(generator());
+			} while (usedQuestions.Contains(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(), StringComparer.OrdinalIgnoreCase));
+			usedQuestions.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
 		}
 
 		private QuizContent CreatePercentOfHundredQuestion()

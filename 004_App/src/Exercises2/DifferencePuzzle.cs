@@ -20,13 +20,13 @@ namespace Exercises2
             switch (p)
             {
                 case 0:
-                    Model(CreateEasy());
+                    SetModel(CreateEasy());
                     return;
                 case 1:
-                    Model(CreateMedium());
+                    SetModel(CreateMedium());
                     return;
                 default:
-                    Model(CreateHard());
+                    SetModel(CreateHard());
                     return;
             }
         }

@@ -78,13 +78,13 @@ namespace Exercises2 {
         }
 
         public override void SetValue(int level) {
-            ChoiceAnswer previous = ((Stopwatch<ChoiceAnswer>)this).Owner();
+            ChoiceAnswer previous = ((Stopwatch<ChoiceAnswer>)this).Model();
 
             // Rebuilds while the text matches the previous answer, ignoring case, so the same
             // question never appears twice in a row.
             do {
                 this.BuildAnswer();
-            } while ( this.SameText ( previous, ((Stopwatch<ChoiceAnswer>)this).Owner() ) );
+            } while ( this.SameText ( previous, ((Stopwatch<ChoiceAnswer>)this).Model() ) );
 
             return;
         }
@@ -131,7 +131,7 @@ namespace Exercises2 {
                 // the distinctness check.
                 number = digits [ 0 ] + digits [ 1 ] * 10 + digits [ 2 ] * 100;
 
-                this.Model ( new ChoiceAnswer( ExpressionFormatter.GetInstance().FormatEqual ( this.ranges [ index ].low, number ), index ) );
+                this.SetModel ( new ChoiceAnswer( ExpressionFormatter.GetInstance().FormatEqual ( this.ranges [ index ].low, number ), index ) );
             } else {
                 for (int position = 0; position < 4; position++) {
                     int digit;
@@ -154,7 +154,7 @@ namespace Exercises2 {
             
                 number = digits [ 0 ] + digits [ 1 ] * 10 + digits [ 2 ] * 100;
 
-                this.Model ( new ChoiceAnswer( ExpressionFormatter.GetInstance().FormatEqual ( other, number ), index ) );
+                this.SetModel ( new ChoiceAnswer( ExpressionFormatter.GetInstance().FormatEqual ( other, number ), index ) );
             }
         }
 

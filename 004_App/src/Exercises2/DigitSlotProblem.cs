@@ -31,14 +31,14 @@ namespace Exercises2 {
 
         public override void SetValue(int level) {
             if (level == 0) {
-                base.Model(this.BuildRoundNumber());
+                base.SetModel(this.BuildRoundNumber());
                 return;
             }
             if (level == 1) {
-                base.Model(this.BuildNumber());
+                base.SetModel(this.BuildNumber());
                 return;
             }
-            base.Model(this.BuildNumber());
+            base.SetModel(this.BuildNumber());
         }
 
         private NumberWords.QuizContent BuildRoundNumber() {

@@ -30,8 +30,8 @@ namespace Exercises2
         {
             Model(TimedExerciseBase.Model(p));
             // Up to 20 tries to avoid one of the last five formulas; history holds only five.
-            base.Model(RandomUtil.RetryWhile<Placement>(CreateUniqueFormula, IsRejected, 20));
-            history.Add(((ContentItem) ((Stopwatch<Placement>) this).Owner()).Content());
+            base.SetModel(RandomUtil.RetryWhile<Placement>(CreateUniqueFormula, IsRejected, 20));
+            history.Add(((ContentItem) ((Stopwatch<Placement>) this).Model()).Content());
         }
 
         private Placement CreateFormula()

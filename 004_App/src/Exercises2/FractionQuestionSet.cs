@@ -42,37 +42,37 @@ namespace Exercises2
 		public override void SetValue(int level)
 		{
 			// Loops until a new settings object replaces the previous one.
-			TweenSettings previous = ((Stopwatch<TweenSettings>)this).Owner();
+			TweenSettings previous = ((Stopwatch<TweenSettings>)this).Model();
 			do
 			{
 				if (level == 0)
 				{
-					Model(CreateSmallFactorQuestion());
-					((Stopwatch<TweenSettings>)this).Owner().Scale(10f);
+					SetModel(CreateSmallFactorQuestion());
+					((Stopwatch<TweenSettings>)this).Model().Scale(10f);
 					Model(4f);
 				}
 				else if (level == 1)
 				{
-					Model(CreateMediumFactorQuestion());
-					((Stopwatch<TweenSettings>)this).Owner().Scale(7f);
+					SetModel(CreateMediumFactorQuestion());
+					((Stopwatch<TweenSettings>)this).Model().Scale(7f);
 					Model(4f);
 				}
 				else
 				{
-					Model(CreateLargeFactorQuestion());
-					((Stopwatch<TweenSettings>)this).Owner().Scale(6f);
+					SetModel(CreateLargeFactorQuestion());
+					((Stopwatch<TweenSettings>)this).Model().Scale(6f);
 					Model(3f);
 				}
-			} while (previous == ((Stopwatch<TweenSettings>)this).Owner());
+			} while (previous == ((Stopwatch<TweenSettings>)this).Model());
 
 			// The first question of a run is scaled down once.
 			if (FirstRun)
 			{
-				((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
+				((Stopwatch<TweenSettings>)this).Model().Scale(0.5f);
 				FirstRun = false;
 			}
-			((Stopwatch<TweenSettings>)this).Owner().Delay(Pool.Pick());
-			((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.Next());
+			((Stopwatch<TweenSettings>)this).Model().Delay(Pool.Pick());
+			((Stopwatch<TweenSettings>)this).Model().Ease(Deck.Next());
 		}
 
 		private TweenSettings CreateSmallFactorQuestion()

@@ -25,15 +25,15 @@ namespace Exercises2
 		{
 			if (level == 0)
 			{
-				Model(CreateThousandsQuestion());
+				SetModel(CreateThousandsQuestion());
 				return;
 			}
 			if (level == 1)
 			{
-				Model(CreateTenThousandsQuestion());
+				SetModel(CreateTenThousandsQuestion());
 				return;
 			}
-			Model(CreateHundredThousandsQuestion());
+			SetModel(CreateHundredThousandsQuestion());
 		}
 
 		private QuizContent CreateThousandsQuestion()

@@ -35,14 +35,14 @@ namespace Exercises2
             switch (index)
             {
                 case 0:
-                    Model(FirstForm());
+                    SetModel(FirstForm());
                     break;
                 default:
                 case 1:
-                    Model(SecondForm());
+                    SetModel(SecondForm());
                     break;
                 case 2:
-                    Model(ThirdForm());
+                    SetModel(ThirdForm());
                     break;
             }
         }

@@ -28,16 +28,16 @@ namespace Exercises2
             switch (p)
             {
                 case 0:
-                    Model(CreateEasy());
+                    SetModel(CreateEasy());
                     break;
                 case 1:
-                    Model(CreateMedium());
+                    SetModel(CreateMedium());
                     break;
                 default:
-                    Model(CreateHard());
+                    SetModel(CreateHard());
                     break;
             }
-            ((Stopwatch<TweenSettings>) this).Owner().Scale(ComputeBonus(p));
+            ((Stopwatch<TweenSettings>) this).Model().Scale(ComputeBonus(p));
             Model(ExerciseBase.StepCount(p));
         }
 
@@ -48,7 +48,7 @@ namespace Exercises2
             do
             {
                 settings = CreateQuestion();
-            } while (settings == ((Stopwatch<TweenSettings>) this).Owner());
+            } while (settings == ((Stopwatch<TweenSettings>) this).Model());
             return settings;
         }
 
@@ -58,7 +58,7 @@ namespace Exercises2
             do
             {
                 settings = CreateQuestion();
-            } while (settings == ((Stopwatch<TweenSettings>) this).Owner());
+            } while (settings == ((Stopwatch<TweenSettings>) this).Model());
             return settings;
         }
 
@@ -68,7 +68,7 @@ namespace Exercises2
             do
             {
                 settings = CreateQuestion();
-            } while (settings == ((Stopwatch<TweenSettings>) this).Owner());
+            } while (settings == ((Stopwatch<TweenSettings>) this).Model());
             return settings;
         }
 

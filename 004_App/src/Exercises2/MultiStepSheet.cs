@@ -105,7 +105,7 @@ namespace Exercises2
                 s => { return mRepeatErrors.Contains(s); }, 20);
             
             mRepeatErrors.Add(((Core.ContentItem)result).Content());
-            this.Model(result);
+            this.SetModel(result);
         }
         #endregion 
 

@@ -64,7 +64,7 @@ namespace Exercises2
         #region override
         public override void SetValue(int index)
         {
-            Model(Generate());
+            SetModel(Generate());
         }
 
         NumberWords.ActionContent Generate()

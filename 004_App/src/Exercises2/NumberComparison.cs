@@ -57,7 +57,7 @@ namespace Exercises2
             var question = new ChoiceAnswer();
             question.Index(numberSelector.Pick());
             var orientation = orientations.Next();
-            var number = numbers[question.Content()];
+            var number = numbers[question.Index()];
             var symbol = RandomUtil.Placeholders[symbols.Pick()];
             RandomUtil.RetryWhile((Func<string>)delegate()
             {
@@ -79,7 +79,7 @@ namespace Exercises2
                 return ((ContentItem)question).Content();
             }, delegate(string text) { return history.Contains(text); }, 20);
             history.Add(((ContentItem)question).Content());
-            Model(question);
+            SetModel(question);
         }
 
         private enum Orientation

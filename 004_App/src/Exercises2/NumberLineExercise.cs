@@ -92,15 +92,15 @@ namespace Exercises2 {
             // Repeats until the number differs from the recent ones; there are at least 20 values
             // per group, so this ends.
             do {
-                Model(GenerateNumber());
-            } while (recentNumbers.Contains(((ContentItem)((Stopwatch<ChoiceAnswer>)this).Owner()).Content()));
+                SetModel(GenerateNumber());
+            } while (recentNumbers.Contains(((ContentItem)((Stopwatch<ChoiceAnswer>)this).Model()).Content()));
 
             // Keeps the history at five entries.
             if (recentNumbers.Count == 5) {
                 recentNumbers.RemoveAt(0);
             }
 
-            recentNumbers.Add(((ContentItem)((Stopwatch<ChoiceAnswer>)this).Owner()).Content());
+            recentNumbers.Add(((ContentItem)((Stopwatch<ChoiceAnswer>)this).Model()).Content());
         }
 
         /// <summary>

@@ -32,11 +32,11 @@ namespace Exercises2 {
             // Level 0 is negatives only, level 1 adds positives, any higher level also picks the
             // sort direction at random.
             if (level == 0) {
-                Model(GenerateNegativeRows());
+                SetModel(GenerateNegativeRows());
             } else if (level == 1) {
-                Model(GenerateMixedRows());
+                SetModel(GenerateMixedRows());
             } else {
-                Model(GenerateRandomOrderRows());
+                SetModel(GenerateRandomOrderRows());
             }
         }
 

@@ -27,16 +27,16 @@ namespace Exercises2 {
         public override void SetValue(int level) {
             switch (level) {
                 case 0:
-                    base.Model(this.BuildTwoDigit());
+                    base.SetModel(this.BuildTwoDigit());
                     break;
                 case 1:
-                    base.Model ( this.BuildRoundNumber () );
+                    base.SetModel ( this.BuildRoundNumber () );
                     break;
                 case 2:
-                    base.Model ( this.BuildThreeDigit () );
+                    base.SetModel ( this.BuildThreeDigit () );
                     break;
                 default:
-                    base.Model ( this.BuildRoundNumber () );
+                    base.SetModel ( this.BuildRoundNumber () );
                     break;
             }
         }

@@ -111,7 +111,7 @@ namespace Exercises2 {
 
             string text = String.Format(StringTable.MP(), builder.values.First, builder.values.Second);
             settings.Content(text);
-            base.Model(settings);
+            base.SetModel(settings);
         }
 
     }

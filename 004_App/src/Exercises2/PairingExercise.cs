@@ -82,7 +82,7 @@ namespace Exercises2
       // The index picks one of the five numbers and is also the index of the correct basket.
       var index = m_operations.Pick();
 
-      Model( GenerateOperationResult( index ) );
+      SetModel( GenerateOperationResult( index ) );
 
       base.Model( m_intencities[range.GetLevel()] );
     }

@@ -97,7 +97,7 @@ namespace Exercises2
             var r = new ChoiceAnswer();
             r.Index(mRandomizer.Pick());
             // The weighted index also serves as the correct choice position.
-            var num = mNumbers[r.Content()];
+            var num = mNumbers[r.Index()];
 
             RandomUtil.RetryWhile(() =>
             {
@@ -116,7 +116,7 @@ namespace Exercises2
                 r.Content(item.First + "+" + item.Second);
             else
                 r.Content(item.Second + "+" + item.First);
-            Model(r);
+            SetModel(r);
         }
         #endregion 
 

@@ -24,14 +24,14 @@ namespace Exercises2
             switch (index)
             {
                 case 0:
-                    Model(TwoTerms());
+                    SetModel(TwoTerms());
                     break;
                 default:
                 case 1:
-                    Model(ThreeTerms());
+                    SetModel(ThreeTerms());
                     break;
                 case 2:
-                    Model(FourTerms());
+                    SetModel(FourTerms());
                     break;
             }
         }

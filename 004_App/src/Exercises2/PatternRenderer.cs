@@ -47,7 +47,7 @@ namespace Exercises2
       {
         ((ContentItem)pattern).Content( new string( symbol, count ) );
       }
-      Model( pattern );
+      SetModel( pattern );
     }
 
     private static readonly int[] s_oddCounts = { 1, 3, 5, 7, 9 };

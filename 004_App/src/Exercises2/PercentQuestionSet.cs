@@ -56,9 +56,9 @@ namespace Exercises2
 		/// </summary>
 		public override void SetValue(int level)
 		{
-			if (((Stopwatch<ActionContent>)this).Owner() == null)
+			if (((Stopwatch<ActionContent>)this).Model() == null)
 			{
-				Model(new ActionContent());
+				SetModel(new ActionContent());
 			}
 
 			PercentState state;
@@ -79,17 +79,17 @@ namespace Exercises2
 			// Kind as CompleteState guarantees.
 			if (state.Kind == KindAbove)
 			{
-				((Stopwatch<ActionContent>)this).Owner().Action(abovePattern);
+				((Stopwatch<ActionContent>)this).Model().Action(abovePattern);
 			}
 			else if (state.Kind == KindBelow)
 			{
-				((Stopwatch<ActionContent>)this).Owner().Action(belowPattern);
+				((Stopwatch<ActionContent>)this).Model().Action(belowPattern);
 			}
 			else
 			{
-				((Stopwatch<ActionContent>)this).Owner().Action(equalPattern);
+				((Stopwatch<ActionContent>)this).Model().Action(equalPattern);
 			}
-			((Stopwatch<ActionContent>)this).Owner().Content(FormatQuestion(state.Percent, state.Base, state.Answer));
+			((Stopwatch<ActionContent>)this).Model().Content(FormatQuestion(state.Percent, state.Base, state.Answer));
 		}
 
 		private PercentState CreateTenPercentState()
@@ -266,8 +266,8 @@ namespace Exercises2
 		/// </summary>
 		public override void RecordAnswers(bool correct, bool partial)
 		{
-			int steps = Limit();
-			((Stopwatch<ActionContent>)this).StepCount(steps + 1);
+			int steps = Attempts();
+			((Stopwatch<ActionContent>)this).SetAttempts(steps + 1);
 			if (correct)
 			{
 				range.RecordWin();

@@ -62,7 +62,7 @@ namespace Exercises2 {
             builder.answer = new ChoiceAnswer();
             builder.answer.Index ( this.picker.Pick() );
 
-            builder.placeValue = this.placeValues[builder.answer.Content()];
+            builder.placeValue = this.placeValues[builder.answer.Index()];
 
             // Digit count minus one gives the place of the missing value: 0 for ones, 1 for tens,
             // 2 for hundreds.
@@ -70,7 +70,7 @@ namespace Exercises2 {
             RandomUtil.RetryWhile<string> ( builder.Generate, builder.IsRecorded, 20 );
             this.recorded.Add ( ((Core.ContentItem)builder.answer).Content() );
 
-            base.Model ( builder.answer );
+            base.SetModel ( builder.answer );
         }
 
         /// <summary>

@@ -64,7 +64,7 @@ namespace Exercises2
             var rightTens = right / 10;
             var rightOnes = right % 10;
             question.Content(string.Format(Res.Text2396(), leftTens, leftOnes, rightTens, rightOnes));
-            Model(question);
+            SetModel(question);
         }
     }
 }

@@ -26,15 +26,15 @@ namespace Exercises2
 		{
 			if (level == 0)
 			{
-				Model(CreateRoundNumbersQuestion());
+				SetModel(CreateRoundNumbersQuestion());
 				return;
 			}
 			if (level == 1)
 			{
-				Model(CreateShortNumbersQuestion());
+				SetModel(CreateShortNumbersQuestion());
 				return;
 			}
-			Model(CreateLongNumbersQuestion());
+			SetModel(CreateLongNumbersQuestion());
 		}
 
 		private QuizContent CreateRoundNumbersQuestion()

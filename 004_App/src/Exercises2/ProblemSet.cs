@@ -46,16 +46,16 @@ namespace Exercises2
             switch (p)
             {
                 case 0:
-                    Model(CreateBasicProblem());
+                    SetModel(CreateBasicProblem());
                     break;
                 case 1:
-                    Model(CreateMixedProblem());
+                    SetModel(CreateMixedProblem());
                     break;
                 case 2:
-                    Model(CreateFourPartProblem());
+                    SetModel(CreateFourPartProblem());
                     break;
                 default:
-                    Model(CreateMixedProblem());
+                    SetModel(CreateMixedProblem());
                     break;
             }
         }

@@ -63,7 +63,7 @@ namespace Exercises2
                 App.Strings.StringTable.Text329(),
                 numbers.Select(x => x.ToString()).ToArray()));
 
-            Model(result);
+            SetModel(result);
         }
         #endregion
 

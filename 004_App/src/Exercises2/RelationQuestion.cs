@@ -57,7 +57,7 @@ namespace Exercises2
             }
 
             placement.Content(string.Format(Res.Text2394(), left, right));
-            Model(placement);
+            SetModel(placement);
         }
     }
 }

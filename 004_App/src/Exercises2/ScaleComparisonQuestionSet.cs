@@ -31,19 +31,19 @@ namespace Exercises2
 		{
 			if (level == 0)
 			{
-				Model(CreateQuestion());
+				SetModel(CreateQuestion());
 			}
 			else if (level == 1)
 			{
-				Model(CreateQuestion());
+				SetModel(CreateQuestion());
 			}
 			else
 			{
-				Model(CreateQuestion());
+				SetModel(CreateQuestion());
 			}
-			((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.Next());
-			((Stopwatch<TweenSettings>)this).Owner().Delay(Pool.Pick());
-			((Stopwatch<TweenSettings>)this).Owner().Scale(ComputeWeight(level));
+			((Stopwatch<TweenSettings>)this).Model().Ease(Deck.Next());
+			((Stopwatch<TweenSettings>)this).Model().Delay(Pool.Pick());
+			((Stopwatch<TweenSettings>)this).Model().Scale(ComputeWeight(level));
 			// All three levels build the same question; level only affects weight and the base
 			// model.
 			Model(ExerciseBase.Model(level));

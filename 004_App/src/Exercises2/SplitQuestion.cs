@@ -49,7 +49,7 @@ namespace Exercises2
         {
             var question = new ChoiceAnswer();
             question.Index(selector.Pick());
-            var number = numbers[question.Content()];
+            var number = numbers[question.Index()];
             var tens = number / 10;
             RandomUtil.RetryWhile((Func<string>)delegate()
             {
@@ -63,7 +63,7 @@ namespace Exercises2
                 return ((ContentItem)question).Content();
             }, delegate(string text) { return history.Contains(text); }, 20);
             history.Add(((ContentItem)question).Content());
-            Model(question);
+            SetModel(question);
         }
     }
 }

@@ -39,7 +39,7 @@ namespace Exercises2 {
             // Recorded after acceptance so later rounds avoid it; the list keeps the last 50.
             recorded.Add ( ((ContentItem)builder.pair).Content() );
 
-            base.Model(builder.pair);
+            base.SetModel(builder.pair);
         }
 
         /// <summary>

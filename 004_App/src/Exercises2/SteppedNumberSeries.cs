@@ -24,11 +24,11 @@ namespace Exercises2 {
 
         public override void SetValue(int level) {
             if (level == 0) {
-                base.Model ( this.BuildUnitSeries() );
+                base.SetModel ( this.BuildUnitSeries() );
             } else if (level == 1) {
-                base.Model ( this.BuildLargeStepSeries () );
+                base.SetModel ( this.BuildLargeStepSeries () );
             } else {
-                base.Model ( this.BuildSmallStepSeries () );
+                base.SetModel ( this.BuildSmallStepSeries () );
             }
         }
 

@@ -34,14 +34,14 @@ namespace Exercises2
             switch (index)
             {
                 case 0:
-                    Model(SmallRange());
+                    SetModel(SmallRange());
                     break;
                 default:
                 case 1:
-                    Model(MediumRange());
+                    SetModel(MediumRange());
                     break;
                 case 2:
-                    Model(LargeRange());
+                    SetModel(LargeRange());
                     break;
             }
         }

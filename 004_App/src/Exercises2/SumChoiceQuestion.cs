@@ -31,13 +31,13 @@ namespace Exercises2
             switch (p)
             {
                 case 0:
-                    Model(CreateSmallProblem());
+                    SetModel(CreateSmallProblem());
                     break;
                 case 1:
-                    Model(CreateNoCarryProblem());
+                    SetModel(CreateNoCarryProblem());
                     break;
                 default:
-                    Model(CreateCarryProblem());
+                    SetModel(CreateCarryProblem());
                     break;
             }
         }

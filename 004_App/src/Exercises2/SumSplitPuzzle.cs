@@ -43,16 +43,16 @@ namespace Exercises2
             switch (p)
             {
                 case 0:
-                    Model(CreateEasy());
+                    SetModel(CreateEasy());
                     return;
                 case 1:
-                    Model(CreateMedium());
+                    SetModel(CreateMedium());
                     return;
                 case 2:
-                    Model(CreateHard());
+                    SetModel(CreateHard());
                     return;
                 default:
-                    Model(CreateMedium());
+                    SetModel(CreateMedium());
                     return;
             }
         }

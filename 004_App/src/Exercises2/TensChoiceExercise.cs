@@ -21,11 +21,11 @@ namespace Exercises2 {
         /// <inheritdoc />
         public override void SetValue(int level) {
             if (level == 0) {
-                Model(GenerateEasy());
+                SetModel(GenerateEasy());
             } else if (level == 1) {
-                Model(GenerateMedium());
+                SetModel(GenerateMedium());
             } else {
-                Model(GenerateHard());
+                SetModel(GenerateHard());
             }
         }
 

@@ -63,7 +63,7 @@ namespace Exercises2
                 return ((ContentItem)answer).Content();
             }, delegate(string text) { return history.Contains(text); }, 20);
             history.Add(((ContentItem)answer).Content());
-            Model(answer);
+            SetModel(answer);
         }
     }
 }

@@ -84,7 +84,7 @@ namespace Exercises2
             // one.
             triple = triple.Swapped();
             settings.Content(string.Format(StringTable.RollFormat(), triple.first, triple.second, triple.third));
-            Model(settings);
+            SetModel(settings);
         }
 
         private struct RollTriple

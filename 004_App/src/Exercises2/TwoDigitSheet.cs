@@ -49,14 +49,14 @@ namespace Exercises2
             switch (index)
             {
                 case 0:
-                    Model(FirstLevel());
+                    SetModel(FirstLevel());
                     break;
                 default:
                 case 1:
-                    Model(SecondLevel());
+                    SetModel(SecondLevel());
                     break;
                 case 2:
-                    Model(ThirdLevel());
+                    SetModel(ThirdLevel());
                     break;
             }
         }

@@ -33,7 +33,7 @@ namespace Exercises2 {
         }
 
         public override void SetValue(int level) {
-            base.Model(this.BuildOrdered());
+            base.SetModel(this.BuildOrdered());
         }
 
         private ActionContent BuildProblem(bool ordered) {

@@ -13,7 +13,7 @@ namespace Exercises3
         private Core2.BoundedList<string> recentQuestions;
         public AdditionSubtractionPuzzle()
         {
-            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model(10);
+            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).SetTargetCount(10);
             this.difficulty = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.recentQuestions = new Core2.BoundedList<string>(5);
         }
@@ -50,21 +50,21 @@ namespace Exercises3
                     create = new Func<NumberWords.QuizContent>(this.CreateTwoDigitQuestion);
                 }
             }
-            base.Model(Core2.RandomUtil.RetryWhile<NumberWords.QuizContent>
+            base.SetModel(Core2.RandomUtil.RetryWhile<NumberWords.QuizContent>
                    (
                     create,
                         new Func<NumberWords.QuizContent, bool>(this.IsRecent),
                         20
                     ));
-            this.recentQuestions.Add(((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner()).Content());
+            this.recentQuestions.Add(((Core.ContentItem)((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model()).Content());
         }
         /// <summary>
         /// A half-correct answer counts as a difficulty win but advances only the step count.
         /// </summary>
         public override void RecordAnswers(bool correct, bool halfCorrect)
         {
-            int count = this.Limit();
-            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).StepCount(count + 1);
+            int count = this.Attempts();
+            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).SetAttempts(count + 1);
             if (correct)
             {
                 count = this.PrimaryCount();

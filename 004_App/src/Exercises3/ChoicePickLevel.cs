@@ -67,7 +67,7 @@ namespace Exercises3
 
         public ChoicePickLevel()
         {
-            ((Stopwatch<TweenSettings>)this).Model(10);
+            ((Stopwatch<TweenSettings>)this).SetTargetCount(10);
             this.level = new AdaptiveLevel(HighestLevel(), InitialLevel());
             this.Model(ChoicePickLevel.Timings[this.level.GetLevel()]);
             this.Model(3);
@@ -129,25 +129,25 @@ namespace Exercises3
                 num = this.sumSelector.Pick();
             }
             while (this.sums[num] == this.lastSum && this.lastSum < 5);
-            Model(this.CreateSettings(num));
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(poses.Next());
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.positionSelector.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Duration(num);
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(ChoicePickLevel.Scales[i]);
+            SetModel(this.CreateSettings(num));
+            ((Stopwatch<TweenSettings>)this).Model().Ease(poses.Next());
+            ((Stopwatch<TweenSettings>)this).Model().Delay(this.positionSelector.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Duration(num);
+            ((Stopwatch<TweenSettings>)this).Model().Scale(ChoicePickLevel.Scales[i]);
             this.Model(ChoicePickLevel.Timings[i]);
             // The first question is shown at half scale, overriding the level scale set just
             // above.
             if (isFirst)
             {
                 this.isFirst = false;
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(0.5f);
             }
         }
 
         public override void SetRotation(bool correct)
         {
-            int num = Limit();
-            this.StepCount(num + 1);
+            int num = Attempts();
+            this.SetAttempts(num + 1);
             if (correct)
             {
                 num = ((CountedActivity<TweenSettings>)this).Value();

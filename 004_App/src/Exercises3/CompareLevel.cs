@@ -39,7 +39,7 @@ namespace Exercises3
         }
         public CompareLevel()
         {
-            ((Stopwatch<Placement>)this).Model(16);
+            ((Stopwatch<Placement>)this).SetTargetCount(16);
             recent = new BoundedList<string>(5);
             level = new AdaptiveLevel(HighestLevel(), InitialLevel());
             Hint = Parent();
@@ -73,8 +73,8 @@ namespace Exercises3
             }
 
             // Up to 20 tries; IsFresh returns true for repeats, so RetryWhile redraws them.
-            Model(RandomUtil.RetryWhile(new Func<Placement>(builder.NextComparison), new Func<Placement, bool>(builder.IsFresh), 20));
-            recent.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+            SetModel(RandomUtil.RetryWhile(new Func<Placement>(builder.NextComparison), new Func<Placement, bool>(builder.IsFresh), 20));
+            recent.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
         }
 
         public override void SetRotation(bool correct)

@@ -73,7 +73,7 @@ namespace Exercises3
          Model (3);
 
          var val = RandomUtil.DefaultSize;
-         ((Stopwatch<TweenSettings>)this).Model (val ?? 20);
+         ((Stopwatch<TweenSettings>)this).SetTargetCount (val ?? 20);
          isFirst = true;
          Model (4f);
       }
@@ -89,30 +89,30 @@ namespace Exercises3
       /// </summary>
       public void SetValue (int p)
       {
-         Model (CreateQuestion ());
+         SetModel (CreateQuestion ());
 
          if (!isFirst)
          {
             if (p == 0)
             {
-               ((Stopwatch<TweenSettings>)this).Owner ().Scale (10f);
+               ((Stopwatch<TweenSettings>)this).Model ().Scale (10f);
                Model (4f);
             }
             else if (p == 1)
             {
-               ((Stopwatch<TweenSettings>)this).Owner ().Scale (7f);
+               ((Stopwatch<TweenSettings>)this).Model ().Scale (7f);
                Model (4f);
             }
             else
             {
-               ((Stopwatch<TweenSettings>)this).Owner ().Scale (6f);
+               ((Stopwatch<TweenSettings>)this).Model ().Scale (6f);
                Model (3f);
             }
 
             return;
          }
 
-         ((Stopwatch<TweenSettings>)this).Owner ().Scale (.5f);
+         ((Stopwatch<TweenSettings>)this).Model ().Scale (.5f);
          isFirst = false;
       }
 
@@ -123,8 +123,8 @@ namespace Exercises3
 
          // Every answer advances the step count; only a correct one raises the score and records a
          // win.
-         q = Limit ();
-         StepCount (q + 1);
+         q = Attempts ();
+         SetAttempts (q + 1);
 
          if (p)
          {

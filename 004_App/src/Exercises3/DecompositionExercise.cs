@@ -34,7 +34,7 @@ namespace Exercises3
 
       public DecompositionExercise ()
       {
-         ((Stopwatch<QuizContent>)this).Model (10);
+         ((Stopwatch<QuizContent>)this).SetTargetCount (10);
          level = new AdaptiveLevel (
             HighestLevel (),
             InitialLevel ());
@@ -65,8 +65,8 @@ namespace Exercises3
          }
 
          // Draws up to 20 times to avoid a question shown recently.
-         Model (RandomUtil.RetryWhile (q, IsUsed, 20));
-         recent.Add (((ContentItem)((Stopwatch<QuizContent>)this).Owner ()).Content ());
+         SetModel (RandomUtil.RetryWhile (q, IsUsed, 20));
+         recent.Add (((ContentItem)((Stopwatch<QuizContent>)this).Model ()).Content ());
       }
 
       public override void RecordAnswers (bool p, bool q)
@@ -74,8 +74,8 @@ namespace Exercises3
          int r;
 
          // Every answer advances the step count; only the p and q branches count as wins.
-         r = Limit ();
-         ((Stopwatch<QuizContent>)this).StepCount (r + 1);
+         r = Attempts ();
+         ((Stopwatch<QuizContent>)this).SetAttempts (r + 1);
 
          if (p)
          {

@@ -42,7 +42,7 @@ namespace Exercises3
             2,
             1);
 
-         ((Stopwatch<ChoiceAnswer>)this).Model (
+         ((Stopwatch<ChoiceAnswer>)this).SetTargetCount (
             20);
 
          base.Model (
@@ -121,7 +121,7 @@ namespace Exercises3
          int p;
 
          p = selector.Pick ();
-         Model (CreateAnswer (p));
+         SetModel (CreateAnswer (p));
 
          // Time limit by level: 5, 7 or 10.
          base.Model (
@@ -179,8 +179,8 @@ namespace Exercises3
       {
          int q;
 
-         q = Limit ();
-         StepCount (q + 1);
+         q = Attempts ();
+         SetAttempts (q + 1);
 
          if (p)
          {

@@ -31,7 +31,7 @@ namespace Exercises3
         public EquationLevel()
         {
             level = new AdaptiveLevel(HighestLevel(), InitialLevel());
-            ((Stopwatch<QuizContent>)this).Model(10);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(10);
             // Keeps the texts of the last five questions to avoid showing them again.
             recent = new BoundedList<string>(5);
         }
@@ -61,14 +61,14 @@ namespace Exercises3
             }
 
             // Up to 20 draws are made to find a question not in the recent list.
-            this.Model(RandomUtil.RetryWhile(func, new Func<QuizContent, bool>(this.WasUsed), 20));
-            this.recent.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            this.SetModel(RandomUtil.RetryWhile(func, new Func<QuizContent, bool>(this.WasUsed), 20));
+            this.recent.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
 
         public override void RecordAnswers(bool p, bool p2)
         {
-            int num = this.Limit();
-            ((Stopwatch<QuizContent>)this).StepCount(num + 1);
+            int num = this.Attempts();
+            ((Stopwatch<QuizContent>)this).SetAttempts(num + 1);
             if (p)
             {
                 num = this.PrimaryCount();

@@ -21,15 +21,15 @@ namespace Exercises3 {
 
         public override void Start() {
             if (this.remaining.Count > 0) {
-                base.Model(this.remaining.Dequeue());
+                base.SetModel(this.remaining.Dequeue());
             } else {
-                base.Model((ChoiceAnswer)null);
+                base.SetModel((ChoiceAnswer)null);
             }
         }
 
         public override void SetRotation(bool correct) {
-            var value = this.Limit();
-            this.StepCount(value + 1);
+            var value = this.Attempts();
+            this.SetAttempts(value + 1);
             if (correct) {
                 value = this.Value();
                 ((CountedActivity<ChoiceAnswer>)this).Model(value + 1);
@@ -45,7 +45,7 @@ namespace Exercises3 {
                 this.remaining.Enqueue(item);
             }
 
-            ((Stopwatch<ChoiceAnswer>)this).Model(this.remaining.Count);
+            ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(this.remaining.Count);
         }
 
         static GroupedDeck() {

@@ -44,7 +44,7 @@ namespace Exercises3
 
 		public MentalMathLevel()
 		{
-			((Stopwatch<TweenSettings>)this).Model(RandomUtil.DefaultSize ?? 20);
+			((Stopwatch<TweenSettings>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
 			// Starts at level 1 of levels 0 to 2.
 			this.level = new AdaptiveLevel(2, 1);
 			this.sideSelector = new WeightedSelector(2);
@@ -65,32 +65,32 @@ namespace Exercises3
 		{
 			if (i == 0)
 			{
-				this.Model(this.CreateEasy());
+				this.SetModel(this.CreateEasy());
 			}
 			else
 			{
                 if (i == 1)
 				{
-					this.Model(this.CreateMedium());
+					this.SetModel(this.CreateMedium());
 				}
 				else
 				{
-					this.Model(this.CreateHard());
+					this.SetModel(this.CreateHard());
 				}
 			}
 			if (this.isFirst)
 			{
-				((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
+				((Stopwatch<TweenSettings>)this).Model().Scale(0.5f);
 				this.isFirst = false;
 			}
 			// Stored so the next question lands in a different position.
-			this.lastPosition = ((Stopwatch<TweenSettings>)this).Owner().Delay();
+			this.lastPosition = ((Stopwatch<TweenSettings>)this).Model().Delay();
 		}
 
 		public override void SetRotation(bool correct)
 		{
-			int num = Limit();
-			base.StepCount(num + 1);
+			int num = Attempts();
+			base.SetAttempts(num + 1);
 			if (correct)
 			{
 				num = ((CountedActivity<TweenSettings>)this).Value();
@@ -108,7 +108,7 @@ namespace Exercises3
 			{
 				result = this.CreateOperation(1, 9, 10, false, 0);
 			}
-            while (result == ((Stopwatch<TweenSettings>)this).Owner());
+            while (result == ((Stopwatch<TweenSettings>)this).Model());
 			result.Scale(10f);
 			base.Model(4f);
             return result;
@@ -121,7 +121,7 @@ namespace Exercises3
 			{
                 result = this.CreateOperation(1, 19, 20, false, 0);
 			}
-            while (result == ((Stopwatch<TweenSettings>)this).Owner());
+            while (result == ((Stopwatch<TweenSettings>)this).Model());
 			result.Scale(7f);
 			base.Model(4f);
             return result;
@@ -134,7 +134,7 @@ namespace Exercises3
 			{
                 result = this.CreateOperation(1, 19, 20, true, 5);
 			}
-            while (result == ((Stopwatch<TweenSettings>)this).Owner());
+            while (result == ((Stopwatch<TweenSettings>)this).Model());
 			result.Scale(6f);
 			base.Model(3f);
             return result;

@@ -14,7 +14,7 @@ namespace Exercises3
 		private BoundedList<string> recentQuestions;
 		public MixedOperationPuzzle()
 		{
-			((Stopwatch<Placement>)this).Model(16);
+			((Stopwatch<Placement>)this).SetTargetCount(16);
 			this.difficulty = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 			this.recentQuestions = new BoundedList<string>(5);
 			base.Hint = App.Strings.StringTable.Text329();
@@ -52,8 +52,8 @@ namespace Exercises3
 				}
 			}
             // A question is regenerated while it is null or recent, with a retry limit of 20.
-            base.Model(RandomUtil.RetryWhile<Placement>(new Func<Placement>(this.CreateUniqueEquation), new Func<Placement, bool>(this.IsRecent), 20));
-			this.recentQuestions.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+            base.SetModel(RandomUtil.RetryWhile<Placement>(new Func<Placement>(this.CreateUniqueEquation), new Func<Placement, bool>(this.IsRecent), 20));
+			this.recentQuestions.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
 		}
 		public override void SetRotation(bool correct)
 		{

@@ -16,7 +16,7 @@ namespace Exercises3
         private int[][] previousSequences;
         public MultiDigitPuzzle()
         {
-            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model(10);
+            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).SetTargetCount(10);
             // Same start level and Maximum as the Value and Maximum properties.
             this.difficulty = new Core2.AdaptiveLevel(2, 1);
             this.previousSequences = new int[3][];
@@ -37,20 +37,20 @@ namespace Exercises3
         {
             if (mode == 0)
             {
-                this.Model(this.CreateEasyQuestion());
+                this.SetModel(this.CreateEasyQuestion());
                 return;
             }
             if (mode == 1)
             {
-                this.Model(this.CreateMediumQuestion());
+                this.SetModel(this.CreateMediumQuestion());
                 return;
             }
-            this.Model(this.CreateHardQuestion());
+            this.SetModel(this.CreateHardQuestion());
         }
         public override void SetRotation(bool correct)
         {
-            int count = this.Limit();
-            this.StepCount(count + 1);
+            int count = this.Attempts();
+            this.SetAttempts(count + 1);
             if (correct)
             {
                 count = base.Value();

@@ -25,7 +25,7 @@ namespace Exercises3
 
 		public MultiplicationTableQuiz()
 		{
-			((Stopwatch<ChoiceAnswer>)this).Model(20);
+			((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
 
 			// Holds the last five task texts so that a new task repeating one of them is retried.
 			this.recent = new BoundedList<string>(5);
@@ -64,15 +64,15 @@ namespace Exercises3
 			} else {
 				generator = this.CreateDifferenceTask;
 			}
-			((Stopwatch<ChoiceAnswer>)this).Model(RandomUtil.RetryWhile(generator, this.IsRepeated, 20));
-			this.recent.Add(((ContentItem)base.Owner()).Content());
+			((Stopwatch<ChoiceAnswer>)this).SetModel(RandomUtil.RetryWhile(generator, this.IsRepeated, 20));
+			this.recent.Add(((ContentItem)base.Model()).Content());
 		}
 
 		public override void SetRotation(bool keyPressedRight)
 		{
-			int currentRow = this.Limit();
+			int currentRow = this.Attempts();
 			// The step counter advances on every answer, right or wrong.
-			this.StepCount(currentRow + 1);
+			this.SetAttempts(currentRow + 1);
 
 			if(keyPressedRight)
 			{

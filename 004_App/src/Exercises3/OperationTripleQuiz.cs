@@ -39,7 +39,7 @@ namespace Exercises3
 
 			this.level = new AdaptiveLevel(1, 0);
 
-			((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
+			((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
 
 			this.lastTask = null;
 			
@@ -204,13 +204,13 @@ namespace Exercises3
 			} while (String.Equals(((ContentItem)task).Content(), lastTask, StringComparison.Ordinal));
 
 			lastTask = ((ContentItem)task).Content();
-			this.Model(task);
+			this.SetModel(task);
 		}
 
 		public override void RecordAnswers(bool keyPressedLeft, bool keyPressedRight)
 		{
-			int currentRow = this.Limit();
-			((Stopwatch<ActionContent>)this).StepCount(currentRow + 1);
+			int currentRow = this.Attempts();
+			((Stopwatch<ActionContent>)this).SetAttempts(currentRow + 1);
 
 			if(keyPressedLeft)
 			{

@@ -41,7 +41,7 @@ namespace Exercises3
             HighestLevel (),
             InitialLevel ());
 
-         ((Stopwatch<Placement>)this).Model (16);
+         ((Stopwatch<Placement>)this).SetTargetCount (16);
 
          // Randomly swaps the prompts and which layout means ascending.
          if (RandomUtil.NextBool ())
@@ -84,7 +84,7 @@ namespace Exercises3
          // Level indexes limits, so it must be 0-2.
          Model (limits [p]);
 
-         Model (Model (
+         SetModel (Model (
             new Func<Placement> (CreateQuestion)));
       }
 

@@ -51,7 +51,7 @@ namespace Exercises3
 
         public void SetValue(int i)
         {
-            Model(this.CreateContent(i));
+            SetModel(this.CreateContent(i));
         }
 
         private QuizContent CreateContent(int index)
@@ -109,7 +109,7 @@ namespace Exercises3
 
         public PairPickLevel()
         {
-            ((Stopwatch<QuizContent>)this).Model(10);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(10);
             this.level = new AdaptiveLevel(HighestLevel(), InitialLevel());
             this.pairs = new List<int[]>();
             // Unlike the other pair exercises, every pair summing to 10 or less is kept, 45 in
@@ -136,8 +136,8 @@ namespace Exercises3
         /// </summary>
         public override void RecordAnswers(bool p, bool p2)
         {
-            int num = this.Limit();
-            ((Stopwatch<QuizContent>)this).StepCount(num + 1);
+            int num = this.Attempts();
+            ((Stopwatch<QuizContent>)this).SetAttempts(num + 1);
             if (p)
             {
                 num = this.PrimaryCount();

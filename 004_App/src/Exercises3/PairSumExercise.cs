@@ -38,7 +38,7 @@ namespace Exercises3
             HighestLevel (),
             InitialLevel ());
 
-         ((Stopwatch<Placement>)this).Model (16);
+         ((Stopwatch<Placement>)this).SetTargetCount (16);
 
          // Randomly swaps which prompt goes first and which layout marks an even or odd sum.
          if (RandomUtil.NextBool ())
@@ -89,7 +89,7 @@ namespace Exercises3
             Model (ShortLimit);
          }
 
-         Model (Model (
+         SetModel (Model (
             q));
 
          // Drops the oldest entry before the list reaches its capacity, keeping at most four
@@ -99,7 +99,7 @@ namespace Exercises3
             recent.RemoveAt (0);
          }
 
-         recent.Add (((ContentItem)((Stopwatch<Placement>)this).Owner ()).Content ());
+         recent.Add (((ContentItem)((Stopwatch<Placement>)this).Model ()).Content ());
       }
 
       public override void SetRotation (bool p)

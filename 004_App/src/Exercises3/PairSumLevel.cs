@@ -39,7 +39,7 @@ namespace Exercises3
 
 		public PairSumLevel()
 		{
-			((Stopwatch<ChoiceAnswer>)this).Model(20);
+			((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
 			this.level = new AdaptiveLevel(2, 0);
 			base.Model(PairSumLevel.TimeLimits[this.level.GetLevel()]);
 			int[] array = new int[]
@@ -97,7 +97,7 @@ namespace Exercises3
 				num = this.sumSelector.Pick();
 			}
             while (this.lastSum == this.sums[num] && this.lastSum < 5);
-			Model(this.CreateAnswer(num));
+			SetModel(this.CreateAnswer(num));
 		}
 
         private ChoiceAnswer CreateAnswer(int index)
@@ -134,8 +134,8 @@ namespace Exercises3
 
 		public override void SetRotation(bool correct)
 		{
-			int num = Limit();
-			this.StepCount(num + 1);
+			int num = Attempts();
+			this.SetAttempts(num + 1);
 			if (correct)
 			{
 				this.level.RecordWin();

@@ -27,14 +27,14 @@ namespace Exercises3 {
                 this.remaining.Enqueue(item);
             }
 
-            ((Stopwatch<ActionContent>)this).Model((this.remaining.Count + 1) / 2);
+            ((Stopwatch<ActionContent>)this).SetTargetCount((this.remaining.Count + 1) / 2);
         }
 
         public override void Start() {
             if (this.remaining.Count > 0) {
-                base.Model(this.remaining.Dequeue());
+                base.SetModel(this.remaining.Dequeue());
             } else {
-                base.Model((ActionContent)null);
+                base.SetModel((ActionContent)null);
             }
         }
 
@@ -43,8 +43,8 @@ namespace Exercises3 {
                 throw new InvalidOperationException(StringTable.Text1440());
             }
 
-            var value = this.Limit();
-            ((Stopwatch<ActionContent>)this).StepCount(value + 1);
+            var value = this.Attempts();
+            ((Stopwatch<ActionContent>)this).SetAttempts(value + 1);
             if (first) {
                 value = ((TimedActivity<ActionContent>)this).PrimaryCount();
                 ((TimedActivity<ActionContent>)this).SetPrimaryCount(value + 1);
@@ -52,7 +52,7 @@ namespace Exercises3 {
                 value = this.SecondaryCount();
                 this.SetSecondaryCount(value + 1);
             } else {
-                this.remaining.Enqueue(((Stopwatch<ActionContent>)this).Owner());
+                this.remaining.Enqueue(((Stopwatch<ActionContent>)this).Model());
             }
 
             if (((TimedActivity<ActionContent>)this).PrimaryCount() == this.Count() || this.SecondaryCount() == this.Count()) {

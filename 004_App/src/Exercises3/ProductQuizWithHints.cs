@@ -55,7 +55,7 @@ internal class ProductQuizWithHints : Core2.Question, Core2.ICounter
 
 		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
-		((NumberWords.Stopwatch<NumberWords.Placement>)this).Model(16);
+		((NumberWords.Stopwatch<NumberWords.Placement>)this).SetTargetCount(16);
 
 		// The hint and explanation are set once in the constructor.
 		this.Hint = this.GetIntro();
@@ -98,18 +98,18 @@ internal class ProductQuizWithHints : Core2.Question, Core2.ICounter
 		// 難易度クラスの識別子に応じて因数の候補と制限時間を切り替える
 		if (p == 0)
 		{
-			base.Model(this.CreateContent(this.easyFactors));
+			base.SetModel(this.CreateContent(this.easyFactors));
 			// Each level pairs its factor set with a time limit, so harder levels get less time.
 			base.Model(Core2.Question.LongLimit);
 		}
 		else if (p == 1)
 		{
-			base.Model(this.CreateContent(this.mediumFactors));
+			base.SetModel(this.CreateContent(this.mediumFactors));
 			base.Model(Core2.Question.MediumLimit);
 		}
 		else
 		{
-			base.Model(this.CreateContent(this.hardFactors));
+			base.SetModel(this.CreateContent(this.hardFactors));
 			base.Model(Core2.Question.ShortLimit);
 		}
 	}

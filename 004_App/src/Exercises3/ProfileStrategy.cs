@@ -37,16 +37,16 @@ namespace Exercises3
 			{
 				this.pending.Enqueue(current);
 			}
-			((NumberWords.Stopwatch<NumberWords.Placement>)this).Model(this.pending.Count);
+			((NumberWords.Stopwatch<NumberWords.Placement>)this).SetTargetCount(this.pending.Count);
 		}
 		public override void Start()
 		{
 			if (this.pending.Count > 0)
 			{
-				base.Model(this.pending.Dequeue());
+				base.SetModel(this.pending.Dequeue());
 				return;
 			}
-			base.Model((NumberWords.Placement)null);
+			base.SetModel((NumberWords.Placement)null);
 		}
 		/// <summary>
 		/// Every attempt counts a step; a success adds to the tally and returns before the retry
@@ -54,15 +54,15 @@ namespace Exercises3
 		/// </summary>
 		public override void SetRotation(bool p)
 		{
-			int num = base.Limit();
-			base.StepCount(num + 1);
+			int num = base.Attempts();
+			base.SetAttempts(num + 1);
 			if (p)
 			{
 				num = ((Game.CountedActivity<NumberWords.Placement>)this).Value();
 				((Game.CountedActivity<NumberWords.Placement>)this).Model(num + 1);
 				return;
 			}
-			this.pending.Enqueue(((NumberWords.Stopwatch<NumberWords.Placement>)this).Owner());
+			this.pending.Enqueue(((NumberWords.Stopwatch<NumberWords.Placement>)this).Model());
 		}
 		/// <summary>
 		/// Both templates share subtitle and caption and hold ten steps each, mixing Wide and

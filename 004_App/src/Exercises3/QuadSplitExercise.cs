@@ -49,7 +49,7 @@ namespace Exercises3
             HighestLevel (),
             InitialLevel ());
 
-         ((Stopwatch<ActionContent>)this).Model (10);
+         ((Stopwatch<ActionContent>)this).SetTargetCount (10);
 
          Model ((IList<ActionItem>)new List<ActionItem> ());
 
@@ -444,19 +444,19 @@ namespace Exercises3
       {
          if (p == 0)
          {
-            Model (CreateEasyQuestion ());
+            SetModel (CreateEasyQuestion ());
          }
          else if (p == 1)
          {
-            Model (CreateMediumQuestion ());
+            SetModel (CreateMediumQuestion ());
          }
          else
          {
-            Model (CreateHardQuestion ());
+            SetModel (CreateHardQuestion ());
          }
 
          // Remembers the shown text so later draws avoid it.
-         recent.Add (((ContentItem)((Stopwatch<ActionContent>)this).Owner ()).Content ());
+         recent.Add (((ContentItem)((Stopwatch<ActionContent>)this).Model ()).Content ());
       }
 
       public override void RecordAnswers (bool p, bool q)
@@ -464,8 +464,8 @@ namespace Exercises3
          int r;
 
          // Every answer advances the step count; p and q count as wins, anything else as a loss.
-         r = Limit ();
-         ((Stopwatch<ActionContent>)this).StepCount (r + 1);
+         r = Attempts ();
+         ((Stopwatch<ActionContent>)this).SetAttempts (r + 1);
 
          if (p)
          {

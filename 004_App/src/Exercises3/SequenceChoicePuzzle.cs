@@ -30,7 +30,7 @@ namespace Exercises3
         public SequenceChoicePuzzle()
         {
             int? defaultSize = RandomUtil.DefaultSize;
-            ((Stopwatch<TweenSettings>)this).Model(defaultSize ?? 20);
+            ((Stopwatch<TweenSettings>)this).SetTargetCount(defaultSize ?? 20);
             this.Model(3);
             this.difficulty = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.recentQuestions = new List<string>(5);
@@ -72,33 +72,33 @@ namespace Exercises3
         }
         public void SetValue(int mode)
         {
-            ((Stopwatch<TweenSettings>)this).Model(RandomUtil.RetryWhile<TweenSettings>(new Func<TweenSettings>(this.CreateQuestion), new Func<TweenSettings, bool>(this.IsRecent), 20));
-            this.recentQuestions.Add(((ContentItem)((Stopwatch<TweenSettings>)this).Owner()).Content());
+            ((Stopwatch<TweenSettings>)this).SetModel(RandomUtil.RetryWhile<TweenSettings>(new Func<TweenSettings>(this.CreateQuestion), new Func<TweenSettings, bool>(this.IsRecent), 20));
+            this.recentQuestions.Add(((ContentItem)((Stopwatch<TweenSettings>)this).Model()).Content());
             // Remembered so the next question picks a different delay.
-            this.lastDelay = ((Stopwatch<TweenSettings>)this).Owner().Delay();
+            this.lastDelay = ((Stopwatch<TweenSettings>)this).Model().Delay();
             if (!this.isFirst)
             {
                 // Scale and Model value depend on the level, but only from the second question on.
                 // The first question always uses scale 0.5.
                 if (mode == 0)
                 {
-                    ((Stopwatch<TweenSettings>)this).Owner().Scale(10f);
+                    ((Stopwatch<TweenSettings>)this).Model().Scale(10f);
                     this.Model(4f);
                     return;
                 }
                 if (mode == 1)
                 {
-                    ((Stopwatch<TweenSettings>)this).Owner().Scale(7f);
+                    ((Stopwatch<TweenSettings>)this).Model().Scale(7f);
                     this.Model(4f);
                     return;
                 }
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(6f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(6f);
                 this.Model(3f);
                 return;
             }
             else
             {
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(0.5f);
                 this.isFirst = false;
             }
         }
@@ -107,8 +107,8 @@ namespace Exercises3
         /// </summary>
         public override void SetRotation(bool correct)
         {
-            int count = this.Limit();
-            this.StepCount(count + 1);
+            int count = this.Attempts();
+            this.SetAttempts(count + 1);
             if (correct)
             {
                 count = ((CountedActivity<TweenSettings>)this).Value();

@@ -27,7 +27,7 @@ namespace Exercises3
 
 		public SequenceQuiz()
 		{
-			((Stopwatch<QuizContent>)this).Model(10);
+			((Stopwatch<QuizContent>)this).SetTargetCount(10);
 			this.level = new AdaptiveLevel(2, MinLevel);
 			this.previous = new int[3][];
 		}
@@ -40,12 +40,12 @@ namespace Exercises3
 		public void SetValue(int option)
 		{
 			if(option == 0) {
-				this.Model(this.CreateAscending());
+				this.SetModel(this.CreateAscending());
 			} else if(option == 1) {
-				this.Model(this.CreateDescending());	
+				this.SetModel(this.CreateDescending());	
 			}
 			else {
-			   this.Model(this.CreateStepped());	
+			   this.SetModel(this.CreateStepped());	
 			}
 		}
 
@@ -62,8 +62,8 @@ namespace Exercises3
 				this.level.RecordLoss(); 
 			}
 			// The step counter advances after the level is updated, whatever the answer was.
-			currentRow = this.Limit();
-			this.StepCount(currentRow + 1);
+			currentRow = this.Attempts();
+			this.SetAttempts(currentRow + 1);
 		}
 
 		private QuizContent CreateAscending()

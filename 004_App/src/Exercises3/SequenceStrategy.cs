@@ -24,18 +24,18 @@ namespace Exercises3
 		{
 			if (this.pending.Count > 0)
 			{
-				base.Model(this.pending.Dequeue());
+				base.SetModel(this.pending.Dequeue());
 				return;
 			}
-			base.Model((NumberWords.TweenSettings)null);
+			base.SetModel((NumberWords.TweenSettings)null);
 		}
 		/// <summary>
 		/// Every call counts a step; only a true flag adds to the correct tally.
 		/// </summary>
 		public override void SetRotation(bool p)
 		{
-			int num = base.Limit();
-			base.StepCount(num + 1);
+			int num = base.Attempts();
+			base.SetAttempts(num + 1);
 			if (p)
 			{
 				num = ((Game.CountedActivity<NumberWords.TweenSettings>)this).Value();
@@ -63,7 +63,7 @@ namespace Exercises3
 			{
 				this.pending.Enqueue(current);
 			}
-			((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model(this.pending.Count);
+			((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).SetTargetCount(this.pending.Count);
 		}
 		/// <summary>
 		/// The ten actions mix Duration and Delay values of 0, 1 and 2 with four different Ease

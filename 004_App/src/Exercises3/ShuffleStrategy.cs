@@ -25,13 +25,13 @@ namespace Exercises3
 			{
 				// Answers are reshuffled each time a question is dequeued, so a retried question
 				// shows its choices in a new order.
-				base.Model(this.pending.Dequeue());
+				base.SetModel(this.pending.Dequeue());
 				this.ShuffleAnswers();
 				return;
 			}
 			// An empty queue hands the base a null question, which is the signal that the set is
 			// over.
-			base.Model((NumberWords.QuizContent)null);
+			base.SetModel((NumberWords.QuizContent)null);
 		}
 		public override void RecordAnswers(bool p, bool q)
 		{
@@ -42,8 +42,8 @@ namespace Exercises3
 				throw new InvalidOperationException(App.Strings.StringTable.Text1440());
 			}
 			// The step count rises on every call, whichever way the answer went.
-			int num = base.Limit();
-			((NumberWords.Stopwatch<NumberWords.QuizContent>)this).StepCount(num + 1);
+			int num = base.Attempts();
+			((NumberWords.Stopwatch<NumberWords.QuizContent>)this).SetAttempts(num + 1);
 			if (p)
 			{
 				num = base.PrimaryCount();
@@ -60,7 +60,7 @@ namespace Exercises3
 				{
 					// With neither flag set the current question goes to the back of the queue for
 					// another try.
-					this.pending.Enqueue(((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner());
+					this.pending.Enqueue(((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model());
 				}
 			}
 			// Once either tally reaches the target count the rest of the queue is dropped, so the
@@ -82,7 +82,7 @@ namespace Exercises3
 			{
 				this.pending.Enqueue(current);
 			}
-			((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model((this.pending.Count + 1) / 2);
+			((NumberWords.Stopwatch<NumberWords.QuizContent>)this).SetTargetCount((this.pending.Count + 1) / 2);
 		}
 		/// <summary>
 		/// Swaps each position with a random one over the whole list, in place, so the shared
@@ -91,12 +91,12 @@ namespace Exercises3
 		private void ShuffleAnswers()
 		{
 			int num = 0;
-			for (int i = 0; i < ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content().Count; i++)
+			for (int i = 0; i < ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content().Count; i++)
 			{
-				num = StrategyFactory.Rng.Next(((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content().Count);
-				Core.Answer value = ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content()[i];
-				((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content()[i] = ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content()[num];
-				((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Owner().Content()[num] = value;
+				num = StrategyFactory.Rng.Next(((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content().Count);
+				Core.Answer value = ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content()[i];
+				((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content()[i] = ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content()[num];
+				((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model().Content()[num] = value;
 			}
 		}
 		/// <summary>

@@ -20,31 +20,31 @@ namespace Exercises3 {
 
         public override void Start() {
             if (this.remaining.Count > 0) {
-                base.Model(this.remaining.Dequeue());
+                base.SetModel(this.remaining.Dequeue());
                 this.ShuffleAnswers();
             } else {
-                base.Model((QuizContent)null);
+                base.SetModel((QuizContent)null);
             }
         }
 
         public override void SetRotation(bool correct) {
-            var value = this.Limit();
-            this.StepCount(value + 1);
+            var value = this.Attempts();
+            this.SetAttempts(value + 1);
             if (correct) {
                 value = this.Value();
                 base.Model(value + 1);
                 return;
             }
-            this.remaining.Enqueue(base.Owner());
+            this.remaining.Enqueue(base.Model());
         }
 
         private void ShuffleAnswers() {
             int target = 0;
-            for (var i = 0; i < base.Owner().Content().Count; i++) {
-                target = StrategyFactory.Rng.Next(base.Owner().Content().Count);
-                var answer = base.Owner().Content()[i];
-                base.Owner().Content()[i] = base.Owner().Content()[target];
-                base.Owner().Content()[target] = answer;
+            for (var i = 0; i < base.Model().Content().Count; i++) {
+                target = StrategyFactory.Rng.Next(base.Model().Content().Count);
+                var answer = base.Model().Content()[i];
+                base.Model().Content()[i] = base.Model().Content()[target];
+                base.Model().Content()[target] = answer;
             }
         }
 
@@ -54,7 +54,7 @@ namespace Exercises3 {
                 this.remaining.Enqueue(question);
             }
 
-            ((Stopwatch<QuizContent>)this).Model(this.remaining.Count);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(this.remaining.Count);
         }
 
         static ShuffledDeck() {

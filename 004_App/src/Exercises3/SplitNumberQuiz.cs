@@ -24,7 +24,7 @@ namespace Exercises3
 		{
 			this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
-			((Stopwatch<QuizContent>)this).Model(10);
+			((Stopwatch<QuizContent>)this).SetTargetCount(10);
 
 			recent = new BoundedList<string>(5);
 		}
@@ -42,14 +42,14 @@ namespace Exercises3
 			else {
 			    challengeStringGenerator = this.CreateDescendingWide;
 			}
-			base.Model(RandomUtil.RetryWhile(challengeStringGenerator, this.IsRepeated, 20));
-			this.recent.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+			base.SetModel(RandomUtil.RetryWhile(challengeStringGenerator, this.IsRepeated, 20));
+			this.recent.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
 		}
 
 		public override void RecordAnswers(bool kpr, bool kpl)
 		{
-			int currentRow = this.Limit();
-			((Stopwatch<QuizContent>)this).StepCount(currentRow + 1);
+			int currentRow = this.Attempts();
+			((Stopwatch<QuizContent>)this).SetAttempts(currentRow + 1);
 
 			if(kpr)
 			{

@@ -31,7 +31,7 @@ namespace Exercises3
       public SplitSumExercise ()
       {
          var val = RandomUtil.DefaultSize;
-         ((Stopwatch<QuizContent>)this).Model (val ?? 20);
+         ((Stopwatch<QuizContent>)this).SetTargetCount (val ?? 20);
          level = new AdaptiveLevel (
             HighestLevel (),
             InitialLevel ());
@@ -63,21 +63,21 @@ namespace Exercises3
          // Redraws without limit until the text differs from the last five shown.
          do
          {
-            Model (
+            SetModel (
                q.Invoke ());
          } while (recent.Contains (
-            ((ContentItem)Owner ()).Content ()));
+            ((ContentItem)Model ()).Content ()));
 
          recent.Add (
-            ((ContentItem)Owner ()).Content ());
+            ((ContentItem)Model ()).Content ());
       }
 
       public override void SetRotation (bool p)
       {
          int q;
 
-         q = Limit ();
-         StepCount (q + 1);
+         q = Attempts ();
+         SetAttempts (q + 1);
 
          if (p)
          {

@@ -28,7 +28,7 @@ namespace Exercises3
 			this.firstPattern = images[0];
 			this.secondPattern = images[1];
 
-			((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
+			((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
 
 			this.recent = new BoundedList<string>(5);	
 
@@ -53,14 +53,14 @@ namespace Exercises3
 				challengeStringGenerator = this.CreateSmallTask;
 			else
 				challengeStringGenerator = this.CreateWideTask;
-			((Stopwatch<ActionContent>)this).Model(RandomUtil.RetryWhile(challengeStringGenerator, this.IsRepeated, 20));
-			this.recent.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
+			((Stopwatch<ActionContent>)this).SetModel(RandomUtil.RetryWhile(challengeStringGenerator, this.IsRepeated, 20));
+			this.recent.Add(((ContentItem)((Stopwatch<ActionContent>)this).Model()).Content());
 		}
 
 		public override void RecordAnswers(bool keyPressedLeft, bool keyPressedRight)
 		{
-			int currentRow = this.Limit();
-			((Stopwatch<ActionContent>)this).StepCount(currentRow + 1);
+			int currentRow = this.Attempts();
+			((Stopwatch<ActionContent>)this).SetAttempts(currentRow + 1);
 
 			// Either key counts as a win, and each one advances a different counter.
 			if(keyPressedLeft)

@@ -79,7 +79,7 @@ internal class SumPuzzle : Core2.ChoiceGroup
 		// entries.
 		this.tweenScales = new float[] { 10f, 7f, 6f };
 
-		((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model(10);
+		((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).SetTargetCount(10);
 
 		// 提供する難易度を特定する識別子を管理するクラスを初期化する
 		this.level = new Core2.AdaptiveLevel(2, 1);
@@ -149,9 +149,9 @@ internal class SumPuzzle : Core2.ChoiceGroup
 	{
 		// This clamps to 0..2 so the array lookups below stay in range.
 		p = System.Math.Max(0, System.Math.Min(2, p));
-		this.Model(this.CreateContent());
+		this.SetModel(this.CreateContent());
 		base.Model(this.groupValues[p]);
-		((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Scale(this.tweenScales[p]);
+		((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(this.tweenScales[p]);
 
 		// 最初の出題だけ倍率を変える
 		if (this.isFirstRound)
@@ -159,7 +159,7 @@ internal class SumPuzzle : Core2.ChoiceGroup
 			// The flag is cleared before the override, so the 0.5 scale replaces the level scale
 			// only for the very first question.
 			this.isFirstRound = false;
-			((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Scale(0.5f);
+			((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(0.5f);
 		}
 	}
 
@@ -170,8 +170,8 @@ internal class SumPuzzle : Core2.ChoiceGroup
 	public override void SetRotation(bool p)
 	{
 		// 解答回数に 1 を加算する
-		int count = this.Limit();
-		this.StepCount(count + 1);
+		int count = this.Attempts();
+		this.SetAttempts(count + 1);
 
 		if (p)
 		{

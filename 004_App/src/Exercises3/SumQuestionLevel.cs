@@ -29,7 +29,7 @@ namespace Exercises3
 
 		public SumQuestionLevel()
 		{
-			((Stopwatch<QuizContent>)this).Model(10);
+			((Stopwatch<QuizContent>)this).SetTargetCount(10);
 			this.recent = new BoundedList<string>(5);
 			this.level = new AdaptiveLevel(HighestLevel(), InitialLevel());
         }
@@ -55,14 +55,14 @@ namespace Exercises3
             }
 
             // Up to 20 draws to avoid the last five question texts.
-            this.Model(RandomUtil.RetryWhile(func, WasUsed, 20));
-            this.recent.Add(((ContentItem)base.Owner()).Content());
+            this.SetModel(RandomUtil.RetryWhile(func, WasUsed, 20));
+            this.recent.Add(((ContentItem)base.Model()).Content());
         }
 
         public override void SetRotation(bool correct)
         {
-            int num = Limit();
-            StepCount(num + 1);
+            int num = Attempts();
+            SetAttempts(num + 1);
             if (correct)
             {
                 num = base.Value();

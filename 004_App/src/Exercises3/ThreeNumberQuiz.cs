@@ -69,7 +69,7 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 		// 提供する難易度を特定する識別子を管理するクラスを初期化する
 		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
-		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).Model(10);
+		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).SetTargetCount(10);
 		this.Model(new List<Core2.ActionItem>());
 
 		for (int index = 0; index < 3; index++)
@@ -277,17 +277,17 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 		// There is no clamp. Any value other than 0 or 1 gives the hard task.
 		if (p == 0)
 		{
-			this.Model(this.CreateEasyTask());
+			this.SetModel(this.CreateEasyTask());
 			return;
 		}
 
 		if (p == 1)
 		{
-			this.Model(this.CreateMediumTask());
+			this.SetModel(this.CreateMediumTask());
 			return;
 		}
 
-		this.Model(this.CreateHardTask());
+		this.SetModel(this.CreateHardTask());
 	}
 
 	/// <summary>
@@ -298,8 +298,8 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 	public override void RecordAnswers(bool p, bool q)
 	{
 		// 解答回数に 1 を加算する
-		int count = this.Limit();
-		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).StepCount(count + 1);
+		int count = this.Attempts();
+		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).SetAttempts(count + 1);
 
 		// 解答が正解だった場合
 		if (p)

@@ -37,7 +37,7 @@ namespace Exercises3
         internal TileGrid(TileKind kind)
         {
             this.kind = kind;
-            ((Stopwatch<ChoiceAnswer>)this).Model(20);
+            ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
             // The recent-number list is pre-sized from the count set on the line above.
             this.recentNumbers = new List<int>(((Stopwatch<ChoiceAnswer>)this).Count());
             // Four or five tiles in total; the last one is always the "none" tile.
@@ -117,15 +117,15 @@ namespace Exercises3
             }
 
             this.recentNumbers.Add(number);
-            this.Model(new ChoiceAnswer(number.ToString(), choice));
+            this.SetModel(new ChoiceAnswer(number.ToString(), choice));
         }
 
         public override void SetRotation(bool advance)
         {
             // Always increases the step count; the second counter increases only when advance is
             // true.
-            int step = this.Limit();
-            this.StepCount(step + 1);
+            int step = this.Attempts();
+            this.SetAttempts(step + 1);
             if (advance)
             {
                 step = this.Value();
@@ -147,7 +147,7 @@ namespace Exercises3
                 sb.Append(this.Duration()[index].Text());
             }
 
-            return string.Format(StringTable.oG(), ((ContentItem)this.Owner()).Content(), this.Owner().Content(), sb);
+            return string.Format(StringTable.oG(), ((ContentItem)this.Model()).Content(), this.Model().Index(), sb);
         }
 
         /// <summary>

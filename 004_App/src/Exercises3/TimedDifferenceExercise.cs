@@ -49,7 +49,7 @@ namespace Exercises3
 
       public TimedDifferenceExercise ()
       {
-         ((Stopwatch<TweenSettings>)this).Model (10);
+         ((Stopwatch<TweenSettings>)this).SetTargetCount (10);
 
          level = new AdaptiveLevel (
             2,
@@ -146,18 +146,18 @@ namespace Exercises3
          int q;
 
          q = answerSelector.Pick ();
-         Model (CreateAnswer (q));
+         SetModel (CreateAnswer (q));
 
-         ((Stopwatch<TweenSettings>)this).Owner ().Ease (
+         ((Stopwatch<TweenSettings>)this).Model ().Ease (
             poses.Next ());
 
-         ((Stopwatch<TweenSettings>)this).Owner ().Delay (
+         ((Stopwatch<TweenSettings>)this).Model ().Delay (
             delaySelector.Pick ());
 
-         ((Stopwatch<TweenSettings>)this).Owner ().Duration (
+         ((Stopwatch<TweenSettings>)this).Model ().Duration (
             q);
 
-         ((Stopwatch<TweenSettings>)this).Owner ().Scale (
+         ((Stopwatch<TweenSettings>)this).Model ().Scale (
                scales [p]);
 
          base.Model (
@@ -168,7 +168,7 @@ namespace Exercises3
          {
             isFirst = false;
 
-            ((Stopwatch<TweenSettings>)this).Owner ().Scale (
+            ((Stopwatch<TweenSettings>)this).Model ().Scale (
                0.5f);
          }
       }
@@ -178,8 +178,8 @@ namespace Exercises3
       {
          int q;
 
-         q = Limit ();
-         base.StepCount (q + 1);
+         q = Attempts ();
+         base.SetAttempts (q + 1);
 
          if (p)
          {

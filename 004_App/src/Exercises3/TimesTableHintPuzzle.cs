@@ -42,7 +42,7 @@ namespace Exercises3
             // The selector picks between 2 outcomes. Outcome 0 forces a correct statement.
             this.selector = new WeightedSelector(2);
             int? defaultSize = RandomUtil.DefaultSize;
-            ((Stopwatch<ActionContent>)this).Model(defaultSize ?? 20);
+            ((Stopwatch<ActionContent>)this).SetTargetCount(defaultSize ?? 20);
             base.Model(new List<ActionItem>());
             // Answer buttons are added in the same order as the actions: the true prompt first,
             // then the false one.
@@ -80,9 +80,9 @@ namespace Exercises3
                     create = new Func<ActionContent>(this.CreateHardQuestion);
                 }
             }
-            ((Stopwatch<ActionContent>)this).Model(RandomUtil.RetryWhile<ActionContent>(create, new Func<ActionContent, bool>(this.IsRecent), 20));
+            ((Stopwatch<ActionContent>)this).SetModel(RandomUtil.RetryWhile<ActionContent>(create, new Func<ActionContent, bool>(this.IsRecent), 20));
             // The shown statement is remembered so the next few questions avoid it.
-            this.recentQuestions.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
+            this.recentQuestions.Add(((ContentItem)((Stopwatch<ActionContent>)this).Model()).Content());
         }
         /// <summary>
         /// A half-correct answer still counts as a win for difficulty, but it only advances the
@@ -90,8 +90,8 @@ namespace Exercises3
         /// </summary>
         public override void RecordAnswers(bool correct, bool halfCorrect)
         {
-            int count = this.Limit();
-            ((Stopwatch<ActionContent>)this).StepCount(count + 1);
+            int count = this.Attempts();
+            ((Stopwatch<ActionContent>)this).SetAttempts(count + 1);
             if (correct)
             {
                 this.difficulty.RecordWin();

@@ -30,7 +30,7 @@ namespace Exercises3
         private Core2.BoundedList<string> recentQuestions;
         public TimesTablePuzzle()
         {
-            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model(10);
+            ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).SetTargetCount(10);
             // The level starts at Value (2) and Maximum is 1. GetLevel decides which of the three
             // generators SetValue uses.
             this.difficulty = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
@@ -70,21 +70,21 @@ namespace Exercises3
                 }
             }
             // A candidate is regenerated while IsRecent matches it, with a retry limit of 20.
-            base.Model(Core2.RandomUtil.RetryWhile<NumberWords.QuizContent>
+            base.SetModel(Core2.RandomUtil.RetryWhile<NumberWords.QuizContent>
                    (
                     create,
                         new Func<NumberWords.QuizContent, bool>(this.IsRecent),
                         20
                     ));
             // The chosen question text is recorded so the next few questions can avoid it.
-            this.recentQuestions.Add(((Core.ContentItem)base.Owner()).Content());
+            this.recentQuestions.Add(((Core.ContentItem)base.Model()).Content());
         }
         public override void SetRotation(bool correct)
         {
             // The step count grows on every answer, but the other counter grows only on a correct
             // one.
-            int count = this.Limit();
-            this.StepCount(count + 1);
+            int count = this.Attempts();
+            this.SetAttempts(count + 1);
             if (correct)
             {
                 count = base.Value();

@@ -60,7 +60,7 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 		this.sumSelector = new Core2.WeightedSelector(this.sums.Length);
 		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
-		((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Model(20);
+		((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).SetTargetCount(20);
 		// The choice list is filled in sums order, so a choice's position equals its sums index.
 		this.Model(new List<Core.Choice>(this.sums.Length));
 
@@ -108,17 +108,17 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 		int clamped = System.Math.Max(0, System.Math.Min(this.HighestLevel(), p));
 		if (clamped == 0)
 		{
-			this.Model(this.CreateEasyTask());
+			this.SetModel(this.CreateEasyTask());
 			return;
 		}
 
 		if (clamped == 1)
 		{
-			this.Model(this.CreateMediumTask());
+			this.SetModel(this.CreateMediumTask());
 			return;
 		}
 
-		this.Model(this.CreateHardTask());
+		this.SetModel(this.CreateHardTask());
 	}
 
 	/// <summary>
@@ -155,7 +155,7 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 		// 正解とする選択肢を選ぶ
 		returnValue.Index(this.sumSelector.Pick());
 		// Content() returns the index set just above, which selects the correct sum.
-		int sum = this.sums[returnValue.Content()];
+		int sum = this.sums[returnValue.Index()];
 
 		TripleSumQuiz.SumTriple triple = default(TripleSumQuiz.SumTriple);
 		do
@@ -188,7 +188,7 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 
 		// 正解とする選択肢を選ぶ
 		returnValue.Index(this.sumSelector.Pick());
-		int sum = this.sums[returnValue.Content()];
+		int sum = this.sums[returnValue.Index()];
 
 		TripleSumQuiz.SumTriple triple = default(TripleSumQuiz.SumTriple);
 		do
@@ -222,7 +222,7 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 
 		// 正解とする選択肢を選ぶ
 		returnValue.Index(this.sumSelector.Pick());
-		int sum = this.sums[returnValue.Content()];
+		int sum = this.sums[returnValue.Index()];
 
 		// 和の十の位の数
 		int tens = sum / 10;
@@ -262,8 +262,8 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 	public override void SetRotation(bool p)
 	{
 		// 解答回数に 1 を加算する
-		int count = this.Limit();
-		this.StepCount(count + 1);
+		int count = this.Attempts();
+		this.SetAttempts(count + 1);
 
 		if (p)
 		{

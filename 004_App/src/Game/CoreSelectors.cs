@@ -64,20 +64,20 @@ namespace Game
             return category;
         }
 
-        string INode.Duration()
+        string INode.Name()
         {
             // Path key made from category and leaf name joined by a dot.
             return category + '.' + leafName;
         }
 
-        INode[] INode.Count()
+        INode[] INode.Children()
         {
             return EmptyArrayCache<INode>.Items;
         }
 
         public CoreBalloonSelector()
         {
-            ((Stopwatch<QuizContent>)this).Model(10);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(10);
             minimum = 1;
             maximum = 2;
         }
@@ -98,8 +98,8 @@ namespace Game
 
         public override void SetRotation(bool advance)
         {
-            int steps = Limit();
-            StepCount(steps + 1);
+            int steps = Attempts();
+            SetAttempts(steps + 1);
 
             if (advance)
             {
@@ -172,19 +172,19 @@ namespace Game
             return category;
         }
 
-        string INode.Duration()
+        string INode.Name()
         {
             return category + '.' + leafName;
         }
 
-        INode[] INode.Count()
+        INode[] INode.Children()
         {
             return EmptyArrayCache<INode>.Items;
         }
 
         public CoreBasketSelector()
         {
-            ((Stopwatch<ChoiceAnswer>)this).Model(20);
+            ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
             minimum = 1;
             maximum = 2;
             Model(7);
@@ -204,8 +204,8 @@ namespace Game
 
         public override void SetRotation(bool advance)
         {
-            int steps = Limit();
-            StepCount(steps + 1);
+            int steps = Attempts();
+            SetAttempts(steps + 1);
 
             if (advance)
             {
@@ -279,19 +279,19 @@ namespace Game
             return category;
         }
 
-        string INode.Duration()
+        string INode.Name()
         {
             return category + '.' + leafName;
         }
 
-        INode[] INode.Count()
+        INode[] INode.Children()
         {
             return EmptyArrayCache<INode>.Items;
         }
 
         public CoreNestedSelector()
         {
-            ((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
+            ((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
             minimum = 0;
             maximum = 2;
         }
@@ -314,8 +314,8 @@ namespace Game
         /// </summary>
         public override void RecordAnswers(bool first, bool second)
         {
-            int steps = Limit();
-            ((Stopwatch<ActionContent>)this).StepCount(steps + 1);
+            int steps = Attempts();
+            ((Stopwatch<ActionContent>)this).SetAttempts(steps + 1);
 
             if (first)
             {
@@ -396,19 +396,19 @@ namespace Game
             return category;
         }
 
-        string INode.Duration()
+        string INode.Name()
         {
             return category + '.' + leafName;
         }
 
-        INode[] INode.Count()
+        INode[] INode.Children()
         {
             return EmptyArrayCache<INode>.Items;
         }
 
         public CoreGridSelector()
         {
-            ((Stopwatch<QuizContent>)this).Model(10);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(10);
             minimum = 0;
             maximum = 2;
         }
@@ -427,8 +427,8 @@ namespace Game
 
         public override void RecordAnswers(bool first, bool second)
         {
-            int steps = Limit();
-            ((Stopwatch<QuizContent>)this).StepCount(steps + 1);
+            int steps = Attempts();
+            ((Stopwatch<QuizContent>)this).SetAttempts(steps + 1);
 
             if (first)
             {

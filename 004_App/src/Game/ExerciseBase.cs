@@ -64,13 +64,13 @@ namespace Game {
         /// <para>Gets an indentifier for a level.</para>
         /// </summary>
         /// <returns>The indentifier for a level.</returns>
-        string INode.Duration() {
+        string INode.Name() {
             // The key is Category and Title2 joined by a dot, so two exercises with the same pair
             // produce the same key.
             return Category + "." + Title2;
         }
 
-        INode[] INode.Count() {
+        INode[] INode.Children() {
             // An exercise is a leaf node and always reports an empty child list.
             return EmptyArrayCache<INode>.Items;
         }
@@ -80,7 +80,7 @@ namespace Game {
         /// Initializes a new instance of the <see cref="ExerciseBase"/> class.
         /// </summary>
         public ExerciseBase() {
-            ((Stopwatch<TweenSettings>)this).Model(RandomUtil.DefaultSize ?? 20);
+            ((Stopwatch<TweenSettings>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
             this.Tier = 1;
             this.Stage = 2;
             // Both ComputeWeight and ComputeBonus consume this flag, so whichever runs first
@@ -122,7 +122,7 @@ namespace Game {
         public override void SetRotation(bool won) {
             // The attempt count rises on every answer, won or lost, before the win count is
             // touched.
-            base.StepCount(base.Limit() + 1);
+            base.SetAttempts(base.Attempts() + 1);
             if (won) {
                 ((CountedActivity<TweenSettings>)this).Model(((CountedActivity<TweenSettings>)this).Value() + 1);
                 if (this.Pacer != null) {

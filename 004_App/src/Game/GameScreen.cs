@@ -199,7 +199,7 @@ namespace Game
             {
                 return;
             }
-            Pattern expected = ((Stopwatch<ActionContent>) this.Model).Owner().Content();
+            Pattern expected = ((Stopwatch<ActionContent>) this.Model).Model().Content();
             bool correct = this.Model.Owner()[index].Action() == expected;
             this.Model.RecordAnswers(correct, false);
             for (int i = 0; i < this.tiles.Length; i++)
@@ -242,7 +242,7 @@ namespace Game
         private void NextQuestion()
         {
             this.Model.Start();
-            ActionContent question = ((Stopwatch<ActionContent>) this.Model).Owner();
+            ActionContent question = ((Stopwatch<ActionContent>) this.Model).Model();
             if (question == null)
             {
                 this.phase = GamePhase.Finished;

@@ -56,18 +56,18 @@ namespace Game {
         /// <para>Gets an indentifier for a level.</para>
         /// </summary>
         /// <returns>The indentifier for a level.</returns>
-        string INode.Duration() {
+        string INode.Name() {
             // The key is Category, a dot, then Title4; equal pairs give equal keys.
             return Category + "." + Title4;
         }
 
-        INode[] INode.Count() {
+        INode[] INode.Children() {
             // Timed exercises are leaves and always report no children.
             return EmptyArrayCache<INode>.Items;
         }
 
         public TimedExerciseBase() {
-            ((Stopwatch<Placement>)this).Model(16);
+            ((Stopwatch<Placement>)this).SetTargetCount(16);
             this.Tier = 1;
             this.Stage = 2;
         }

@@ -23,7 +23,7 @@ namespace NumberWords
             Assert.AssertEqual<Phase>(configuration.Descriptor.Kind, Phase.Active, StringTable.Text448());
 
             this.configuration = configuration;
-            ((Stopwatch<QuizContent>)this).Model(int.MaxValue);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(int.MaxValue);
             index = -1;
         }
     }
@@ -58,7 +58,7 @@ namespace NumberWords
             // The payload cast below relies on this check.
             Assert.AssertTrue(configuration.Descriptor.Payload is IList<Choice>, StringTable.Text642());
 
-            ((Stopwatch<ChoiceAnswer>)this).Model(int.MaxValue);
+            ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(int.MaxValue);
             Model(5);
             Model((IList<Choice>)configuration.Descriptor.Payload);
 
@@ -101,8 +101,8 @@ namespace NumberWords
         /// </summary>
         public override void SetRotation(bool advance)
         {
-            int steps = Limit();
-            StepCount(steps + 1);
+            int steps = Attempts();
+            SetAttempts(steps + 1);
 
             if (advance)
             {
@@ -139,7 +139,7 @@ namespace NumberWords
                 }
 
                 lastGroup = value;
-                Model((ChoiceAnswer)group.Items[index]);
+                SetModel((ChoiceAnswer)group.Items[index]);
             }
         }
     }
@@ -170,13 +170,13 @@ namespace Game
             QuizContent content = (QuizContent)group.Items[index];
             // Answers are reshuffled every time an item is shown, so the correct one moves around.
             RandomUtil.Shuffle<Answer>(content.Content());
-            Model(content);
+            SetModel(content);
         }
 
         public override void SetRotation(bool advance)
         {
-            int steps = Limit();
-            StepCount(steps + 1);
+            int steps = Attempts();
+            SetAttempts(steps + 1);
 
             if (advance)
             {
@@ -220,8 +220,8 @@ namespace Game
 
         public override void SetRotation(bool advance)
         {
-            int steps = Limit();
-            StepCount(steps + 1);
+            int steps = Attempts();
+            SetAttempts(steps + 1);
 
             if (advance)
             {
@@ -252,7 +252,7 @@ namespace Game
 
                 QuizContent content = (QuizContent)group.Items[index];
                 RandomUtil.Shuffle<Answer>(content.Content());
-                Model(content);
+                SetModel(content);
             }
         }
     }

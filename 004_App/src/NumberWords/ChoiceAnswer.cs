@@ -25,7 +25,7 @@ namespace NumberWords
         /// <summary>
         /// Hides the string Content and returns the index.
         /// </summary>
-        public new int Content()
+        public new int Index()
         {
             return index;
         }

@@ -12,7 +12,7 @@ namespace NumberWords
         public readonly string name;
         public readonly MasterTheme[] themes;
 
-        public string Duration()
+        public string Name()
         {
             return name;
         }
@@ -36,7 +36,7 @@ namespace NumberWords
         {
         }
 
-        INode[] INode.Count()
+        INode[] INode.Children()
         {
             // Copies into a new INode array, so callers cannot replace entries in the themes
             // array.
@@ -85,7 +85,7 @@ namespace NumberWords
         public readonly IDescribedItem[] games;
         public Grade grade;
 
-        public string Duration()
+        public string Name()
         {
             return name;
         }
@@ -106,7 +106,7 @@ namespace NumberWords
             grade = (Grade)parent;
         }
 
-        INode[] INode.Count()
+        INode[] INode.Children()
         {
             INode[] nodes = new INode[games.Length];
             Array.Copy(games, nodes, games.Length);

@@ -36,19 +36,19 @@ namespace NumberWords
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        public T0 Owner()
+        public T0 Model()
         {
             return model;
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected internal void Model(T0 value)
+        protected internal void SetModel(T0 value)
         {
             model = value;
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        ContentItem ITimedItem.Owner()
+        ContentItem ITimedItem.Model()
         {
             return model;
         }
@@ -60,19 +60,19 @@ namespace NumberWords
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected internal void Model(int value)
+        protected internal void SetTargetCount(int value)
         {
             TargetCount = value;
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        public int Limit()
+        public int Attempts()
         {
             return limit;
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected internal void StepCount(int value)
+        protected internal void SetAttempts(int value)
         {
             limit = value;
         }
@@ -84,7 +84,7 @@ namespace NumberWords
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        public bool IsDone()
+        public bool IsPaused()
         {
             return paused;
         }
@@ -92,7 +92,7 @@ namespace NumberWords
         /// <summary>
         /// Despite its name, this starts timing from now and marks the timer running.
         /// </summary>
-        public void Stop()
+        public void StartTimer()
         {
             // pausedTotal is cleared, so pauses from an earlier run are not subtracted.
             this.pausedTotal = System.TimeSpan.Zero;

@@ -144,8 +144,8 @@ namespace Core2
 		/// </summary>
 		public override void SetRotation(bool correct)
 		{
-			int associated = this.Limit();
-			this.StepCount(associated + 1);
+			int associated = this.Attempts();
+			this.SetAttempts(associated + 1);
 
 			if (correct)
 			{

@@ -43,9 +43,9 @@ namespace Puzzles {
 				q=BuildExtraProblem;
 				((Question)this).Model(Question.ShortLimit);
 			}
-			Model(Model(q));
+			SetModel(Model(q));
 			// Recorded after the model is set, so the next build rejects this question.
-			recentQuestions.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+			recentQuestions.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
 		}
 		private readonly Layout evenLayout;
 		private readonly Layout oddLayout;
@@ -97,13 +97,13 @@ namespace Puzzles {
 		}
 		public override void SetValue(Int32 p) {
 			if(p==0) {
-				Model(BuildFirstSequence());
+				SetModel(BuildFirstSequence());
 				return;
 			} else if(p==1) {
-				Model(BuildSecondSequence());
+				SetModel(BuildSecondSequence());
 				return;
 			}
-			Model(BuildSteppedSequence());
+			SetModel(BuildSteppedSequence());
 		}
 		private const Int32 MinValue=1;
 		private const Int32 MaxValue=10;
@@ -188,7 +188,7 @@ namespace Puzzles {
 			correctAction=p[0];
 			wrongAction=p[1];
 			Int32? q=RandomUtil.DefaultSize;
-			((Stopwatch<ActionContent>)this).Model(q ?? 20);
+			((Stopwatch<ActionContent>)this).SetTargetCount(q ?? 20);
 			recent=new BoundedList<String>(5);
 			selector=new WeightedSelector(2);
 			Owner().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenStart, correctAction));
@@ -201,8 +201,8 @@ namespace Puzzles {
 			} else {
 				q=BuildLarge;
 			}
-			((Stopwatch<ActionContent>)this).Model(RandomUtil.RetryWhile<ActionContent>(q, IsUsed, 20));
-			recent.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
+			((Stopwatch<ActionContent>)this).SetModel(RandomUtil.RetryWhile<ActionContent>(q, IsUsed, 20));
+			recent.Add(((ContentItem)((Stopwatch<ActionContent>)this).Model()).Content());
 		}
 		private BoundedList<String> recent;
 		private ActionContent BuildSmall() {
@@ -451,7 +451,7 @@ namespace Quiz {
 			return 1;
 		}
 		public RecentBlockPuzzle() {
-			((Stopwatch<QuizContent>)this).Model(10);
+			((Stopwatch<QuizContent>)this).SetTargetCount(10);
 			pacer=new AdaptiveLevel(2, 1);
 			recent=new List<String>(5);
 		}
@@ -468,18 +468,18 @@ namespace Quiz {
 				q=BuildThird;
 			}
 			do {
-				Model(q());
-			} while(recent.Contains(((ContentItem)base.Owner()).Content()));
+				SetModel(q());
+			} while(recent.Contains(((ContentItem)base.Model()).Content()));
 			// Dropping the oldest entry when five are held keeps the history at five.
 			if(recent.Count==5) {
 				recent.RemoveAt(0);
 			}
-			recent.Add(((ContentItem)base.Owner()).Content());
+			recent.Add(((ContentItem)base.Model()).Content());
 		}
 		public override void SetRotation(Boolean p) {
-			Int32 q=Limit();
+			Int32 q=Attempts();
 			// The step count goes up on every answer, the value only on a correct one.
-			StepCount(q+1);
+			SetAttempts(q+1);
 			if(p) {
 				q=base.Value();
 				Model(q+1);
@@ -509,16 +509,16 @@ namespace Quiz {
 	internal class RecentQuestionPicker: ChoiceQuizBase {
 		public RecentQuestionPicker() {
 			recent=new List<String>(5);
-			((Stopwatch<ChoiceAnswer>)this).Model(20);
+			((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
 		}
 		public override void Start() {
 			do {
-				Model(BuildQuestion());
-			} while(recent.Contains(((ContentItem)base.Owner()).Content()));
+				SetModel(BuildQuestion());
+			} while(recent.Contains(((ContentItem)base.Model()).Content()));
 			if(recent.Count==5) {
 				recent.RemoveAt(0);
 			}
-			recent.Add(((ContentItem)base.Owner()).Content());
+			recent.Add(((ContentItem)base.Model()).Content());
 		}
 		private List<String> recent;
 		private ChoiceAnswer BuildQuestion() {
@@ -526,8 +526,8 @@ namespace Quiz {
 		}
 		private const Int32 HistorySize=5;
 		public override void SetRotation(Boolean p) {
-			Int32 q=Limit();
-			StepCount(q+1);
+			Int32 q=Attempts();
+			SetAttempts(q+1);
 			if(p) {
 				q=Value();
 				((CountedActivity<ChoiceAnswer>)this).Model(q+1);
@@ -547,7 +547,7 @@ namespace Quiz {
 		public DecimalRatioPuzzle() {
 			unitNames=new String[] {StringTable.FirstUnit(), StringTable.SecondUnit(), StringTable.ThirdUnit()};
 			conversionFactors=new Decimal[,] {{Decimal.One, new Decimal(1, 0, 0, false, 2), new Decimal(1, 0, 0, false, 3)}, {new Decimal(100), Decimal.One, new Decimal(1, 0, 0, false, 1)}, {new Decimal(1000), new Decimal(10), Decimal.One}};
-			((Stopwatch<QuizContent>)this).Model(10);
+			((Stopwatch<QuizContent>)this).SetTargetCount(10);
 			pacer=new AdaptiveLevel(2, 0);
 			recent=new List<String>(5);
 		}
@@ -558,18 +558,18 @@ namespace Quiz {
 			Func<QuizContent> q=BuildConversion;
 			// Repeats are matched ignoring case.
 			do {
-				Model(q());
-			} while(recent.Contains(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(), StringComparer.OrdinalIgnoreCase));
+				SetModel(q());
+			} while(recent.Contains(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(), StringComparer.OrdinalIgnoreCase));
 			// Trimming when four entries are held keeps this history at four at most after the
 			// add.
 			if(recent.Count+1==5) {
 				recent.RemoveAt(0);
 			}
-			recent.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+			recent.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
 		}
 		public override void RecordAnswers(Boolean p, Boolean q) {
-			Int32 r=Limit();
-			((Stopwatch<QuizContent>)this).StepCount(r+1);
+			Int32 r=Attempts();
+			((Stopwatch<QuizContent>)this).SetAttempts(r+1);
 			if(p) {
 				r=PrimaryCount();
 				SetPrimaryCount(r+1);
@@ -686,7 +686,7 @@ namespace Quiz {
 			pacer=new AdaptiveLevel(2, 1);
 			selector=new WeightedSelector(3);
 			Int32? q=RandomUtil.DefaultSize;
-			((Stopwatch<ActionContent>)this).Model(q ?? 20);
+			((Stopwatch<ActionContent>)this).SetTargetCount(q ?? 20);
 			Model(new List<ActionItem>());
 			Owner().Add(new ActionItem(StringTable.DecreaseLabel(), decreaseAction));
 			Owner().Add(new ActionItem(StringTable.IncreaseLabel(), increaseAction));
@@ -814,8 +814,8 @@ namespace Quiz {
 		}
 		public void SetValue(Int32 p) {
 			// The content holder is created once and then reused for every later problem.
-			if(((Stopwatch<ActionContent>)this).Owner()==null) {
-				Model(new ActionContent());
+			if(((Stopwatch<ActionContent>)this).Model()==null) {
+				SetModel(new ActionContent());
 			}
 			ProblemState q;
 			if(p==0) {
@@ -827,17 +827,17 @@ namespace Quiz {
 			}
 			// Direction 1 is an increase, 0 a decrease, anything else unchanged.
 			if(q.Direction==1) {
-				((Stopwatch<ActionContent>)this).Owner().Action(increaseAction);
+				((Stopwatch<ActionContent>)this).Model().Action(increaseAction);
 			} else if(q.Direction==0) {
-				((Stopwatch<ActionContent>)this).Owner().Action(decreaseAction);
+				((Stopwatch<ActionContent>)this).Model().Action(decreaseAction);
 			} else {
-				((Stopwatch<ActionContent>)this).Owner().Action(sameAction);
+				((Stopwatch<ActionContent>)this).Model().Action(sameAction);
 			}
-			((Stopwatch<ActionContent>)this).Owner().Content(FormatProblem((Decimal)q.Denominator, (Decimal)q.Factor, q.Result));
+			((Stopwatch<ActionContent>)this).Model().Content(FormatProblem((Decimal)q.Denominator, (Decimal)q.Factor, q.Result));
 		}
 		public override void RecordAnswers(Boolean p, Boolean q) {
-			Int32 r=Limit();
-			((Stopwatch<ActionContent>)this).StepCount(r+1);
+			Int32 r=Attempts();
+			((Stopwatch<ActionContent>)this).SetAttempts(r+1);
 			if(p) {
 				pacer.RecordWin();
 				r=((TimedActivity<ActionContent>)this).PrimaryCount();

@@ -106,13 +106,13 @@ namespace Puzzles
             // by Stop().
             if (current == ScoreKind.Bronze)
             {
-                if (Model.IsDone() == true)
+                if (Model.IsPaused() == true)
                 {
                     Model.Resume();
                 }
                 else
                 {
-                    Model.Stop();
+                    Model.StartTimer();
                 }
 
                 // Input is assigned in OnInitialize, so a state change into Bronze before

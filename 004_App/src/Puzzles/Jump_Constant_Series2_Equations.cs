@@ -53,7 +53,7 @@ namespace Puzzles
         public override void SetValue(int p)
         {
             ((Question)this).Model(TimedExerciseBase.Model(p));
-            this.Model(this.Model(new Func<Placement>(this.CreateProblems)));
+            this.SetModel(this.Model(new Func<Placement>(this.CreateProblems)));
         }
 
         private Placement CreateProblems()
@@ -156,7 +156,7 @@ namespace Puzzles
 
             _lastProblem = ((ContentItem)problem).Content();
 
-            this.Model(problem);
+            this.SetModel(problem);
         }
 
         private ActionContent GetTwoNumberProblem()
@@ -343,7 +343,7 @@ namespace Puzzles
 
             range = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
-            ((Stopwatch<ActionContent>)this).Model(10);
+            ((Stopwatch<ActionContent>)this).SetTargetCount(10);
 
             this.Model(new List<ActionItem>());
 
@@ -475,19 +475,19 @@ namespace Puzzles
         {
             if (p == 0)
             {
-                this.Model(this.GetFirstVariant());
+                this.SetModel(this.GetFirstVariant());
             }
             else if (p == 1)
             {
-                this.Model(this.GetSecondVariant());
+                this.SetModel(this.GetSecondVariant());
             }
             else
             {
-                this.Model(this.GetFourNumberProblem());
+                this.SetModel(this.GetFourNumberProblem());
             }
 
             // Recording after each problem feeds the 10-entry history that the builders check.
-            _history.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
+            _history.Add(((ContentItem)((Stopwatch<ActionContent>)this).Model()).Content());
         }
 
         [MethodMarker]
@@ -650,10 +650,10 @@ namespace Puzzles
                 temp = this.GetSkipProblem;
             }
 
-            this.Model(RandomUtil.RetryWhile<QuizContent>(temp,
+            this.SetModel(RandomUtil.RetryWhile<QuizContent>(temp,
                 new Func<QuizContent, bool>(this.IsRepeated), 20));
 
-            _history.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            _history.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
 
         private QuizContent GetAscendingProblem()

@@ -52,13 +52,13 @@ namespace Puzzles
         {
             // The first Model call builds the problem and the tween settings are adjusted after
             // it; the second Model call at the end applies the level for tableNumber.
-            Model(GetRandomProblems());
+            SetModel(GetRandomProblems());
 
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.Next());
+            ((Stopwatch<TweenSettings>)this).Model().Ease(Deck.Next());
 
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(Pool.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Delay(Pool.Pick());
 
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(ComputeWeight(tableNumber));
+            ((Stopwatch<TweenSettings>)this).Model().Scale(ComputeWeight(tableNumber));
 
             Model(ExerciseBase.Model(tableNumber));
         }
@@ -214,11 +214,11 @@ namespace Puzzles
             // Clamps the level into 0..2. For example, 5 becomes 2 and -1 becomes 0.
             tableNumber = Math.Max(0, Math.Min(2, tableNumber));
 
-            Model(GetRandomProblems());
+            SetModel(GetRandomProblems());
 
             Model(ExerciseBase.Model(tableNumber));
 
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(ComputeWeight(tableNumber));
+            ((Stopwatch<TweenSettings>)this).Model().Scale(ComputeWeight(tableNumber));
         }
 
         private TweenSettings GetRandomProblems()
@@ -393,15 +393,15 @@ namespace Puzzles
         {
             if (tableNumber == 0)
             {
-                this.Model(this.GetPlusLocal());
+                this.SetModel(this.GetPlusLocal());
             }
             else if (tableNumber == 1)
             {
-                this.Model(GetMinusLocal());
+                this.SetModel(GetMinusLocal());
             }
             else
             {
-                this.Model(GetPOMLocal());
+                this.SetModel(GetPOMLocal());
             }
         }
 
@@ -570,9 +570,9 @@ namespace Puzzles
 
             // RetryWhile retries up to 20 times, skipping problems whose text appears in the last
             // 5 shown.
-            this.Model(RandomUtil.RetryWhile<QuizContent>(temp, this.IsRepeated, 20));
+            this.SetModel(RandomUtil.RetryWhile<QuizContent>(temp, this.IsRepeated, 20));
             // The shown text is recorded after Model so that later calls avoid it.
-            _history.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            _history.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
 
         private QuizContent GetLowProblem()

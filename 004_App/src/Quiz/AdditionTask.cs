@@ -57,7 +57,7 @@ namespace Quiz
         /// </summary>
         public AdditionTask()
         {
-            ((Stopwatch<QuizContent>)this).Model(QuestionCount);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(QuestionCount);
             // The level moves between MinLevel and MaxLevel, so SetValue sees 0, 1 or 2.
             level = new AdaptiveLevel(MaxLevel, MinLevel);
         }
@@ -77,15 +77,15 @@ namespace Quiz
         {
             if (value == 0)
             {
-                Model(CreateEasyQuestion());
+                SetModel(CreateEasyQuestion());
                 return;
             }
             if (value == 1)
             {
-                Model(CreateMediumQuestion());
+                SetModel(CreateMediumQuestion());
                 return;
             }
-            Model(CreateHardQuestion());
+            SetModel(CreateHardQuestion());
         }
 
 
@@ -95,8 +95,8 @@ namespace Quiz
         /// </summary>
         public override void RecordAnswers(bool correct, bool retried)
         {
-            int count = Limit();
-            ((Stopwatch<QuizContent>)this).StepCount(count + 1);
+            int count = Attempts();
+            ((Stopwatch<QuizContent>)this).SetAttempts(count + 1);
             if (correct)
             {
                 level.RecordWin();

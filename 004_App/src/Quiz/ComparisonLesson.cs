@@ -31,7 +31,7 @@ namespace Quiz
         /// </summary>
         public ComparisonLesson()
         {
-            ((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 10);
+            ((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 10);
             this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.recentItems = new BoundedList<string>(10);
             this.patterns = ActionPicker.Model(3);
@@ -49,10 +49,10 @@ namespace Quiz
             {
                 // Level 0 keeps the denominator shared so only numerators differ; higher levels
                 // share the numerator instead.
-                this.Model(this.CreateItem(new Action<ActionContent>(this.FillSameDenominator)));
+                this.SetModel(this.CreateItem(new Action<ActionContent>(this.FillSameDenominator)));
                 return;
             }
-            this.Model(this.CreateItem(new Action<ActionContent>(this.FillSameNumerator)));
+            this.SetModel(this.CreateItem(new Action<ActionContent>(this.FillSameNumerator)));
         }
         /// <summary>
         /// Refills until the text is not among the last ten shown; the pattern is picked once, so
@@ -139,8 +139,8 @@ namespace Quiz
         /// </summary>
         public override void RecordAnswers(bool first, bool second)
         {
-            int count = this.Limit();
-            ((Stopwatch<ActionContent>)this).StepCount(count + 1);
+            int count = this.Attempts();
+            ((Stopwatch<ActionContent>)this).SetAttempts(count + 1);
             if (first)
             {
                 count = ((TimedActivity<ActionContent>)this).PrimaryCount();

@@ -43,7 +43,7 @@ namespace Quiz
         {
             this.level = new Core2.AdaptiveLevel(MaxLevel, MinLevel);
 
-            ((NumberWords.Stopwatch<Data>)this).Model(16);
+            ((NumberWords.Stopwatch<Data>)this).SetTargetCount(16);
 
             this.Hint = Parent();
             this.Explanation = ReversePrompt();
@@ -86,9 +86,9 @@ namespace Quiz
             {
                 // Retries while there is no question or its text, ignoring case, matches a recent
                 // one.
-                this.Model(this.Model(create));
+                this.SetModel(this.Model(create));
             }
-            while (((NumberWords.Stopwatch<Data>)this).Owner() == null || history.Contains(((Core.ContentItem)((NumberWords.Stopwatch<Data>)this).Owner()).Content(), StringComparer.OrdinalIgnoreCase));
+            while (((NumberWords.Stopwatch<Data>)this).Model() == null || history.Contains(((Core.ContentItem)((NumberWords.Stopwatch<Data>)this).Model()).Content(), StringComparer.OrdinalIgnoreCase));
 
             // The oldest entry is dropped when the list reaches HistorySize - 1, so it holds at
             // most four texts after the add.
@@ -97,9 +97,9 @@ namespace Quiz
                 this.history.RemoveAt(0);
             }
 
-            if (((NumberWords.Stopwatch<Data>)this).Owner() != null)
+            if (((NumberWords.Stopwatch<Data>)this).Model() != null)
             {
-                this.history.Add(((Core.ContentItem)((NumberWords.Stopwatch<Data>)this).Owner()).Content());
+                this.history.Add(((Core.ContentItem)((NumberWords.Stopwatch<Data>)this).Model()).Content());
             }
         }
 

@@ -23,7 +23,7 @@ namespace Quiz
         }
         public DecompositionLesson()
         {
-            ((Stopwatch<QuizContent>)this).Model(10);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(10);
             this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.recentItems = new BoundedList<string>(5);
         }
@@ -37,20 +37,20 @@ namespace Quiz
             // level adds fractions with different denominators.
             if (value == 0)
             {
-                this.Model(this.CreateSameDenominatorSum());
+                this.SetModel(this.CreateSameDenominatorSum());
                 return;
             }
             if (value == 1)
             {
-                this.Model(this.CreateUnitFractionSum());
+                this.SetModel(this.CreateUnitFractionSum());
                 return;
             }
-            this.Model(this.CreateDifferentDenominatorSum());
+            this.SetModel(this.CreateDifferentDenominatorSum());
         }
         public override void RecordAnswers(bool first, bool second)
         {
-            int count = this.Limit();
-            ((Stopwatch<QuizContent>)this).StepCount(count + 1);
+            int count = this.Attempts();
+            ((Stopwatch<QuizContent>)this).SetAttempts(count + 1);
             if (first)
             {
                 count = this.PrimaryCount();

@@ -41,7 +41,7 @@ namespace Quiz
         /// </summary>
         public DigitCardTask()
         {
-            ((Stopwatch<ChoiceAnswer>)this).Model(20);
+            ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
             // Random.Next(5, 6) always returns 5.
             base.Model(RandomUtil.GetRandom().Next(5, 6));
             cards = new List<DigitCard>(3);
@@ -98,11 +98,11 @@ namespace Quiz
         /// </summary>
         public override void Start()
         {
-            ChoiceAnswer previous = base.Owner();
+            ChoiceAnswer previous = base.Model();
             do
             {
                 NextQuestion();
-            } while (IsSameText(previous, base.Owner()));
+            } while (IsSameText(previous, base.Model()));
         }
 
 
@@ -188,7 +188,7 @@ namespace Quiz
                 number = digits[0] + digits[1] * 10 + digits[2] * 100;
                 answer = new ChoiceAnswer(FormatAnswerText(missingDigit, number), index);
             }
-            Model(answer);
+            SetModel(answer);
         }
 
 
@@ -197,8 +197,8 @@ namespace Quiz
         /// </summary>
         public override void SetRotation(bool correct)
         {
-            int count = Limit();
-            StepCount(count + 1);
+            int count = Attempts();
+            SetAttempts(count + 1);
             if (correct)
             {
                 count = Value();

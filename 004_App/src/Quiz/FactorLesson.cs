@@ -25,7 +25,7 @@ namespace Quiz
         }
         public FactorLesson()
         {
-            ((Stopwatch<Placement>)this).Model(16);
+            ((Stopwatch<Placement>)this).SetTargetCount(16);
             this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.Hint = StringTable.RatioHint();
             this.Explanation = StringTable.RatioExplanation();
@@ -55,10 +55,10 @@ namespace Quiz
             }
             do
             {
-                this.Model(this.Model(new Func<Placement>(this.CreatePlacement)));
+                this.SetModel(this.Model(new Func<Placement>(this.CreatePlacement)));
             }
-            while (((Stopwatch<Placement>)this).Owner() == null || this.recentItems.Contains(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content(), StringComparer.OrdinalIgnoreCase));
-            this.recentItems.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+            while (((Stopwatch<Placement>)this).Model() == null || this.recentItems.Contains(((ContentItem)((Stopwatch<Placement>)this).Model()).Content(), StringComparer.OrdinalIgnoreCase));
+            this.recentItems.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
         }
         public override void SetRotation(bool flag)
         {

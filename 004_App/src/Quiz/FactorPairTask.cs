@@ -34,7 +34,7 @@ namespace Quiz
         public FactorPairTask()
         {
             recentPairs = new BoundedList<FactorPair>(7);
-            ((Stopwatch<ChoiceAnswer>)this).Model(20);
+            ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
             level = new AdaptiveLevel(2, 0);
             Model(choiceCounts[0]);
             int[] numbers = new int[5];
@@ -103,7 +103,7 @@ namespace Quiz
         public override void Start()
         {
             Model(choiceCounts[level.GetLevel()]);
-            Model(CreateAnswer());
+            SetModel(CreateAnswer());
         }
 
 
@@ -115,7 +115,7 @@ namespace Quiz
             ChoiceAnswer answer = new ChoiceAnswer();
             int attempts = 0;
             answer.Index(selector.Pick());
-            FactorPair[] pairs = pairsByNumber[answer.Content()];
+            FactorPair[] pairs = pairsByNumber[answer.Index()];
             FactorPair pair;
             do
             {
@@ -126,12 +126,12 @@ namespace Quiz
                 if (attempts > 10)
                 {
                     attempts = 0;
-                    int previous = answer.Content();
-                    while (previous == answer.Content())
+                    int previous = answer.Index();
+                    while (previous == answer.Index())
                     {
                         answer.Index(selector.Pick());
                     }
-                    pairs = pairsByNumber[answer.Content()];
+                    pairs = pairsByNumber[answer.Index()];
                 }
             } while (recentPairs.Contains(pair));
             recentPairs.Add(pair);
@@ -157,8 +157,8 @@ namespace Quiz
 
         public override void SetRotation(bool correct)
         {
-            int count = Limit();
-            StepCount(count + 1);
+            int count = Attempts();
+            SetAttempts(count + 1);
             if (correct)
             {
                 level.RecordWin();

@@ -34,7 +34,7 @@ namespace Quiz
 
         public FormulaQuiz()
         {
-            ((NumberWords.Stopwatch<Data>)this).Model(10);
+            ((NumberWords.Stopwatch<Data>)this).SetTargetCount(10);
 
             this.level = new Core2.AdaptiveLevel(MaxLevel, MinLevel);
 
@@ -70,23 +70,23 @@ namespace Quiz
             // 如果隨機出來的題目和之前一樣，那就繼續尋找不一樣的。
             do
             {
-                this.Model(create());
+                this.SetModel(create());
             }
-            while (this.history.Contains(((Core.ContentItem)base.Owner()).Content()));
+            while (this.history.Contains(((Core.ContentItem)base.Model()).Content()));
 
             if (this.history.Count == HistorySize)
             {
                 this.history.RemoveAt(0);
             }
 
-            this.history.Add(((Core.ContentItem)base.Owner()).Content());
+            this.history.Add(((Core.ContentItem)base.Model()).Content());
         }
 
         public override void SetRotation(bool correct)
         {
             // 增加總回合數。
-            int r = Limit();
-            this.StepCount(r + 1);
+            int r = Attempts();
+            this.SetAttempts(r + 1);
 
             if (correct)
             {

@@ -40,7 +40,7 @@ namespace Quiz
 
         public FractionQuiz()
         {
-            ((NumberWords.Stopwatch<Data>)this).Model(RandomUtil.DefaultSize ?? 20);
+            ((NumberWords.Stopwatch<Data>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
             this.level = new Core2.AdaptiveLevel(MaxLevel, MinLevel);
             this.Model(4f);
             this.poses = new Core2.ShuffledCycle<Core2.Pose>(new Core2.Pose[1]);
@@ -82,50 +82,50 @@ namespace Quiz
         public void SetValue(int difficulty)
         {
             // The new question is compared against this one by reference.
-            Data previous = ((NumberWords.Stopwatch<Data>)this).Owner();
+            Data previous = ((NumberWords.Stopwatch<Data>)this).Model();
 
             // 如果隨機出來的題目和之前一樣，那就繼續尋找不一樣的。
             do
             {
                 if (difficulty == 0)
                 {
-                    Model(CreateBasicQuestion());
-                    ((NumberWords.Stopwatch<Data>)this).Owner().Scale(10f);
+                    SetModel(CreateBasicQuestion());
+                    ((NumberWords.Stopwatch<Data>)this).Model().Scale(10f);
                     this.Model(4f);
                 }
                 else if (difficulty == 1)
                 {
-                    Model(CreateEasyQuestion());
-                    ((NumberWords.Stopwatch<Data>)this).Owner().Scale(7f);
+                    SetModel(CreateEasyQuestion());
+                    ((NumberWords.Stopwatch<Data>)this).Model().Scale(7f);
                     this.Model(4f);
                 }
                 else
                 {
-                    Model(CreateMediumQuestion());
-                    ((NumberWords.Stopwatch<Data>)this).Owner().Scale(6f);
+                    SetModel(CreateMediumQuestion());
+                    ((NumberWords.Stopwatch<Data>)this).Model().Scale(6f);
                     this.Model(3f);
                 }
             }
-            while (previous == ((NumberWords.Stopwatch<Data>)this).Owner());
+            while (previous == ((NumberWords.Stopwatch<Data>)this).Model());
 
             // Only the very first question of this instance has its Scale set to 0.5, which
             // replaces the level-based value.
             if (isFirst)
             {
-                ((NumberWords.Stopwatch<Data>)this).Owner().Scale(0.5f);
+                ((NumberWords.Stopwatch<Data>)this).Model().Scale(0.5f);
                 isFirst = false;
             }
 
             // Saved after any first-question change, so it matches the question actually shown.
-            this.lastDelay = ((NumberWords.Stopwatch<Data>)this).Owner().Delay();
+            this.lastDelay = ((NumberWords.Stopwatch<Data>)this).Model().Delay();
         }
 
         public override void SetRotation(bool correct)
         {
             // 增加總回合數。
-            int r = Limit();
+            int r = Attempts();
             // The total round count goes up whether or not the answer is right.
-            this.StepCount(r + 1);
+            this.SetAttempts(r + 1);
 
             if (correct)
             {

@@ -369,7 +369,7 @@ namespace App.Quizzes
             equalAction = patterns[2];
             range = new AdaptiveLevel(maximum, minimum);
             kindSelector = new WeightedSelector(3);
-            ((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
+            ((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
             this.Model(new List<ActionItem>());
             this.Owner().Add(new ActionItem(StringTable.Text1176(), belowAction));
             this.Owner().Add(new ActionItem(StringTable.Text1177(), aboveAction));
@@ -380,8 +380,8 @@ namespace App.Quizzes
             recentProblems = new BoundedList<PercentProblem>(5);
         }
         public override void SetValue(int p) {
-            if (((Stopwatch<ActionContent>)this).Owner() == null)
-                Model(new ActionContent());
+            if (((Stopwatch<ActionContent>)this).Model() == null)
+                SetModel(new ActionContent());
             PercentProblem q;
             // Level 0 is easy and level 1 is medium; every other value is treated as hard.
             if (p == 0) {
@@ -397,16 +397,16 @@ namespace App.Quizzes
             // The expected answer action is set from Kind before the content is set, so the two
             // always describe the same problem.
             if (q.Kind == 1) {
-                ((Stopwatch<ActionContent>)this).Owner().Action(aboveAction);
+                ((Stopwatch<ActionContent>)this).Model().Action(aboveAction);
             }
             else if (q.Kind == 0) {
-                ((Stopwatch<ActionContent>)this).Owner().Action(belowAction);
+                ((Stopwatch<ActionContent>)this).Model().Action(belowAction);
             }
             else {
-                ((Stopwatch<ActionContent>)this).Owner().Action(equalAction);
+                ((Stopwatch<ActionContent>)this).Model().Action(equalAction);
             }
 
-            ((Stopwatch<ActionContent>)this).Owner().Content(ExpressionFormatter.GetInstance().FormatDecimalRange(q.Percent, q.Amount, q.Answer));
+            ((Stopwatch<ActionContent>)this).Model().Content(ExpressionFormatter.GetInstance().FormatDecimalRange(q.Percent, q.Amount, q.Answer));
         }
         /// <summary>
         /// Easy problems are always 10% of a multiple of 10 or 100, for example 10% of 700 = 70.
@@ -610,30 +610,30 @@ namespace App.Quizzes
             choiceSelector = new WeightedSelector(percentages.Length);
         }
         public override void SetValue(int p) {
-            TweenSettings oldProblem = ((Stopwatch<TweenSettings>)this).Owner();
+            TweenSettings oldProblem = ((Stopwatch<TweenSettings>)this).Model();
             // Builds questions until the new one is a different object from the previous one. Each
             // builder returns a new object, so one pass normally suffices.
             do {
                 if (p == 0) {
-                    Model(CreateEasyQuestion());
-                    ((Stopwatch<TweenSettings>)this).Owner().Scale(10.0f);
+                    SetModel(CreateEasyQuestion());
+                    ((Stopwatch<TweenSettings>)this).Model().Scale(10.0f);
                     Model(4.0f);
                 }
                 else if (p == 1) {
-                    Model(CreateMediumQuestion());
-                    ((Stopwatch<TweenSettings>)this).Owner().Scale(7.0f);
+                    SetModel(CreateMediumQuestion());
+                    ((Stopwatch<TweenSettings>)this).Model().Scale(7.0f);
                     Model(4.0f);
                 }
                 else {
-                    Model(CreateHardQuestion());
-                    ((Stopwatch<TweenSettings>)this).Owner().Scale(6.0f);
+                    SetModel(CreateHardQuestion());
+                    ((Stopwatch<TweenSettings>)this).Model().Scale(6.0f);
                     Model(3.0f);
                 }
             }
-            while (oldProblem == ((Stopwatch<TweenSettings>)this).Owner());
+            while (oldProblem == ((Stopwatch<TweenSettings>)this).Model());
             // Only the first question of a run gets the extra scale call.
             if (FirstRun) {
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(0.5f);
                 FirstRun = false;
             }
         }
@@ -704,10 +704,10 @@ namespace App.Quizzes
 
             // Redraws until the question text differs, ignoring case, from the last five shown.
             do {
-                Model(m());
+                SetModel(m());
             }
-            while (recentTexts.Contains(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(), StringComparer.OrdinalIgnoreCase));
-            recentTexts.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            while (recentTexts.Contains(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(), StringComparer.OrdinalIgnoreCase));
+            recentTexts.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
 
         private QuizContent CreateEasyContent() {
@@ -823,11 +823,11 @@ namespace App.Quizzes
             }
 
             do {
-                Model(Model(ptr));
+                SetModel(Model(ptr));
             }
-            while (((Stopwatch<Placement>)this).Owner() == null || recentTexts.Contains(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content(), StringComparer.OrdinalIgnoreCase));
-            if (((Stopwatch<Placement>)this).Owner() != null) {
-                recentTexts.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+            while (((Stopwatch<Placement>)this).Model() == null || recentTexts.Contains(((ContentItem)((Stopwatch<Placement>)this).Model()).Content(), StringComparer.OrdinalIgnoreCase));
+            if (((Stopwatch<Placement>)this).Model() != null) {
+                recentTexts.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
             }
         }
         private Placement CreateEasyPlacement() {
@@ -997,10 +997,10 @@ namespace App.Quizzes
         }
         public override void SetValue(int p) {
             do {
-                Model(CreateAnswer());
+                SetModel(CreateAnswer());
             }
-            while (recentTexts.Contains(((ContentItem)((Stopwatch<ChoiceAnswer>)this).Owner()).Content()));
-            recentTexts.Add(((ContentItem)((Stopwatch<ChoiceAnswer>)this).Owner()).Content());
+            while (recentTexts.Contains(((ContentItem)((Stopwatch<ChoiceAnswer>)this).Model()).Content()));
+            recentTexts.Add(((ContentItem)((Stopwatch<ChoiceAnswer>)this).Model()).Content());
         }
         /// <summary>
         /// Draws a number inside the chosen interval. Lower bounds are excluded by the increment,

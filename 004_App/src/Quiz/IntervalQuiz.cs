@@ -27,7 +27,7 @@ namespace Quiz
         public IntervalQuiz()
         {
             this.history = new List<string>(HistorySize);
-            ((NumberWords.Stopwatch<Data>)this).Model(20);
+            ((NumberWords.Stopwatch<Data>)this).SetTargetCount(20);
 
             // 3 or 4 finite boundaries, which give count + 1 ranges.
             int count = RandomUtil.GetRandom().Next(3, 5);
@@ -93,9 +93,9 @@ namespace Quiz
             // 如果隨機出來的題目和之前一樣，那就繼續尋找不一樣的。
             do
             {
-                Model(CreateQuestion());
+                SetModel(CreateQuestion());
             }
-            while (this.history.Contains(((Core.ContentItem)base.Owner()).Content()));
+            while (this.history.Contains(((Core.ContentItem)base.Model()).Content()));
 
             // Keeps the last five texts, so repeats are checked against five earlier questions.
             if (this.history.Count == HistorySize)
@@ -103,7 +103,7 @@ namespace Quiz
                 this.history.RemoveAt(0);
             }
 
-            this.history.Add(((Core.ContentItem)base.Owner()).Content());
+            this.history.Add(((Core.ContentItem)base.Model()).Content());
         }
 
         private Data CreateQuestion()
@@ -139,8 +139,8 @@ namespace Quiz
         public override void SetRotation(bool correct)
         {
             // 增加總回合數。
-            int c = Limit();
-            this.StepCount(c + 1);
+            int c = Attempts();
+            this.SetAttempts(c + 1);
 
             if (correct)
             {

@@ -46,7 +46,7 @@ namespace Quiz
         /// </summary>
         public LargeNumberTask()
         {
-            ((Stopwatch<Placement>)this).Model(16);
+            ((Stopwatch<Placement>)this).SetTargetCount(16);
             level = new AdaptiveLevel(HighestLevel(), InitialLevel());
             recentTexts = new BoundedList<string>(5);
             Hint = Parent();
@@ -78,9 +78,9 @@ namespace Quiz
                 Model(Question.ShortLimit);
             }
             // Tries up to 20 times for a placement whose text is not among the recent ones.
-            base.Model(RandomUtil.RetryWhile<Placement>(CreateFresh, IsRepeated, 20));
+            base.SetModel(RandomUtil.RetryWhile<Placement>(CreateFresh, IsRepeated, 20));
             // The shown text is remembered so the next questions avoid it.
-            recentTexts.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+            recentTexts.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
         }
 
 

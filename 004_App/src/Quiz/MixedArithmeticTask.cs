@@ -53,7 +53,7 @@ namespace Quiz
         /// </summary>
         public MixedArithmeticTask()
         {
-            ((Stopwatch<TweenSettings>)this).Model(RandomUtil.DefaultSize ?? 20);
+            ((Stopwatch<TweenSettings>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
             level = new AdaptiveLevel(MaxLevel, MinLevel);
             // The three choices are indexed 0, 1, 2 and match the kind values from selector.Pick
             // in CreateItem.
@@ -83,23 +83,23 @@ namespace Quiz
         {
             if (value == 0)
             {
-                Model(CreateEasyItem());
+                SetModel(CreateEasyItem());
             }
             else if (value == 1)
             {
-                Model(CreateMediumItem());
+                SetModel(CreateMediumItem());
             }
             else
             {
-                Model(CreateHardItem());
+                SetModel(CreateHardItem());
             }
             // The first item shown gets a half-size scale, only once per task.
             if (isFirst)
             {
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(0.5f);
                 isFirst = false;
             }
-            currentDelay = ((Stopwatch<TweenSettings>)this).Owner().Delay();
+            currentDelay = ((Stopwatch<TweenSettings>)this).Model().Delay();
         }
 
 
@@ -108,8 +108,8 @@ namespace Quiz
         /// </summary>
         public override void SetRotation(bool correct)
         {
-            int count = Limit();
-            StepCount(count + 1);
+            int count = Attempts();
+            SetAttempts(count + 1);
             if (correct)
             {
                 count = ((CountedActivity<TweenSettings>)this).Value();
@@ -130,7 +130,7 @@ namespace Quiz
             do
             {
                 item = CreateItem();
-            } while (item == ((Stopwatch<TweenSettings>)this).Owner());
+            } while (item == ((Stopwatch<TweenSettings>)this).Model());
             item.Scale(10f);
             Model(4f);
             return item;
@@ -143,7 +143,7 @@ namespace Quiz
             do
             {
                 item = CreateItem();
-            } while (item == ((Stopwatch<TweenSettings>)this).Owner());
+            } while (item == ((Stopwatch<TweenSettings>)this).Model());
             item.Scale(7f);
             Model(4f);
             return item;
@@ -156,7 +156,7 @@ namespace Quiz
             do
             {
                 item = CreateItem();
-            } while (item == ((Stopwatch<TweenSettings>)this).Owner());
+            } while (item == ((Stopwatch<TweenSettings>)this).Model());
             item.Scale(6f);
             Model(3f);
             return item;

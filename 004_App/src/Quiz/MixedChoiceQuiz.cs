@@ -42,7 +42,7 @@ internal class MixedChoiceQuiz : Core2.ResultScreenBase, Core2.ICounter
 		this.mediumFactors = new int[] { 3, 4, 5 };
 		this.hardFactors = new int[] { 6, 7, 8, 9 };
 
-		((NumberWords.Stopwatch<NumberWords.QuizContent>)this).Model(10);
+		((NumberWords.Stopwatch<NumberWords.QuizContent>)this).SetTargetCount(10);
 
 		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
@@ -84,15 +84,15 @@ internal class MixedChoiceQuiz : Core2.ResultScreenBase, Core2.ICounter
 		if (p == 0)
 		{
 			// Level 0 gives 3 or 4 choices, level 1 gives exactly 4, and level 2 gives 5.
-			this.Model(this.CreateContent(this.easyFactors, 3, 4));
+			this.SetModel(this.CreateContent(this.easyFactors, 3, 4));
 		}
 		else if (p == 1)
 		{
-			this.Model(this.CreateContent(this.mediumFactors, 4, 4));
+			this.SetModel(this.CreateContent(this.mediumFactors, 4, 4));
 		}
 		else
 		{
-			this.Model(this.CreateContent(this.hardFactors, 5, 5));
+			this.SetModel(this.CreateContent(this.hardFactors, 5, 5));
 		}
 	}
 
@@ -104,8 +104,8 @@ internal class MixedChoiceQuiz : Core2.ResultScreenBase, Core2.ICounter
 	public override void RecordAnswers(bool p, bool q)
 	{
 		// 解答回数に 1 を加算する
-		int count = this.Limit();
-		((NumberWords.Stopwatch<NumberWords.QuizContent>)this).StepCount(count + 1);
+		int count = this.Attempts();
+		((NumberWords.Stopwatch<NumberWords.QuizContent>)this).SetAttempts(count + 1);
 
 		// 解答が正解だった場合
 		if (p)

@@ -72,7 +72,7 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 		this.mediumFactors = new int[] { 3, 4, 5 };
 		this.hardFactors = new int[] { 6, 7, 8, 9 };
 
-		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).Model(10);
+		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).SetTargetCount(10);
 
 		// The arguments are Value() = 2 and Maximum() = 1 as this class defines them, whatever
 		// their names say.
@@ -141,15 +141,15 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 		if (clamped == 0)
 		{
 			// The clamp above means any level outside 0..2 falls back to the nearest end.
-			this.Model(this.CreateContent(this.easyFactors));
+			this.SetModel(this.CreateContent(this.easyFactors));
 		}
 		else if (clamped == 1)
 		{
-			this.Model(this.CreateContent(this.mediumFactors));
+			this.SetModel(this.CreateContent(this.mediumFactors));
 		}
 		else
 		{
-			this.Model(this.CreateContent(this.hardFactors));
+			this.SetModel(this.CreateContent(this.hardFactors));
 		}
 	}
 
@@ -240,8 +240,8 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 	public override void RecordAnswers(bool p, bool q)
 	{
 		// 解答回数に 1 を加算する
-		int count = this.Limit();
-		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).StepCount(count + 1);
+		int count = this.Attempts();
+		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).SetAttempts(count + 1);
 
 		// 解答が正解だった場合
 		if (p)

@@ -33,7 +33,7 @@ namespace Quiz
 
         public OrderingQuiz()
         {
-            ((NumberWords.Stopwatch<Data>)this).Model(10);
+            ((NumberWords.Stopwatch<Data>)this).SetTargetCount(10);
             this.level = new Core2.AdaptiveLevel(MaxLevel, MinLevel);
         }
 
@@ -52,23 +52,23 @@ namespace Quiz
             // uses a random direction.
             if (difficulty == 0)
             {
-                Model(CreateNegativeQuestion());
+                SetModel(CreateNegativeQuestion());
             }
             else if (difficulty == 1)
             {
-                Model(CreateMixedSignQuestion());
+                SetModel(CreateMixedSignQuestion());
             }
             else
             {
-                Model(CreateRandomOrderQuestion());
+                SetModel(CreateRandomOrderQuestion());
             }
         }
 
         public override void RecordAnswers(bool correct, bool nearlyCorrect)
         {
             // 增加總回合數。
-            int r = Limit();
-            ((NumberWords.Stopwatch<Data>)this).StepCount(r + 1);
+            int r = Attempts();
+            ((NumberWords.Stopwatch<Data>)this).SetAttempts(r + 1);
 
             if (correct)
             {

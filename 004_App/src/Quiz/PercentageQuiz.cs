@@ -41,7 +41,7 @@ namespace Quiz
 
         public PercentageQuiz()
         {
-            ((NumberWords.Stopwatch<Data>)this).Model(10);
+            ((NumberWords.Stopwatch<Data>)this).SetTargetCount(10);
 
             // Difficulty moves between 0 and 2 from the wins and losses recorded in RecordAnswers.
             this.level = new Core2.AdaptiveLevel(MaxLevel, MinLevel);
@@ -82,9 +82,9 @@ namespace Quiz
             do
             {
                 // Regenerates until the text differs from every remembered one, ignoring case.
-                Model(create());
+                SetModel(create());
             }
-            while (history.Contains(((Core.ContentItem)((NumberWords.Stopwatch<Data>)this).Owner()).Content(), StringComparer.OrdinalIgnoreCase));
+            while (history.Contains(((Core.ContentItem)((NumberWords.Stopwatch<Data>)this).Model()).Content(), StringComparer.OrdinalIgnoreCase));
 
             // The oldest entry is dropped when the list reaches HistorySize - 1, so after the add
             // it holds at most four texts.
@@ -93,14 +93,14 @@ namespace Quiz
                 history.RemoveAt(0);
             }
 
-            history.Add(((Core.ContentItem)((NumberWords.Stopwatch<Data>)this).Owner()).Content());
+            history.Add(((Core.ContentItem)((NumberWords.Stopwatch<Data>)this).Model()).Content());
         }
 
         public override void RecordAnswers(bool correct, bool nearlyCorrect)
         {
             // 增加總回合數。
-            int r = Limit();
-            ((NumberWords.Stopwatch<Data>)this).StepCount(r + 1);
+            int r = Attempts();
+            ((NumberWords.Stopwatch<Data>)this).SetAttempts(r + 1);
 
             // A correct answer and a nearly correct one both count as a win for the level, but
             // they bump different counters.

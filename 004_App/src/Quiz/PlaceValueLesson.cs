@@ -22,7 +22,7 @@ namespace Quiz
         }
         public PlaceValueLesson()
         {
-            ((Stopwatch<QuizContent>)this).Model(10);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(10);
             this.level = new AdaptiveLevel(2, 1);
         }
         public override void Start()
@@ -35,20 +35,20 @@ namespace Quiz
             // number times 20..40.
             if (value == 0)
             {
-                this.Model(this.CreateEasy());
+                this.SetModel(this.CreateEasy());
                 return;
             }
             if (value == 1)
             {
-                this.Model(this.CreateMedium());
+                this.SetModel(this.CreateMedium());
                 return;
             }
-            this.Model(this.CreateHard());
+            this.SetModel(this.CreateHard());
         }
         public override void SetRotation(bool flag)
         {
-            int count = this.Limit();
-            this.StepCount(count + 1);
+            int count = this.Attempts();
+            this.SetAttempts(count + 1);
             if (flag)
             {
                 count = base.Value();

@@ -46,7 +46,7 @@ namespace Quiz
         public PlaceValueTask()
         {
             level = new AdaptiveLevel(MaxLevel, MinLevel);
-            ((Stopwatch<QuizContent>)this).Model(10);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(10);
         }
 
 
@@ -63,15 +63,15 @@ namespace Quiz
         {
             if (value == 0)
             {
-                base.Model(CreateRoundQuestion());
+                base.SetModel(CreateRoundQuestion());
                 return;
             }
             if (value == 1)
             {
-                base.Model(CreateOrderedQuestion());
+                base.SetModel(CreateOrderedQuestion());
                 return;
             }
-            base.Model(CreateShuffledQuestion());
+            base.SetModel(CreateShuffledQuestion());
         }
 
 
@@ -81,8 +81,8 @@ namespace Quiz
         /// </summary>
         public override void RecordAnswers(bool correct, bool retried)
         {
-            int count = Limit();
-            ((Stopwatch<QuizContent>)this).StepCount(count + 1);
+            int count = Attempts();
+            ((Stopwatch<QuizContent>)this).SetAttempts(count + 1);
             if (correct)
             {
                 count = PrimaryCount();

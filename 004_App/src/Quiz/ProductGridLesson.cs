@@ -25,7 +25,7 @@ namespace Quiz
         }
         public ProductGridLesson()
         {
-            ((Stopwatch<QuizContent>)this).Model(10);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(10);
             this.level = new AdaptiveLevel(2, 0);
         }
         public override void Start()
@@ -36,15 +36,15 @@ namespace Quiz
         {
             if (value == 0)
             {
-                this.Model(this.CreateThreeDigit());
+                this.SetModel(this.CreateThreeDigit());
                 return;
             }
             if (value == 1)
             {
-                this.Model(this.CreateFourDigit());
+                this.SetModel(this.CreateFourDigit());
                 return;
             }
-            this.Model(this.CreateLarge());
+            this.SetModel(this.CreateLarge());
         }
         /// <summary>
         /// A true first or second flag records a win and bumps its own counter; otherwise a loss is
@@ -52,8 +52,8 @@ namespace Quiz
         /// </summary>
         public override void RecordAnswers(bool first, bool second)
         {
-            int count = this.Limit();
-            ((Stopwatch<QuizContent>)this).StepCount(count + 1);
+            int count = this.Attempts();
+            ((Stopwatch<QuizContent>)this).SetAttempts(count + 1);
             if (first)
             {
                 this.level.RecordWin();

@@ -57,7 +57,7 @@ internal class ProductQuiz : Core2.Question, Core2.ICounter
 		// 提供する難易度を特定する識別子を管理するクラスを初期化する
 		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
-		((NumberWords.Stopwatch<NumberWords.Placement>)this).Model(16);
+		((NumberWords.Stopwatch<NumberWords.Placement>)this).SetTargetCount(16);
 
 		// The hint and explanation are set once here through virtual calls, so they do not change
 		// between questions.
@@ -101,19 +101,19 @@ internal class ProductQuiz : Core2.Question, Core2.ICounter
 		// 難易度クラスの識別子に応じて因数の候補と制限時間を切り替える
 		if (p == 0)
 		{
-			base.Model(this.CreateContent(this.easyFactors));
+			base.SetModel(this.CreateContent(this.easyFactors));
 			// Harder levels also get a shorter time limit. The content and the limit are set
 			// together for each level.
 			base.Model(Core2.Question.LongLimit);
 		}
 		else if (p == 1)
 		{
-			base.Model(this.CreateContent(this.mediumFactors));
+			base.SetModel(this.CreateContent(this.mediumFactors));
 			base.Model(Core2.Question.MediumLimit);
 		}
 		else
 		{
-			base.Model(this.CreateContent(this.hardFactors));
+			base.SetModel(this.CreateContent(this.hardFactors));
 			base.Model(Core2.Question.ShortLimit);
 		}
 	}

@@ -29,7 +29,7 @@ namespace Quiz
         }
         public ProportionLesson()
         {
-            ((Stopwatch<TweenSettings>)this).Model(RandomUtil.DefaultSize ?? 10);
+            ((Stopwatch<TweenSettings>)this).SetTargetCount(RandomUtil.DefaultSize ?? 10);
             this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             // The pose cycle holds a single default entry.
             this.poses = new ShuffledCycle<Pose>(new Pose[1]);
@@ -63,8 +63,8 @@ namespace Quiz
         /// </summary>
         public override void SetRotation(bool flag)
         {
-            int count = this.Limit();
-            this.StepCount(count + 1);
+            int count = this.Attempts();
+            this.SetAttempts(count + 1);
             if (flag)
             {
                 this.level.RecordWin();
@@ -76,20 +76,20 @@ namespace Quiz
         }
         public void SetValue(int value)
         {
-            this.Model(this.CreateItem());
+            this.SetModel(this.CreateItem());
             switch (value)
             {
             case 0:
                 this.Model(4f);
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(this.firstItem ? 0.5f : 10f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(this.firstItem ? 0.5f : 10f);
                 break;
             case 1:
                 this.Model(4f);
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(this.firstItem ? 0.5f : 7f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(this.firstItem ? 0.5f : 7f);
                 break;
             case 2:
                 this.Model(3f);
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(this.firstItem ? 0.5f : 6f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(this.firstItem ? 0.5f : 6f);
                 break;
             }
             this.firstItem = false;

@@ -30,7 +30,7 @@ namespace Quiz
             // Remembers the last 6 question texts.
             this.history = new Core2.BoundedList<string>(6);
 
-            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).Model(20);
+            ((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).SetTargetCount(20);
 
             int numc = RandomUtil.GetRandom().Next(4, 6);
             this.numbers = new int[numc];
@@ -69,15 +69,15 @@ namespace Quiz
         {
             if (this.level.GetLevel() == 0)
             {
-                Model(CreateQuestion(easyFractions));
+                SetModel(CreateQuestion(easyFractions));
             }
             else if (this.level.GetLevel() == 1)
             {
-                Model(CreateQuestion(mediumFractions));
+                SetModel(CreateQuestion(mediumFractions));
             }
             else
             {
-                Model(CreateQuestion(hardFractions));
+                SetModel(CreateQuestion(hardFractions));
             }
         }
 
@@ -90,7 +90,7 @@ namespace Quiz
 
             do
             {
-                int value = numbers[gd.Content()];
+                int value = numbers[gd.Index()];
                 Core2.Fraction frac = RandomUtil.RandomElement<Core2.Fraction>(fracs);
                 // Every numerator is 1, so the division is exact. For 1/4 with value 7, other is
                 // 28, giving "1/4 of 28" with answer 7.
@@ -108,8 +108,8 @@ namespace Quiz
         public override void SetRotation(bool correct)
         {
             // 增加總回合數。
-            int r = Limit();
-            this.StepCount(r + 1);
+            int r = Attempts();
+            this.SetAttempts(r + 1);
 
             if (correct)
             {

@@ -52,7 +52,7 @@ namespace Quiz
         /// </summary>
         public SequenceTask()
         {
-            ((Stopwatch<QuizContent>)this).Model(10);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(10);
             level = new AdaptiveLevel(MaxLevel, MinLevel);
         }
 
@@ -71,22 +71,22 @@ namespace Quiz
         {
             if (value == 0)
             {
-                Model(CreateHundredsSequence());
+                SetModel(CreateHundredsSequence());
                 return;
             }
             if (value == 1)
             {
-                Model(CreateSteppedSequence());
+                SetModel(CreateSteppedSequence());
                 return;
             }
-            Model(CreateFreeStepSequence());
+            SetModel(CreateFreeStepSequence());
         }
 
 
         public override void SetRotation(bool correct)
         {
-            int count = Limit();
-            StepCount(count + 1);
+            int count = Attempts();
+            SetAttempts(count + 1);
             if (correct)
             {
                 count = base.Value();

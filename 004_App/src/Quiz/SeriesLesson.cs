@@ -25,7 +25,7 @@ namespace Quiz
         }
         public SeriesLesson()
         {
-            ((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
+            ((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
             Pattern[] patterns = ActionPicker.Model(2);
             this.primaryPattern = patterns[0];
             this.secondaryPattern = patterns[1];
@@ -87,20 +87,20 @@ namespace Quiz
         {
             if (value == 0)
             {
-                this.Model(this.CreateBasic());
+                this.SetModel(this.CreateBasic());
                 return;
             }
             if (value == 1)
             {
-                this.Model(this.CreateMedium());
+                this.SetModel(this.CreateMedium());
                 return;
             }
-            this.Model(this.CreateHard());
+            this.SetModel(this.CreateHard());
         }
         public override void RecordAnswers(bool first, bool second)
         {
-            int count = this.Limit();
-            ((Stopwatch<ActionContent>)this).StepCount(count + 1);
+            int count = this.Attempts();
+            ((Stopwatch<ActionContent>)this).SetAttempts(count + 1);
             if (first)
             {
                 this.level.RecordWin();

@@ -22,7 +22,7 @@ namespace Quiz
         }
         public ThousandsLesson()
         {
-            ((Stopwatch<QuizContent>)this).Model(10);
+            ((Stopwatch<QuizContent>)this).SetTargetCount(10);
             this.level = new AdaptiveLevel(2, 1);
         }
         public override void Start()
@@ -33,20 +33,20 @@ namespace Quiz
         {
             if (value == 0)
             {
-                this.Model(this.CreateThousands());
+                this.SetModel(this.CreateThousands());
                 return;
             }
             if (value == 1)
             {
-                this.Model(this.CreateTenThousands());
+                this.SetModel(this.CreateTenThousands());
                 return;
             }
-            this.Model(this.CreateHundredThousands());
+            this.SetModel(this.CreateHundredThousands());
         }
         public override void SetRotation(bool flag)
         {
-            int count = this.Limit();
-            this.StepCount(count + 1);
+            int count = this.Attempts();
+            this.SetAttempts(count + 1);
             if (flag)
             {
                 count = base.Value();

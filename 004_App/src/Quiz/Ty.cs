@@ -29,7 +29,7 @@ namespace Quiz
 
 		public MultiplicationTrial()
 		{
-			((Stopwatch<QuizContent>)this).Model(QuestionCount);
+			((Stopwatch<QuizContent>)this).SetTargetCount(QuestionCount);
 			_level = new AdaptiveLevel(LevelMax, LevelMin);
 		}
 
@@ -42,15 +42,15 @@ namespace Quiz
 		{
 			if (p == 0)
 			{
-				Model(CreateEasy());
+				SetModel(CreateEasy());
 			}
 			else if (p == 1)
 			{
-				Model(CreateMedium());
+				SetModel(CreateMedium());
 			}
 			else
 			{
-				Model(CreateHard());
+				SetModel(CreateHard());
 			}
 		}
 
@@ -60,8 +60,8 @@ namespace Quiz
 		/// </summary>
 		public override void RecordAnswers(bool p, bool q)
 		{
-			int r = Limit();
-			((Stopwatch<QuizContent>)this).StepCount(r + 1);
+			int r = Attempts();
+			((Stopwatch<QuizContent>)this).SetAttempts(r + 1);
 			if (p)
 			{
 				_level.RecordWin();
@@ -260,7 +260,7 @@ namespace Quiz
 
 		public ComparisonTrial()
 		{
-			((Stopwatch<TweenSettings>)this).Model(RandomUtil.DefaultSize ?? 20);
+			((Stopwatch<TweenSettings>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
 			
 			_level = new AdaptiveLevel(LevelMax, LevelMin);
 			
@@ -286,24 +286,24 @@ namespace Quiz
 		{
 			if (p == 0)
 			{
-				Model(CreateEasy());
+				SetModel(CreateEasy());
 			}
 			else if (p == 1)
 			{
-				Model(CreateMedium());
+				SetModel(CreateMedium());
 			}
 			else
 			{
-				Model(CreateHard());
+				SetModel(CreateHard());
 			}
 			// On the first round only, the scale just set by the create method is overridden with
 			// 0.5.
 			if (_firstRound)
 			{
-				((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
+				((Stopwatch<TweenSettings>)this).Model().Scale(0.5f);
 				_firstRound = false;
 			}
-			_lastDelay = ((Stopwatch<TweenSettings>)this).Owner().Delay();
+			_lastDelay = ((Stopwatch<TweenSettings>)this).Model().Delay();
 		}
 		
 		/// <summary>
@@ -312,8 +312,8 @@ namespace Quiz
 		/// </summary>
 		public override void SetRotation(bool p)
 		{	
-			int q = Limit();
-			StepCount(q + 1);
+			int q = Attempts();
+			SetAttempts(q + 1);
 			if (p)
 			{
 				q = ((CountedActivity<TweenSettings>)this).Value();
@@ -332,7 +332,7 @@ namespace Quiz
 			TweenSettings p = Generate();
 			// This regenerates while the new item equals the current one under TweenSettings
 			// equality, so the same item is not shown twice in a row.
-			while (p == ((Stopwatch<TweenSettings>)this).Owner())
+			while (p == ((Stopwatch<TweenSettings>)this).Model())
 			{
 				p = Generate();
 			}
@@ -344,7 +344,7 @@ namespace Quiz
 		private TweenSettings CreateMedium()
 		{
 			TweenSettings p = Generate();
-			while (p == ((Stopwatch<TweenSettings>)this).Owner())
+			while (p == ((Stopwatch<TweenSettings>)this).Model())
 			{
 				p = Generate();
 			}
@@ -356,7 +356,7 @@ namespace Quiz
 		private TweenSettings CreateHard()
 		{
 			TweenSettings p = Generate();
-			while (p == ((Stopwatch<TweenSettings>)this).Owner())
+			while (p == ((Stopwatch<TweenSettings>)this).Model())
 			{
 				p = Generate();
 			}
@@ -457,7 +457,7 @@ namespace Quiz
 				StringTable.Text163(), StringTable.Text701(), StringTable.Text702(), StringTable.Text703(),
 				StringTable.Text677(), StringTable.Text704(), StringTable.Text705()
 			};
-			((Stopwatch<QuizContent>)this).Model(QuestionCount);
+			((Stopwatch<QuizContent>)this).SetTargetCount(QuestionCount);
 			_level = new AdaptiveLevel(LevelMax, LevelMin);
 		}
 
@@ -488,14 +488,14 @@ namespace Quiz
 			int previous = _lastDigit;
 			do
 			{
-				Model(create());
+				SetModel(create());
 			} while (previous == _lastDigit);
 		}
 
 		public override void SetRotation(bool p)
 		{
-			int q = Limit();
-			StepCount(q + 1);
+			int q = Attempts();
+			SetAttempts(q + 1);
 			if (p)
 			{
 				q = base.Value();
@@ -662,7 +662,7 @@ namespace Quiz
 
 			_selector = new WeightedSelector(2);
 			
-			((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
+			((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
 			Model(new List<ActionItem>());
 
 			Owner().Add(new ActionItem(GetFirstLabel(), _truePattern));
@@ -785,22 +785,22 @@ namespace Quiz
 		{
 			if (p == 0)
 			{
-				Model(CreateEasy());
+				SetModel(CreateEasy());
 			}
 			else if (p == 1)
 			{
-				Model(CreateMedium());
+				SetModel(CreateMedium());
 			}
 			else
 			{
-				Model(CreateHard());
+				SetModel(CreateHard());
 			}
 		}
 
 		public override void RecordAnswers(bool p, bool q)
 		{
-			int r = Limit();
-			((Stopwatch<ActionContent>)this).StepCount(r + 1);
+			int r = Attempts();
+			((Stopwatch<ActionContent>)this).SetAttempts(r + 1);
 			if (p)
 			{
 				_level.RecordWin();
@@ -863,7 +863,7 @@ namespace Quiz
 
 		public CountingTrial()
 		{
-			((Stopwatch<QuizContent>)this).Model(QuestionCount);
+			((Stopwatch<QuizContent>)this).SetTargetCount(QuestionCount);
 			_level = new AdaptiveLevel(LevelMax, LevelMin);
 		}
 
@@ -876,22 +876,22 @@ namespace Quiz
 		{
 			if (p == 0)
 			{
-				Model(CreateEasy());
+				SetModel(CreateEasy());
 			}
 			else if (p == 1)
 			{
-				Model(CreateMedium());
+				SetModel(CreateMedium());
 			}
 			else
 			{
-				Model(CreateHard());
+				SetModel(CreateHard());
 			}
 		}
 
 		public override void RecordAnswers(bool p, bool q)
 		{
-			int r = Limit();
-			((Stopwatch<QuizContent>)this).StepCount(r + 1);
+			int r = Attempts();
+			((Stopwatch<QuizContent>)this).SetAttempts(r + 1);
 			if (p)
 			{
 				_level.RecordWin();
@@ -1044,7 +1044,7 @@ namespace Quiz
 			
 			_selector = new WeightedSelector(2);
 
-			((Stopwatch<ActionContent>)this).Model(RandomUtil.DefaultSize ?? 20);
+			((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
 			base.Model(new List<ActionItem>());
 
 			Owner().Add(new ActionItem(GetFirstLabel(), _truePattern));
@@ -1074,17 +1074,17 @@ namespace Quiz
 				create = CreateHard;
 			}
 
-			((Stopwatch<ActionContent>)this).Model(RandomUtil.RetryWhile<ActionContent>(create, IsRecent, 20));
+			((Stopwatch<ActionContent>)this).SetModel(RandomUtil.RetryWhile<ActionContent>(create, IsRecent, 20));
 			
 			// This records the question actually shown, so the next call can avoid repeating it.
 			// The list keeps only five entries.
-			_recent.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
+			_recent.Add(((ContentItem)((Stopwatch<ActionContent>)this).Model()).Content());
 		}
 
 		public override void RecordAnswers(bool p, bool q)
 		{
-			int r = Limit();
-			((Stopwatch<ActionContent>)this).StepCount(r + 1);
+			int r = Attempts();
+			((Stopwatch<ActionContent>)this).SetAttempts(r + 1);
 			if (p)
 			{
 				_level.RecordWin();
@@ -1214,7 +1214,7 @@ namespace Quiz
 
 		public ProductTrial()
 		{
-			((Stopwatch<TweenSettings>)this).Model(RandomUtil.DefaultSize ?? 20);
+			((Stopwatch<TweenSettings>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
 
 			_level = new AdaptiveLevel(LevelMax, LevelMin);
 
@@ -1254,28 +1254,28 @@ namespace Quiz
 		{
 			if (p == 0)
 			{
-				Model(CreateEasy());
+				SetModel(CreateEasy());
 			}
 			else if (p == 1)
 			{
-				Model(CreateMedium());
+				SetModel(CreateMedium());
 			}
 			else
 			{
-				Model(CreateHard());
+				SetModel(CreateHard());
 			}
 			if (_firstRound)
 			{
-				((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
+				((Stopwatch<TweenSettings>)this).Model().Scale(0.5f);
 				_firstRound = false;
 			}
-			_lastDelay = ((Stopwatch<TweenSettings>)this).Owner().Delay();
+			_lastDelay = ((Stopwatch<TweenSettings>)this).Model().Delay();
 		}
 
 		public override void SetRotation(bool p)
 		{
-			int q = Limit();
-			StepCount(q + 1);
+			int q = Attempts();
+			SetAttempts(q + 1);
 			if (p)
 			{
 				q = ((CountedActivity<TweenSettings>)this).Value();
@@ -1303,7 +1303,7 @@ namespace Quiz
 			do
 			{
 				FillQuestion(p, Factors);
-			} while (p == ((Stopwatch<TweenSettings>)this).Owner());
+			} while (p == ((Stopwatch<TweenSettings>)this).Model());
 			p.Scale(10f);
 			Model((float)(4));
 			return p;
@@ -1315,7 +1315,7 @@ namespace Quiz
 			do
 			{
 				FillQuestion(p, Factors);
-			} while (p == ((Stopwatch<TweenSettings>)this).Owner());
+			} while (p == ((Stopwatch<TweenSettings>)this).Model());
 			p.Scale(7f);
 			Model((float)(4));
 			return p;
@@ -1327,7 +1327,7 @@ namespace Quiz
 			do
 			{
 				FillQuestion(p, Factors);
-			} while (p == ((Stopwatch<TweenSettings>)this).Owner());
+			} while (p == ((Stopwatch<TweenSettings>)this).Model());
 			p.Scale(6f);
 			Model((float)(3));
 			return p;
@@ -1374,7 +1374,7 @@ namespace Quiz
 		public ScaleTrial()
 		{
 			_level = new AdaptiveLevel(HighestLevel(), InitialLevel());
-			((Stopwatch<Placement>)this).Model(16);
+			((Stopwatch<Placement>)this).SetTargetCount(16);
 			Hint = GetFirstLabel();
 			Explanation = GetSecondLabel();
 			_recent = new BoundedList<string>(5);
@@ -1403,12 +1403,12 @@ namespace Quiz
 
 			// This retries up to 20 times while the generated placement is null or its content is
 			// among the last five shown.
-			Model(RandomUtil.RetryWhile<Placement>(
+			SetModel(RandomUtil.RetryWhile<Placement>(
 				() => Model(generator),
 				placement => placement == null || _recent.Contains(((ContentItem)placement).Content()),
 				20));
 
-			_recent.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+			_recent.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
 		}
 
 		public override void SetRotation(bool p)

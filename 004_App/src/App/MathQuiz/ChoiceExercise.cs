@@ -43,13 +43,13 @@ namespace App.MathQuiz
         StringTable.Multiplier6()
       };
       range = new AdaptiveLevel( maximum, minimum );
-      Model( new QuizContent() );
+      SetModel( new QuizContent() );
     }
 
     public override void SetValue( int level )
     {
       // clear old choices
-      ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+      ((Stopwatch<QuizContent>)this).Model().Content().Clear();
       switch ( level )
       {
       case 0:
@@ -80,7 +80,7 @@ namespace App.MathQuiz
 
       var baseVolume = RandomUtil.RandomItem( level.Values );
 
-      ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content( string.Format( StringTable.SingleRangeStatement(),
+      ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content( string.Format( StringTable.SingleRangeStatement(),
         m_operations[difference - 1], baseVolume, level.Suffix, wording ) );
 
       // Example: difference 3 on the small range's 200 gives 600; the small range's limits then
@@ -132,10 +132,10 @@ namespace App.MathQuiz
       // added.
       for ( var i = 0; i < choicesCount; i++ )
       {
-        ((Stopwatch<QuizContent>)this).Owner().Content().Add( new Answer( choices[i] + StringTable.UnitSuffix(), i == 0 ) );
+        ((Stopwatch<QuizContent>)this).Model().Content().Add( new Answer( choices[i] + StringTable.UnitSuffix(), i == 0 ) );
       }
 
-      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Owner().Content() );
+      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Model().Content() );
     }
 
     private void InitializeNormalLevel()
@@ -155,7 +155,7 @@ namespace App.MathQuiz
 
       var otherBaseVolume = RandomUtil.RandomItem( otherLevel.Values );
 
-      ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content( string.Format( StringTable.TwoRangeStatement(),
+      ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content( string.Format( StringTable.TwoRangeStatement(),
         level.Article, baseVolume, level.Name, wording,
         m_operations[difference - 1], otherBaseVolume, otherLevel.Suffix, otherWording ) );
 
@@ -200,10 +200,10 @@ namespace App.MathQuiz
 
       for ( var i = 0; i < choicesCount; i++ )
       {
-        ((Stopwatch<QuizContent>)this).Owner().Content().Add( new Answer( choices[i] + StringTable.UnitSuffix(), i == 0 ) );
+        ((Stopwatch<QuizContent>)this).Model().Content().Add( new Answer( choices[i] + StringTable.UnitSuffix(), i == 0 ) );
       }
 
-      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Owner().Content() );
+      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Model().Content() );
     }
 
     private void InitializeHardLevel()
@@ -215,7 +215,7 @@ namespace App.MathQuiz
       var difference = RandomUtil.GetRandom().Next( 2, 6 );
       var baseVolume = RandomUtil.RandomItem( level.Values );
       var otherBaseVolume = RandomUtil.RandomItem( otherLevel.Values );
-      ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content( string.Format(
+      ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content( string.Format(
         StringTable.TwoRangeStatement(),
         level.Article, baseVolume,
         level.Name, wording,
@@ -250,9 +250,9 @@ namespace App.MathQuiz
 
       for ( var i = 0; i < choicesCount; i++ )
       {
-        ((Stopwatch<QuizContent>)this).Owner().Content().Add( new Answer( choices[i] + StringTable.DecimalUnitSuffix(), i == 0 ) );
+        ((Stopwatch<QuizContent>)this).Model().Content().Add( new Answer( choices[i] + StringTable.DecimalUnitSuffix(), i == 0 ) );
       }
-      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Owner().Content() );
+      RandomUtil.Shuffle( ((Stopwatch<QuizContent>)this).Model().Content() );
     }
 
     /// <summary>

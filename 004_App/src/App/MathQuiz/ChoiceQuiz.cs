@@ -32,18 +32,18 @@ namespace App.MathQuiz
 			// Index 0 is the largest scale; any index above 1 uses the small variant.
 			if(index == 0)
 			{
-				this.Model(this.GrandAdd());
+				this.SetModel(this.GrandAdd());
 			}
 			else if(index == 1)
 			{
-				this.Model(this.MediumAdd());
+				this.SetModel(this.MediumAdd());
 			}
 			else
 			{
-				this.Model(this.SmallAdd());
+				this.SetModel(this.SmallAdd());
 			}
 
-			((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(index));
+			((Stopwatch<TweenSettings>)this).Model().Scale(this.ComputeWeight(index));
 		}
 
 		/// <summary>
@@ -56,7 +56,7 @@ namespace App.MathQuiz
 			do
 			{
 				settings = this.RandomAdd();
-			} while(settings == ((Stopwatch<TweenSettings>)this).Owner());
+			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(10f);
 			this.Model(4f);
@@ -74,7 +74,7 @@ namespace App.MathQuiz
 			do
 			{
 				settings = this.RandomAdd();
-			} while(settings == ((Stopwatch<TweenSettings>)this).Owner());
+			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(7f);
 			this.Model(4f);
@@ -92,7 +92,7 @@ namespace App.MathQuiz
 			do
 			{
 				settings = this.RandomAdd();
-			} while(settings == ((Stopwatch<TweenSettings>)this).Owner());
+			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(6f);
 			this.Model(3f);

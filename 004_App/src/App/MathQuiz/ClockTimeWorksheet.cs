@@ -52,7 +52,7 @@ namespace App.MathQuiz
             this.Owner().Add(new ActionItem(_period[1].Label, _cards[1]));
             this.Owner().Add(new ActionItem(_period[2].Label, _cards[2]));
 
-            this.Model(new ActionContent());
+            this.SetModel(new ActionContent());
 
             _answerCounter = new WeightedSelector(_cards.Length);
 
@@ -64,7 +64,7 @@ namespace App.MathQuiz
         public override void SetValue(int selection)
         {
             int random = this._answerCounter.Pick();
-            ((Stopwatch<ActionContent>)this).Owner().Action(this._cards[random]);
+            ((Stopwatch<ActionContent>)this).Model().Action(this._cards[random]);
 
             ClockRange select = this._period[random];
             int hour = 0;
@@ -88,7 +88,7 @@ namespace App.MathQuiz
             this._recently.Add(hour);
 
             // 時刻表示
-            ((Stopwatch<ActionContent>)this).Owner().Content(this.ToClockText(hour));
+            ((Stopwatch<ActionContent>)this).Model().Content(this.ToClockText(hour));
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace App.MathQuiz
 		{
 			category = StringTable.MultiplyDivideCategory();
 			leafName = StringTable.CompareQuizTitle();
-			this.Model(new QuizContent());
+			this.SetModel(new QuizContent());
 			SuccessN1N2 = new BoundedList<RandomUtil.UnorderedPair<int, int>>(20);
 			Choices = new ShuffledCycle<CompareChoice>(new CompareChoice[0]);
 		}
@@ -35,7 +35,7 @@ namespace App.MathQuiz
 		{
 			CompareQuiz.CompareState state = new CompareQuiz.CompareState();
 			state.Owner = this;
-			((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+			((Stopwatch<QuizContent>)this).Model().Content().Clear();
 
 			// random
 			state.Pair = RandomUtil.MakeUnorderedPair<int, int>(0, 0);
@@ -53,21 +53,21 @@ namespace App.MathQuiz
 				// Any other value is treated as the missing first factor.
 				default:
 				case CompareChoice.First:
-					((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.MissingFirstFactorFormat(), state.Pair.Second, RandomUtil.FormatDigits(product)));
+					((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.MissingFirstFactorFormat(), state.Pair.Second, RandomUtil.FormatDigits(product)));
 					n1 = state.Pair.First;
 					min = 10;
 					max = 100;
 					break;
 
 				case CompareChoice.Second:
-					((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.MissingSecondFactorFormat(), state.Pair.First, RandomUtil.FormatDigits(product)));
+					((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.MissingSecondFactorFormat(), state.Pair.First, RandomUtil.FormatDigits(product)));
 					n1 = state.Pair.Second;
 					min = 10;
 					max = 100;
 					break;
 
 				case CompareChoice.Product:
-					((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.ProductFormat(), state.Pair.First, state.Pair.Second));
+					((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.ProductFormat(), state.Pair.First, state.Pair.Second));
 					n1 = product;
 					min = 100;
 					// The product of two factors from 10 to 100 lies between 100 and 10000.
@@ -77,7 +77,7 @@ namespace App.MathQuiz
 
 			RandomUtil.FillIntOptions(
 				RandomUtil.GetRandom().Next(3, 6),
-				((Stopwatch<QuizContent>)this).Owner().Content(),
+				((Stopwatch<QuizContent>)this).Model().Content(),
 				n1,
 				min, max,
 				1, 6,

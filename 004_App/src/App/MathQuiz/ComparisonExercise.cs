@@ -35,16 +35,16 @@ namespace App.MathQuiz
       switch ( level )
       {
       case 0:
-        Model( CreateSmallComparison() );
+        SetModel( CreateSmallComparison() );
         break;
       case 1:
-        Model( CreateTwoDigitComparison() );
+        SetModel( CreateTwoDigitComparison() );
         break;
       case 2:
-        Model( CreateWideComparison() );
+        SetModel( CreateWideComparison() );
         break;
       default:
-        Model( CreateTwoDigitComparison() );
+        SetModel( CreateTwoDigitComparison() );
         break;
       }
     }

@@ -54,8 +54,8 @@ namespace App.MathQuiz {
                 localize = Get3;
             }
 
-            ((Stopwatch<ActionContent>)this).Model(RandomUtil.RetryWhile<ActionContent>(localize, IsAvailableOnAppearance, 20));
-            used_combinations.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
+            ((Stopwatch<ActionContent>)this).SetModel(RandomUtil.RetryWhile<ActionContent>(localize, IsAvailableOnAppearance, 20));
+            used_combinations.Add(((ContentItem)((Stopwatch<ActionContent>)this).Model()).Content());
         }
 
         private ActionContent Get1() {

@@ -40,21 +40,21 @@ namespace App.MathQuiz
 		{
 			if(index == 0)
 			{
-				this.Model(this.GrandDivision());
+				this.SetModel(this.GrandDivision());
 			}
 			else if(index == 1)
 			{
-				this.Model(this.MediumDivision());
+				this.SetModel(this.MediumDivision());
 			}
 			else
 			{
-				this.Model(this.SmallDivision());
+				this.SetModel(this.SmallDivision());
 			}
 
 			// Only the first task is scaled down.
 			if(FirstRun)
 			{
-				((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
+				((Stopwatch<TweenSettings>)this).Model().Scale(0.5f);
 				FirstRun = false;
 			}
 		}
@@ -68,7 +68,7 @@ namespace App.MathQuiz
 			do
 			{
 				this.Fill(settings, Divider);
-			} while(settings == ((Stopwatch<TweenSettings>)this).Owner());
+			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(10f);
 			this.Model(4f);
@@ -84,7 +84,7 @@ namespace App.MathQuiz
 			do
 			{
 				this.Fill(settings, Divider);
-			} while(settings == ((Stopwatch<TweenSettings>)this).Owner());
+			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(7f);
 			this.Model(4f);
@@ -100,7 +100,7 @@ namespace App.MathQuiz
 			do
 			{
 				this.Fill(settings, Divider);
-			} while(settings == ((Stopwatch<TweenSettings>)this).Owner());
+			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(6f);
 			this.Model(3f);

@@ -21,21 +21,21 @@ namespace App.MathQuiz
 			category = StringTable.NumbersCategory();
 			leafName = StringTable.DigitSequenceQuizTitle();
 			acc = new BoundedList<int>(100);
-			base.Model(new QuizContent());
+			base.SetModel(new QuizContent());
 		}
 
 		public override void SetValue(int index)
 		{
 			DigitSequenceQuiz.DigitState state = new DigitSequenceQuiz.DigitState();
 			state.Owner = this;
-			((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+			((Stopwatch<QuizContent>)this).Model().Content().Clear();
 			// random
 			state.Value = 0;
 			// Avoids the last 100 numbers, with at most 20 draws.
 			RandomUtil.RetryWhile<int>(new Func<int>(state.Generate), new Func<int, bool>(state.IsNew), 20);
 			acc.Add(state.Value);
 
-			((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(RandomUtil.Capitalize(ExpressionFormatter.GetInstance().rootNode.Format(state.Value)));
+			((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(RandomUtil.Capitalize(ExpressionFormatter.GetInstance().rootNode.Format(state.Value)));
 
 			int tmpNums = RandomUtil.GetRandom().Next(3, 6);
 
@@ -43,7 +43,7 @@ namespace App.MathQuiz
 			tmpList[0] = state.Value;
 
 			// 正解は一つにして、出力します。
-			((Stopwatch<QuizContent>)this).Owner().Content().Add(new Answer(RandomUtil.FormatDigits(state.Value), true));
+			((Stopwatch<QuizContent>)this).Model().Content().Add(new Answer(RandomUtil.FormatDigits(state.Value), true));
 
 			int[] tmpSingleDigits = RandomUtil.ToDigits((long)state.Value);
 
@@ -57,12 +57,12 @@ namespace App.MathQuiz
 				if(!tmpList.Contains(rnd))
 				{
 					tmpList[i] = rnd;
-					((Stopwatch<QuizContent>)this).Owner().Content().Add(new Answer(RandomUtil.FormatDigits(rnd), false));
+					((Stopwatch<QuizContent>)this).Model().Content().Add(new Answer(RandomUtil.FormatDigits(rnd), false));
 					i++;
 				}
 			}
 
-			RandomUtil.Shuffle<Answer>(((Stopwatch<QuizContent>)this).Owner().Content());
+			RandomUtil.Shuffle<Answer>(((Stopwatch<QuizContent>)this).Model().Content());
 		}
 		#endregion
 

@@ -31,13 +31,13 @@ namespace App.MathQuiz {
         /// </summary>
         public override void SetValue(int diff) {
             if(diff == 0) {
-                this.Model(GetDeep(eilist_abc, 3, 4));
+                this.SetModel(GetDeep(eilist_abc, 3, 4));
             }
             else if(diff == 1) {
-                this.Model(GetDeep(eilist_dec, 4,4));
+                this.SetModel(GetDeep(eilist_dec, 4,4));
             }
             else {
-                this.Model(GetDeep(eilist_math, 5,5));
+                this.SetModel(GetDeep(eilist_math, 5,5));
 
             }
         }

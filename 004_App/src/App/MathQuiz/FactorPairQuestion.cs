@@ -56,25 +56,25 @@ namespace App.MathQuiz
                 this.pairsByProduct.Add(product, groups[product].ToArray());
                 ((ChoiceGroup)this).Owner().Add(new Choice(product.ToString(), i));
             }
-            this.Model(new TweenSettings());
+            this.SetModel(new TweenSettings());
             this.Pacer = new AdaptiveLevel(this.Stage, this.Tier);
             this.repeated = new BoundedList<FactorPair>(2);
         }
         public override void SetValue(int level)
         {
             this.Model(ExerciseBase.Model(this.Pacer.GetLevel()));
-            ((Stopwatch<TweenSettings>)this).Owner().Duration(this.productSelector.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(this.Pacer.GetLevel()));
-            int selectedProduct = this.products[((Stopwatch<TweenSettings>)this).Owner().Duration()];
+            ((Stopwatch<TweenSettings>)this).Model().Duration(this.productSelector.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
+            ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Scale(this.ComputeWeight(this.Pacer.GetLevel()));
+            int selectedProduct = this.products[((Stopwatch<TweenSettings>)this).Model().Duration()];
             FactorPair[] pairs = this.pairsByProduct[selectedProduct];
             FactorPair current = default(FactorPair);
             // Retries up to 20 times to avoid the pairs of the last two rounds. The value kept is
             // the last drawn pair, even if it repeats.
             RandomUtil.RetryWhile(() => current = RandomUtil.RandomItem(pairs), candidate => this.repeated.Contains(candidate), 20);
             this.repeated.Add(current);
-            ((Stopwatch<TweenSettings>)this).Owner().Content(string.Concat(current.Left, StringTable.Text330(), current.Right));
+            ((Stopwatch<TweenSettings>)this).Model().Content(string.Concat(current.Left, StringTable.Text330(), current.Right));
         }
         [System.Diagnostics.DebuggerDisplay("{Left}, {Right}")]
         private struct FactorPair

@@ -31,15 +31,15 @@ namespace App.MathQuiz {
         /// </summary>
         public override void SetValue(int diff) {
             if(diff == 0) {
-                base.Model(this.GetCombinations(eilist_abc));
+                base.SetModel(this.GetCombinations(eilist_abc));
                 ((Question)this).Model(Question.LongLimit);
             }
             else if(diff == 1) {
-                base.Model(this.GetCombinations(eilist_dec));
+                base.SetModel(this.GetCombinations(eilist_dec));
                 ((Question)this).Model(Question.MediumLimit);
             }
             else {
-                base.Model(this.GetCombinations(eilist_math));
+                base.SetModel(this.GetCombinations(eilist_math));
                 ((Question)this).Model(Question.ShortLimit);
             }
         }

@@ -39,9 +39,9 @@ namespace App.MathQuiz
             }
             // Generation is retried up to 20 times while the text matches a recent one, and the
             // check ignores case.
-            base.Model(RandomUtil.RetryWhile(generate, IsRepeatedItem, 20));
+            base.SetModel(RandomUtil.RetryWhile(generate, IsRepeatedItem, 20));
             // The text that was actually shown is recorded, so it is skipped in later rounds.
-            repeated.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            repeated.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
         private QuizContent GenerateEasyItem()
         {

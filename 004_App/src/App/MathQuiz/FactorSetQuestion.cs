@@ -94,7 +94,7 @@ namespace App.MathQuiz {
 
         public override void SetValue(int diff) {
             Model(eilist_count[range.GetLevel()]);
-            Model(this.GetAnswer());
+            SetModel(this.GetAnswer());
         }
 
         private ChoiceAnswer GetAnswer() {
@@ -102,7 +102,7 @@ namespace App.MathQuiz {
             int attempts = 0;
 
             request.Index(selector.Pick());
-            UnorderedPair[] pairs = factor_pairs[request.Content()];
+            UnorderedPair[] pairs = factor_pairs[request.Index()];
             UnorderedPair pair;
 
             // After 10 repeated pairs it switches to a different number, since one number's few
@@ -112,11 +112,11 @@ namespace App.MathQuiz {
                 attempts++;
                 if (attempts > 10) {
                     attempts = 0;
-                    int previous = request.Content();
-                    while (previous == request.Content()) {
+                    int previous = request.Index();
+                    while (previous == request.Index()) {
                         request.Index(selector.Pick());
                     }
-                    pairs = factor_pairs[request.Content()];
+                    pairs = factor_pairs[request.Index()];
                 }
             }
             while (used_combinations.Contains(pair));

@@ -36,10 +36,10 @@ namespace App.MathQuiz
         {
             if (level == 0)
             {
-                ((Stopwatch<ActionContent>)this).Model(this.CreateItem(new Action<ActionContent>(this.FillSameDenominator)));
+                ((Stopwatch<ActionContent>)this).SetModel(this.CreateItem(new Action<ActionContent>(this.FillSameDenominator)));
                 return;
             }
-            ((Stopwatch<ActionContent>)this).Model(this.CreateItem(new Action<ActionContent>(this.FillSameNumerator)));
+            ((Stopwatch<ActionContent>)this).SetModel(this.CreateItem(new Action<ActionContent>(this.FillSameNumerator)));
         }
         /// <summary>
         /// The pattern is fixed before the loop, so refilling only changes the numbers, never the

@@ -34,9 +34,9 @@ namespace App.MathQuiz
             {
                 // Regenerates until an item exists and its text, compared case-insensitively,
                 // differs from the last five.
-                this.Model(this.Model(new Func<Placement>(this.CreateItem)));
-            } while (((Stopwatch<Placement>)this).Owner() == null || this.repeated.Contains(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content(), StringComparer.OrdinalIgnoreCase));
-            this.repeated.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+                this.SetModel(this.Model(new Func<Placement>(this.CreateItem)));
+            } while (((Stopwatch<Placement>)this).Model() == null || this.repeated.Contains(((ContentItem)((Stopwatch<Placement>)this).Model()).Content(), StringComparer.OrdinalIgnoreCase));
+            this.repeated.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
         }
         private Placement CreateItem()
         {

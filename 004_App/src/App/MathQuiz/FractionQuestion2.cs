@@ -39,54 +39,54 @@ namespace App.MathQuiz
         {
             // The stored correct choice must be set before generation, because the generators read
             // it back through Duration().
-            this.Model(new TweenSettings());
-            ((Stopwatch<TweenSettings>)this).Owner().Duration(this.choiceSelector.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
+            this.SetModel(new TweenSettings());
+            ((Stopwatch<TweenSettings>)this).Model().Duration(this.choiceSelector.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
+            ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());
             Func<string> generate;
             if (level == 0)
             {
                 generate = GenerateEasy;
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(10f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(10f);
                 ((ChoiceGroup)this).Model(4f);
             }
             else if (level == 1)
             {
                 generate = GenerateNormal;
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(7f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(7f);
                 ((ChoiceGroup)this).Model(4f);
             }
             else
             {
                 generate = GenerateNormal;
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(6f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(6f);
                 ((ChoiceGroup)this).Model(3f);
             }
             // The value set only on the first round halves the Scale value set for the level.
             if (this.FirstRun)
             {
-                ((Stopwatch<TweenSettings>)this).Owner().Scale(0.5f);
+                ((Stopwatch<TweenSettings>)this).Model().Scale(0.5f);
                 this.FirstRun = false;
             }
             // Regenerates with no retry limit until the text differs from the last ten; this
             // relies on there being more than ten possible texts.
             do
             {
-                ((Stopwatch<TweenSettings>)this).Owner().Content(generate());
-            } while (this.repeated.Contains(((ContentItem)((Stopwatch<TweenSettings>)this).Owner()).Content()));
-            this.repeated.Add(((ContentItem)((Stopwatch<TweenSettings>)this).Owner()).Content());
+                ((Stopwatch<TweenSettings>)this).Model().Content(generate());
+            } while (this.repeated.Contains(((ContentItem)((Stopwatch<TweenSettings>)this).Model()).Content()));
+            this.repeated.Add(((ContentItem)((Stopwatch<TweenSettings>)this).Model()).Content());
         }
         private string GenerateEasy()
         {
             Fraction fraction = default(Fraction);
-            if (((Stopwatch<TweenSettings>)this).Owner().Duration() == GreaterChoice)
+            if (((Stopwatch<TweenSettings>)this).Model().Duration() == GreaterChoice)
             {
                 // Greater means numerator above denominator: the numerator is 2..9 and the
                 // denominator is 1..numerator-1, for example 7/3.
                 fraction.Numerator = RandomUtil.GetRandom().Next(2, 10);
                 fraction.Denominator = RandomUtil.GetRandom().Next(1, fraction.Numerator);
             }
-            else if (((Stopwatch<TweenSettings>)this).Owner().Duration() == LessChoice)
+            else if (((Stopwatch<TweenSettings>)this).Model().Duration() == LessChoice)
             {
                 // Less means a proper fraction with denominator 2..9, for example 3/7.
                 fraction.Denominator = RandomUtil.GetRandom().Next(2, 10);
@@ -105,14 +105,14 @@ namespace App.MathQuiz
             Fraction fraction = default(Fraction);
             int numerator;
             int count;
-            if (((Stopwatch<TweenSettings>)this).Owner().Duration() == GreaterChoice)
+            if (((Stopwatch<TweenSettings>)this).Model().Duration() == GreaterChoice)
             {
                 // count is compared with numerator: Greater keeps numerator > count, Less keeps
                 // numerator < count, and Equal makes them the same.
                 numerator = RandomUtil.GetRandom().Next(2, 6);
                 count = RandomUtil.GetRandom().Next(1, numerator);
             }
-            else if (((Stopwatch<TweenSettings>)this).Owner().Duration() == LessChoice)
+            else if (((Stopwatch<TweenSettings>)this).Model().Duration() == LessChoice)
             {
                 count = RandomUtil.GetRandom().Next(2, 6);
                 numerator = RandomUtil.GetRandom().Next(1, count);

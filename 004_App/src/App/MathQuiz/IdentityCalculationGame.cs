@@ -23,7 +23,7 @@ namespace App.MathQuiz
             this.Title4 = StringTable.vQ();
             // The level range here is 2 down to 1.
             this.Pacer = new AdaptiveLevel(2,1);
-            this.Model(new Placement());
+            this.SetModel(new Placement());
             this.Hint = StringTable.LQ();
             this.Explanation = StringTable.Lq();
         }
@@ -31,12 +31,12 @@ namespace App.MathQuiz
         public override void SetValue(int selection)
         {
             ((Question)this).Model(TimedExerciseBase.Model(this.Pacer.GetLevel()));
-            ((Stopwatch<Placement>)this).Owner().Position = ((Question)this).Parent();
+            ((Stopwatch<Placement>)this).Model().Position = ((Question)this).Parent();
 
             int n1, n2;
             // The Wide layout draws n1 as 61..240 and n2 as 60..n1-1, so n1 > n2; any other layout
             // swaps them, so n2 > n1.
-            if(((Stopwatch<Placement>)this).Owner().Position == am)
+            if(((Stopwatch<Placement>)this).Model().Position == am)
             {
                 n1 = RandomUtil.GetRandom().Next(61, 241);
                 n2 = RandomUtil.GetRandom().Next(60, n1);
@@ -62,7 +62,7 @@ namespace App.MathQuiz
                 builder.Append(StringTable.vq());
                 ToNumberText(n2, true, builder);
             }
-            ((Stopwatch<Placement>)this).Owner().Content(builder.ToString());
+            ((Stopwatch<Placement>)this).Model().Content(builder.ToString());
 
         }
 
@@ -110,7 +110,7 @@ namespace App.MathQuiz
         {
             this.category = StringTable.vr();
             this.leafName = StringTable.vS();
-            this.Model(new QuizContent());
+            this.SetModel(new QuizContent());
             // Remembers only the last 2 side pairs; the pair type is unordered, so 3x4 and 4x3
             // presumably count as the same problem.
             this.count = new BoundedList<RandomUtil.UnorderedPair<int, int>>(2);
@@ -120,7 +120,7 @@ namespace App.MathQuiz
 
         public override void SetValue(int selection)
         {
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
 
             switch (selection)
             {
@@ -165,7 +165,7 @@ namespace App.MathQuiz
 
             this.count.Add(tuple);
 
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content
                 (
                     string.Format(StringTable.Vt(), tuple.First, tuple.Second)
                );
@@ -184,7 +184,7 @@ namespace App.MathQuiz
             int nAnswer5 = max * max;
 
 
-           RandomUtil.FillIntOptions(n1,((Stopwatch<QuizContent>)this).Owner().Content(),nAnswer,nTemp,nAnswer5,1,6,null,null);
+           RandomUtil.FillIntOptions(n1,((Stopwatch<QuizContent>)this).Model().Content(),nAnswer,nTemp,nAnswer5,1,6,null,null);
         }
 
 
@@ -207,7 +207,7 @@ namespace App.MathQuiz
             this.leafName = StringTable.vt();
             this.maximum = 2;
             this.minimum = 0;
-            this.Model(new QuizContent());
+            this.SetModel(new QuizContent());
             _recently = new BoundedList<RandomUtil.UnorderedPair<int, int>>(2);
             this.range = new AdaptiveLevel(this.maximum, this.minimum);
             // The cycle is built from an empty kind array here; what Next returns in that case
@@ -217,7 +217,7 @@ namespace App.MathQuiz
 
         public override void SetValue(int selection)
         {
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
 
             switch (selection)
             {
@@ -268,12 +268,12 @@ namespace App.MathQuiz
             // First, and the answer is the other side, Second.
             int value = 2 * (tuple.First + tuple.Second);
             if (shapeKind == ShapeKind.Square) { 
-                ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(
+                ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(
                     string.Format(StringTable.vu(), value, tuple.First));
             }
             else
             {
-                ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(
+                ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(
                     string.Format(StringTable.vV(), value, tuple.First));
             }
 
@@ -281,11 +281,11 @@ namespace App.MathQuiz
             int nTemp1 = tuple.Second;
             // Second is drawn from min..max, the same range the options use, so the correct side
             // always lies inside it.
-            RandomUtil.FillIntOptions(nAnswer, ((Stopwatch<QuizContent>)this).Owner().Content(),
+            RandomUtil.FillIntOptions(nAnswer, ((Stopwatch<QuizContent>)this).Model().Content(),
                 nTemp1,
                 min, max, 1, 6, null, null);
 
-            foreach (var val in ((Stopwatch<QuizContent>)this).Owner().Content())
+            foreach (var val in ((Stopwatch<QuizContent>)this).Model().Content())
             {
                 // The unit suffix is added only after FillIntOptions has filled the numeric
                 // options.
@@ -306,7 +306,7 @@ namespace App.MathQuiz
         {
             this.category = StringTable.vT();
             this.leafName = StringTable.vv();
-            this.Model(new ChoiceAnswer());
+            this.SetModel(new ChoiceAnswer());
             this.Model(8);
 
             // 問題数	
@@ -346,12 +346,12 @@ namespace App.MathQuiz
 
         public override void SetValue(int selection)
         {
-            ((Stopwatch<ChoiceAnswer>)this).Owner().Index(this._selector.Pick());
+            ((Stopwatch<ChoiceAnswer>)this).Model().Index(this._selector.Pick());
 
             // Content() is the index that was just picked; the triangle set is then shown as its
             // three side lengths.
-            var subject = this._triangleSets[((Stopwatch<ChoiceAnswer>)this).Owner().Content()];
-           ((Stopwatch<ChoiceAnswer>)this).Owner().Content(
+            var subject = this._triangleSets[((Stopwatch<ChoiceAnswer>)this).Model().Index()];
+           ((Stopwatch<ChoiceAnswer>)this).Model().Content(
                string.Join<int>(StringTable.oy(),subject.Current())
                );
             // Moves to the next shuffled side set, so the same perimeter shows a different triple
@@ -491,7 +491,7 @@ namespace App.MathQuiz
         {
             this.category = StringTable.vr();
             this.leafName = StringTable.vW();
-            this.Model(new QuizContent());
+            this.SetModel(new QuizContent());
             this.count = new BoundedList<RandomUtil.UnorderedPair<int, int>>(2);
             this.range = new AdaptiveLevel(this.maximum, this.minimum);
             this.shapeKinds = new ShuffledCycle<ShapeKind>(new ShapeKind[0]);
@@ -500,7 +500,7 @@ namespace App.MathQuiz
 
         public override void SetValue(int selection)
         {
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
 
             switch (selection)
             {
@@ -546,22 +546,22 @@ namespace App.MathQuiz
             int value = tuple.First * tuple.Second;
             if (shapeKind == ShapeKind.Square)
             {
-                ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(
+                ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(
                     string.Format(StringTable.vw(), value, tuple.First));
             }
             else
             {
-                ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(
+                ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(
                     string.Format(StringTable.vX(), value, tuple.First));
             }
 
             int nAnswer = RandomUtil.GetRandom().Next(lower, upper + 1); 
             int nTemp1 = tuple.Second;
-            RandomUtil.FillIntOptions(nAnswer, ((Stopwatch<QuizContent>)this).Owner().Content(),
+            RandomUtil.FillIntOptions(nAnswer, ((Stopwatch<QuizContent>)this).Model().Content(),
                 nTemp1,
                 start, cap, 1, 6, null, null);
 
-            foreach (var val in ((Stopwatch<QuizContent>)this).Owner().Content())
+            foreach (var val in ((Stopwatch<QuizContent>)this).Model().Content())
             {
                 val.Text(val.Text() + StringTable.uv());
             }
@@ -616,12 +616,12 @@ namespace App.MathQuiz
 
             this.Inception = new string[] { StringTable.GN(), StringTable.Gn(), StringTable.GO(), StringTable.Go(), StringTable.GP(), StringTable.Gp() };
             this.range = new AdaptiveLevel(this.maximum, this.minimum);
-            this.Model(new QuizContent());
+            this.SetModel(new QuizContent());
         }
 
         public override void SetValue(int selection)
         {
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
             switch (selection)
             {
                 case 0:
@@ -650,7 +650,7 @@ namespace App.MathQuiz
             var temp1 = RandomUtil.GetRandom().Next(2, 6);
             var temp2 = RandomUtil.GetRandom().Next(temp.MinPrice, temp.MaxPrice + 1);
 
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.Wd(), Inception[temp1 - 1], temp2, temp.Unit));
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.Wd(), Inception[temp1 - 1], temp2, temp.Unit));
 
             // For example, 3 items at 120 each give 360. The options range over
             // count*MinPrice..count*MaxPrice, which always contains that total.
@@ -658,10 +658,10 @@ namespace App.MathQuiz
 
             var nTemp = temp1 * temp.MinPrice;
             var nTemp1 = temp1 * temp.MaxPrice;
-            RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Owner().Content(),
+            RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Model().Content(),
                 rowMajorOrder,nTemp,nTemp1, 1, 6, null, null);
 
-            foreach (var it in ((Stopwatch<QuizContent>)this).Owner().Content())
+            foreach (var it in ((Stopwatch<QuizContent>)this).Model().Content())
             {
                 it.Text(it.Text()+StringTable.WE());
             }
@@ -678,7 +678,7 @@ namespace App.MathQuiz
             var temp3 = RandomUtil.GetRandom().Next(temp.MinPrice, temp.MaxPrice + 1);
             var temp4 = RandomUtil.GetRandom().Next(temp1.MinPrice, temp1.MaxPrice + 1);
 
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.We(),temp.Article,temp3,temp.Name,
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.We(),temp.Article,temp3,temp.Name,
                 Inception[temp2-1],
                 temp4,temp1.Unit
                 ));
@@ -689,10 +689,10 @@ namespace App.MathQuiz
 
             var nTemp1 = temp.MinPrice + (temp2 * temp1.MinPrice);
             var nTemp2 =temp.MaxPrice + (temp2 * temp1.MaxPrice);
-            RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Owner().Content(),
+            RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Model().Content(),
                 nTemp, nTemp1, nTemp2, 1, 6, null, null);
 
-            foreach (var value in ((Stopwatch<QuizContent>)this).Owner().Content())
+            foreach (var value in ((Stopwatch<QuizContent>)this).Model().Content())
             {
                 value.Text(value.Text()+StringTable.WE());
             }
@@ -708,7 +708,7 @@ namespace App.MathQuiz
             var temp3 = RandomUtil.GetRandom().Next(temp.MinPrice, temp.MaxPrice + 1);
             var temp4 = RandomUtil.GetRandom().Next(temp1.MinPrice, temp1.MaxPrice + 1);
 
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.We(), temp.Article, temp3, temp.Name,
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.We(), temp.Article, temp3, temp.Name,
                 Inception[temp2 - 1],
                 temp4, temp1.Unit
                 ));
@@ -749,12 +749,12 @@ namespace App.MathQuiz
 
             for (int i = 0; i < answerCount; ++i)
             {
-                ((Stopwatch<QuizContent>)this).Owner().Content().Add(
+                ((Stopwatch<QuizContent>)this).Model().Content().Add(
                     new Answer(answer[i].ToString() + StringTable.WF(), i == 0)
                     );
             }
 
-            RandomUtil.Shuffle(((Stopwatch<QuizContent>)this).Owner().Content());
+            RandomUtil.Shuffle(((Stopwatch<QuizContent>)this).Model().Content());
         }
     }
 }

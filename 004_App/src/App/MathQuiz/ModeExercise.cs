@@ -34,13 +34,13 @@ namespace App.MathQuiz
       switch ( level )
       {
       case 0:
-        Model( CreateSmallProblem() );
+        SetModel( CreateSmallProblem() );
         break;
       case 1:
-        Model( CreateLargeProblem() );
+        SetModel( CreateLargeProblem() );
         break;
       default:
-        Model( CreateSmallProblem() );
+        SetModel( CreateSmallProblem() );
         break;
       }
     }

@@ -34,7 +34,7 @@ namespace App.MathQuiz {
                 ((ChoiceGroup)this).Owner().Add(new Choice(random.ToString(), i));
             }
 
-            Model(new TweenSettings());
+            SetModel(new TweenSettings());
             Pacer = new AdaptiveLevel(2, 1);
         }
 
@@ -42,7 +42,7 @@ namespace App.MathQuiz {
             var key = new PairKey();
             Model(ExerciseBase.Model(Pacer.GetLevel()));
 
-            var tween = ((Stopwatch<TweenSettings>)this).Owner();
+            var tween = ((Stopwatch<TweenSettings>)this).Model();
             tween.Duration(selector.Pick());
             tween.Ease(Deck.Next());
             tween.Delay(Pool.Pick());

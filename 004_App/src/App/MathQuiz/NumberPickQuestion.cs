@@ -48,7 +48,7 @@ namespace App.MathQuiz {
             random = new WeightedSelector(count_num);
             text_modes = new ShuffledCycle<TextMode>(new TextMode[0]);
 
-            Model(new ChoiceAnswer());
+            SetModel(new ChoiceAnswer());
 
             sum_modes = new ShuffledCycle<SumMode>(new SumMode[0]);
             product_modes = new ShuffledCycle<ProductMode>(new ProductMode[0]);
@@ -58,11 +58,11 @@ namespace App.MathQuiz {
         }
 
         public override void SetValue(int diff) {
-            var answer = ((Stopwatch<ChoiceAnswer>)this).Owner();
+            var answer = ((Stopwatch<ChoiceAnswer>)this).Model();
             answer.Index(random.Pick());
             // The selector's index is read back through Content() and maps to the number behind
             // that choice.
-            int number = eilist[answer.Content()];
+            int number = eilist[answer.Index()];
 
             if (text_modes.Next() == TextMode.Plain) {
                 answer.Content(GetProductText(number));

@@ -60,8 +60,8 @@ namespace App.MathQuiz
 			{
 				func = this.Three;
 			}
-			((Stopwatch<ActionContent>)this).Model(RandomUtil.RetryWhile<ActionContent>(func, new Func<ActionContent, bool>(this.IsRepeated), 20));
-			RepeatProtect.Add(((ContentItem)((Stopwatch<ActionContent>)this).Owner()).Content());
+			((Stopwatch<ActionContent>)this).SetModel(RandomUtil.RetryWhile<ActionContent>(func, new Func<ActionContent, bool>(this.IsRepeated), 20));
+			RepeatProtect.Add(((ContentItem)((Stopwatch<ActionContent>)this).Model()).Content());
 		}
 
 		private ActionContent One()

@@ -25,8 +25,8 @@ namespace App.MathQuiz
     {
       ((Question)this).Model( TimedExerciseBase.Model( level ) );
       // Up to 20 draws are taken until the problem is neither null nor among the last five shown.
-      base.Model( RandomUtil.RetryWhile<Placement>( NextProblem, IsRecent, 20 ) );
-      m_recentProblems.Add( ((ContentItem)((Stopwatch<Placement>)this).Owner()).Content() );
+      base.SetModel( RandomUtil.RetryWhile<Placement>( NextProblem, IsRecent, 20 ) );
+      m_recentProblems.Add( ((ContentItem)((Stopwatch<Placement>)this).Model()).Content() );
     }
 
     private Placement CreateProblem()

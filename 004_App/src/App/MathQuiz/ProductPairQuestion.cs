@@ -40,14 +40,14 @@ namespace App.MathQuiz {
             modes = new ShuffledCycle<ProductMode>(new ProductMode[0]);
             used_keys = new BoundedList<ProductKey>(8);
 
-            Model(new ActionContent());
+            SetModel(new ActionContent());
         }
 
         public override void SetValue(int diff) {
             var key = new ProductKey();
             int index = selector.Pick();
 
-            var content = ((Stopwatch<ActionContent>)this).Owner();
+            var content = ((Stopwatch<ActionContent>)this).Model();
             // The correct action is the button of the chosen number, set before the text is built.
             content.Action(patterns[index]);
 

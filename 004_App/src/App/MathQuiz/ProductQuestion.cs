@@ -38,8 +38,8 @@ namespace App.MathQuiz
             }
             // Retries at most 20 times. This check is case-sensitive, unlike the one in
             // FactorQuestion2.
-            base.Model(RandomUtil.RetryWhile(generate, IsRepeatedItem, 20));
-            repeated.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            base.SetModel(RandomUtil.RetryWhile(generate, IsRepeatedItem, 20));
+            repeated.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
         private QuizContent GenerateEasyItem()
         {

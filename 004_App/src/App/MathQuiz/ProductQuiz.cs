@@ -35,13 +35,13 @@ namespace App.MathQuiz
 				this.Duration().Add(new Core.Choice(item.ToString()));
 			}
 			SuccessN1N2 = new BoundedList<RandomUtil.Pair<int, int>>(10);
-			this.Model(new ChoiceAnswer());
+			this.SetModel(new ChoiceAnswer());
 		}
 
 		public override void SetValue(int index)
 		{
 			ProductQuiz.RangeState state = new ProductQuiz.RangeState();
-			((Stopwatch<ChoiceAnswer>)this).Owner().Index(MultipleSelector.Pick());
+			((Stopwatch<ChoiceAnswer>)this).Model().Index(MultipleSelector.Pick());
 
 			switch(index)
 			{
@@ -60,12 +60,12 @@ namespace App.MathQuiz
 					break;
 			}
 			// The picked choice index selects the remainder the task must produce.
-			state.Fixed = SMALL_MULTIPLES[((Stopwatch<ChoiceAnswer>)this).Owner().Content()];
+			state.Fixed = SMALL_MULTIPLES[((Stopwatch<ChoiceAnswer>)this).Model().Index()];
 			RandomUtil.Pair<int, int> r = RandomUtil.GenerateUnique<RandomUtil.Pair<int, int>>(SuccessN1N2, new Func<RandomUtil.Pair<int, int>>(state.Generate), 20);
 
 			// 結果を表示する
 			string msg = RandomUtil.FormatDigits(r.First) + ExpressionFormatter.GetInstance().divideSymbol + r.Second;
-			((Stopwatch<ChoiceAnswer>)this).Owner().Content(msg);
+			((Stopwatch<ChoiceAnswer>)this).Model().Content(msg);
 		}
 
 		/// <summary>

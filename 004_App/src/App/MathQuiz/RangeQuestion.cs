@@ -50,12 +50,12 @@ namespace App.MathQuiz
             this.Model(8);
             this.repeated = new BoundedList<int>(10);
             this.valueSelector = new WeightedSelector(5);
-            this.Model(new ChoiceAnswer());
+            this.SetModel(new ChoiceAnswer());
         }
         public override void SetValue(int level)
         {
-            ((Stopwatch<ChoiceAnswer>)this).Owner().Index(this.valueSelector.Pick());
-            int start = this.values[((Stopwatch<ChoiceAnswer>)this).Owner().Content()];
+            ((Stopwatch<ChoiceAnswer>)this).Model().Index(this.valueSelector.Pick());
+            int start = this.values[((Stopwatch<ChoiceAnswer>)this).Model().Index()];
             int minStep;
             int maxStep;
             int minNegStep;
@@ -109,7 +109,7 @@ namespace App.MathQuiz
                 return result;
             }, value => this.repeated.Contains(value), 20);
             this.repeated.Add(result);
-            ((Stopwatch<ChoiceAnswer>)this).Owner().Content(result.ToString());
+            ((Stopwatch<ChoiceAnswer>)this).Model().Content(result.ToString());
         }
     }
 }

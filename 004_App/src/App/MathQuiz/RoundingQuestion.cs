@@ -40,12 +40,12 @@ namespace App.MathQuiz
             }
             this.repeated = new BoundedList<int>(10);
             this.valueSelector = new WeightedSelector(this.values.Length);
-            this.Model(new ActionContent());
+            this.SetModel(new ActionContent());
         }
         public override void SetValue(int level)
         {
             int index = this.valueSelector.Pick();
-            ((Stopwatch<ActionContent>)this).Owner().Action(this.patterns[index]);
+            ((Stopwatch<ActionContent>)this).Model().Action(this.patterns[index]);
             int start = this.values[index];
             int result = 0;
             RandomUtil.RetryWhile(() =>
@@ -71,7 +71,7 @@ namespace App.MathQuiz
                 return result;
             }, value => this.repeated.Contains(value), 20);
             this.repeated.Add(result);
-            ((Stopwatch<ActionContent>)this).Owner().Content(result.ToString());
+            ((Stopwatch<ActionContent>)this).Model().Content(result.ToString());
         }
     }
 }

@@ -50,8 +50,8 @@ namespace App.MathQuiz
 			}
 			// Up to 20 builds while the result is null or its text appeared among the last 5
 			// tasks.
-			this.Model(RandomUtil.RetryWhile<Placement>(new Func<Placement>(state.Build), new Func<Placement, bool>(state.IsUnique), 20));
-			this.RepeatProtect.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+			this.SetModel(RandomUtil.RetryWhile<Placement>(new Func<Placement>(state.Build), new Func<Placement, bool>(state.IsUnique), 20));
+			this.RepeatProtect.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
 		}
 
 		private Placement One()

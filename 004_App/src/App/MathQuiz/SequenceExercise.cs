@@ -40,11 +40,11 @@ namespace App.MathQuiz
       // Generation repeats with no limit while the content is among the last five sequences.
       do
       {
-        Model( generate() );
+        SetModel( generate() );
       }
-      while ( m_recentSequences.Contains( ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content() ) );
+      while ( m_recentSequences.Contains( ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content() ) );
 
-      m_recentSequences.Add( ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content() );
+      m_recentSequences.Add( ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content() );
     }
 
     private QuizContent CreateEasyProblem()

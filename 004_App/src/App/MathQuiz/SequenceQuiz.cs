@@ -30,12 +30,12 @@ namespace App.MathQuiz
 			range = new AdaptiveLevel(maximum, minimum);
 			Variants = new ShuffledCycle<VariantKind>(new VariantKind[0]);
 			History = new BoundedList<RandomUtil.UnorderedPair<int, int>>(100);
-			this.Model(new QuizContent());
+			this.SetModel(new QuizContent());
 		}
 
 		public override void SetValue(int index)
 		{
-			((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+			((Stopwatch<QuizContent>)this).Model().Content().Clear();
 
 			switch(index)
 			{
@@ -101,7 +101,7 @@ namespace App.MathQuiz
 					continue;
 				}
 			}
-			((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.DifferenceFormat(), RandomUtil.FormatDigits(pair.First), RandomUtil.FormatDigits(pair.Second)));
+			((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.DifferenceFormat(), RandomUtil.FormatDigits(pair.First), RandomUtil.FormatDigits(pair.Second)));
 			int n2 = RandomUtil.GetRandom().Next(min, max + 1);
 			this.AddOptions(n2, n, limit, num);
 		}
@@ -135,7 +135,7 @@ namespace App.MathQuiz
 					continue;
 				}
 			}
-			((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.SumFormat(), RandomUtil.FormatDigits(pair.First), RandomUtil.FormatDigits(pair.Second)));
+			((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.SumFormat(), RandomUtil.FormatDigits(pair.First), RandomUtil.FormatDigits(pair.Second)));
 			int n2 = RandomUtil.GetRandom().Next(min, max + 1);
 			this.AddOptions(n2, n, limit, num);
 		}
@@ -168,9 +168,9 @@ namespace App.MathQuiz
 			}
 			for(int j = 0; j < array.Length; j++)
 			{
-				((Stopwatch<QuizContent>)this).Owner().Content().Add(new Answer(RandomUtil.FormatDigits(array[j]), j == 0));
+				((Stopwatch<QuizContent>)this).Model().Content().Add(new Answer(RandomUtil.FormatDigits(array[j]), j == 0));
 			}
-			RandomUtil.Shuffle<Answer>(((Stopwatch<QuizContent>)this).Owner().Content());
+			RandomUtil.Shuffle<Answer>(((Stopwatch<QuizContent>)this).Model().Content());
 		}
 	}
 }

@@ -16,7 +16,7 @@ namespace App.MathQuiz {
             Title4 = StringTable.ParityTitle();
             Pacer = new AdaptiveLevel(2, 1);
 
-            Model(new Placement());
+            SetModel(new Placement());
 
             Hint = StringTable.ParityHint();
             Explanation = StringTable.ParityExplanation();
@@ -27,7 +27,7 @@ namespace App.MathQuiz {
         public override void SetValue(int diff) {
             ((Question)this).Model(TimedExerciseBase.Model(Pacer.GetLevel()));
 
-            var placement = ((Stopwatch<Placement>)this).Owner();
+            var placement = ((Stopwatch<Placement>)this).Model();
             placement.Position = ((Question)this).Parent();
 
             var key = default(PairKey);

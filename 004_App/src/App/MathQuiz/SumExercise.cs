@@ -23,16 +23,16 @@ namespace App.MathQuiz
       switch ( level )
       {
       case 0:
-        Model( CreateSmallSum() );
+        SetModel( CreateSmallSum() );
         break;
       case 1:
-        Model( CreateMediumSum() );
+        SetModel( CreateMediumSum() );
         break;
       case 2:
-        Model( CreateLargeSum() );
+        SetModel( CreateLargeSum() );
         break;
       default:
-        Model( CreateMediumSum() );
+        SetModel( CreateMediumSum() );
         break;
       }
     }

@@ -19,7 +19,7 @@ namespace App.MathQuiz
 		{
 			category = StringTable.MultiplyDivideCategory();
 			leafName = StringTable.SumQuizTitle();
-			this.Model(new QuizContent());
+			this.SetModel(new QuizContent());
 			History = new BoundedList<RandomUtil.UnorderedPair<int, int>>(20);
 		}
 
@@ -27,13 +27,13 @@ namespace App.MathQuiz
 		{
 			SumQuiz.SumState state = new SumQuiz.SumState();
 			state.Owner = this;
-			((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+			((Stopwatch<QuizContent>)this).Model().Content().Clear();
 			// random
 			state.Pair = RandomUtil.MakeUnorderedPair<int, int>(0, 0);
 			// Repeats while the pair is among the last 20 used pairs, with at most 20 draws.
 			RandomUtil.RetryWhile<RandomUtil.UnorderedPair<int, int>>(new Func<RandomUtil.UnorderedPair<int, int>>(state.Generate), new Func<RandomUtil.UnorderedPair<int, int>, bool>(state.IsNew), 20);
 			this.History.Add(state.Pair);
-			((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Concat(new object[]
+			((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Concat(new object[]
 			{
 				state.Pair.First,
 				StringTable.Text338(),
@@ -43,7 +43,7 @@ namespace App.MathQuiz
 			}));
 			RandomUtil.FillIntOptions(
 				RandomUtil.GetRandom().Next(3, 6),
-				((Stopwatch<QuizContent>)this).Owner().Content(),
+				((Stopwatch<QuizContent>)this).Model().Content(),
 				state.Pair.First * state.Pair.Second,
 				100, 10000,
 				1, 6,

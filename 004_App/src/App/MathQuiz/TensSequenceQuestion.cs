@@ -21,7 +21,7 @@ namespace App.MathQuiz
             this.Category = StringTable.SequenceCategory();
             this.Title2 = StringTable.TensSequenceName();
             this.Pacer = new AdaptiveLevel(2, 1);
-            this.Model(new TweenSettings());
+            this.SetModel(new TweenSettings());
             this.values = new int[3];
             this.sortedValues = new int[this.values.Length];
             this.valueSelector = new WeightedSelector(this.values.Length);
@@ -47,11 +47,11 @@ namespace App.MathQuiz
         public override void SetValue(int level)
         {
             this.Model(ExerciseBase.Model(this.Pacer.GetLevel()));
-            ((Stopwatch<TweenSettings>)this).Owner().Duration(this.valueSelector.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(this.Pacer.GetLevel()));
-            int start = this.values[((Stopwatch<TweenSettings>)this).Owner().Duration()];
+            ((Stopwatch<TweenSettings>)this).Model().Duration(this.valueSelector.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
+            ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Scale(this.ComputeWeight(this.Pacer.GetLevel()));
+            int start = this.values[((Stopwatch<TweenSettings>)this).Model().Duration()];
             int result = 0;
             RandomUtil.RetryWhile(() =>
             {
@@ -81,7 +81,7 @@ namespace App.MathQuiz
             }, value => this.repeated.Contains(value), 20);
             // The last ten results are remembered so the same number is not asked again soon.
             this.repeated.Add(result);
-            ((Stopwatch<TweenSettings>)this).Owner().Content(result.ToString());
+            ((Stopwatch<TweenSettings>)this).Model().Content(result.ToString());
         }
     }
 }

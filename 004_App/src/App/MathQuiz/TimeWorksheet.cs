@@ -18,7 +18,7 @@ namespace App.MathQuiz
             this.category = StringTable.vO();
             this.leafName = StringTable.vo();
 
-            this.Model(new QuizContent());
+            this.SetModel(new QuizContent());
 
             this.minTimes = new BoundedList<string>(50);
             this.range = new AdaptiveLevel(this.maximum, this.minimum);
@@ -26,7 +26,7 @@ namespace App.MathQuiz
 
         public override void SetValue(int selection)
         {
-            ((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+            ((Stopwatch<QuizContent>)this).Model().Content().Clear();
 
             switch (selection)
             {
@@ -63,10 +63,10 @@ namespace App.MathQuiz
                 time1 = RandomUtil.GetRandom().Next(2, 60);
                 var time2 = RandomUtil.GetRandom().Next(1, time1);
                 var time3 = time1 - time2;
-                ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content
+                ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content
                     (string.Format(StringTable.yX(), time2, time3));
                 // 問題文章をセットした
-                return ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content();
+                return ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content();
             };
 
 
@@ -82,13 +82,13 @@ namespace App.MathQuiz
 
             // The accepted sentence is recorded so the next calls avoid it, whichever difficulty
             // produced it.
-            this.minTimes.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            this.minTimes.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
 
             // 解答数
             int nAnswer = RandomUtil.GetRandom().Next(3, 5);
 
             // 選択肢セット
-            RandomUtil.FillIntOptions(nAnswer, ((Stopwatch<QuizContent>)this).Owner().Content(), time1, 1, 59, 1, 6, null, null);
+            RandomUtil.FillIntOptions(nAnswer, ((Stopwatch<QuizContent>)this).Model().Content(), time1, 1, 59, 1, 6, null, null);
 
             // Must run after FillIntOptions, because it parses each option text back as a plain
             // integer before rewriting it as a duration.
@@ -110,10 +110,10 @@ namespace App.MathQuiz
                 var time1 = RandomUtil.GetRandom().Next(20, 121);
                 var time2 = RandomUtil.GetRandom().Next(1, time1);
                 time3 = time1 - time2;
-                ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content
+                ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content
                     (string.Format(StringTable.yx(), time1, time2));
                 // 問題文章をセットした
-                return ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content();
+                return ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content();
             };
 
 
@@ -125,13 +125,13 @@ namespace App.MathQuiz
 
             RandomUtil.RetryWhile<string>(() => { return getElement_question(); }, (x) => isMatchAnswer(x), 20);
 
-            this.minTimes.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            this.minTimes.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
 
             // 解答数
             int nAnswer = RandomUtil.GetRandom().Next(4, 6);
 
             // 選択肢セット
-            RandomUtil.FillIntOptions(nAnswer, ((Stopwatch<QuizContent>)this).Owner().Content(), time3, 1, 120, 1, 6, null, null);
+            RandomUtil.FillIntOptions(nAnswer, ((Stopwatch<QuizContent>)this).Model().Content(), time3, 1, 120, 1, 6, null, null);
 
             this.SetTimeTexts();
         }
@@ -166,7 +166,7 @@ namespace App.MathQuiz
                 }
 
                 // 問題文章をセットした
-                return ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content();
+                return ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content();
             };
 
 
@@ -178,13 +178,13 @@ namespace App.MathQuiz
 
             RandomUtil.RetryWhile<string>(() => { return getElement_question(); }, (x) => isMatchAnswer(x), 20);
 
-            this.minTimes.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            this.minTimes.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
 
             // 解答数
             int nAnswer = RandomUtil.GetRandom().Next(4, 6);
 
             // 選択肢セット
-            RandomUtil.FillIntOptions(nAnswer, ((Stopwatch<QuizContent>)this).Owner().Content(), answer, 1, 240, 1, 6, null, null);
+            RandomUtil.FillIntOptions(nAnswer, ((Stopwatch<QuizContent>)this).Model().Content(), answer, 1, 240, 1, 6, null, null);
 
             this.SetTimeTexts();
         }
@@ -196,10 +196,10 @@ namespace App.MathQuiz
         {
             // The loop expects every option text to be a bare integer; if a unit suffix were added
             // first, int.Parse would throw.
-            for (int i = 0; i < ((Stopwatch<QuizContent>)this).Owner().Content().Count; i++)
+            for (int i = 0; i < ((Stopwatch<QuizContent>)this).Model().Content().Count; i++)
             {
-                int minutes = int.Parse(((Stopwatch<QuizContent>)this).Owner().Content()[i].Text());
-                ((Stopwatch<QuizContent>)this).Owner().Content()[i].Text(ToText(minutes));
+                int minutes = int.Parse(((Stopwatch<QuizContent>)this).Model().Content()[i].Text());
+                ((Stopwatch<QuizContent>)this).Model().Content()[i].Text(ToText(minutes));
             }
         }
 
@@ -210,7 +210,7 @@ namespace App.MathQuiz
         /// <param name="time2"></param>
         private void setQuestionSentence(string format, int time1, int time2)
         {
-            ((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content
+            ((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content
                 (string.Format(format,
                     ToText(time1),
                     ToText(time2)

@@ -20,14 +20,14 @@ namespace App.MathQuiz
 			category = StringTable.DivisionCategory();
 			leafName = StringTable.TimedQuizTitle();
 			range = new AdaptiveLevel(maximum, minimum);
-			this.Model(new QuizContent());
+			this.SetModel(new QuizContent());
 
 			SuccessN1N2 = new BoundedList<RandomUtil.Pair<int, int>>(10);
 		}
 
 		public override void SetValue(int index)
 		{
-			((Stopwatch<QuizContent>)this).Owner().Content().Clear();
+			((Stopwatch<QuizContent>)this).Model().Content().Clear();
 			switch(index)
 			{
 				case 0:
@@ -53,9 +53,9 @@ namespace App.MathQuiz
 
 			// Integer division, so the remainder is dropped from the quotient.
 			int quotient = r.First / r.Second;
-			((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.MissingRemainderFormat(), r.First, r.Second, quotient));
+			((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.MissingRemainderFormat(), r.First, r.Second, quotient));
 
-			RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Owner().Content(),
+			RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(3, 5), ((Stopwatch<QuizContent>)this).Model().Content(),
 				state.Value,
 				1, 10,
 				1, 6,
@@ -70,9 +70,9 @@ namespace App.MathQuiz
 			RandomUtil.Pair<int, int> r = RandomUtil.GenerateUnique<RandomUtil.Pair<int, int>>(SuccessN1N2, new Func<RandomUtil.Pair<int, int>>(state.Generate), 20);
 
 			int num = r.First / r.Second;
-			((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.MissingDivisorFormat(), r.First, num, state.Value));
+			((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.MissingDivisorFormat(), r.First, num, state.Value));
 
-			RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Owner().Content(),
+			RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Model().Content(),
 				r.Second,
 				1, 10,
 				1, 6,
@@ -91,8 +91,8 @@ namespace App.MathQuiz
 			// A coin flip decides whether the player finds the divisor or the remainder.
 			if(RandomUtil.NextBool())
 			{
-				((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.MissingDivisorFormat(), RandomUtil.FormatDigits(r.First), RandomUtil.FormatDigits(quotient), state.Value));
-				RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Owner().Content(),
+				((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.MissingDivisorFormat(), RandomUtil.FormatDigits(r.First), RandomUtil.FormatDigits(quotient), state.Value));
+				RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Model().Content(),
 					r.Second,
 					1, 10,
 					1, 6,
@@ -101,8 +101,8 @@ namespace App.MathQuiz
 			}
 			else
 			{
-				((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content(string.Format(StringTable.MissingRemainderFormat(), RandomUtil.FormatDigits(r.First), RandomUtil.FormatDigits(r.Second), RandomUtil.FormatDigits(quotient)));
-				RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Owner().Content(), state.Value,
+				((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content(string.Format(StringTable.MissingRemainderFormat(), RandomUtil.FormatDigits(r.First), RandomUtil.FormatDigits(r.Second), RandomUtil.FormatDigits(quotient)));
+				RandomUtil.FillIntOptions(RandomUtil.GetRandom().Next(4, 6), ((Stopwatch<QuizContent>)this).Model().Content(), state.Value,
 					1, 10,
 					1, 6,
 					null, null);

@@ -51,9 +51,9 @@ namespace App.Quizzes
 
             // Regenerates up to 20 times while the text matches a recent one. After 20 tries the
             // repeat is kept, so a small pool of questions cannot loop forever.
-            base.Model(RandomUtil.RetryWhile<QuizContent>(method, (e) => queueList.Contains(((ContentItem)e).Content()), 20));
+            base.SetModel(RandomUtil.RetryWhile<QuizContent>(method, (e) => queueList.Contains(((ContentItem)e).Content()), 20));
             // Records the question actually shown, which may be a repeat if every retry failed.
-            queueList.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            queueList.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
 
         /// <summary>

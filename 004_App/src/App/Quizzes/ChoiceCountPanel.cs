@@ -66,11 +66,11 @@ namespace App.Quizzes
         public override void SetValue(int p)
         {
             int index = this.numberSelector.Pick();
-            this.Model(this.CreateQuestion(index));
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Duration(index);
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(p));
+            this.SetModel(this.CreateQuestion(index));
+            ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
+            ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Duration(index);
+            ((Stopwatch<TweenSettings>)this).Model().Scale(this.ComputeWeight(p));
             ((ChoiceGroup)this).Model(ExerciseBase.Model(p));
         }
 

@@ -41,13 +41,13 @@ namespace App.Quizzes
 
         public override void SetValue(int currentIndex)
         {
-            ((Stopwatch<TweenSettings>)this).Model(RandomUtil.RetryWhile<TweenSettings>(this.produce, validate, 20));
+            ((Stopwatch<TweenSettings>)this).SetModel(RandomUtil.RetryWhile<TweenSettings>(this.produce, validate, 20));
             // queueList is a plain List that is never trimmed, so it grows by one entry per
             // question.
-            queueList.Add(((ContentItem)((Stopwatch<TweenSettings>)this).Owner()).Content());
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(ComputeWeight(currentIndex));
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(Pool.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(Deck.Next());
+            queueList.Add(((ContentItem)((Stopwatch<TweenSettings>)this).Model()).Content());
+            ((Stopwatch<TweenSettings>)this).Model().Scale(ComputeWeight(currentIndex));
+            ((Stopwatch<TweenSettings>)this).Model().Delay(Pool.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Ease(Deck.Next());
             this.Model(ExerciseBase.Model(currentIndex));
         }
 

@@ -69,7 +69,7 @@ namespace App.Quizzes
         public override void SetValue(int p)
         {
             int index = this.numberSelector.Pick();
-            this.Model(this.CreateQuestion(index));
+            this.SetModel(this.CreateQuestion(index));
             // Sets the choice count from the level after the question is built.
             base.Model(this.choiceCounts[p]);
         }

@@ -56,7 +56,7 @@ namespace App.Quizzes
                 Fill(content, factor, multiplier, product);
                 return ((Core.ContentItem)content).Content();
             }, 20);
-            Model(content);
+            SetModel(content);
         }
 
         private void Fill(NumberWords.ActionContent content, int factor, int multiplier, int product)

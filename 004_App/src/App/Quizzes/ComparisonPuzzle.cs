@@ -32,7 +32,7 @@ namespace App.Quizzes { /// <summary> 乗法・除法の式の正誤判定クラ
 		// Reruns up to 20 times to avoid any of the last 5 question texts.
 		Core2.RandomUtil.GenerateUnique(history, delegate {
 			var factor = Core2.RandomUtil.RandomItem(factorTables[level]); var multiplier = Core2.RandomUtil.GetRandom().Next(1, 13); var product = factor * multiplier; FillQuestion(content, factor, multiplier, product); return ((Core.ContentItem)content).Content(); },
-			20); Model(content); }
+			20); SetModel(content); }
 	/// <summary>
 	/// どちらか一方の問題を無作為に選び、問題文と正解の記号を生成する。
 	/// </summary>

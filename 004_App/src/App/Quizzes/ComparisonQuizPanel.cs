@@ -45,8 +45,8 @@ namespace App.Quizzes
                 isHardMode = true;
             }
             // A null or recent question counts as a miss, with at most 20 tries.
-            this.Model(RandomUtil.RetryWhile<Placement>(() => this.Model(() => this.CreateQuestion(level, isHardMode)), item => item == null || this.recentQuestions.Contains(((ContentItem)item).Content()), 20));
-            this.recentQuestions.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+            this.SetModel(RandomUtil.RetryWhile<Placement>(() => this.Model(() => this.CreateQuestion(level, isHardMode)), item => item == null || this.recentQuestions.Contains(((ContentItem)item).Content()), 20));
+            this.recentQuestions.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
         }
 
         /// <summary>

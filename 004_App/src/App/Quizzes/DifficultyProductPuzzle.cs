@@ -20,7 +20,7 @@ namespace App.Quizzes { /// <summary> 因数を入れ替えた乗法の式の正
 	/// <summary>
 	/// level must be 0 to 2 to index factorTables.
 	/// </summary>
-	public override void SetValue(int level) { Model(BuildQuestion(factorTables[level])); Model(Game.TimedExerciseBase.Model(level)); }
+	public override void SetValue(int level) { SetModel(BuildQuestion(factorTables[level])); Model(Game.TimedExerciseBase.Model(level)); }
 	/// <summary>
 	/// 問題文を生成する。
 	/// 配置が <see cref="Core2.Layout.Wide"/> のときは正しい式を、それ以外のときは誤った式を生成する。

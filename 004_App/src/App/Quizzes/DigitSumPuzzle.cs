@@ -95,7 +95,7 @@ namespace App.Quizzes { /// <summary> 和の数字の穴埋めクラス </summar
 					text.Append('▢');
 				}
 			}
-			var content = new NumberWords.ActionContent(); content.Action(Owner()[pairIndex].Action()); content.Content(text.ToString()); Model(content);
+			var content = new NumberWords.ActionContent(); content.Action(Owner()[pairIndex].Action()); content.Content(text.ToString()); SetModel(content);
 		}
 	}
 }

@@ -30,7 +30,7 @@ namespace App.Quizzes { /// <summary> 乗法九九・除法九九クラス </sum
 				question = BuildProductQuestion(factor, count);
 			}
 		return ((Core.ContentItem)question).Content(); },
-		20); Model(question); }
+		20); SetModel(question); }
 	/// <summary>
 	/// 除法の問題文と候補を生成する。
 	/// </summary>

@@ -63,7 +63,7 @@ namespace App.Quizzes { /// <summary> 因数の組を求めるクラス </summar
 			return pairs.ToArray();
 		}
 		public override void SetValue(int level) { Model(levelValues[range.GetLevel()]); var answer = new NumberWords.ChoiceAnswer(); var attempts = 0;
-			answer.Index(tableSelector.Pick()); var pairs = pairTables[answer.Content()];
+			answer.Index(tableSelector.Pick()); var pairs = pairTables[answer.Index()];
 			Core2.FactorPair pair;
 			do {
 				pair = Core2.RandomUtil.RandomItem(pairs);
@@ -71,11 +71,11 @@ namespace App.Quizzes { /// <summary> 因数の組を求めるクラス </summar
 				// After 10 draws that all hit the history, switches to a different number's table
 				// so the loop can get out.
 				if (attempts > 10) {
-					attempts = 0; var previousIndex = answer.Content();
-					while (previousIndex == answer.Content()) {
+					attempts = 0; var previousIndex = answer.Index();
+					while (previousIndex == answer.Index()) {
 						answer.Index(tableSelector.Pick());
 					}
-					pairs = pairTables[answer.Content()];
+					pairs = pairTables[answer.Index()];
 				}
 			}
 			while (history.Contains(pair)); history.Add(pair);
@@ -86,7 +86,7 @@ namespace App.Quizzes { /// <summary> 因数の組を求めるクラス </summar
 			else {
 				answer.Content(FormatFactorTitle(pair.SecondFactor, pair.FirstFactor));
 			}
-			Model(answer); }
+			SetModel(answer); }
 		/// <summary>
 		/// 問題文を生成する。
 		/// </summary>

@@ -94,7 +94,7 @@ namespace App.Quizzes
             NumberWords.ChoiceAnswer answer = new NumberWords.ChoiceAnswer();
             answer.Index(index);
             answer.Content(string.Format(StringTable.Text1229(), pair.FirstFactor, pair.SecondFactor));
-            Model(answer);
+            SetModel(answer);
         }
     }
 }

@@ -38,7 +38,7 @@ namespace App.Quizzes
 
         public override void SetValue(int roundChoice)
         {
-            Model(BuildPlacement(levels));
+            SetModel(BuildPlacement(levels));
             ((Core2.Question)this).Model(Game.TimedExerciseBase.Model(roundChoice));
         }
 

@@ -27,15 +27,15 @@ namespace App.Quizzes
 		{
 			if (level == 0)
 			{
-				Model(CreateFourDigitQuestion());
+				SetModel(CreateFourDigitQuestion());
 				return;
 			}
 			if (level == 1)
 			{
-				Model(CreateFiveDigitQuestion());
+				SetModel(CreateFiveDigitQuestion());
 				return;
 			}
-			Model(CreateSixDigitQuestion());
+			SetModel(CreateSixDigitQuestion());
 		}
 
 		private QuizContent CreateFourDigitQuestion()

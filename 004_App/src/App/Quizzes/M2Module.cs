@@ -30,7 +30,7 @@ namespace App.Quizzes
             initNumbers();
             typeSum = new WeightedSelector(3);
             range = new AdaptiveLevel(maximum, minimum);
-            ((Stopwatch<ActionContent>)this).Model(10);
+            ((Stopwatch<ActionContent>)this).SetTargetCount(10);
             this.Model((IList<ActionItem>)new List<ActionItem>());
 
             for (int i = 0; i < 3; i++)
@@ -96,15 +96,15 @@ namespace App.Quizzes
         {
             if (currentIndex == 0)
             {
-                this.Model(produce());
+                this.SetModel(produce());
             }
             else if (currentIndex == 1)
             {
-                this.Model(produce1());
+                this.SetModel(produce1());
             }
             else
             {
-                this.Model(produce2());
+                this.SetModel(produce2());
             }
         }
 
@@ -267,7 +267,7 @@ namespace App.Quizzes
             fillNumbers();
             selector = new WeightedSelector(numbers.Length);
             range = new AdaptiveLevel(maximum, minimum);
-            ((Stopwatch<ChoiceAnswer>)this).Model(20);
+            ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
             this.Model((IList<Core.Choice>)new List<Core.Choice>(numbers.Length));
             for (int i = 0; i < numbers.Length; i++)
             {
@@ -303,15 +303,15 @@ namespace App.Quizzes
         {
             if (currentIndex == 0)
             {
-                this.Model(produce());
+                this.SetModel(produce());
                 return;
             }
             if (currentIndex == 1)
             {
-                this.Model(produce1());
+                this.SetModel(produce1());
                 return;
             }
-            this.Model(produce2());
+            this.SetModel(produce2());
         }
 
         /// <summary>
@@ -331,7 +331,7 @@ namespace App.Quizzes
         {
             var result = new ChoiceAnswer();
             result.Index(selector.Pick());
-            int total = numbers[result.Content()];
+            int total = numbers[result.Index()];
 
             var key = default(SplitKey);
             do
@@ -356,7 +356,7 @@ namespace App.Quizzes
         {
             var result = new ChoiceAnswer();
             result.Index(selector.Pick());
-            int total = numbers[result.Content()];
+            int total = numbers[result.Index()];
 
             var key = default(SplitKey);
             do
@@ -383,7 +383,7 @@ namespace App.Quizzes
         {
             var result = new ChoiceAnswer();
             result.Index(selector.Pick());
-            int total = numbers[result.Content()];
+            int total = numbers[result.Index()];
             int tens = total / 10;
 
             var key = default(SplitKey);

@@ -48,7 +48,7 @@ namespace App.Quizzes
                     break;
             }
 
-            this.Model(data);
+            this.SetModel(data);
         }
 
 
@@ -180,9 +180,9 @@ namespace App.Quizzes
                 method = produce2;
             }
 
-            base.Model(RandomUtil.RetryWhile<QuizContent>(method, validate, 20));
+            base.SetModel(RandomUtil.RetryWhile<QuizContent>(method, validate, 20));
 
-            queueList.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            queueList.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
 
 
@@ -376,15 +376,15 @@ namespace App.Quizzes
         {
             if (currentIndex == 0)
             {
-                this.Model(produce());
+                this.SetModel(produce());
                 return;
             }
             if (currentIndex == 1)
             {
-                this.Model(produce1());
+                this.SetModel(produce1());
                 return;
             }
-            this.Model(produce2());
+            this.SetModel(produce2());
         }
 
         private QuizContent produce()

@@ -36,7 +36,7 @@ namespace App.Quizzes
         public override void SetValue(int roundChoice)
         {
             // The question offers 4 or 5 options, of which one is correct.
-            Model(BuildQuestion(factors, 4, 5));
+            SetModel(BuildQuestion(factors, 4, 5));
         }
 
         private int PickCount(int min, int max)

@@ -34,7 +34,7 @@ namespace App.Quizzes
 
         public override void SetValue(int roundChoice)
         {
-            Model(BuildQuestion(factors, 4, 5));
+            SetModel(BuildQuestion(factors, 4, 5));
         }
 
         private NumberWords.QuizContent BuildQuestion(int[] choices, int minCount, int maxCount)

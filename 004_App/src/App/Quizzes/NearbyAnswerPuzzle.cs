@@ -19,7 +19,7 @@ namespace App.Quizzes { /// <summary> 乗法九九・除法九九の選択クラ
 	/// <summary>
 	/// level must be 0 to 2, and this quiz has no repeat history check.
 	/// </summary>
-	public override void SetValue(int level) { var content = new NumberWords.QuizContent(); int factor = Core2.RandomUtil.RandomItem(factorTables[level]); var multiplier = Core2.RandomUtil.GetRandom().Next(1, 13); int product = factor * multiplier; FillQuestion(content, factor, multiplier, product); Model(content); }
+	public override void SetValue(int level) { var content = new NumberWords.QuizContent(); int factor = Core2.RandomUtil.RandomItem(factorTables[level]); var multiplier = Core2.RandomUtil.GetRandom().Next(1, 13); int product = factor * multiplier; FillQuestion(content, factor, multiplier, product); SetModel(content); }
 	/// <summary>
 	/// どちらか一方の問題を無作為に選び、問題文と候補を生成する。
 	/// </summary>

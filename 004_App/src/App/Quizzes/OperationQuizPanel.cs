@@ -28,19 +28,19 @@ namespace App.Quizzes
             // 2 also demands operands at least 5 apart.
             if (p == 0)
             {
-                this.Model(this.CreateQuestion(1, 9, 10, false, 0));
+                this.SetModel(this.CreateQuestion(1, 9, 10, false, 0));
             }
             else if (p == 1)
             {
-                this.Model(this.CreateQuestion(1, 19, 20, false, 0));
+                this.SetModel(this.CreateQuestion(1, 19, 20, false, 0));
             }
             else
             {
-                this.Model(this.CreateQuestion(1, 19, 20, true, 5));
+                this.SetModel(this.CreateQuestion(1, 19, 20, true, 5));
             }
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(p));
+            ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
+            ((Stopwatch<TweenSettings>)this).Model().Scale(this.ComputeWeight(p));
             // The step count is set after the content so it follows the chosen level.
             this.Model(ExerciseBase.StepCount(p));
         }

@@ -39,7 +39,7 @@ namespace App.Quizzes
 
         public override void SetValue(int p)
         {
-            this.Model(this.CreateQuestion(p));
+            this.SetModel(this.CreateQuestion(p));
         }
 
         private QuizContent CreateQuestion(int p)

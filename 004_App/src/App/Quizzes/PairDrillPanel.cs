@@ -70,11 +70,11 @@ namespace App.Quizzes
                 num = this.numberSelector.Pick();
             }
             while (this.numbers[num] == this.lastSum && this.lastSum < 5);
-            this.Model(this.CreateQuestion(num));
-            ((Stopwatch<TweenSettings>)this).Owner().Ease(this.Deck.Next());
-            ((Stopwatch<TweenSettings>)this).Owner().Delay(this.Pool.Pick());
-            ((Stopwatch<TweenSettings>)this).Owner().Duration(num);
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(this.ComputeWeight(p));
+            this.SetModel(this.CreateQuestion(num));
+            ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
+            ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());
+            ((Stopwatch<TweenSettings>)this).Model().Duration(num);
+            ((Stopwatch<TweenSettings>)this).Model().Scale(this.ComputeWeight(p));
             this.Model(ExerciseBase.Model(p));
         }
 

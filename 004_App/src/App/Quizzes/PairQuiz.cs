@@ -55,9 +55,9 @@ namespace App.Quizzes
 
         public override void SetValue(int roundChoice)
         {
-            Model(CreateSettings());
+            SetModel(CreateSettings());
             ((ChoiceGroup)this).Model(Game.ExerciseBase.Model(roundChoice));
-            ((Stopwatch<TweenSettings>)this).Owner().Scale(ComputeWeight(roundChoice));
+            ((Stopwatch<TweenSettings>)this).Model().Scale(ComputeWeight(roundChoice));
         }
 
         private void Remember(NumberPair pair)

@@ -26,9 +26,9 @@ namespace App.Quizzes { /// <summary> 乗法クラス（誤答の候補は1か�
 		/// Unlike ProductChoicePuzzle, an unknown level falls back to the easy table here.
 		/// </summary>
 		public override void SetValue(int level) { switch (level) {
-				case 1: Model(BuildQuestion(mediumFactors, 4, 5)); break;
-				case 2: Model(BuildQuestion(hardFactors, 4, 5)); break;
-				default: Model(BuildQuestion(easyFactors, 3, 4)); break;
+				case 1: SetModel(BuildQuestion(mediumFactors, 4, 5)); break;
+				case 2: SetModel(BuildQuestion(hardFactors, 4, 5)); break;
+				default: SetModel(BuildQuestion(easyFactors, 3, 4)); break;
 			} }
 		/// <summary> 問題文と候補を生成する。 </summary>
 		/// <returns> 生成した問題と候補の組 </returns>

@@ -30,11 +30,11 @@ namespace App.Quizzes { /// <summary> 乗法クラス </summary>
 		public override void SetValue(int level) { switch (level) {
 				// Level 0 uses the easy table with 3 or 4 answers in all; any level other than 0
 				// and 2 falls through to the medium table.
-				case 0: Model(BuildQuestion(easyFactors, 3, 4)); break;
+				case 0: SetModel(BuildQuestion(easyFactors, 3, 4)); break;
 				case 1:
 				default:
-					Model(BuildQuestion(mediumFactors, 4, 5)); break;
-				case 2: Model(BuildQuestion(hardFactors, 4, 5)); break;
+					SetModel(BuildQuestion(mediumFactors, 4, 5)); break;
+				case 2: SetModel(BuildQuestion(hardFactors, 4, 5)); break;
 			} }
 		/// <summary>
 		/// 最小値から最大値までの範囲の整数を無作為に返す。

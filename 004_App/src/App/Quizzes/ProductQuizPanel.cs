@@ -36,8 +36,8 @@ namespace App.Quizzes
             {
                 func = new System.Func<QuizContent>(CreateHardQuestion);
             }
-            base.Model(RandomUtil.RetryWhile(func, new System.Func<QuizContent, bool>(IsRecent), 20));
-            this.recentQuestions.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            base.SetModel(RandomUtil.RetryWhile(func, new System.Func<QuizContent, bool>(IsRecent), 20));
+            this.recentQuestions.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
 
         private QuizContent CreateEasyQuestion()

@@ -45,12 +45,12 @@ namespace App.Quizzes { /// <summary> 比較クラス </summary>
 		}
 		public override void SetValue(int level) {
 			if (level == 0) {
-				Model(BuildQuestion(easyFactors)); return;
+				SetModel(BuildQuestion(easyFactors)); return;
 			}
 			if (level == 1) {
-				Model(BuildQuestion(mediumFactors)); return;
+				SetModel(BuildQuestion(mediumFactors)); return;
 			}
-			Model(BuildQuestion(hardFactors));
+			SetModel(BuildQuestion(hardFactors));
 		}
 		/// <summary>
 		/// 問題文と正解の記号を生成する。

@@ -46,7 +46,7 @@ namespace App.Quizzes { /// <summary> 式の大小比較クラス </summary>
 			}
 			else {
 				AppendDifference(right, text);
-			} Model(new NumberWords.TweenSettings()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Content(text.ToString()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Duration(relation); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Ease(Deck.Next()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Delay(Pool.Pick()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Owner().Scale(ComputeWeight(level)); Model(Game.ExerciseBase.Model(level)); }
+			} SetModel(new NumberWords.TweenSettings()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Content(text.ToString()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Duration(relation); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Ease(Deck.Next()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Delay(Pool.Pick()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(ComputeWeight(level)); Model(Game.ExerciseBase.Model(level)); }
 		/// <summary>
 		/// Each addend is at least 1000, so total must be more than 2000, which the ranges above
 		/// ensure.

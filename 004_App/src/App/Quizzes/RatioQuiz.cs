@@ -44,7 +44,7 @@ namespace App.Quizzes
             {
                 levels = DefaultLevels();
             }
-            Model(BuildPlacement(levels));
+            SetModel(BuildPlacement(levels));
             ((Core2.Question)this).Model(Game.TimedExerciseBase.Model(roundChoice));
         }
 

@@ -63,7 +63,7 @@ namespace App.Quizzes
 			int previousDigit = lastDigit;
 			do
 			{
-				Model(generator());
+				SetModel(generator());
 			} while (previousDigit == lastDigit);
 		}
 

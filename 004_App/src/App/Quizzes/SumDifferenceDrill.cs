@@ -42,9 +42,9 @@ namespace App.Quizzes
             }
             // Retries up to 20 times while validate rejects the result, either null or a recent
             // text.
-            base.Model(RandomUtil.RetryWhile<Placement>(produceFunc, validate, 20));
+            base.SetModel(RandomUtil.RetryWhile<Placement>(produceFunc, validate, 20));
 
-            queueList.Add(((ContentItem)((Stopwatch<Placement>)this).Owner()).Content());
+            queueList.Add(((ContentItem)((Stopwatch<Placement>)this).Model()).Content());
         }
 
 

@@ -60,9 +60,9 @@ namespace App.Quizzes
             {
                 func = new System.Func<ChoiceAnswer>(this.CreateHardQuestion);
             }
-            ((Stopwatch<ChoiceAnswer>)this).Model(RandomUtil.RetryWhile(func, new System.Func<ChoiceAnswer, bool>(this.IsRecent), 20));
+            ((Stopwatch<ChoiceAnswer>)this).SetModel(RandomUtil.RetryWhile(func, new System.Func<ChoiceAnswer, bool>(this.IsRecent), 20));
             // Records the question text so the next few calls avoid it.
-            this.recentQuestions.Add(((ContentItem)((Stopwatch<ChoiceAnswer>)this).Owner()).Content());
+            this.recentQuestions.Add(((ContentItem)((Stopwatch<ChoiceAnswer>)this).Model()).Content());
         }
 
         /// <summary>

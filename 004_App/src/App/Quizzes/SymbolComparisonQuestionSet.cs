@@ -39,15 +39,15 @@ namespace App.Quizzes
 		{
 			if (level == 0)
 			{
-				Model(CreateDigitCountQuestion());
+				SetModel(CreateDigitCountQuestion());
 				return;
 			}
 			if (level == 1)
 			{
-				Model(CreateSingleDigitQuestion());
+				SetModel(CreateSingleDigitQuestion());
 				return;
 			}
-			Model(CreateTailDigitsQuestion());
+			SetModel(CreateTailDigitsQuestion());
 		}
 
 		private ActionContent CreateDigitCountQuestion()

@@ -35,7 +35,7 @@ namespace App.Quizzes
             int multiplier = RandomUtil.GetRandom().Next(1, 13);
             int product = factor * multiplier;
             Fill(content, factor, multiplier, product);
-            Model(content);
+            SetModel(content);
         }
 
         private void Fill(NumberWords.QuizContent content, int factor, int multiplier, int product)

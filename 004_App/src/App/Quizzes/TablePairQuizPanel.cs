@@ -74,7 +74,7 @@ namespace App.Quizzes
                 num = this.numberSelector.Pick();
             }
             while (this.lastSum == this.numbers[num] && this.lastSum < 5);
-            this.Model(this.CreateQuestion(num));
+            this.SetModel(this.CreateQuestion(num));
         }
 
         private static readonly int[] ChoiceCounts = new[]

@@ -47,7 +47,7 @@ namespace App.Quizzes
                 }
                 return ((Core.ContentItem)content).Content();
             }, 20);
-            Model(content);
+            SetModel(content);
         }
 
         internal NumberWords.QuizContent BuildTable(int factor, int count)

@@ -38,10 +38,10 @@ namespace App.Quizzes
             // Retries with no limit until the question is not among the last five.
             do
             {
-                this.Model(func());
+                this.SetModel(func());
             }
-            while (this.recentQuestions.Contains(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content()));
-            this.recentQuestions.Add(((ContentItem)((Stopwatch<QuizContent>)this).Owner()).Content());
+            while (this.recentQuestions.Contains(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content()));
+            this.recentQuestions.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
 
         private QuizContent CreateEasyQuestion()

@@ -53,7 +53,7 @@ namespace CyneLin.Zalronix.NoGameUI
                                 {
                                     Available = true,
                                     CoreId = game.Title(),
-                                    UniqueId = ((INode)game).Duration(),
+                                    UniqueId = ((INode)game).Name(),
                                     Title = game.Label(),
                                     GameType = DisplayTextExtensions.ToDisplayName(game.Descriptor()),
                                 };
