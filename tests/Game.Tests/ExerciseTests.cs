@@ -93,9 +93,9 @@ namespace Game.Tests
             Assert.Contains(answers, a => !a.IsCorrect());
 
             game.SetRotation(answers.Single(a => a.IsCorrect()).IsCorrect());
-            AssertCounters(1, 1, ((CountedActivity<QuizContent>)game).Value(), game.Attempts());
+            AssertCounters(1, 1, ((CountedActivity<QuizContent>)game).Progress(), game.Attempts());
             game.SetRotation(answers.First(a => !a.IsCorrect()).IsCorrect());
-            AssertCounters(1, 2, ((CountedActivity<QuizContent>)game).Value(), game.Attempts());
+            AssertCounters(1, 2, ((CountedActivity<QuizContent>)game).Progress(), game.Attempts());
             AssertResetAtTarget<QuizContent>(game);
         }
 
@@ -121,17 +121,17 @@ namespace Game.Tests
         {
             var game = StartFirst<CoreBasketSelector>();
             // GameScene: the item's target basket is Owner().Content(), baskets are Duration().
-            int baskets = game.Duration().Count;
+            int baskets = game.Choices().Count;
             int target = ((Stopwatch<ChoiceAnswer>)game).Model().Index();
             Assert.InRange(target, 0, baskets - 1);
             int wrongBasket = Enumerable.Range(0, baskets).First(b => b != target);
 
             int droppedIn = target;
             game.SetRotation(droppedIn == target);
-            AssertCounters(1, 1, ((CountedActivity<ChoiceAnswer>)game).Value(), game.Attempts());
+            AssertCounters(1, 1, ((CountedActivity<ChoiceAnswer>)game).Progress(), game.Attempts());
             droppedIn = wrongBasket;
             game.SetRotation(droppedIn == target);
-            AssertCounters(1, 2, ((CountedActivity<ChoiceAnswer>)game).Value(), game.Attempts());
+            AssertCounters(1, 2, ((CountedActivity<ChoiceAnswer>)game).Progress(), game.Attempts());
             AssertResetAtTarget<ChoiceAnswer>(game);
         }
 
@@ -141,7 +141,7 @@ namespace Game.Tests
             var game = StartFirst<CoreNestedSelector>();
             // The question's ActionContent holds the right Pattern; the picker offers ActionItems.
             Pattern right = ((Stopwatch<ActionContent>)game).Model().Content();
-            var offered = ((ActionPicker)game).Owner();
+            var offered = ((ActionPicker)game).Items();
             Assert.Single(offered, i => i.Action() == right);
             Assert.Contains(offered, i => i.Action() != right);
 
@@ -164,9 +164,9 @@ namespace Game.Tests
             Layout wrong = right == Layout.Wide ? Layout.Stacked : Layout.Wide;
 
             game.SetRotation(right == ((Stopwatch<Placement>)game).Model().Position);
-            AssertCounters(1, 1, ((CountedActivity<Placement>)game).Value(), game.Attempts());
+            AssertCounters(1, 1, ((CountedActivity<Placement>)game).Progress(), game.Attempts());
             game.SetRotation(wrong == ((Stopwatch<Placement>)game).Model().Position);
-            AssertCounters(1, 2, ((CountedActivity<Placement>)game).Value(), game.Attempts());
+            AssertCounters(1, 2, ((CountedActivity<Placement>)game).Progress(), game.Attempts());
             AssertResetAtTarget<Placement>(game);
         }
 
@@ -176,14 +176,14 @@ namespace Game.Tests
             var game = StartFirst<ExerciseBase>();
             // GameScreen2: the item's lane is TweenSettings.Duration(); lanes are ChoiceGroup.Owner().
             int right = ((Stopwatch<TweenSettings>)game).Model().Duration();
-            var lanes = ((ChoiceGroup)game).Owner();
+            var lanes = ((ChoiceGroup)game).Choices();
             Assert.Single(lanes, c => c.Index == right);
             int wrong = lanes.First(c => c.Index != right).Index;
 
             game.SetRotation(right == ((Stopwatch<TweenSettings>)game).Model().Duration());
-            AssertCounters(1, 1, ((CountedActivity<TweenSettings>)game).Value(), game.Attempts());
+            AssertCounters(1, 1, ((CountedActivity<TweenSettings>)game).Progress(), game.Attempts());
             game.SetRotation(wrong == ((Stopwatch<TweenSettings>)game).Model().Duration());
-            AssertCounters(1, 2, ((CountedActivity<TweenSettings>)game).Value(), game.Attempts());
+            AssertCounters(1, 2, ((CountedActivity<TweenSettings>)game).Progress(), game.Attempts());
             AssertResetAtTarget<TweenSettings>(game);
         }
 
@@ -238,7 +238,7 @@ namespace Game.Tests
         private static void AssertResetAtTarget<TContent>(CountedActivity<TContent> game) where TContent : ContentItem
         {
             Assert.False(game.IsReset());
-            while (game.Value() < ((Stopwatch<TContent>)game).Count()) game.SetRotation(true);
+            while (game.Progress() < ((Stopwatch<TContent>)game).Count()) game.SetRotation(true);
             Assert.True(game.IsReset());
         }
 

@@ -927,7 +927,7 @@ namespace Core {
                         }
                         progressTween.Duration = 1.2;
                         // The bar is 1100 px at full progress; 3 of 10 placed gives an X of 330.
-                        progressTween.Destination = new Microsoft.Xna.Framework.Vector2(1100f * ((float)Model.Value() / (float)Model.Count()), progressPoint.Y());
+                        progressTween.Destination = new Microsoft.Xna.Framework.Vector2(1100f * ((float)Model.Progress() / (float)Model.Count()), progressPoint.Y());
                         progressTween.Open();
                     }
                     heldItems[hand] = -1;
@@ -1147,7 +1147,7 @@ namespace Core {
         private void SetupRound()
         {
             totalItems = Model.Count();
-            basketCount = Model.Duration().Count;
+            basketCount = Model.Choices().Count;
             LayoutBaskets();
             LayoutLabels();
             ResetAlphas();
@@ -1197,7 +1197,7 @@ namespace Core {
             float[] scales = new float[basketCount];
             for (int i = 0; i < basketCount; i++)
             {
-                labels[i] = Model.Duration()[i].Text();
+                labels[i] = Model.Choices()[i].Text();
                 sizes[i] = labelRenderer.Measure(labels[i]);
                 float widthScale = labelArea.Width / sizes[i].X;
                 float heightScale = labelArea.Height / sizes[i].Y;

@@ -18,23 +18,23 @@ namespace Core
 
         public ChoiceQuizBase()
         {
-            // Starts with an empty list so Duration() never returns null after construction.
-            this.Model((IList<Choice>)new List<Choice>());
+            // Starts with an empty list so Choices() never returns null after construction.
+            this.SetChoices((IList<Choice>)new List<Choice>());
         }
 
         #region Properties
 
         /// <summary>
-        /// Hides the base Duration and returns the choices list, not a time span.
+        /// The choices offered.
         /// </summary>
         [global::System.Runtime.CompilerServices.SpecialName]
-        public new IList<Choice> Duration()
+        public IList<Choice> Choices()
         {
             return choices;
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected internal void Model(IList<Choice> value)
+        protected internal void SetChoices(IList<Choice> value)
         {
             choices = value;
         }
@@ -49,7 +49,7 @@ namespace Core
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected internal new void Model(int value)
+        protected internal void SetCorrectIndex(int value)
         {
             correctIndex = value;
         }

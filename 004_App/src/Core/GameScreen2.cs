@@ -896,7 +896,7 @@ namespace Core
 						ReportAnswer();
 						// Moves the progress marker to the slot that matches the model's value
 						// after a correct answer.
-						progressTween.Destination = progressPositions[ ( (CountedActivity<TweenSettings>)Model ).Value() ];
+						progressTween.Destination = progressPositions[ ( (CountedActivity<TweenSettings>)Model ).Progress() ];
 						progressTween.Open();
 
 						// RemoveItem moves the last item into this slot and shrinks the lists.
@@ -1410,10 +1410,10 @@ namespace Core
 				boxVisible[ i ]        = false;
 			}
 
-			scales = new Single[ Model.Owner().Count ];
-			for ( Int32 i = 0; i < Model.Owner().Count; i++ )
+			scales = new Single[ Model.Choices().Count ];
+			for ( Int32 i = 0; i < Model.Choices().Count; i++ )
 			{
-				Core2.Choice choice = Model.Owner()[ i ];
+				Core2.Choice choice = Model.Choices()[ i ];
 				choiceText.Preload( choice.Text );
 				Vector2 size  = choiceText.Measure( choice.Text );
 				Single scaleX = choiceAreas[ choice.Index ].Width / size.X;
@@ -1429,9 +1429,9 @@ namespace Core
 			// text size.
 			choiceTextScale = scales.Min();
 
-			for ( Int32 i = 0; i < Model.Owner().Count; i++ )
+			for ( Int32 i = 0; i < Model.Choices().Count; i++ )
 			{
-				Core2.Choice choice = Model.Owner()[ i ];
+				Core2.Choice choice = Model.Choices()[ i ];
 				Vector2 size  = choiceText.Measure( choice.Text ) * choiceTextScale;
 				// Centres the scaled text inside its choice area.
 				choiceTextPositions[ choice.Index ].X = choiceAreas[ choice.Index ].X + ( choiceAreas[ choice.Index ].Width - size.X ) / 2f;

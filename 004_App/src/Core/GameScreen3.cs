@@ -598,7 +598,7 @@ namespace Core
                     }
                     // The progress cursor moves to the marker matching the model's new count.
                     this.Model.SetRotation(true);
-                    this.progressCursorTween.EndX(this.progressMarkerPositions[((CountedActivity<Placement>) this.Model).Value()].X);
+                    this.progressCursorTween.EndX(this.progressMarkerPositions[((CountedActivity<Placement>) this.Model).Progress()].X);
                     this.progressCursorTween.Open();
                     this.ResetAndAdvance(keyboard);
                 }
@@ -789,7 +789,7 @@ namespace Core
             // already counted by the model use the done marker.
             for (int num3 = 0; num3 < this.Model.Count(); num3++)
             {
-                if (num3 < ((CountedActivity<Placement>) this.Model).Value())
+                if (num3 < ((CountedActivity<Placement>) this.Model).Progress())
                 {
                     spriteBatch.Draw(this.progressMarkerDone, this.progressMarkerPositions[num3 + 1], null, Color.White, 0f, this.progressMarkerDoneOrigin, 1f, SpriteEffects.None, 0f);
                 }

@@ -837,7 +837,7 @@ namespace Core
             }
             // The runner moves to the slot indexed by Model.Value(), which must stay within 0 to
             // Model.Count().
-            runnerTween.MoveTo(progressPositions[Model.Value()]);
+            runnerTween.MoveTo(progressPositions[Model.Progress()]);
             runnerTween.Open();
         }
 
@@ -1122,7 +1122,7 @@ namespace Core
             for (int i = 0; i < Model.Count(); i++)
             {
                 // Markers for the first Model.Value() slots draw as done and the rest as pending.
-                if (i <= Model.Value() - 1)
+                if (i <= Model.Progress() - 1)
                 {
                     spriteBatch.Draw(doneMarkerTexture, progressPositions[i + 1], null, Color.White, 0, doneMarkerOrigin, 1, SpriteEffects.None, 0);
                 }

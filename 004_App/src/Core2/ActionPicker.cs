@@ -13,15 +13,15 @@ namespace Core2
 
         public ActionPicker()
         {
-            this.Model((IList<ActionItem>)new List<ActionItem>());
+            this.SetItems((IList<ActionItem>)new List<ActionItem>());
         }
 
-        public new IList<ActionItem> Owner()
+        public IList<ActionItem> Items()
         {
             return items;
         }
 
-        protected internal void Model(IList<ActionItem> value)
+        protected internal void SetItems(IList<ActionItem> value)
         {
             items = value;
         }
@@ -30,7 +30,7 @@ namespace Core2
         /// Draws count distinct patterns by weighted choice without replacement; more than 4 throws
         /// because there are only four patterns.
         /// </summary>
-        protected static new Pattern[] Model(int count)
+        protected static Pattern[] PickPatterns(int count)
         {
             if (count > 4)
             {

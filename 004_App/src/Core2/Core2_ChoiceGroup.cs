@@ -10,17 +10,17 @@ namespace Core2
 		public int Value { get; protected set; }
 		public float Maximum { get; protected set; }
 
-		public new IList<Choice> Owner()
+		public IList<Choice> Choices()
 		{
 			return choices;
 		}
 
-		protected internal void Model(float value)
+		protected internal void SetMaximum(float value)
 		{
 			Maximum = value;
 		}
 
-		protected internal new void Model(int value)
+		protected internal void AssignValue(int value)
 		{
 			Value = value;
 		}

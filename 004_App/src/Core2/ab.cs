@@ -214,7 +214,7 @@ namespace Core2
 			// Guarda en 'stream' un volcado de 'ask', lo más completo posible.
 
 			stream.WriteLine(StringTable.Text345());
-			foreach (var answer in ask.Owner())
+			foreach (var answer in ask.Choices())
 			{
 				stream.WriteLine(answer.Text);
 			}
@@ -248,7 +248,7 @@ namespace Core2
 				// Single throws unless exactly one choice has an Index equal to the target's
 				// Duration. That exception is not caught here, so a faulty item stops the whole
 				// report.
-				var chosen = ask.Owner().Single(w => w.Index == objective.Duration());
+				var chosen = ask.Choices().Single(w => w.Index == objective.Duration());
 				stream.WriteLine(StringTable.Text347(), objective.Content(), ((ContentItem)objective).Content(), chosen.Text);
 			}
 		}
@@ -355,7 +355,7 @@ namespace Core2
 		void Save(global::System.IO.StreamWriter stream, ActionPicker ask)
 		{
 			stream.WriteLine(StringTable.Text354());
-			foreach (ActionItem associated in ask.Owner())
+			foreach (ActionItem associated in ask.Items())
 			{
 				stream.WriteLine(StringTable.Text355(), associated.Action(), associated.Text());
 			}
@@ -386,7 +386,7 @@ namespace Core2
 				var objective = ((Stopwatch<ActionContent>)ask).Model();
 				// Single requires exactly one action matching the target content. Otherwise it
 				// throws outside the try block.
-				var chosen = ask.Owner().Single(w => w.Action() == objective.Content());
+				var chosen = ask.Items().Single(w => w.Action() == objective.Content());
 				stream.WriteLine(StringTable.Text353(), ((ContentItem)objective).Content(), chosen.Text());
 			}
 		}
@@ -395,7 +395,7 @@ namespace Core2
 		{
 			stream.WriteLine(StringTable.Text356());
 			stream.WriteLine();
-			foreach (Core.Choice answer in ask.Duration())
+			foreach (Core.Choice answer in ask.Choices())
 			{
 				stream.WriteLine(answer.Text());
 			}
@@ -424,7 +424,7 @@ namespace Core2
 				}
 
 				var objective = ask.Model();
-				var chosen = ask.Duration()[objective.Index()];
+				var chosen = ask.Choices()[objective.Index()];
 				stream.WriteLine(StringTable.Text353(), ((ContentItem)objective).Content(), chosen.Text());
 			}
 		}

@@ -34,7 +34,7 @@ namespace Exercises {
             this.labels[1] = StringTable.EqualLabel();
             this.labels[2] = StringTable.LessLabel();
             this.labels[0] = StringTable.GreaterLabel();
-            var picked = ActionPicker.Model(3);
+            var picked = ActionPicker.PickPatterns(3);
             this.kindOrder = new ColumnKind[]{ColumnKind.Equal, ColumnKind.Ascending, ColumnKind.Descending};
             this.kinds = new ShuffledCycle<ColumnKind>(new ColumnKind[0]);
             this.patterns = new Pattern[3];
@@ -43,7 +43,7 @@ namespace Exercises {
             RandomUtil.Shuffle<ColumnKind>(this.kindOrder);
             for (int r = 0; r < 3; r++) {
                 this.patterns[(int)this.kindOrder[r]] = picked[r];
-                this.Owner().Add(new ActionItem(this.labels[(int)this.kindOrder[r]], picked[r]));
+                this.Items().Add(new ActionItem(this.labels[(int)this.kindOrder[r]], picked[r]));
             };
             // The range is built from maximum and minimum, so those must be set before this line
             // runs.

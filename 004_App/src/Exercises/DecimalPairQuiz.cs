@@ -43,7 +43,7 @@ namespace Exercises
                 }
                 while (array.Contains(rnd));
                 array[i] = rnd;
-                Duration().Add(new Choice(rnd.Format(StringTable.DecimalFormat())));
+                Choices().Add(new Choice(rnd.Format(StringTable.DecimalFormat())));
             }
             SetModel(new ChoiceAnswer());
         }

@@ -29,12 +29,12 @@ namespace Exercises {
                     continue;
                 }
                 this.values[i] = value;
-                this.Duration().Add(new Core.Choice(value.ToString()));
+                this.Choices().Add(new Core.Choice(value.ToString()));
                 ++i;
             };
             this.SetModel(new ChoiceAnswer());
             this.usedAnswers = new BoundedList<int>(5);
-            this.Model(7);
+            this.SetCorrectIndex(7);
         }
         /// <summary>
         /// Makes this instance to be formatted to a string.

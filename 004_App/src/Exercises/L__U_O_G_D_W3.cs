@@ -16,15 +16,15 @@ namespace Exercises {
             modes = new Core2.ShuffledCycle<PairProductExercise.ValueMode>(new PairProductExercise.ValueMode[0]);
             this.SetModel(new NumberWords.TweenSettings());
             Pacer = new Core2.AdaptiveLevel(Stage, Tier);
-            ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.Text1176(), 0));
-            ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.Text1178(), 1));
-            ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.Text1177(), 2));
+            ((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(App.Strings.StringTable.Text1176(), 0));
+            ((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(App.Strings.StringTable.Text1178(), 1));
+            ((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(App.Strings.StringTable.Text1177(), 2));
         }
         public override void SetValue(int level) {
             PairProductExercise.ValueSelector selector = new PairProductExercise.ValueSelector();
             selector.Owner = this;
             selector.Mode = modes.Next();
-            this.Model(global::Game.ExerciseBase.Model(Pacer.GetLevel()));
+            this.SetMaximum(global::Game.ExerciseBase.Model(Pacer.GetLevel()));
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Delay(Pool.Pick());
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(this.ComputeWeight(Pacer.GetLevel()));
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Ease(Deck.Next());
@@ -101,14 +101,14 @@ namespace Exercises {
             Pacer = new Core2.AdaptiveLevel(2, 1);
             Deck = new Core2.ShuffledCycle<Core2.Pose>(new Core2.Pose[1]);
             recentTexts = new Core2.BoundedList<string>(10);
-            ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.Text1176(), 0));
-            ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.Text1178(), 1));
-            ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.Text1177(), 2));
-            modeSelector = new Core2.WeightedSelector(((Core2.ChoiceGroup)this).Owner().Count);
+            ((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(App.Strings.StringTable.Text1176(), 0));
+            ((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(App.Strings.StringTable.Text1178(), 1));
+            ((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(App.Strings.StringTable.Text1177(), 2));
+            modeSelector = new Core2.WeightedSelector(((Core2.ChoiceGroup)this).Choices().Count);
         }
         public override void SetValue(int level) {
             this.SetModel(this.BuildQuestion());
-            this.Model(global::Game.ExerciseBase.Model(level));
+            this.SetMaximum(global::Game.ExerciseBase.Model(level));
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(this.ComputeWeight(level));
         }
         private NumberWords.TweenSettings BuildQuestion() {
@@ -367,9 +367,9 @@ namespace Exercises {
         public ComparisonExercise() {
             category = App.Strings.StringTable.Text2095();
             leafName = App.Strings.StringTable.Text2096();
-            actions = global::Core2.ActionPicker.Model(2);
-            this.Owner().Add(new Core2.ActionItem(App.Strings.StringTable.Text685(), actions[0]));
-            this.Owner().Add(new Core2.ActionItem(App.Strings.StringTable.Text2097(), actions[1]));
+            actions = global::Core2.ActionPicker.PickPatterns(2);
+            this.Items().Add(new Core2.ActionItem(App.Strings.StringTable.Text685(), actions[0]));
+            this.Items().Add(new Core2.ActionItem(App.Strings.StringTable.Text2097(), actions[1]));
             // This must stay the index of the second action added above.
             wrongActionIndex = 1;
             this.SetModel(new NumberWords.ActionContent());
@@ -474,7 +474,7 @@ namespace Exercises {
                     baseline += global::Core2.RandomUtil.GetRandom().Next(1, 4);
                 } while (System.Linq.Enumerable.Contains<Core2.Fraction>((System.Collections.Generic.IEnumerable<Core2.Fraction>)baselines, baseline));
                 baselines[i] = baseline;
-                this.Duration().Add(new Core.Choice(baseline.Format(App.Strings.StringTable.Text2084())));
+                this.Choices().Add(new Core.Choice(baseline.Format(App.Strings.StringTable.Text2084())));
             }
             this.SetModel(new NumberWords.ChoiceAnswer());
         }
@@ -543,12 +543,12 @@ namespace Exercises {
                     factor = global::Core2.RandomUtil.GetRandom().Next(2, 10);
                 } while (System.Linq.Enumerable.Contains<int>((System.Collections.Generic.IEnumerable<int>)factors, factor));
                 factors[i] = factor;
-                ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(factor.ToString(), i));
+                ((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(factor.ToString(), i));
             }
             this.SetModel(new NumberWords.TweenSettings());
         }
         public override void SetValue(int level) {
-            this.Model(global::Game.ExerciseBase.Model(level));
+            this.SetMaximum(global::Game.ExerciseBase.Model(level));
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Duration(factorSelector.Pick());
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Ease(Deck.Next());
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Delay(Pool.Pick());
@@ -663,13 +663,13 @@ namespace Exercises {
                     anchor += global::Core2.RandomUtil.GetRandom().Next(1, 4);
                 } while (anchor.Numerator % 10 == 0 || System.Linq.Enumerable.Contains<Core2.Fraction>((System.Collections.Generic.IEnumerable<Core2.Fraction>)anchors, anchor));
                 anchors[i] = anchor;
-                ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(anchor.Format(App.Strings.StringTable.Text365()), i));
+                ((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(anchor.Format(App.Strings.StringTable.Text365()), i));
             }
             this.SetModel(new NumberWords.TweenSettings());
         }
         public override void SetValue(int level) {
             ComplementBuilder builder = new ComplementBuilder();
-            this.Model(global::Game.ExerciseBase.Model(level));
+            this.SetMaximum(global::Game.ExerciseBase.Model(level));
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Ease(Deck.Next());
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Delay(Pool.Pick());
             ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(this.ComputeWeight(level));
@@ -741,7 +741,7 @@ namespace Exercises {
                     target = global::Core2.RandomUtil.GetRandom().Next(2000, 9000);
                 } while (System.Linq.Enumerable.Contains<int>((System.Collections.Generic.IEnumerable<int>)targets, target));
                 targets[i] = target;
-                this.Duration().Add(new Core.Choice(global::Core2.RandomUtil.FormatDigits(target)));
+                this.Choices().Add(new Core.Choice(global::Core2.RandomUtil.FormatDigits(target)));
             }
             usedPairs = new Core2.BoundedList<Core2.RandomUtil.UnorderedPair<int, int>>(100);
             this.SetModel(new NumberWords.ChoiceAnswer());

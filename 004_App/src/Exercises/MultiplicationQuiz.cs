@@ -23,11 +23,11 @@ namespace Exercises
             category = StringTable.MultiplicationCategory();
             leafName = StringTable.PairDescription();
 
-            items = ActionPicker.Model(2);
+            items = ActionPicker.PickPatterns(2);
             random = new ShuffledCycle<Mode>(new Mode[0]);
 
-            Owner().Add(new ActionItem(StringTable.ProductModeLabel(), items[0]));
-            Owner().Add(new ActionItem(StringTable.AdjustedModeLabel(), items[1]));
+            Items().Add(new ActionItem(StringTable.ProductModeLabel(), items[0]));
+            Items().Add(new ActionItem(StringTable.AdjustedModeLabel(), items[1]));
 
             SetModel(new ActionContent());
 

@@ -26,7 +26,7 @@ namespace Exercises
 			leafName = StringTable.NumberQuizTitle();
 			range = new AdaptiveLevel(maximum, minimum);
 
-			Buttons = ActionPicker.Model(3);
+			Buttons = ActionPicker.PickPatterns(3);
 			Rand = new WeightedSelector(Buttons.Length);
 			Operations = new ShuffledCycle<OperationKind>(new OperationKind[0]);
 			History = new BoundedList<RandomUtil.UnorderedPair<int, int>>(100);
@@ -54,7 +54,7 @@ namespace Exercises
 				} while(Targets.Contains(rnd));
 
 				Targets[i] = rnd;
-				this.Owner().Add(new ActionItem(RandomUtil.FormatDigits(rnd), Buttons[i]));
+				this.Items().Add(new ActionItem(RandomUtil.FormatDigits(rnd), Buttons[i]));
 			}
 
 			this.SetModel(new ActionContent());

@@ -27,7 +27,7 @@ namespace Exercises
             category = StringTable.NumbersCategory();
             leafName = StringTable.NeighboursDescription();
 
-            Model(7);
+            SetCorrectIndex(7);
             SetModel(new ChoiceAnswer());
 
             previousArray = new int[maxCountOfSeries];
@@ -48,7 +48,7 @@ namespace Exercises
                 while (this.arr.Contains(x));
                 this.arr[i] = x;
 
-                Duration().Add(new Choice(x.ToString()));
+                Choices().Add(new Choice(x.ToString()));
             }
         }
 

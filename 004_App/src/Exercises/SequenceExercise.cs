@@ -34,7 +34,7 @@ namespace Exercises {
                     continue;
                 }
                 this.steps[i] = step;
-                ((ChoiceGroup)this).Owner().Add(new Core2.Choice(step.ToString(), i));
+                ((ChoiceGroup)this).Choices().Add(new Core2.Choice(step.ToString(), i));
                 ++i;
             };
             this.SetModel(new TweenSettings());
@@ -49,7 +49,7 @@ namespace Exercises {
         public override void SetValue(int level) {
             var direction = this.directions.Next();
             // Uses the Pacer level rather than the level argument.
-            this.Model(Game.ExerciseBase.Model(this.Pacer.GetLevel()));
+            this.SetMaximum(Game.ExerciseBase.Model(this.Pacer.GetLevel()));
             ((Stopwatch<TweenSettings>)this).Model().Duration(this.stepSelector.Pick());
             ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
             ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());

@@ -29,9 +29,9 @@ namespace Exercises {
             this.leafName = StringTable.ThreeTermTitle();
             // Two patterns are drawn, and the order value 0 or 1 indexes them, so the enum must
             // keep exactly two members.
-            this.patterns = ActionPicker.Model(2);
-            this.Owner().Add(new ActionItem(StringTable.ChoiceLabelA(), this.patterns[0]));
-            this.Owner().Add(new ActionItem(StringTable.ChoiceLabelB(), this.patterns[1]));
+            this.patterns = ActionPicker.PickPatterns(2);
+            this.Items().Add(new ActionItem(StringTable.ChoiceLabelA(), this.patterns[0]));
+            this.Items().Add(new ActionItem(StringTable.ChoiceLabelB(), this.patterns[1]));
             this.SetModel(new ActionContent());
             this.usedTriples = new BoundedList<RandomUtil.Triple<int, int, int>>(5);
             this.orders = new ShuffledCycle<ThreeTermOrder>(new ThreeTermOrder[0]);

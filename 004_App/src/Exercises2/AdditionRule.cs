@@ -27,14 +27,14 @@ namespace Exercises2
         {
             Category = StringTable.wt();
             Title2 = StringTable.wu();
-            ((ChoiceGroup)this).Owner().Add(new Core2.Choice(StringTable.gC(), TOTAL));
-            ((ChoiceGroup)this).Owner().Add(new Core2.Choice(StringTable.gc(), GAP));
+            ((ChoiceGroup)this).Choices().Add(new Core2.Choice(StringTable.gC(), TOTAL));
+            ((ChoiceGroup)this).Choices().Add(new Core2.Choice(StringTable.gc(), GAP));
             Pacer = new AdaptiveLevel(Stage, Tier);
 
             // Generated task strings are checked against this list so that recent tasks are not
             // repeated.
             history = new BoundedList<string>(10);
-            selector = new WeightedSelector(((ChoiceGroup)this).Owner().Count);
+            selector = new WeightedSelector(((ChoiceGroup)this).Choices().Count);
             // These are indexed by selector.Pick(), so the order must match the order the choices
             // were added to Owner() above.
             choiceValues = new[] { TOTAL, GAP };
@@ -47,10 +47,10 @@ namespace Exercises2
             {
                 // Case 2 equals GAP, so a GAP value reaches CreatePairTask, not the default
                 // branch.
-                case TOTAL: ((ChoiceGroup)this).Model(4f); SetModel(CreateSmallTask()); break;
-                case 1: SetModel(CreateLargeTask()); ((ChoiceGroup)this).Model(4f); break;
-                case 2: SetModel(CreatePairTask()); ((ChoiceGroup)this).Model(3f); break;
-                default: SetModel(CreateLargeTask()); ((ChoiceGroup)this).Model(4f); break;
+                case TOTAL: ((ChoiceGroup)this).SetMaximum(4f); SetModel(CreateSmallTask()); break;
+                case 1: SetModel(CreateLargeTask()); ((ChoiceGroup)this).SetMaximum(4f); break;
+                case 2: SetModel(CreatePairTask()); ((ChoiceGroup)this).SetMaximum(3f); break;
+                default: SetModel(CreateLargeTask()); ((ChoiceGroup)this).SetMaximum(4f); break;
             }
 
             if (FirstRun) { FirstRun = false; ((Stopwatch<TweenSettings>)this).Model().Scale(0.5f); }
@@ -422,14 +422,14 @@ namespace Exercises2
 
             // Targets are drawn from 12..20. A value already present in an earlier slot makes the
             // index step back, so all five are distinct and each becomes one choice.
-            Model(7);
+            SetCorrectIndex(7);
             targets = new int[5];
 
             for (int i = 0;i < targets.Length;i++)
             {
                 targets[i] = RandomUtil.GetRandom().Next(12, 21);
                 if (Array.IndexOf(targets, targets[i], 0, i) != -1) i--;
-                else this.Duration().Add(new Core.Choice(targets[i].ToString()));
+                else this.Choices().Add(new Core.Choice(targets[i].ToString()));
             }
 
             selector = new WeightedSelector(targets.Length);
@@ -525,21 +525,21 @@ namespace Exercises2
                 else
                 {
                     values[i] = temp;
-                    ((ChoiceGroup)this).Owner().Add(new Core2.Choice(values[i].ToString(), i));
+                    ((ChoiceGroup)this).Choices().Add(new Core2.Choice(values[i].ToString(), i));
                 }
             }
 
             letterSelector = new WeightedSelector(RandomUtil.Placeholders.Length);
             Pacer = new AdaptiveLevel(2, 1);
             history = new BoundedList<string>(10);
-            selector = new WeightedSelector(((ChoiceGroup)this).Owner().Count);
+            selector = new WeightedSelector(((ChoiceGroup)this).Choices().Count);
             FirstRun = true;
             placements = new ShuffledCycle<Placement>(new Placement[0]);
         }
 
         public override void SetValue(int t)
         {
-            Model(ExerciseBase.Model(Pacer.GetLevel()));
+            SetMaximum(ExerciseBase.Model(Pacer.GetLevel()));
             var type = placements.Next();
             var text = new TweenSettings();
             text.Duration(selector.Pick());

@@ -33,16 +33,16 @@ namespace Exercises2 {
             leafName = StringTable.Text2413();
             // Two actions are taken, one for true and one for false, used to mark the correct
             // choice.
-            var actions = ActionPicker.Model(2);
+            var actions = ActionPicker.PickPatterns(2);
             trueAction = actions[0];
             falseAction = actions[1];
             range = new AdaptiveLevel(maximum, minimum);
 
             // The selector picks index 0 for a true statement and 1 for a false one.
             answerSelector = new WeightedSelector(2);
-            this.Model(new System.Collections.Generic.List<ActionItem>());
-            this.Owner().Add(new ActionItem(GetPrimaryLabel(), trueAction));
-            this.Owner().Add(new ActionItem(GetAlternateLabel(), falseAction));
+            this.SetItems(new System.Collections.Generic.List<ActionItem>());
+            this.Items().Add(new ActionItem(GetPrimaryLabel(), trueAction));
+            this.Items().Add(new ActionItem(GetAlternateLabel(), falseAction));
         }
 
         /// <inheritdoc />

@@ -24,11 +24,11 @@ namespace Exercises2
             mRandomizer = new Core2.ShuffledCycle<BreakdownKind>(new BreakdownKind[0]);
             mRepeatErrors = new Core2.BoundedList<string>(10);
 
-            Owner().Add(new Core2.Choice(
+            Choices().Add(new Core2.Choice(
                 App.Strings.StringTable.Text1176(), 0));
-            Owner().Add(new Core2.Choice(
+            Choices().Add(new Core2.Choice(
                 App.Strings.StringTable.Text1178(), 1));
-            Owner().Add(new Core2.Choice(
+            Choices().Add(new Core2.Choice(
                 App.Strings.StringTable.Text1177(), 2));
         }
         #endregion
@@ -43,7 +43,7 @@ namespace Exercises2
         #region override
         public override void SetValue(int index)
         {
-            Model(ExerciseBase.StepCount(Pacer.GetLevel()));
+            SetMaximum(ExerciseBase.StepCount(Pacer.GetLevel()));
             var result = new NumberWords.TweenSettings();
             var kind = mRandomizer.Next();
 

@@ -24,7 +24,7 @@ namespace Exercises2 {
             this.category = StringTable.wi();
             this.leafName = StringTable.HE();
             // Upper bound is exclusive, so this is always 5.
-            base.Model ( RandomUtil.GetRandom().Next ( 5, 6 ) );
+            base.SetCorrectIndex ( RandomUtil.GetRandom().Next ( 5, 6 ) );
 
             this.ranges = new List<ExpressionFormatter.IntRange> ( 3 );
             this.usedDigits = new Dictionary<int, List<int>> ();
@@ -58,20 +58,20 @@ namespace Exercises2 {
                     // Records the digit used per slot so numbers built later avoid matching more
                     // than one choice.
                     this.usedDigits [ SlotFor ( range.high ) ].Add ( range.low );
-                    this.Duration ().Add ( new Core.Choice ( ExpressionFormatter.GetInstance ().FormatRange ( range ) ) );
+                    this.Choices ().Add ( new Core.Choice ( ExpressionFormatter.GetInstance ().FormatRange ( range ) ) );
                 }
             }
 
-            this.Duration ().Add ( new Core.Choice ( ExpressionFormatter.GetInstance ().notEqualSymbol ) );
+            this.Choices ().Add ( new Core.Choice ( ExpressionFormatter.GetInstance ().notEqualSymbol ) );
             // The picker covers only the range choices; the not-equal choice is handled by
             // PickIndex.
-            this.picker = new WeightedSelector ( this.Duration().Count - 1 );
+            this.picker = new WeightedSelector ( this.Choices().Count - 1 );
         }
 
         private int PickIndex() {
             // About a one-in-ten chance of the not-equal answer.
             if (RandomUtil.GetRandom().NextDouble () <= 0.1d) {
-                return this.Duration ().Count - 1;
+                return this.Choices ().Count - 1;
             }
 
             return this.picker.Pick();
@@ -106,7 +106,7 @@ namespace Exercises2 {
                 digits[i] = -1;
             }
 
-            if ( index != this.Duration().Count - 1 ) {
+            if ( index != this.Choices().Count - 1 ) {
                 var range = this.ranges [ index ];
                 var slot = SlotFor ( range.high );
                 digits [ slot ] = range.low;

@@ -33,7 +33,7 @@ namespace Exercises2
 			RandomUtil.Shuffle<int>(percents);
 			for (int i = 0; i < percents.Length; i++)
 			{
-				((ChoiceGroup)this).Owner().Add(new Choice(percents[i] + StringTable.PercentSign(), i));
+				((ChoiceGroup)this).Choices().Add(new Choice(percents[i] + StringTable.PercentSign(), i));
 			}
 
 			percentSelector = new WeightedSelector(percents.Length);
@@ -49,19 +49,19 @@ namespace Exercises2
 				{
 					SetModel(CreateSmallFactorQuestion());
 					((Stopwatch<TweenSettings>)this).Model().Scale(10f);
-					Model(4f);
+					SetMaximum(4f);
 				}
 				else if (level == 1)
 				{
 					SetModel(CreateMediumFactorQuestion());
 					((Stopwatch<TweenSettings>)this).Model().Scale(7f);
-					Model(4f);
+					SetMaximum(4f);
 				}
 				else
 				{
 					SetModel(CreateLargeFactorQuestion());
 					((Stopwatch<TweenSettings>)this).Model().Scale(6f);
-					Model(3f);
+					SetMaximum(3f);
 				}
 			} while (previous == ((Stopwatch<TweenSettings>)this).Model());
 

@@ -15,12 +15,12 @@ namespace Exercises2
             Category = StringTable.ArithmeticCategory();
             Title2 = StringTable.ModeChoiceName();
             Pacer = new AdaptiveLevel(Stage, Tier);
-            ((ChoiceGroup) this).Owner().Add(new Choice(StringTable.ModeChoiceFirst(), 0));
-            ((ChoiceGroup) this).Owner().Add(new Choice(StringTable.ModeChoiceSecond(), 1));
-            ((ChoiceGroup) this).Owner().Add(new Choice(StringTable.ModeChoiceThird(), 2));
+            ((ChoiceGroup) this).Choices().Add(new Choice(StringTable.ModeChoiceFirst(), 0));
+            ((ChoiceGroup) this).Choices().Add(new Choice(StringTable.ModeChoiceSecond(), 1));
+            ((ChoiceGroup) this).Choices().Add(new Choice(StringTable.ModeChoiceThird(), 2));
             // One selector slot per choice added above; mode indexes choices 0..2.
             modeSelector = new WeightedSelector(3);
-            Model(4f);
+            SetMaximum(4f);
         }
 
         public override void SetValue(int p)
@@ -38,7 +38,7 @@ namespace Exercises2
                     break;
             }
             ((Stopwatch<TweenSettings>) this).Model().Scale(ComputeBonus(p));
-            Model(ExerciseBase.StepCount(p));
+            SetMaximum(ExerciseBase.StepCount(p));
         }
 
         private TweenSettings CreateEasy()

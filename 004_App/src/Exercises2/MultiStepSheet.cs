@@ -28,18 +28,18 @@ namespace Exercises2
             // The pacer runs between levels 1 and 2 and drives both the step count and the bonus.
             Pacer = new Core2.AdaptiveLevel(2, 1);
 
-            Owner().Add(new Core2.Choice(
+            Choices().Add(new Core2.Choice(
                 App.Strings.StringTable.Text1176(), mQuestion0));
-            Owner().Add(new Core2.Choice(
+            Choices().Add(new Core2.Choice(
                 App.Strings.StringTable.Text1178(), mQuestion1));
-            Owner().Add(new Core2.Choice(
+            Choices().Add(new Core2.Choice(
                 App.Strings.StringTable.Text1177(), mQuestion2));
 
             // One weighted slot for each of the three choices added above, so Pick returns 0, 1 or
             // 2.
             mQuestion = 
                 new Core2.WeightedSelector(
-                    Owner().Count);
+                    Choices().Count);
         }
 
         Core2.WeightedSelector mQuestion;
@@ -48,7 +48,7 @@ namespace Exercises2
         #region override
         public override void SetValue(int index)
         {
-            this.Model(ExerciseBase.StepCount(Pacer.GetLevel()));
+            this.SetMaximum(ExerciseBase.StepCount(Pacer.GetLevel()));
             var result = new NumberWords.TweenSettings();
 
             result.Duration(mQuestion.Pick());

@@ -21,7 +21,7 @@ namespace Exercises2
 
             // Four patterns, each paired with a distinct target from 3 to 19; the Contains test
             // keeps the targets unique.
-            mX = Core2.ActionPicker.Model(4);
+            mX = Core2.ActionPicker.PickPatterns(4);
             mAns = new int[mX.Length];
             for (int i = 0; i < mAns.Length; i++)
             {
@@ -33,7 +33,7 @@ namespace Exercises2
                 while (mAns.Contains(n));
                 mAns[i] = n;
 
-                Owner().Add(new Core2.ActionItem(n.ToString(), mX[i]));
+                Items().Add(new Core2.ActionItem(n.ToString(), mX[i]));
             }
 
             mRepeatErrors = new Core2.BoundedList<string>(10);

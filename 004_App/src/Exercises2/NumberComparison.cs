@@ -25,7 +25,7 @@ namespace Exercises2
         {
             category = App.Strings.StringTable.Text2387();
             leafName = App.Strings.StringTable.Text2391();
-            Model(8);
+            SetCorrectIndex(8);
             numbers = new int[RandomUtil.GetRandom().Next(4, 6)];
             var index = 0;
             // Draws are repeated until they are unique. This works because the count never exceeds
@@ -41,7 +41,7 @@ namespace Exercises2
                 }
 
                 numbers[index] = value;
-                Duration().Add(new Choice(value.ToString()));
+                Choices().Add(new Choice(value.ToString()));
                 index += 1;
             }
 

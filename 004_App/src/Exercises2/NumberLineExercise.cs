@@ -65,7 +65,7 @@ namespace Exercises2 {
             }
 
             // Sets the question count on the base before the group choices are added.
-            base.Model(QuestionCount);
+            base.SetCorrectIndex(QuestionCount);
 
             string text;
             text = StringTable.Text163();
@@ -80,11 +80,11 @@ namespace Exercises2 {
                     text = this.StepCount(groups[index, 0]);
                 }
 
-                this.Duration().Add(new Choice(text));
+                this.Choices().Add(new Choice(text));
             }
 
             // One weighted entry per shown group, so the index it picks matches the choice order.
-            groupSelector = new WeightedSelector(this.Duration().Count);
+            groupSelector = new WeightedSelector(this.Choices().Count);
         }
 
         /// <inheritdoc />

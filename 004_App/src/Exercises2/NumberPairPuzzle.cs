@@ -20,9 +20,9 @@ namespace Exercises2
         {
             category = StringTable.PairCategory();
             leafName = StringTable.PairName();
-            patterns = ActionPicker.Model(2);
-            Owner().Add(new ActionItem(StringTable.SameChoice(), patterns[0]));
-            Owner().Add(new ActionItem(StringTable.DifferentChoice(), patterns[1]));
+            patterns = ActionPicker.PickPatterns(2);
+            Items().Add(new ActionItem(StringTable.SameChoice(), patterns[0]));
+            Items().Add(new ActionItem(StringTable.DifferentChoice(), patterns[1]));
             selector = new WeightedSelector(2);
             range = new AdaptiveLevel(maximum, minimum);
             history = new BoundedList<string>(10);

@@ -81,9 +81,9 @@ namespace Exercises2 {
             seenPairs = new BoundedList<PairProblem.PairValues> ( 50 );
             // The three modes are cycled in shuffled order so each answer comes up equally often.
             this.modes = new ShuffledCycle<PairProblem.PairMode>();
-            ((ChoiceGroup)this).Owner().Add(new Choice(StringTable.LQ(), (int)PairMode.FirstLarger));
-            ((ChoiceGroup)this).Owner().Add(new Choice(StringTable.LR(), (int)PairMode.Equal));
-            ((ChoiceGroup)this).Owner().Add(new Choice(StringTable.Lq(), (int)PairMode.SecondLarger));
+            ((ChoiceGroup)this).Choices().Add(new Choice(StringTable.LQ(), (int)PairMode.FirstLarger));
+            ((ChoiceGroup)this).Choices().Add(new Choice(StringTable.LR(), (int)PairMode.Equal));
+            ((ChoiceGroup)this).Choices().Add(new Choice(StringTable.Lq(), (int)PairMode.SecondLarger));
         }
 
         public override void SetValue(int level) {
@@ -91,7 +91,7 @@ namespace Exercises2 {
             builder.owner = this;
 
             // Exercise length follows the adaptive level.
-            base.Model(Game.ExerciseBase.StepCount(this.Pacer.GetLevel()));
+            base.SetMaximum(Game.ExerciseBase.StepCount(this.Pacer.GetLevel()));
             var settings = new NumberWords.TweenSettings();
             settings.Scale(Game.ExerciseBase.StepCount(this.Pacer.GetLevel()));
             PairProblem.PairMode mode = this.modes.Next();

@@ -31,7 +31,7 @@ namespace Exercises2
 
       // m_intencities has three entries, so the level that range reports has to stay between 0 and
       // 2.
-      base.Model( m_intencities[range.GetLevel()] );
+      base.SetCorrectIndex( m_intencities[range.GetLevel()] );
 
       m_operations = new WeightedSelector( 5 );
 
@@ -47,7 +47,7 @@ namespace Exercises2
 
         m_numbers.Add( number );
 
-        Duration().Add( new Choice( number.ToString() ) );
+        Choices().Add( new Choice( number.ToString() ) );
       }
 
       m_validCalculusses = new List<Pair>();
@@ -84,7 +84,7 @@ namespace Exercises2
 
       SetModel( GenerateOperationResult( index ) );
 
-      base.Model( m_intencities[range.GetLevel()] );
+      base.SetCorrectIndex( m_intencities[range.GetLevel()] );
     }
 
     private ChoiceAnswer GenerateOperationResult( int index )

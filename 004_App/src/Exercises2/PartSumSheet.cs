@@ -63,10 +63,10 @@ namespace Exercises2
 
             for (int i = 0; i < n; i++)
             {
-                Duration().Add(new Core.Choice(mNumbers[i].ToString()));
+                Choices().Add(new Core.Choice(mNumbers[i].ToString()));
             }
             // Passes 8 to A, which is a member of the base class.
-            Model(8);
+            SetCorrectIndex(8);
 
             mRepeatMyint = new BoundedList<AdditivePair>(20);
         }

@@ -32,7 +32,7 @@ namespace Exercises2
 
 			// The three patterns map one-to-one to the kinds; the order of indices here must match
 			// the order used in SetValue.
-			Pattern[] patterns = ActionPicker.Model(3);
+			Pattern[] patterns = ActionPicker.PickPatterns(3);
 			abovePattern = patterns[0];
 			belowPattern = patterns[1];
 			equalPattern = patterns[2];
@@ -40,10 +40,10 @@ namespace Exercises2
 			range = new AdaptiveLevel(maximum, minimum);
 			kindSelector = new WeightedSelector(3);
 
-			Model(new List<ActionItem>());
-			Owner().Add(new ActionItem(StringTable.BelowLabel(), belowPattern));
-			Owner().Add(new ActionItem(StringTable.AboveLabel(), abovePattern));
-			Owner().Add(new ActionItem(StringTable.EqualLabel(), equalPattern));
+			SetItems(new List<ActionItem>());
+			Items().Add(new ActionItem(StringTable.BelowLabel(), belowPattern));
+			Items().Add(new ActionItem(StringTable.AboveLabel(), abovePattern));
+			Items().Add(new ActionItem(StringTable.EqualLabel(), equalPattern));
 
 			// Remembers the last five states so a question is not repeated soon; equality ignores
 			// Kind and Answer, so the same percent and base never recur even with a different

@@ -47,10 +47,10 @@ namespace Exercises2 {
             } while (perPlace.Any<int>(( int count ) => count == 1));
 
             foreach (int value in this.placeValues) {
-                this.Duration().Add ( new Core.Choice ( value.ToString() ) );
+                this.Choices().Add ( new Core.Choice ( value.ToString() ) );
             }
 
-            this.Model ( 7 );
+            this.SetCorrectIndex ( 7 );
             // The repeat list is sized to the exercise length.
             recorded = new BoundedList<string> ( this.Count () );
         }

@@ -24,10 +24,10 @@ namespace Exercises2
         {
             category = App.Strings.StringTable.Text2392();
             leafName = App.Strings.StringTable.Text2395();
-            patterns = ActionPicker.Model(3);
-            Owner().Add(new ActionItem(App.Strings.StringTable.Text1176(), patterns[GreaterIndex]));
-            Owner().Add(new ActionItem(App.Strings.StringTable.Text1178(), patterns[EqualIndex]));
-            Owner().Add(new ActionItem(App.Strings.StringTable.Text1177(), patterns[LessIndex]));
+            patterns = ActionPicker.PickPatterns(3);
+            Items().Add(new ActionItem(App.Strings.StringTable.Text1176(), patterns[GreaterIndex]));
+            Items().Add(new ActionItem(App.Strings.StringTable.Text1178(), patterns[EqualIndex]));
+            Items().Add(new ActionItem(App.Strings.StringTable.Text1177(), patterns[LessIndex]));
             selector = new WeightedSelector(patterns.Length);
         }
 

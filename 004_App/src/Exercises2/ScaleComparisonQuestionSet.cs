@@ -20,9 +20,9 @@ namespace Exercises2
 
 			Pacer = new AdaptiveLevel(Stage, Tier);
 
-			((ChoiceGroup)this).Owner().Add(new Choice(RandomUtil.FormatDigits(1000), 0));
-			((ChoiceGroup)this).Owner().Add(new Choice(RandomUtil.FormatDigits(10000), 1));
-			((ChoiceGroup)this).Owner().Add(new Choice(RandomUtil.FormatDigits(100000), 2));
+			((ChoiceGroup)this).Choices().Add(new Choice(RandomUtil.FormatDigits(1000), 0));
+			((ChoiceGroup)this).Choices().Add(new Choice(RandomUtil.FormatDigits(10000), 1));
+			((ChoiceGroup)this).Choices().Add(new Choice(RandomUtil.FormatDigits(100000), 2));
 
 			stepSelector = new WeightedSelector(3);
 		}
@@ -46,7 +46,7 @@ namespace Exercises2
 			((Stopwatch<TweenSettings>)this).Model().Scale(ComputeWeight(level));
 			// All three levels build the same question; level only affects weight and the base
 			// model.
-			Model(ExerciseBase.Model(level));
+			SetMaximum(ExerciseBase.Model(level));
 		}
 
 		private TweenSettings CreateQuestion()

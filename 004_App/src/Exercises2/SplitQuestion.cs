@@ -24,7 +24,7 @@ namespace Exercises2
             category = App.Strings.StringTable.Text2399();
             leafName = App.Strings.StringTable.Text2400();
             var count = RandomUtil.GetRandom().Next(4, 6);
-            Model(7);
+            SetCorrectIndex(7);
             history = new BoundedList<string>(Count());
             selector = new WeightedSelector(count);
             numbers = new int[count];
@@ -40,7 +40,7 @@ namespace Exercises2
                 }
 
                 numbers[index] = value;
-                Duration().Add(new Choice(value.ToString()));
+                Choices().Add(new Choice(value.ToString()));
                 index += 1;
             }
         }

@@ -21,7 +21,7 @@ namespace Exercises2
             category = StringTable.SumSplitCategory();
             leafName = StringTable.SumSplitName();
             range = new AdaptiveLevel(maximum, minimum);
-            patterns = ActionPicker.Model(4);
+            patterns = ActionPicker.PickPatterns(4);
             selector = new WeightedSelector(patterns.Length);
             totals = new int[patterns.Length];
             for (int i = 0; i < totals.Length; i++)
@@ -34,7 +34,7 @@ namespace Exercises2
                     num = RandomUtil.GetRandom().Next(15, 40) * 10;
                 } while (totals.Contains(num));
                 totals[i] = num;
-                Owner().Add(new ActionItem(num.ToString(), patterns[i]));
+                Items().Add(new ActionItem(num.ToString(), patterns[i]));
             }
         }
 

@@ -26,7 +26,7 @@ namespace Exercises2
             tens = new int[4];
             selector = new WeightedSelector(tens.Length);
             history = new BoundedList<string>(5);
-            patterns = ActionPicker.Model(tens.Length);
+            patterns = ActionPicker.PickPatterns(tens.Length);
             var index = 0;
             while (index < tens.Length)
             {
@@ -39,7 +39,7 @@ namespace Exercises2
                 }
 
                 tens[index] = value;
-                Owner().Add(new ActionItem(value.ToString(), patterns[index]));
+                Items().Add(new ActionItem(value.ToString(), patterns[index]));
                 index += 1;
             }
         }

@@ -33,7 +33,7 @@ namespace Exercises2
                     num = RandomUtil.GetRandom().Next(1, 10);
                 } while (Array.IndexOf(digits, num, 0, i) != -1);
                 digits[i] = num;
-                ((ChoiceGroup) this).Owner().Add(new Choice(digits[i].ToString(), i));
+                ((ChoiceGroup) this).Choices().Add(new Choice(digits[i].ToString(), i));
             }
             selector = new WeightedSelector(digits.Length);
             history = new BoundedList<RollTriple>(5);
@@ -49,15 +49,15 @@ namespace Exercises2
             {
                 case 0:
                     settings.Scale(10.0f);
-                    Model(4f);
+                    SetMaximum(4f);
                     break;
                 case 1:
                     settings.Scale(7.0f);
-                    Model(4f);
+                    SetMaximum(4f);
                     break;
                 default:
                     settings.Scale(6.0f);
-                    Model(3f);
+                    SetMaximum(3f);
                     break;
             }
             if (FirstRun)

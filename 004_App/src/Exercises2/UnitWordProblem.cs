@@ -24,10 +24,10 @@ namespace Exercises2 {
             this.leafName = StringTable.wF();
             // Three actions, indexed by the ProblemMode value, so the enum order must match this
             // array.
-            this.actions = ActionPicker.Model(3);
-            base.Owner().Add(new ActionItem(StringTable.LQ(), actions[0]) );
-            base.Owner().Add(new ActionItem(StringTable.LR(), actions[1]) );
-            base.Owner().Add(new ActionItem(StringTable.Lq(), actions[2]) );
+            this.actions = ActionPicker.PickPatterns(3);
+            base.Items().Add(new ActionItem(StringTable.LQ(), actions[0]) );
+            base.Items().Add(new ActionItem(StringTable.LR(), actions[1]) );
+            base.Items().Add(new ActionItem(StringTable.Lq(), actions[2]) );
             recent = new BoundedList<string> ( 10 );
             modes = new ShuffledCycle<UnitWordProblem.ProblemMode>();
         }

@@ -69,8 +69,8 @@ namespace Exercises3
         {
             ((Stopwatch<TweenSettings>)this).SetTargetCount(10);
             this.level = new AdaptiveLevel(HighestLevel(), InitialLevel());
-            this.Model(ChoicePickLevel.Timings[this.level.GetLevel()]);
-            this.Model(3);
+            this.SetMaximum(ChoicePickLevel.Timings[this.level.GetLevel()]);
+            this.AssignValue(3);
             this.isFirst = true;
             this.poses = new ShuffledCycle<Pose>(new Pose[1]);
             this.sums = new int[3];
@@ -110,7 +110,7 @@ namespace Exercises3
             this.lastSum = 0;
             for (int k = 0; k < this.sums.Length; k++)
             {
-                Owner().Add(new Core2.Choice(this.sums[k].ToString(), k));
+                Choices().Add(new Core2.Choice(this.sums[k].ToString(), k));
             }
             this.positionSelector = new WeightedSelector(3);
             this.sumSelector = new WeightedSelector(this.sums.Length);
@@ -134,7 +134,7 @@ namespace Exercises3
             ((Stopwatch<TweenSettings>)this).Model().Delay(this.positionSelector.Pick());
             ((Stopwatch<TweenSettings>)this).Model().Duration(num);
             ((Stopwatch<TweenSettings>)this).Model().Scale(ChoicePickLevel.Scales[i]);
-            this.Model(ChoicePickLevel.Timings[i]);
+            this.SetMaximum(ChoicePickLevel.Timings[i]);
             // The first question is shown at half scale, overriding the level scale set just
             // above.
             if (isFirst)
@@ -150,8 +150,8 @@ namespace Exercises3
             this.SetAttempts(num + 1);
             if (correct)
             {
-                num = ((CountedActivity<TweenSettings>)this).Value();
-                ((CountedActivity<TweenSettings>)this).Model(num + 1);
+                num = ((CountedActivity<TweenSettings>)this).Progress();
+                ((CountedActivity<TweenSettings>)this).SetProgress(num + 1);
                 this.level.RecordWin();
                 return;
             }

@@ -60,22 +60,22 @@ namespace Exercises3
 
          poses = new ShuffledCycle<Pose> (new Pose [1]);
 
-         Owner ().Add (
+         Choices ().Add (
             new Core2.Choice (
                CreatePromptText (),
                FirstChoiceIndex));
 
-         Owner ().Add (
+         Choices ().Add (
             new Core2.Choice (
                CreateHintText (),
                SecondChoiceIndex));
 
-         Model (3);
+         AssignValue (3);
 
          var val = RandomUtil.DefaultSize;
          ((Stopwatch<TweenSettings>)this).SetTargetCount (val ?? 20);
          isFirst = true;
-         Model (4f);
+         SetMaximum (4f);
       }
 
       public override void Start ()
@@ -96,17 +96,17 @@ namespace Exercises3
             if (p == 0)
             {
                ((Stopwatch<TweenSettings>)this).Model ().Scale (10f);
-               Model (4f);
+               SetMaximum (4f);
             }
             else if (p == 1)
             {
                ((Stopwatch<TweenSettings>)this).Model ().Scale (7f);
-               Model (4f);
+               SetMaximum (4f);
             }
             else
             {
                ((Stopwatch<TweenSettings>)this).Model ().Scale (6f);
-               Model (3f);
+               SetMaximum (3f);
             }
 
             return;
@@ -128,8 +128,8 @@ namespace Exercises3
 
          if (p)
          {
-            q = ((CountedActivity<TweenSettings>)this).Value ();
-            ((CountedActivity<TweenSettings>)this).Model (q + 1);
+            q = ((CountedActivity<TweenSettings>)this).Progress ();
+            ((CountedActivity<TweenSettings>)this).SetProgress (q + 1);
 
             level.RecordWin ();
          }

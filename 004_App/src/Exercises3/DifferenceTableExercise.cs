@@ -45,7 +45,7 @@ namespace Exercises3
          ((Stopwatch<ChoiceAnswer>)this).SetTargetCount (
             20);
 
-         base.Model (
+         base.SetCorrectIndex (
             durations [level.GetLevel ()]);
 
          selector = new WeightedSelector (
@@ -71,7 +71,7 @@ namespace Exercises3
 
             differences.Add (q);
 
-            Duration ().Add (
+            Choices ().Add (
                new Core.Choice (
                   q.ToString ()));
 
@@ -124,7 +124,7 @@ namespace Exercises3
          SetModel (CreateAnswer (p));
 
          // Time limit by level: 5, 7 or 10.
-         base.Model (
+         base.SetCorrectIndex (
             durations [level.GetLevel ()]);
       }
 
@@ -184,8 +184,8 @@ namespace Exercises3
 
          if (p)
          {
-            q = Value ();
-            ((CountedActivity<ChoiceAnswer>)this).Model (q + 1);
+            q = Progress ();
+            ((CountedActivity<ChoiceAnswer>)this).SetProgress (q + 1);
 
             level.RecordWin ();
          }

@@ -31,16 +31,16 @@ namespace Exercises3 {
             var value = this.Attempts();
             this.SetAttempts(value + 1);
             if (correct) {
-                value = this.Value();
-                ((CountedActivity<ChoiceAnswer>)this).Model(value + 1);
+                value = this.Progress();
+                ((CountedActivity<ChoiceAnswer>)this).SetProgress(value + 1);
             }
         }
 
         private void Initialize() {
             var index = StrategyFactory.Rng.Next(Templates.Count);
             var template = Templates[index];
-            this.Model(template.GetSlots());
-            this.Model(template.GetRepeatCount());
+            this.SetChoices(template.GetSlots());
+            this.SetCorrectIndex(template.GetRepeatCount());
             foreach (var item in template.GetItems().OrderBy(s => StrategyFactory.Rng.NextDouble())) {
                 this.remaining.Enqueue(item);
             }

@@ -48,11 +48,11 @@ namespace Exercises3
 			// Starts at level 1 of levels 0 to 2.
 			this.level = new AdaptiveLevel(2, 1);
 			this.sideSelector = new WeightedSelector(2);
-			base.Owner().Add(new Core2.Choice(StringTable.Text329(), 0));
-			base.Owner().Add(new Core2.Choice(StringTable.Text048(), 2));
+			base.Choices().Add(new Core2.Choice(StringTable.Text329(), 0));
+			base.Choices().Add(new Core2.Choice(StringTable.Text048(), 2));
 			this.poses = new ShuffledCycle<Pose>(new Pose[1]);
-			base.Model(3);
-			base.Model(4f);
+			base.AssignValue(3);
+			base.SetMaximum(4f);
 			this.isFirst = true;
 		}
 
@@ -93,8 +93,8 @@ namespace Exercises3
 			base.SetAttempts(num + 1);
 			if (correct)
 			{
-				num = ((CountedActivity<TweenSettings>)this).Value();
-				((CountedActivity<TweenSettings>)this).Model(num + 1);
+				num = ((CountedActivity<TweenSettings>)this).Progress();
+				((CountedActivity<TweenSettings>)this).SetProgress(num + 1);
 				this.level.RecordWin();
 				return;
 			}
@@ -110,7 +110,7 @@ namespace Exercises3
 			}
             while (result == ((Stopwatch<TweenSettings>)this).Model());
 			result.Scale(10f);
-			base.Model(4f);
+			base.SetMaximum(4f);
             return result;
 		}
 
@@ -123,7 +123,7 @@ namespace Exercises3
 			}
             while (result == ((Stopwatch<TweenSettings>)this).Model());
 			result.Scale(7f);
-			base.Model(4f);
+			base.SetMaximum(4f);
             return result;
 		}
 
@@ -136,7 +136,7 @@ namespace Exercises3
 			}
             while (result == ((Stopwatch<TweenSettings>)this).Model());
 			result.Scale(6f);
-			base.Model(3f);
+			base.SetMaximum(3f);
             return result;
 		}
 

@@ -53,8 +53,8 @@ namespace Exercises3
             this.SetAttempts(count + 1);
             if (correct)
             {
-                count = base.Value();
-                this.Model(count + 1);
+                count = base.Progress();
+                this.SetProgress(count + 1);
                 this.difficulty.RecordWin();
                 return;
             }

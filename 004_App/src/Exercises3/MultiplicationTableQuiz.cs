@@ -31,7 +31,7 @@ namespace Exercises3
 			this.recent = new BoundedList<string>(5);
 			this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 			
-			this.Model(4);
+			this.SetCorrectIndex(4);
 
 			// Five distinct values from 2 to 9 always exist, so the redraw loop below ends.
 			this.numbers = new int[5];
@@ -41,10 +41,10 @@ namespace Exercises3
 				do {
 					this.numbers[i] = this.numbers[i] = RandomUtil.GetRandom().Next(2, 10);
 				} while(Array.IndexOf(numbers, numbers[i]) != i);
-				this.Duration().Add(new Choice(this.numbers[i].ToString()));
+				this.Choices().Add(new Choice(this.numbers[i].ToString()));
 			}
 			// One weight per choice, so Pick returns an index into numbers.
-			this.selector = new WeightedSelector(this.Duration().Count);
+			this.selector = new WeightedSelector(this.Choices().Count);
 		}
 
 		public override void Start()
@@ -76,8 +76,8 @@ namespace Exercises3
 
 			if(keyPressedRight)
 			{
-				currentRow = base.Value();
-				((CountedActivity<ChoiceAnswer>)this).Model(currentRow + 1);
+				currentRow = base.Progress();
+				((CountedActivity<ChoiceAnswer>)this).SetProgress(currentRow + 1);
 				this.level.RecordWin(); 
 			}
 			else

@@ -30,7 +30,7 @@ namespace Exercises3
 
 		public OperationTripleQuiz()
 		{
-			var images = ActionPicker.Model(3); //<-- How many pictures are they?
+			var images = ActionPicker.PickPatterns(3); //<-- How many pictures are they?
 			this.equalPattern = images[0];
 			this.lessPattern = images[1];
 			this.greaterPattern = images[2];
@@ -43,10 +43,10 @@ namespace Exercises3
 
 			this.lastTask = null;
 			
-			this.Model(new List<ActionItem>());
-			this.Owner().Add(new ActionItem(StringTable.LQ(), this.greaterPattern));
-			this.Owner().Add(new ActionItem(StringTable.Lq(), this.lessPattern));
-			this.Owner().Add(new ActionItem(StringTable.LR(), this.equalPattern));
+			this.SetItems(new List<ActionItem>());
+			this.Items().Add(new ActionItem(StringTable.LQ(), this.greaterPattern));
+			this.Items().Add(new ActionItem(StringTable.Lq(), this.lessPattern));
+			this.Items().Add(new ActionItem(StringTable.LR(), this.equalPattern));
 		}
 
 		private ActionContent CreateComparison()

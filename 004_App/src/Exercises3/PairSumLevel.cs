@@ -41,7 +41,7 @@ namespace Exercises3
 		{
 			((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
 			this.level = new AdaptiveLevel(2, 0);
-			base.Model(PairSumLevel.TimeLimits[this.level.GetLevel()]);
+			base.SetCorrectIndex(PairSumLevel.TimeLimits[this.level.GetLevel()]);
 			int[] array = new int[]
 			{
 				2,
@@ -64,7 +64,7 @@ namespace Exercises3
 			for (int i = 0; i < array2.Length; i++)
 			{
 				int num = array2[i];
-				Duration().Add(new Core.Choice(num.ToString()));
+				Choices().Add(new Core.Choice(num.ToString()));
 			}
 			this.pairs = new List<int[]>();
 			// Builds every ordered pair of positive numbers whose sum is one of the chosen
@@ -90,7 +90,7 @@ namespace Exercises3
 
 		public override void Start()
 		{
-			base.Model(PairSumLevel.TimeLimits[this.level.GetLevel()]);
+			base.SetCorrectIndex(PairSumLevel.TimeLimits[this.level.GetLevel()]);
             int num;
 			do
 			{
@@ -139,8 +139,8 @@ namespace Exercises3
 			if (correct)
 			{
 				this.level.RecordWin();
-				num = this.Value();
-				((CountedActivity<ChoiceAnswer>)this).Model(num + 1);
+				num = this.Progress();
+				((CountedActivity<ChoiceAnswer>)this).SetProgress(num + 1);
 			}
 			else
 			{

@@ -22,7 +22,7 @@ namespace Exercises3 {
             this.remaining = new Queue<ActionContent>();
             var index = StrategyFactory.Rng.Next(Templates.Count);
             var template = Templates[index];
-            this.Model(template.GetPairSlots());
+            this.SetItems(template.GetPairSlots());
             foreach (var item in template.GetPairItems().OrderBy(s => StrategyFactory.Rng.NextDouble())) {
                 this.remaining.Enqueue(item);
             }

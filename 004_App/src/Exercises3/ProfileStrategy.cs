@@ -58,8 +58,8 @@ namespace Exercises3
 			base.SetAttempts(num + 1);
 			if (p)
 			{
-				num = ((Game.CountedActivity<NumberWords.Placement>)this).Value();
-				((Game.CountedActivity<NumberWords.Placement>)this).Model(num + 1);
+				num = ((Game.CountedActivity<NumberWords.Placement>)this).Progress();
+				((Game.CountedActivity<NumberWords.Placement>)this).SetProgress(num + 1);
 				return;
 			}
 			this.pending.Enqueue(((NumberWords.Stopwatch<NumberWords.Placement>)this).Model());

@@ -39,7 +39,7 @@ namespace Exercises3
       /// </summary>
       public QuadSplitExercise ()
       {
-         var p = ActionPicker.Model (3);
+         var p = ActionPicker.PickPatterns (3);
 
          secondPattern = p [0];
          firstPattern = p [1];
@@ -51,19 +51,19 @@ namespace Exercises3
 
          ((Stopwatch<ActionContent>)this).SetTargetCount (10);
 
-         Model ((IList<ActionItem>)new List<ActionItem> ());
+         SetItems ((IList<ActionItem>)new List<ActionItem> ());
 
-         Owner ().Add (
+         Items ().Add (
             new ActionItem (
                FirstStepText (),
                firstPattern));
 
-         Owner ().Add (
+         Items ().Add (
             new ActionItem (
                SecondStepText (),
                secondPattern));
 
-         Owner ().Add (
+         Items ().Add (
             new ActionItem (
                ThirdStepText (),
                thirdPattern));

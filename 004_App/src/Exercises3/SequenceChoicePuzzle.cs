@@ -31,10 +31,10 @@ namespace Exercises3
         {
             int? defaultSize = RandomUtil.DefaultSize;
             ((Stopwatch<TweenSettings>)this).SetTargetCount(defaultSize ?? 20);
-            this.Model(3);
+            this.AssignValue(3);
             this.difficulty = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.recentQuestions = new List<string>(5);
-            this.Model(4f);
+            this.SetMaximum(4f);
             int[] array = new int[]
             {
                 10,
@@ -53,10 +53,10 @@ namespace Exercises3
             {
                 // Each choice carries its index, which is the index into targets that a question
                 // stores in Duration.
-                base.Owner().Add(new Choice(this.targets[i].ToString(), i));
+                base.Choices().Add(new Choice(this.targets[i].ToString(), i));
             }
             this.isFirst = true;
-            this.selector = new WeightedSelector(base.Owner().Count);
+            this.selector = new WeightedSelector(base.Choices().Count);
         }
         public int HighestLevel()
         {
@@ -83,17 +83,17 @@ namespace Exercises3
                 if (mode == 0)
                 {
                     ((Stopwatch<TweenSettings>)this).Model().Scale(10f);
-                    this.Model(4f);
+                    this.SetMaximum(4f);
                     return;
                 }
                 if (mode == 1)
                 {
                     ((Stopwatch<TweenSettings>)this).Model().Scale(7f);
-                    this.Model(4f);
+                    this.SetMaximum(4f);
                     return;
                 }
                 ((Stopwatch<TweenSettings>)this).Model().Scale(6f);
-                this.Model(3f);
+                this.SetMaximum(3f);
                 return;
             }
             else
@@ -111,8 +111,8 @@ namespace Exercises3
             this.SetAttempts(count + 1);
             if (correct)
             {
-                count = ((CountedActivity<TweenSettings>)this).Value();
-                ((CountedActivity<TweenSettings>)this).Model(count + 1);
+                count = ((CountedActivity<TweenSettings>)this).Progress();
+                ((CountedActivity<TweenSettings>)this).SetProgress(count + 1);
                 this.difficulty.RecordWin();
                 return;
             }

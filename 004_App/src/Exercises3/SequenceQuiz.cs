@@ -53,8 +53,8 @@ namespace Exercises3
 		{
 			int currentRow;
 			if(k){
-				currentRow = base.Value();
-				this.Model(currentRow + 1);
+				currentRow = base.Progress();
+				this.SetProgress(currentRow + 1);
 				this.level.RecordWin(); 
 			}
 			else

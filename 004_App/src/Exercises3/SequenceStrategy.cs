@@ -38,8 +38,8 @@ namespace Exercises3
 			base.SetAttempts(num + 1);
 			if (p)
 			{
-				num = ((Game.CountedActivity<NumberWords.TweenSettings>)this).Value();
-				((Game.CountedActivity<NumberWords.TweenSettings>)this).Model(num + 1);
+				num = ((Game.CountedActivity<NumberWords.TweenSettings>)this).Progress();
+				((Game.CountedActivity<NumberWords.TweenSettings>)this).SetProgress(num + 1);
 			}
 		}
 		/// <summary>
@@ -55,10 +55,10 @@ namespace Exercises3
 			SequenceStrategy.SequenceTemplate template = SequenceStrategy.templates[index];
 			foreach (Choice slot in template.Slots)
 			{
-				base.Owner().Add(slot);
+				base.Choices().Add(slot);
 			}
-			base.Model(template.Priority);
-			base.Model(template.Scale);
+			base.AssignValue(template.Priority);
+			base.SetMaximum(template.Scale);
 			foreach (NumberWords.TweenSettings current in template.Actions.OrderBy((NumberWords.TweenSettings p) => StrategyFactory.Rng.NextDouble()))
 			{
 				this.pending.Enqueue(current);

@@ -31,8 +31,8 @@ namespace Exercises3 {
             var value = this.Attempts();
             this.SetAttempts(value + 1);
             if (correct) {
-                value = this.Value();
-                base.Model(value + 1);
+                value = this.Progress();
+                base.SetProgress(value + 1);
                 return;
             }
             this.remaining.Enqueue(base.Model());

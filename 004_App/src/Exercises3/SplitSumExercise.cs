@@ -81,8 +81,8 @@ namespace Exercises3
 
          if (p)
          {
-            q = base.Value ();
-            Model (q + 1);
+            q = base.Progress ();
+            SetProgress (q + 1);
 
             level.RecordWin ();
          }

@@ -24,7 +24,7 @@ namespace Exercises3
 
 		public SumPairQuiz()
 		{
-			var images = ActionPicker.Model(2); //<-- How many pictures are they?
+			var images = ActionPicker.PickPatterns(2); //<-- How many pictures are they?
 			this.firstPattern = images[0];
 			this.secondPattern = images[1];
 
@@ -37,8 +37,8 @@ namespace Exercises3
 			this.selector = new WeightedSelector(2);
 
 
-			this.Owner().Add(new ActionItem(this.FirstOperandLabel(), this.firstPattern));
-			this.Owner().Add(new ActionItem(this.SecondOperandLabel(), this.secondPattern));
+			this.Items().Add(new ActionItem(this.FirstOperandLabel(), this.firstPattern));
+			this.Items().Add(new ActionItem(this.SecondOperandLabel(), this.secondPattern));
 		}
 
 		public override void Start()

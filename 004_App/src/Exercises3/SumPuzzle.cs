@@ -84,8 +84,8 @@ internal class SumPuzzle : Core2.ChoiceGroup
 		// 提供する難易度を特定する識別子を管理するクラスを初期化する
 		this.level = new Core2.AdaptiveLevel(2, 1);
 
-		base.Model(4f);
-		base.Model(3);
+		base.SetMaximum(4f);
+		base.AssignValue(3);
 		this.isFirstRound = true;
 
 		// 選択肢の識別子を決める
@@ -94,16 +94,16 @@ internal class SumPuzzle : Core2.ChoiceGroup
 		this.equalIndex = 2;
 		// Each choice carries the index constant that CreateContent compares against the picked
 		// answer.
-		base.Owner().Add(new Core2.Choice(App.Strings.StringTable.GreaterLabel(), this.greaterIndex));
-		base.Owner().Add(new Core2.Choice(App.Strings.StringTable.LessLabel(), this.lessIndex));
-		base.Owner().Add(new Core2.Choice(App.Strings.StringTable.EqualLabel(), this.equalIndex));
+		base.Choices().Add(new Core2.Choice(App.Strings.StringTable.GreaterLabel(), this.greaterIndex));
+		base.Choices().Add(new Core2.Choice(App.Strings.StringTable.LessLabel(), this.lessIndex));
+		base.Choices().Add(new Core2.Choice(App.Strings.StringTable.EqualLabel(), this.equalIndex));
 
 		// This is a cycle over a single default Pose.
 		this.poses = new Core2.ShuffledCycle<Core2.Pose>(new Core2.Pose[1]);
 		this.delaySelector = new Core2.WeightedSelector(3);
 		// The picked number is used as the correct choice index, so the selector's size must equal
 		// the number of choices.
-		this.choiceSelector = new Core2.WeightedSelector(base.Owner().Count);
+		this.choiceSelector = new Core2.WeightedSelector(base.Choices().Count);
 		this.recent = new List<SumPuzzle.UnorderedPair>(10);
 
 		// Listing a generator twice gives it two indices in the selector, so it appears more often
@@ -150,7 +150,7 @@ internal class SumPuzzle : Core2.ChoiceGroup
 		// This clamps to 0..2 so the array lookups below stay in range.
 		p = System.Math.Max(0, System.Math.Min(2, p));
 		this.SetModel(this.CreateContent());
-		base.Model(this.groupValues[p]);
+		base.SetMaximum(this.groupValues[p]);
 		((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(this.tweenScales[p]);
 
 		// 最初の出題だけ倍率を変える
@@ -176,8 +176,8 @@ internal class SumPuzzle : Core2.ChoiceGroup
 		if (p)
 		{
 			// 正答回数に 1 を加算する
-			count = ((Game.CountedActivity<NumberWords.TweenSettings>)this).Value();
-			((Game.CountedActivity<NumberWords.TweenSettings>)this).Model(count + 1);
+			count = ((Game.CountedActivity<NumberWords.TweenSettings>)this).Progress();
+			((Game.CountedActivity<NumberWords.TweenSettings>)this).SetProgress(count + 1);
 
 			this.level.RecordWin();
 			return;

@@ -65,8 +65,8 @@ namespace Exercises3
             SetAttempts(num + 1);
             if (correct)
             {
-                num = base.Value();
-                Model(num + 1);
+                num = base.Progress();
+                SetProgress(num + 1);
                 level.RecordWin();
                 return;
             }

@@ -57,7 +57,7 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 	{
 		// patterns[i] is the action of the choice that shows targets[i]. The two arrays must stay
 		// aligned.
-		this.patterns = Core2.ActionPicker.Model(3);
+		this.patterns = Core2.ActionPicker.PickPatterns(3);
 
 		// 選択肢に示す和を決める
 		this.targets = new int[3];
@@ -70,13 +70,13 @@ internal class ThreeNumberQuiz : Core2.ActionPicker, Core2.ICounter
 		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
 		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).SetTargetCount(10);
-		this.Model(new List<Core2.ActionItem>());
+		this.SetItems(new List<Core2.ActionItem>());
 
 		for (int index = 0; index < 3; index++)
 		{
 			// The choice labels are built from targets once. FillTargets is not called again, so
 			// the three sums stay fixed.
-			this.Owner().Add(new Core2.ActionItem(this.targets[index].ToString(), this.patterns[index]));
+			this.Items().Add(new Core2.ActionItem(this.targets[index].ToString(), this.patterns[index]));
 		}
 
 		// 提供した問題の内容を記録する

@@ -43,7 +43,7 @@ namespace Exercises3
             // Four or five tiles in total; the last one is always the "none" tile.
             int count = RandomUtil.GetRandom().Next(4, 6);
             this.digits = new int[count];
-            this.Model(RandomUtil.GetRandom().Next(5, 7));
+            this.SetCorrectIndex(RandomUtil.GetRandom().Next(5, 7));
             string suffix = kind == TileKind.Primary ? StringTable.of() : StringTable.oF();
             List<int> used = new List<int>(count);
             int index = 0;
@@ -58,7 +58,7 @@ namespace Exercises3
                 }
 
                 used.Add(digit);
-                this.Duration().Add(new Choice(digit + suffix));
+                this.Choices().Add(new Choice(digit + suffix));
                 this.digits[index] = digit;
                 index++;
             }
@@ -66,10 +66,10 @@ namespace Exercises3
             // -1 marks the "none" tile, whose number has none of the listed digits in the chosen
             // place.
             this.digits[this.digits.Length - 1] = -1;
-            this.Duration().Add(new Choice(StringTable.mJ()));
+            this.Choices().Add(new Choice(StringTable.mJ()));
             // The selector is sized to the number of tiles, so Pick returns an index that matches
             // digits.
-            this.selector = new WeightedSelector(this.Duration().Count);
+            this.selector = new WeightedSelector(this.Choices().Count);
         }
 
         public override void Start()
@@ -128,8 +128,8 @@ namespace Exercises3
             this.SetAttempts(step + 1);
             if (advance)
             {
-                step = this.Value();
-                ((CountedActivity<ChoiceAnswer>)this).Model(step + 1);
+                step = this.Progress();
+                ((CountedActivity<ChoiceAnswer>)this).SetProgress(step + 1);
             }
         }
 
@@ -137,14 +137,14 @@ namespace Exercises3
         {
             StringBuilder sb = new StringBuilder();
             // Joins the tile texts with a localized separator, with none before the first tile.
-            for (int index = 0; index < this.Duration().Count; index++)
+            for (int index = 0; index < this.Choices().Count; index++)
             {
                 if (index != 0)
                 {
                     sb.Append(StringTable.Gk());
                 }
 
-                sb.Append(this.Duration()[index].Text());
+                sb.Append(this.Choices()[index].Text());
             }
 
             return string.Format(StringTable.oG(), ((ContentItem)this.Model()).Content(), this.Model().Index(), sb);

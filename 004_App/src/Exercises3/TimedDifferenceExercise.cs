@@ -55,10 +55,10 @@ namespace Exercises3
             2,
             1);
 
-         base.Model (
+         base.SetMaximum (
             intervals [level.GetLevel ()]);
 
-         base.Model (3);
+         base.AssignValue (3);
 
          isFirst = true;
 
@@ -87,7 +87,7 @@ namespace Exercises3
 
             differences [p] = q;
 
-            Owner ().Add (
+            Choices ().Add (
                new Core2.Choice (
                   q.ToString (),
                   p));
@@ -160,7 +160,7 @@ namespace Exercises3
          ((Stopwatch<TweenSettings>)this).Model ().Scale (
                scales [p]);
 
-         base.Model (
+         base.SetMaximum (
             intervals [p]);
 
          // The first question overrides the level scale with 0.5.
@@ -183,8 +183,8 @@ namespace Exercises3
 
          if (p)
          {
-            q = ((CountedActivity<TweenSettings>)this).Value ();
-            ((CountedActivity<TweenSettings>)this).Model (q + 1);
+            q = ((CountedActivity<TweenSettings>)this).Progress ();
+            ((CountedActivity<TweenSettings>)this).SetProgress (q + 1);
 
             level.RecordWin ();
          }

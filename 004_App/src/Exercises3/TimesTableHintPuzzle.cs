@@ -35,7 +35,7 @@ namespace Exercises3
         public TimesTableHintPuzzle()
         {
             // Two actions are created. The first is used as "true" and the second as "false".
-            Pattern[] actions = ActionPicker.Model(2);
+            Pattern[] actions = ActionPicker.PickPatterns(2);
             this.trueAction = actions[0];
             this.falseAction = actions[1];
             this.difficulty = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
@@ -43,11 +43,11 @@ namespace Exercises3
             this.selector = new WeightedSelector(2);
             int? defaultSize = RandomUtil.DefaultSize;
             ((Stopwatch<ActionContent>)this).SetTargetCount(defaultSize ?? 20);
-            base.Model(new List<ActionItem>());
+            base.SetItems(new List<ActionItem>());
             // Answer buttons are added in the same order as the actions: the true prompt first,
             // then the false one.
-            base.Owner().Add(new ActionItem(this.FormatPrompt(), this.trueAction));
-            base.Owner().Add(new ActionItem(this.FormatHintText(), this.falseAction));
+            base.Items().Add(new ActionItem(this.FormatPrompt(), this.trueAction));
+            base.Items().Add(new ActionItem(this.FormatHintText(), this.falseAction));
             this.recentQuestions = new BoundedList<string>(5);
         }
         public int HighestLevel()

@@ -62,16 +62,16 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 
 		((NumberWords.Stopwatch<NumberWords.ChoiceAnswer>)this).SetTargetCount(20);
 		// The choice list is filled in sums order, so a choice's position equals its sums index.
-		this.Model(new List<Core.Choice>(this.sums.Length));
+		this.SetChoices(new List<Core.Choice>(this.sums.Length));
 
 		for (int index = 0; index < this.sums.Length; index++)
 		{
-			this.Duration().Add(new Core.Choice(this.sums[index].ToString()));
+			this.Choices().Add(new Core.Choice(this.sums[index].ToString()));
 		}
 
 		this.recent = new List<TripleSumQuiz.SumTriple>(10);
 		// This is set once, here, at construction.
-		base.Model(7);
+		base.SetCorrectIndex(7);
 	}
 
 	/// <summary>
@@ -270,8 +270,8 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 			this.level.RecordWin();
 
 			// 正答回数に 1 を加算する
-			count = base.Value();
-			((Game.CountedActivity<NumberWords.ChoiceAnswer>)this).Model(count + 1);
+			count = base.Progress();
+			((Game.CountedActivity<NumberWords.ChoiceAnswer>)this).SetProgress(count + 1);
 			return;
 		}
 

@@ -103,8 +103,8 @@ namespace Game
 
             if (advance)
             {
-                steps = base.Value();
-                Model(steps + 1);
+                steps = base.Progress();
+                SetProgress(steps + 1);
 
                 // Wins and losses only change difficulty when a range exists.
                 if (range != null)
@@ -187,7 +187,7 @@ namespace Game
             ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
             minimum = 1;
             maximum = 2;
-            Model(7);
+            SetCorrectIndex(7);
         }
 
         public override void Start()
@@ -209,8 +209,8 @@ namespace Game
 
             if (advance)
             {
-                steps = base.Value();
-                ((CountedActivity<ChoiceAnswer>)this).Model(steps + 1);
+                steps = base.Progress();
+                ((CountedActivity<ChoiceAnswer>)this).SetProgress(steps + 1);
 
                 if (range != null)
                 {

@@ -13,13 +13,13 @@ namespace Game
         public abstract void SetRotation(bool lastest);
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        public int Value()
+        public int Progress()
         {
             return count;
         }
 
         [global::System.Runtime.CompilerServices.SpecialName]
-        protected internal new void Model(int value)
+        protected internal void SetProgress(int value)
         {
             count = value;
         }

@@ -86,7 +86,7 @@ namespace Game {
             // Both ComputeWeight and ComputeBonus consume this flag, so whichever runs first
             // returns 0.5 and the other falls back to its level table.
             this.FirstRun = true;
-            base.Model(3);
+            base.AssignValue(3);
             this.Pool = new WeightedSelector(3);
             // The deck starts with a single default Pose, so Deck.Next yields that value until it
             // is replaced.
@@ -124,7 +124,7 @@ namespace Game {
             // touched.
             base.SetAttempts(base.Attempts() + 1);
             if (won) {
-                ((CountedActivity<TweenSettings>)this).Model(((CountedActivity<TweenSettings>)this).Value() + 1);
+                ((CountedActivity<TweenSettings>)this).SetProgress(((CountedActivity<TweenSettings>)this).Progress() + 1);
                 if (this.Pacer != null) {
                     this.Pacer.RecordWin();
                 }

@@ -65,7 +65,7 @@ namespace Game
             this.background = new Sprite(0f, 0f, StringTable.Text203());
             this.bar = new Sprite(0f, 685f, StringTable.Text231());
             this.barHead = new Sprite(0f, 671f, StringTable.Text227());
-            IList<ActionItem> items = this.Model.Owner();
+            IList<ActionItem> items = this.Model.Items();
             this.tiles = new TextSprite[items.Count];
             // The tiles form one centred row. Example: three tiles need 3 * 257 + 2 * 30 = 831
             // pixels, so the first starts at x 224.
@@ -195,16 +195,16 @@ namespace Game
         /// </summary>
         private void Answer(int index)
         {
-            if ((this.phase != GamePhase.Asking) || (index < 0) || (index >= this.Model.Owner().Count))
+            if ((this.phase != GamePhase.Asking) || (index < 0) || (index >= this.Model.Items().Count))
             {
                 return;
             }
             Pattern expected = ((Stopwatch<ActionContent>) this.Model).Model().Content();
-            bool correct = this.Model.Owner()[index].Action() == expected;
+            bool correct = this.Model.Items()[index].Action() == expected;
             this.Model.RecordAnswers(correct, false);
             for (int i = 0; i < this.tiles.Length; i++)
             {
-                if (this.Model.Owner()[i].Action() == expected)
+                if (this.Model.Items()[i].Action() == expected)
                 {
                     this.tiles[i].SetTint(Color.LightGreen);
                 }
@@ -249,7 +249,7 @@ namespace Game
                 return;
             }
             this.questionText = ((ContentItem) question).Content();
-            IList<ActionItem> items = this.Model.Owner();
+            IList<ActionItem> items = this.Model.Items();
             for (int i = 0; i < this.tiles.Length; i++)
             {
                 this.tiles[i].SetText(this.GetTileText(items, i));

@@ -59,8 +59,8 @@ namespace NumberWords
             Assert.AssertTrue(configuration.Descriptor.Payload is IList<Choice>, StringTable.Text642());
 
             ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(int.MaxValue);
-            Model(5);
-            Model((IList<Choice>)configuration.Descriptor.Payload);
+            SetCorrectIndex(5);
+            SetChoices((IList<Choice>)configuration.Descriptor.Payload);
 
             this.configuration = configuration;
             index = -1;
@@ -106,8 +106,8 @@ namespace NumberWords
 
             if (advance)
             {
-                steps = base.Value();
-                ((Game.CountedActivity<ChoiceAnswer>)this).Model(steps + 1);
+                steps = base.Progress();
+                ((Game.CountedActivity<ChoiceAnswer>)this).SetProgress(steps + 1);
             }
 
             if (configuration.Descriptor.Bounds.Enabled)
@@ -180,8 +180,8 @@ namespace Game
 
             if (advance)
             {
-                steps = Value();
-                Model(steps + 1);
+                steps = Progress();
+                SetProgress(steps + 1);
             }
         }
     }
@@ -225,8 +225,8 @@ namespace Game
 
             if (advance)
             {
-                steps = base.Value();
-                Model(steps + 1);
+                steps = base.Progress();
+                SetProgress(steps + 1);
                 level.RecordWin();
                 return;
             }

@@ -23,9 +23,9 @@ namespace NumberWords
         }
 
         /// <summary>
-        /// Hides the string Content and returns the index.
+        /// The picked index.
         /// </summary>
-        public new int Index()
+        public int Index()
         {
             return index;
         }

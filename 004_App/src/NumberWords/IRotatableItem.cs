@@ -10,7 +10,7 @@ namespace NumberWords
 	internal interface IRotatableItem : ITimedItem
 	{
 		#region Properties
-		int Value();
+		int Progress();
 		#endregion
 		#region Methods
 		void SetRotation(bool value);

@@ -149,8 +149,8 @@ namespace Core2
 
 			if (correct)
 			{
-				int succesful = base.Value();
-				base.Model(succesful + 1);
+				int succesful = base.Progress();
+				base.SetProgress(succesful + 1);
 
 				if (m_IsLeft)
 				{

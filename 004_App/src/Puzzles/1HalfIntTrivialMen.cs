@@ -184,15 +184,15 @@ namespace Puzzles {
 			maximum=1;
 			minimum=0;
 			range=new AdaptiveLevel(maximum, minimum);
-			Pattern[] p=ActionPicker.Model(2);
+			Pattern[] p=ActionPicker.PickPatterns(2);
 			correctAction=p[0];
 			wrongAction=p[1];
 			Int32? q=RandomUtil.DefaultSize;
 			((Stopwatch<ActionContent>)this).SetTargetCount(q ?? 20);
 			recent=new BoundedList<String>(5);
 			selector=new WeightedSelector(2);
-			Owner().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenStart, correctAction));
-			Owner().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenEnd, wrongAction));
+			Items().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenStart, correctAction));
+			Items().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenEnd, wrongAction));
 		}
 		public override void SetValue(Int32 p) {
 			Func<ActionContent> q;
@@ -481,8 +481,8 @@ namespace Quiz {
 			// The step count goes up on every answer, the value only on a correct one.
 			SetAttempts(q+1);
 			if(p) {
-				q=base.Value();
-				Model(q+1);
+				q=base.Progress();
+				SetProgress(q+1);
 				pacer.RecordWin();
 			} else {
 				pacer.RecordLoss();
@@ -529,8 +529,8 @@ namespace Quiz {
 			Int32 q=Attempts();
 			SetAttempts(q+1);
 			if(p) {
-				q=Value();
-				((CountedActivity<ChoiceAnswer>)this).Model(q+1);
+				q=Progress();
+				((CountedActivity<ChoiceAnswer>)this).SetProgress(q+1);
 			}
 		}
 	}
@@ -679,7 +679,7 @@ namespace Quiz {
 			return 1;
 		}
 		public CoinProblemGenerator() {
-			Pattern[] p=ActionPicker.Model(3);
+			Pattern[] p=ActionPicker.PickPatterns(3);
 			increaseAction=p[0];
 			decreaseAction=p[1];
 			sameAction=p[2];
@@ -687,10 +687,10 @@ namespace Quiz {
 			selector=new WeightedSelector(3);
 			Int32? q=RandomUtil.DefaultSize;
 			((Stopwatch<ActionContent>)this).SetTargetCount(q ?? 20);
-			Model(new List<ActionItem>());
-			Owner().Add(new ActionItem(StringTable.DecreaseLabel(), decreaseAction));
-			Owner().Add(new ActionItem(StringTable.IncreaseLabel(), increaseAction));
-			Owner().Add(new ActionItem(StringTable.UnchangedLabel(), sameAction));
+			SetItems(new List<ActionItem>());
+			Items().Add(new ActionItem(StringTable.DecreaseLabel(), decreaseAction));
+			Items().Add(new ActionItem(StringTable.IncreaseLabel(), increaseAction));
+			Items().Add(new ActionItem(StringTable.UnchangedLabel(), sameAction));
 			recentStates=new List<ProblemState>(5);
 		}
 		private ProblemState BuildBasicState() {

@@ -117,7 +117,7 @@ namespace Puzzles
 
             // Index 0 is the equal pattern here, but MixedEquationPuzzle maps the same indices
             // differently; each class keeps its own mapping.
-            Pattern[] patterns = ActionPicker.Model(3);
+            Pattern[] patterns = ActionPicker.PickPatterns(3);
 
             _equalPattern = patterns[0];
             _lessPattern = patterns[1];
@@ -126,11 +126,11 @@ namespace Puzzles
             _patternSelector = new WeightedSelector(3);
             _lastProblem = null;
 
-            this.Model(new List<ActionItem>());
+            this.SetItems(new List<ActionItem>());
 
-            this.Owner().Add(new ActionItem(StringTable.LQ(), _greaterPattern));
-            this.Owner().Add(new ActionItem(StringTable.Lq(), _lessPattern));
-            this.Owner().Add(new ActionItem(StringTable.LR(), _equalPattern));
+            this.Items().Add(new ActionItem(StringTable.LQ(), _greaterPattern));
+            this.Items().Add(new ActionItem(StringTable.Lq(), _lessPattern));
+            this.Items().Add(new ActionItem(StringTable.LR(), _equalPattern));
         }
 
         public override void SetValue(int p)
@@ -333,7 +333,7 @@ namespace Puzzles
 
             leafName = StringTable.yA();
 
-            Pattern[] temp = ActionPicker.Model(3);
+            Pattern[] temp = ActionPicker.PickPatterns(3);
 
             _lessPattern = temp[0];
 
@@ -345,13 +345,13 @@ namespace Puzzles
 
             ((Stopwatch<ActionContent>)this).SetTargetCount(10);
 
-            this.Model(new List<ActionItem>());
+            this.SetItems(new List<ActionItem>());
 
-            this.Owner().Add(new ActionItem(StringTable.LQ(), _greaterPattern));
+            this.Items().Add(new ActionItem(StringTable.LQ(), _greaterPattern));
 
-            this.Owner().Add(new ActionItem(StringTable.Lq(), _lessPattern));
+            this.Items().Add(new ActionItem(StringTable.Lq(), _lessPattern));
 
-            this.Owner().Add(new ActionItem(StringTable.LR(), _equalPattern));
+            this.Items().Add(new ActionItem(StringTable.LR(), _equalPattern));
 
             _operationType = new WeightedSelector(3);
 

@@ -44,8 +44,8 @@ namespace Puzzles
             // Two weights, one per display order, so the selector picks 0 or 1.
             _orderSelector = new WeightedSelector(2);
 
-            ((ChoiceGroup)this).Owner().Add(new Choice(ExpressionFormatter.GetInstance().betweenStart, BaseIndex));
-            ((ChoiceGroup)this).Owner().Add(new Choice(ExpressionFormatter.GetInstance().betweenEnd, LastIndex));
+            ((ChoiceGroup)this).Choices().Add(new Choice(ExpressionFormatter.GetInstance().betweenStart, BaseIndex));
+            ((ChoiceGroup)this).Choices().Add(new Choice(ExpressionFormatter.GetInstance().betweenEnd, LastIndex));
         }
 
         public override void SetValue(int tableNumber)
@@ -60,7 +60,7 @@ namespace Puzzles
 
             ((Stopwatch<TweenSettings>)this).Model().Scale(ComputeWeight(tableNumber));
 
-            Model(ExerciseBase.Model(tableNumber));
+            SetMaximum(ExerciseBase.Model(tableNumber));
         }
 
         TweenSettings GetRandomProblems()
@@ -185,11 +185,11 @@ namespace Puzzles
             this.smallerSumIndex = 1;
             this.equalSumIndex = 2;
 
-            ((ChoiceGroup)this).Owner().Add(new Choice(StringTable.LQ(), this.largerSumIndex));
-            ((ChoiceGroup)this).Owner().Add(new Choice(StringTable.Lq(), this.smallerSumIndex));
-            ((ChoiceGroup)this).Owner().Add(new Choice(StringTable.LR(), this.equalSumIndex));
+            ((ChoiceGroup)this).Choices().Add(new Choice(StringTable.LQ(), this.largerSumIndex));
+            ((ChoiceGroup)this).Choices().Add(new Choice(StringTable.Lq(), this.smallerSumIndex));
+            ((ChoiceGroup)this).Choices().Add(new Choice(StringTable.LR(), this.equalSumIndex));
 
-            _answerSelector = new WeightedSelector(((ChoiceGroup)this).Owner().Count);
+            _answerSelector = new WeightedSelector(((ChoiceGroup)this).Choices().Count);
 
             _previousProblems = new BoundedList<NumberPair>(10);
 
@@ -216,7 +216,7 @@ namespace Puzzles
 
             SetModel(GetRandomProblems());
 
-            Model(ExerciseBase.Model(tableNumber));
+            SetMaximum(ExerciseBase.Model(tableNumber));
 
             ((Stopwatch<TweenSettings>)this).Model().Scale(ComputeWeight(tableNumber));
         }

@@ -34,10 +34,10 @@ namespace Quiz
             ((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 10);
             this.level = new AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             this.recentItems = new BoundedList<string>(10);
-            this.patterns = ActionPicker.Model(3);
-            this.Owner().Add(new ActionItem(StringTable.GreaterLabel(), this.patterns[0]));
-            this.Owner().Add(new ActionItem(StringTable.LessLabel(), this.patterns[1]));
-            this.patternSelector = new WeightedSelector(this.Owner().Count);
+            this.patterns = ActionPicker.PickPatterns(3);
+            this.Items().Add(new ActionItem(StringTable.GreaterLabel(), this.patterns[0]));
+            this.Items().Add(new ActionItem(StringTable.LessLabel(), this.patterns[1]));
+            this.patternSelector = new WeightedSelector(this.Items().Count);
         }
         public override void Start()
         {

@@ -43,7 +43,7 @@ namespace Quiz
         {
             ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
             // Random.Next(5, 6) always returns 5.
-            base.Model(RandomUtil.GetRandom().Next(5, 6));
+            base.SetCorrectIndex(RandomUtil.GetRandom().Next(5, 6));
             cards = new List<DigitCard>(3);
             usedDigits = new Dictionary<int, List<int>>();
             // Four places so the extra digit slot used in NextQuestion has its own list.
@@ -71,12 +71,12 @@ namespace Quiz
                 } while (cards.Contains(card));
                 cards.Add(card);
                 usedDigits[ToIndex(card.kind)].Add(card.digit);
-                Duration().Add(new Core.Choice(FormatCard(card)));
+                Choices().Add(new Core.Choice(FormatCard(card)));
             }
             // The last choice is the prompt meaning no card fits.
-            Duration().Add(new Core.Choice(FormatPrompt()));
+            Choices().Add(new Core.Choice(FormatPrompt()));
             // Selector covers only the card choices, not the prompt.
-            selector = new WeightedSelector(Duration().Count - 1);
+            selector = new WeightedSelector(Choices().Count - 1);
         }
 
 
@@ -89,7 +89,7 @@ namespace Quiz
             {
                 return selector.Pick();
             }
-            return Duration().Count - 1;
+            return Choices().Count - 1;
         }
 
 
@@ -131,7 +131,7 @@ namespace Quiz
                 // -1 marks empty slots so the distinct-digit check ignores them.
                 digits[i] = -1;
             }
-            if (index != Duration().Count - 1)
+            if (index != Choices().Count - 1)
             {
                 DigitCard card = cards[index];
                 int cardPlace = ToIndex(card.kind);
@@ -201,8 +201,8 @@ namespace Quiz
             SetAttempts(count + 1);
             if (correct)
             {
-                count = Value();
-                ((CountedActivity<ChoiceAnswer>)this).Model(count + 1);
+                count = Progress();
+                ((CountedActivity<ChoiceAnswer>)this).SetProgress(count + 1);
             }
         }
 

@@ -112,8 +112,8 @@ internal class DivisionQuiz : Core.QuizScreenBase, Core2.ICounter
 		if (p)
 		{
 			// 正答回数に 1 を加算する
-			count = base.Value();
-			this.Model(count + 1);
+			count = base.Progress();
+			this.SetProgress(count + 1);
 
 			// 次の難易度を提供する
 			this.level.RecordWin();

@@ -36,7 +36,7 @@ namespace Quiz
             recentPairs = new BoundedList<FactorPair>(7);
             ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
             level = new AdaptiveLevel(2, 0);
-            Model(choiceCounts[0]);
+            SetCorrectIndex(choiceCounts[0]);
             int[] numbers = new int[5];
             pairsByNumber = new FactorPair[5][];
             selector = new WeightedSelector(5);
@@ -57,7 +57,7 @@ namespace Quiz
                 } while (pairs == null || pairs.Length < 2 || Array.IndexOf<int>(numbers, number) != -1);
                 numbers[i] = number;
                 pairsByNumber[i] = pairs;
-                Duration().Add(new Core.Choice(number.ToString()));
+                Choices().Add(new Core.Choice(number.ToString()));
             }
         }
 
@@ -102,7 +102,7 @@ namespace Quiz
 
         public override void Start()
         {
-            Model(choiceCounts[level.GetLevel()]);
+            SetCorrectIndex(choiceCounts[level.GetLevel()]);
             SetModel(CreateAnswer());
         }
 
@@ -162,8 +162,8 @@ namespace Quiz
             if (correct)
             {
                 level.RecordWin();
-                count = Value();
-                ((CountedActivity<ChoiceAnswer>)this).Model(count + 1);
+                count = Progress();
+                ((CountedActivity<ChoiceAnswer>)this).SetProgress(count + 1);
                 return;
             }
             level.RecordLoss();

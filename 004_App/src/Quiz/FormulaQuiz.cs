@@ -90,8 +90,8 @@ namespace Quiz
 
             if (correct)
             {
-                r = base.Value();
-                this.Model(r + 1);
+                r = base.Progress();
+                this.SetProgress(r + 1);
 
                 this.level.RecordWin();
             }

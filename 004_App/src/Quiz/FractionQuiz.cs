@@ -42,10 +42,10 @@ namespace Quiz
         {
             ((NumberWords.Stopwatch<Data>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
             this.level = new Core2.AdaptiveLevel(MaxLevel, MinLevel);
-            this.Model(4f);
+            this.SetMaximum(4f);
             this.poses = new Core2.ShuffledCycle<Core2.Pose>(new Core2.Pose[1]);
 
-            base.Model(3);
+            base.AssignValue(3);
 
             this.isFirst = true;
 
@@ -62,7 +62,7 @@ namespace Quiz
             RandomUtil.Shuffle<int>(percents);
             for (int i = 0; i < percents.Length; i++)
             {
-                base.Owner().Add(new Core2.Choice(percents[i] + StringTable.PercentSign(), i));
+                base.Choices().Add(new Core2.Choice(percents[i] + StringTable.PercentSign(), i));
             }
 
             // The selector picks indices into percents, and each index is also the index of a
@@ -91,19 +91,19 @@ namespace Quiz
                 {
                     SetModel(CreateBasicQuestion());
                     ((NumberWords.Stopwatch<Data>)this).Model().Scale(10f);
-                    this.Model(4f);
+                    this.SetMaximum(4f);
                 }
                 else if (difficulty == 1)
                 {
                     SetModel(CreateEasyQuestion());
                     ((NumberWords.Stopwatch<Data>)this).Model().Scale(7f);
-                    this.Model(4f);
+                    this.SetMaximum(4f);
                 }
                 else
                 {
                     SetModel(CreateMediumQuestion());
                     ((NumberWords.Stopwatch<Data>)this).Model().Scale(6f);
-                    this.Model(3f);
+                    this.SetMaximum(3f);
                 }
             }
             while (previous == ((NumberWords.Stopwatch<Data>)this).Model());
@@ -129,8 +129,8 @@ namespace Quiz
 
             if (correct)
             {
-                r = ((Game.CountedActivity<Data>)this).Value();
-                ((Game.CountedActivity<Data>)this).Model(r + 1);
+                r = ((Game.CountedActivity<Data>)this).Progress();
+                ((Game.CountedActivity<Data>)this).SetProgress(r + 1);
 
                 this.level.RecordWin();
             }

@@ -363,17 +363,17 @@ namespace App.Quizzes
             // The three patterns are matched to answer buttons below; the order of the buttons
             // differs from the order of the patterns, so the labels must stay paired with the
             // right fields.
-            Pattern[] patterns = ActionPicker.Model(3);
+            Pattern[] patterns = ActionPicker.PickPatterns(3);
             aboveAction = patterns[0];
             belowAction = patterns[1];
             equalAction = patterns[2];
             range = new AdaptiveLevel(maximum, minimum);
             kindSelector = new WeightedSelector(3);
             ((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
-            this.Model(new List<ActionItem>());
-            this.Owner().Add(new ActionItem(StringTable.Text1176(), belowAction));
-            this.Owner().Add(new ActionItem(StringTable.Text1177(), aboveAction));
-            this.Owner().Add(new ActionItem(StringTable.Text1178(), equalAction));
+            this.SetItems(new List<ActionItem>());
+            this.Items().Add(new ActionItem(StringTable.Text1176(), belowAction));
+            this.Items().Add(new ActionItem(StringTable.Text1177(), aboveAction));
+            this.Items().Add(new ActionItem(StringTable.Text1178(), equalAction));
             // Remembers the last five problems. Equality compares only Percent and Amount, so the
             // same percent of the same amount is not asked again within five questions, whatever
             // the kind.
@@ -604,7 +604,7 @@ namespace App.Quizzes
             // the shuffle, and Duration(q) stores that same position as the correct answer.
             RandomUtil.Shuffle(percentages);
             for (int p = 0; p < percentages.Length; p++) {
-                ((ChoiceGroup)this).Owner().Add(new global::Core2.Choice(percentages[p] + StringTable.Text1180(), p));
+                ((ChoiceGroup)this).Choices().Add(new global::Core2.Choice(percentages[p] + StringTable.Text1180(), p));
             }
 
             choiceSelector = new WeightedSelector(percentages.Length);
@@ -617,17 +617,17 @@ namespace App.Quizzes
                 if (p == 0) {
                     SetModel(CreateEasyQuestion());
                     ((Stopwatch<TweenSettings>)this).Model().Scale(10.0f);
-                    Model(4.0f);
+                    SetMaximum(4.0f);
                 }
                 else if (p == 1) {
                     SetModel(CreateMediumQuestion());
                     ((Stopwatch<TweenSettings>)this).Model().Scale(7.0f);
-                    Model(4.0f);
+                    SetMaximum(4.0f);
                 }
                 else {
                     SetModel(CreateHardQuestion());
                     ((Stopwatch<TweenSettings>)this).Model().Scale(6.0f);
-                    Model(3.0f);
+                    SetMaximum(3.0f);
                 }
             }
             while (oldProblem == ((Stopwatch<TweenSettings>)this).Model());
@@ -974,7 +974,7 @@ namespace App.Quizzes
                 }
             }
 
-            Model(5);
+            SetCorrectIndex(5);
             // Every row of bounds falls into one of the three cases below, so item is always
             // replaced before it is added.
             string item = StringTable.Text163();
@@ -989,11 +989,11 @@ namespace App.Quizzes
                     item = ExpressionFormatter.GetInstance().FormatCount(bounds[i, 0]);
                 }
 
-                this.Duration().Add(new global::Core.Choice(item));
+                this.Choices().Add(new global::Core.Choice(item));
             }
 
             // Each choice index matches a row of bounds, which CreateAnswer relies on.
-            intervalSelector = new WeightedSelector(this.Duration().Count);
+            intervalSelector = new WeightedSelector(this.Choices().Count);
         }
         public override void SetValue(int p) {
             do {

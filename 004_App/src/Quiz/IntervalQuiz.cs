@@ -57,7 +57,7 @@ namespace Quiz
                 }
             }
 
-            base.Model(HistorySize);
+            base.SetCorrectIndex(HistorySize);
 
             string countRange = StringTable.Text163();
             // Choices are added in range order, so choice n stands for ranges row n, and a
@@ -77,11 +77,11 @@ namespace Quiz
                     countRange = FormatAbove(ranges[n, 0]);
                 }
 
-                this.Duration().Add(new Core.Choice(countRange));
+                this.Choices().Add(new Core.Choice(countRange));
             }
 
             // The selector spreads picks across every range, one weight per choice.
-            this.selector = new Core2.WeightedSelector(this.Duration().Count);
+            this.selector = new Core2.WeightedSelector(this.Choices().Count);
         }
 
         #endregion
@@ -144,8 +144,8 @@ namespace Quiz
 
             if (correct)
             {
-                c = this.Value();
-                ((Game.CountedActivity<Data>)this).Model(c + 1);
+                c = this.Progress();
+                ((Game.CountedActivity<Data>)this).SetProgress(c + 1);
             }
         }
 

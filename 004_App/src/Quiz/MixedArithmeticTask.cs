@@ -57,14 +57,14 @@ namespace Quiz
             level = new AdaptiveLevel(MaxLevel, MinLevel);
             // The three choices are indexed 0, 1, 2 and match the kind values from selector.Pick
             // in CreateItem.
-            base.Owner().Add(new Core2.Choice(StringTable.MixedChoiceFirst(), 0));
-            base.Owner().Add(new Core2.Choice(StringTable.MixedChoiceSecond(), 1));
-            base.Owner().Add(new Core2.Choice(StringTable.MixedChoiceThird(), 2));
+            base.Choices().Add(new Core2.Choice(StringTable.MixedChoiceFirst(), 0));
+            base.Choices().Add(new Core2.Choice(StringTable.MixedChoiceSecond(), 1));
+            base.Choices().Add(new Core2.Choice(StringTable.MixedChoiceThird(), 2));
             // Weighted pick over the three choices, one per offset kind.
             selector = new WeightedSelector(3);
-            Model(4f);
+            SetMaximum(4f);
             poses = new ShuffledCycle<Pose>(new Pose[1]);
-            Model(3);
+            AssignValue(3);
             isFirst = true;
         }
 
@@ -112,8 +112,8 @@ namespace Quiz
             SetAttempts(count + 1);
             if (correct)
             {
-                count = ((CountedActivity<TweenSettings>)this).Value();
-                ((CountedActivity<TweenSettings>)this).Model(count + 1);
+                count = ((CountedActivity<TweenSettings>)this).Progress();
+                ((CountedActivity<TweenSettings>)this).SetProgress(count + 1);
                 level.RecordWin();
                 return;
             }
@@ -132,7 +132,7 @@ namespace Quiz
                 item = CreateItem();
             } while (item == ((Stopwatch<TweenSettings>)this).Model());
             item.Scale(10f);
-            Model(4f);
+            SetMaximum(4f);
             return item;
         }
 
@@ -145,7 +145,7 @@ namespace Quiz
                 item = CreateItem();
             } while (item == ((Stopwatch<TweenSettings>)this).Model());
             item.Scale(7f);
-            Model(4f);
+            SetMaximum(4f);
             return item;
         }
 
@@ -158,7 +158,7 @@ namespace Quiz
                 item = CreateItem();
             } while (item == ((Stopwatch<TweenSettings>)this).Model());
             item.Scale(6f);
-            Model(3f);
+            SetMaximum(3f);
             return item;
         }
 

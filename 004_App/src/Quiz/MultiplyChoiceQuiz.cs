@@ -80,7 +80,7 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 
 		// The three patterns are split by position. CreateContent depends on this order through
 		// lessIndex (0) and greaterIndex (1); anything else counts as equal.
-		Core2.Pattern[] patterns = Core2.ActionPicker.Model(3);
+		Core2.Pattern[] patterns = Core2.ActionPicker.PickPatterns(3);
 		this.lessAction = patterns[0];
 		this.greaterAction = patterns[1];
 		this.equalAction = patterns[2];
@@ -91,12 +91,12 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 		// the retry loop can always finish.
 		this.recent = new Core2.BoundedList<Core2.FactorPair>(10);
 
-		this.Owner().Add(new Core2.ActionItem(App.Strings.StringTable.GreaterLabel(), this.greaterAction));
-		this.Owner().Add(new Core2.ActionItem(App.Strings.StringTable.LessLabel(), this.lessAction));
-		this.Owner().Add(new Core2.ActionItem(App.Strings.StringTable.EqualLabel(), this.equalAction));
+		this.Items().Add(new Core2.ActionItem(App.Strings.StringTable.GreaterLabel(), this.greaterAction));
+		this.Items().Add(new Core2.ActionItem(App.Strings.StringTable.LessLabel(), this.lessAction));
+		this.Items().Add(new Core2.ActionItem(App.Strings.StringTable.EqualLabel(), this.equalAction));
 		// Only the button order is shuffled. The correct answer is tied to the pattern, not to the
 		// position, so the shuffle does not change which answer is right.
-		Core2.RandomUtil.Shuffle<Core2.ActionItem>(this.Owner());
+		Core2.RandomUtil.Shuffle<Core2.ActionItem>(this.Items());
 	}
 
 	/// <summary>

@@ -51,8 +51,8 @@ namespace Quiz
             this.SetAttempts(count + 1);
             if (flag)
             {
-                count = base.Value();
-                this.Model(count + 1);
+                count = base.Progress();
+                this.SetProgress(count + 1);
                 this.level.RecordWin();
                 return;
             }

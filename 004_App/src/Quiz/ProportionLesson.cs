@@ -37,12 +37,12 @@ namespace Quiz
             this.firstItem = true;
             // Sets up three modes for the mode selector built on the next line, which reads its
             // size from base.Value().
-            this.Model(3);
-            this.modeSelector = new WeightedSelector(base.Value());
-            base.Owner().Add(new Choice(StringTable.GreaterLabel(), 0));
-            base.Owner().Add(new Choice(StringTable.LessLabel(), 1));
-            base.Owner().Add(new Choice(StringTable.EqualLabel(), 2));
-            this.choiceSelector = new WeightedSelector(base.Owner().Count);
+            this.AssignValue(3);
+            this.modeSelector = new WeightedSelector(base.Progress());
+            base.Choices().Add(new Choice(StringTable.GreaterLabel(), 0));
+            base.Choices().Add(new Choice(StringTable.LessLabel(), 1));
+            base.Choices().Add(new Choice(StringTable.EqualLabel(), 2));
+            this.choiceSelector = new WeightedSelector(base.Choices().Count);
             this.baseFractions = new[]
             {
                 new Fraction(1, 2),
@@ -68,8 +68,8 @@ namespace Quiz
             if (flag)
             {
                 this.level.RecordWin();
-                count = ((CountedActivity<TweenSettings>)this).Value();
-                ((CountedActivity<TweenSettings>)this).Model(count + 1);
+                count = ((CountedActivity<TweenSettings>)this).Progress();
+                ((CountedActivity<TweenSettings>)this).SetProgress(count + 1);
                 return;
             }
             this.level.RecordLoss();
@@ -80,15 +80,15 @@ namespace Quiz
             switch (value)
             {
             case 0:
-                this.Model(4f);
+                this.SetMaximum(4f);
                 ((Stopwatch<TweenSettings>)this).Model().Scale(this.firstItem ? 0.5f : 10f);
                 break;
             case 1:
-                this.Model(4f);
+                this.SetMaximum(4f);
                 ((Stopwatch<TweenSettings>)this).Model().Scale(this.firstItem ? 0.5f : 7f);
                 break;
             case 2:
-                this.Model(3f);
+                this.SetMaximum(3f);
                 ((Stopwatch<TweenSettings>)this).Model().Scale(this.firstItem ? 0.5f : 6f);
                 break;
             }

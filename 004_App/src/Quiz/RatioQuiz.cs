@@ -47,12 +47,12 @@ namespace Quiz
                 }
             }
 
-            base.Model(5);
+            base.SetCorrectIndex(5);
 
             // Choice i shows numbers[i], so the picked index is also the correct choice.
             foreach (int n in numbers)
             {
-                this.Duration().Add(new Core.Choice(n.ToString()));
+                this.Choices().Add(new Core.Choice(n.ToString()));
             }
 
             this.selector = new Core2.WeightedSelector(numc);
@@ -113,8 +113,8 @@ namespace Quiz
 
             if (correct)
             {
-                r = this.Value();
-                ((Game.CountedActivity<NumberWords.ChoiceAnswer>)this).Model(r + 1);
+                r = this.Progress();
+                ((Game.CountedActivity<NumberWords.ChoiceAnswer>)this).SetProgress(r + 1);
 
                 this.level.RecordWin();
             }

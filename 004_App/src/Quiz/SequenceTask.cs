@@ -89,8 +89,8 @@ namespace Quiz
             SetAttempts(count + 1);
             if (correct)
             {
-                count = base.Value();
-                Model(count + 1);
+                count = base.Progress();
+                SetProgress(count + 1);
                 level.RecordWin();
                 return;
             }

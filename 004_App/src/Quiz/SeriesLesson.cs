@@ -26,14 +26,14 @@ namespace Quiz
         public SeriesLesson()
         {
             ((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
-            Pattern[] patterns = ActionPicker.Model(2);
+            Pattern[] patterns = ActionPicker.PickPatterns(2);
             this.primaryPattern = patterns[0];
             this.secondaryPattern = patterns[1];
             this.level = new AdaptiveLevel(2, 1);
             this.modeSelector = new WeightedSelector(2);
-            this.Model(new System.Collections.Generic.List<ActionItem>());
-            this.Owner().Add(new ActionItem(this.PrimaryLabel(), this.primaryPattern));
-            this.Owner().Add(new ActionItem(this.SecondaryLabel(), this.secondaryPattern));
+            this.SetItems(new System.Collections.Generic.List<ActionItem>());
+            this.Items().Add(new ActionItem(this.PrimaryLabel(), this.primaryPattern));
+            this.Items().Add(new ActionItem(this.SecondaryLabel(), this.secondaryPattern));
         }
         private ActionContent CreateBasic()
         {

@@ -264,16 +264,16 @@ namespace Quiz
 			
 			_level = new AdaptiveLevel(LevelMax, LevelMin);
 			
-			Owner().Add(new Choice(RandomUtil.FormatDigits(1000), 0));
-			Owner().Add(new Choice(RandomUtil.FormatDigits(10000), 1));
-			Owner().Add(new Choice(RandomUtil.FormatDigits(100000), 2));
+			Choices().Add(new Choice(RandomUtil.FormatDigits(1000), 0));
+			Choices().Add(new Choice(RandomUtil.FormatDigits(10000), 1));
+			Choices().Add(new Choice(RandomUtil.FormatDigits(100000), 2));
 			_selector = new WeightedSelector(3);
 			
-			Model((float)(4));
+			SetMaximum((float)(4));
 
 			_poses = new ShuffledCycle<Pose>(new Pose[1]);
 
-			Model(3);
+			AssignValue(3);
 			_firstRound = true;
 		}
 
@@ -316,8 +316,8 @@ namespace Quiz
 			SetAttempts(q + 1);
 			if (p)
 			{
-				q = ((CountedActivity<TweenSettings>)this).Value();
-				((CountedActivity<TweenSettings>)this).Model(q + 1);
+				q = ((CountedActivity<TweenSettings>)this).Progress();
+				((CountedActivity<TweenSettings>)this).SetProgress(q + 1);
 				_level.RecordWin();
 			}
 			else
@@ -337,7 +337,7 @@ namespace Quiz
 				p = Generate();
 			}
 			p.Scale(10f);
-			Model((float)(4));
+			SetMaximum((float)(4));
 			return p;
 		}
 
@@ -349,7 +349,7 @@ namespace Quiz
 				p = Generate();
 			}
 			p.Scale(7f);
-			Model((float)(4));
+			SetMaximum((float)(4));
 			return p;
 		}
 
@@ -361,7 +361,7 @@ namespace Quiz
 				p = Generate();
 			}
 			p.Scale(6f);
-			Model((float)(3));
+			SetMaximum((float)(3));
 			return p;
 		}
 
@@ -498,8 +498,8 @@ namespace Quiz
 			SetAttempts(q + 1);
 			if (p)
 			{
-				q = base.Value();
-				Model(q + 1);
+				q = base.Progress();
+				SetProgress(q + 1);
 				_level.RecordWin();
 			}
 			else
@@ -653,7 +653,7 @@ namespace Quiz
 
 		public RoundingTrial()
 		{
-			Pattern[] patterns = ActionPicker.Model(LevelMax);
+			Pattern[] patterns = ActionPicker.PickPatterns(LevelMax);
 			
 			_truePattern = patterns[0];
 			_falsePattern = patterns[1];
@@ -663,10 +663,10 @@ namespace Quiz
 			_selector = new WeightedSelector(2);
 			
 			((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
-			Model(new List<ActionItem>());
+			SetItems(new List<ActionItem>());
 
-			Owner().Add(new ActionItem(GetFirstLabel(), _truePattern));
-			Owner().Add(new ActionItem(GetSecondLabel(), _falsePattern));
+			Items().Add(new ActionItem(GetFirstLabel(), _truePattern));
+			Items().Add(new ActionItem(GetSecondLabel(), _falsePattern));
 		}
 
 		private ActionContent CreateEasy()
@@ -1035,7 +1035,7 @@ namespace Quiz
 
 		public DivisibilityTrial()
 		{
-			Pattern[] patterns = ActionPicker.Model(2);
+			Pattern[] patterns = ActionPicker.PickPatterns(2);
 
 			_truePattern = patterns[0];
 			_falsePattern = patterns[1];
@@ -1045,10 +1045,10 @@ namespace Quiz
 			_selector = new WeightedSelector(2);
 
 			((Stopwatch<ActionContent>)this).SetTargetCount(RandomUtil.DefaultSize ?? 20);
-			base.Model(new List<ActionItem>());
+			base.SetItems(new List<ActionItem>());
 
-			Owner().Add(new ActionItem(GetFirstLabel(), _truePattern));
-			Owner().Add(new ActionItem(GetSecondLabel(), _falsePattern));
+			Items().Add(new ActionItem(GetFirstLabel(), _truePattern));
+			Items().Add(new ActionItem(GetSecondLabel(), _falsePattern));
 
 			_recent = new BoundedList<string>(5);
 		}
@@ -1232,16 +1232,16 @@ namespace Quiz
 			} while (Factors[2] == Factors[0]
 				|| Factors[2] == Factors[1]);
 
-			Owner().Add(new Choice(Factors[0].ToString(), 0));
-			Owner().Add(new Choice(Factors[1].ToString(), 1));
-			Owner().Add(new Choice(Factors[2].ToString(), 2));
+			Choices().Add(new Choice(Factors[0].ToString(), 0));
+			Choices().Add(new Choice(Factors[1].ToString(), 1));
+			Choices().Add(new Choice(Factors[2].ToString(), 2));
 			_selector = new WeightedSelector(3);
 
-			Model((float)(4));
+			SetMaximum((float)(4));
 
 			_poses = new ShuffledCycle<Pose>(new Pose[1]);
 
-			Model(3);
+			AssignValue(3);
 			_firstRound = true;
 		}
 
@@ -1278,8 +1278,8 @@ namespace Quiz
 			SetAttempts(q + 1);
 			if (p)
 			{
-				q = ((CountedActivity<TweenSettings>)this).Value();
-				((CountedActivity<TweenSettings>)this).Model(q + 1);
+				q = ((CountedActivity<TweenSettings>)this).Progress();
+				((CountedActivity<TweenSettings>)this).SetProgress(q + 1);
 				_level.RecordWin();
 			}
 			else
@@ -1305,7 +1305,7 @@ namespace Quiz
 				FillQuestion(p, Factors);
 			} while (p == ((Stopwatch<TweenSettings>)this).Model());
 			p.Scale(10f);
-			Model((float)(4));
+			SetMaximum((float)(4));
 			return p;
 		}
 
@@ -1317,7 +1317,7 @@ namespace Quiz
 				FillQuestion(p, Factors);
 			} while (p == ((Stopwatch<TweenSettings>)this).Model());
 			p.Scale(7f);
-			Model((float)(4));
+			SetMaximum((float)(4));
 			return p;
 		}
 
@@ -1329,7 +1329,7 @@ namespace Quiz
 				FillQuestion(p, Factors);
 			} while (p == ((Stopwatch<TweenSettings>)this).Model());
 			p.Scale(6f);
-			Model((float)(3));
+			SetMaximum((float)(3));
 			return p;
 		}
 

@@ -18,13 +18,13 @@ namespace App.MathQuiz
 			Category = StringTable.AddSubtractCategory();
 			Title2 = StringTable.ChoiceQuizTitle();
 			Pacer = new AdaptiveLevel(Stage, Tier);
-			((ChoiceGroup)this).Owner().Add(new Core2.Choice(RandomUtil.FormatDigits(1000), 0));
-			((ChoiceGroup)this).Owner().Add(new Core2.Choice(RandomUtil.FormatDigits(10000), 1));
-			((ChoiceGroup)this).Owner().Add(new Core2.Choice(RandomUtil.FormatDigits(100000), 2));
+			((ChoiceGroup)this).Choices().Add(new Core2.Choice(RandomUtil.FormatDigits(1000), 0));
+			((ChoiceGroup)this).Choices().Add(new Core2.Choice(RandomUtil.FormatDigits(10000), 1));
+			((ChoiceGroup)this).Choices().Add(new Core2.Choice(RandomUtil.FormatDigits(100000), 2));
 			// Picks an index from 0 to 2, which matches the order the choices were added above.
 			Order = new WeightedSelector(3);
-			this.Model(4f);
-			((ChoiceGroup)this).Model(3);
+			this.SetMaximum(4f);
+			((ChoiceGroup)this).AssignValue(3);
 		}
 
 		public override void SetValue(int index)
@@ -59,7 +59,7 @@ namespace App.MathQuiz
 			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(10f);
-			this.Model(4f);
+			this.SetMaximum(4f);
 
 			return settings;
 		}
@@ -77,7 +77,7 @@ namespace App.MathQuiz
 			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(7f);
-			this.Model(4f);
+			this.SetMaximum(4f);
 
 			return settings;
 		}
@@ -95,7 +95,7 @@ namespace App.MathQuiz
 			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(6f);
-			this.Model(3f);
+			this.SetMaximum(3f);
 
 			return settings;
 		}

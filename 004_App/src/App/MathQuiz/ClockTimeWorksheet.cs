@@ -40,7 +40,7 @@ namespace App.MathQuiz
         {
             this.category = StringTable.vO();
             this.leafName = StringTable.Wf();
-            this._cards = ActionPicker.Model(3);
+            this._cards = ActionPicker.PickPatterns(3);
             this._period = new ClockRange[] {
                 new ClockRange(6,11,StringTable.WG()), new ClockRange(13,16,StringTable.Wg()), new ClockRange(18,23,StringTable.WH())
             };
@@ -48,9 +48,9 @@ namespace App.MathQuiz
 
             // Card i and period i share an index, so the number from _answerCounter picks both the
             // action card and its hour range.
-            this.Owner().Add(new ActionItem(_period[0].Label, _cards[0]));
-            this.Owner().Add(new ActionItem(_period[1].Label, _cards[1]));
-            this.Owner().Add(new ActionItem(_period[2].Label, _cards[2]));
+            this.Items().Add(new ActionItem(_period[0].Label, _cards[0]));
+            this.Items().Add(new ActionItem(_period[1].Label, _cards[1]));
+            this.Items().Add(new ActionItem(_period[2].Label, _cards[2]));
 
             this.SetModel(new ActionContent());
 

@@ -23,9 +23,9 @@ namespace App.MathQuiz
       range = new AdaptiveLevel( maximum, minimum );
       // Two patterns are requested, one each for "greater" and "less"; the indexes come from the
       // constants above.
-      m_actions = ActionPicker.Model( 2 );
-      Owner().Add( new ActionItem( StringTable.GreaterActionText(), m_actions[GreaterIndex] ) );
-      Owner().Add( new ActionItem( StringTable.LessActionText(), m_actions[LessIndex] ) );
+      m_actions = ActionPicker.PickPatterns( 2 );
+      Items().Add( new ActionItem( StringTable.GreaterActionText(), m_actions[GreaterIndex] ) );
+      Items().Add( new ActionItem( StringTable.LessActionText(), m_actions[LessIndex] ) );
       m_recentComparisons = new BoundedList<string>( 10 );
       m_selector = new WeightedSelector( 2 );
     }

@@ -27,16 +27,16 @@ namespace App.MathQuiz {
             leafName = StringTable.ComparisonTitle();
 
             // The first pattern is bound to the "true" action and the second to "false".
-            Pattern[] patterns = ActionPicker.Model(2);
+            Pattern[] patterns = ActionPicker.PickPatterns(2);
             text_use = patterns[0];
             text_unuse = patterns[1];
 
             range = new AdaptiveLevel(maximum, minimum);
             UsedBoard = new WeightedSelector(2);
 
-            base.Model(new List<ActionItem>());
-            Owner().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenStart, text_use));
-            Owner().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenEnd, text_unuse));
+            base.SetItems(new List<ActionItem>());
+            Items().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenStart, text_use));
+            Items().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenEnd, text_unuse));
 
             used_combinations = new BoundedList<string>(5);
         }

@@ -29,11 +29,11 @@ namespace App.MathQuiz
 			{
 				Divider[2] = RandomUtil.RandomItem<int>(integers);
 			} while(Divider[2] == Divider[0] || Divider[2] == Divider[1]);
-			((ChoiceGroup)this).Owner().Add(new Core2.Choice(Divider[0].ToString(), 0));
-			((ChoiceGroup)this).Owner().Add(new Core2.Choice(Divider[1].ToString(), 1));
-			((ChoiceGroup)this).Owner().Add(new Core2.Choice(Divider[2].ToString(), 2));
+			((ChoiceGroup)this).Choices().Add(new Core2.Choice(Divider[0].ToString(), 0));
+			((ChoiceGroup)this).Choices().Add(new Core2.Choice(Divider[1].ToString(), 1));
+			((ChoiceGroup)this).Choices().Add(new Core2.Choice(Divider[2].ToString(), 2));
 			Order = new WeightedSelector(3);
-			this.Model(4f);
+			this.SetMaximum(4f);
 		}
 
 		public override void SetValue(int index)
@@ -71,7 +71,7 @@ namespace App.MathQuiz
 			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(10f);
-			this.Model(4f);
+			this.SetMaximum(4f);
 			return settings;
 		}
 
@@ -87,7 +87,7 @@ namespace App.MathQuiz
 			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(7f);
-			this.Model(4f);
+			this.SetMaximum(4f);
 			return settings;
 		}
 
@@ -103,7 +103,7 @@ namespace App.MathQuiz
 			} while(settings == ((Stopwatch<TweenSettings>)this).Model());
 
 			settings.Scale(6f);
-			this.Model(3f);
+			this.SetMaximum(3f);
 			return settings;
 		}
 

@@ -54,7 +54,7 @@ namespace App.MathQuiz
             {
                 int product = this.products[i];
                 this.pairsByProduct.Add(product, groups[product].ToArray());
-                ((ChoiceGroup)this).Owner().Add(new Choice(product.ToString(), i));
+                ((ChoiceGroup)this).Choices().Add(new Choice(product.ToString(), i));
             }
             this.SetModel(new TweenSettings());
             this.Pacer = new AdaptiveLevel(this.Stage, this.Tier);
@@ -62,7 +62,7 @@ namespace App.MathQuiz
         }
         public override void SetValue(int level)
         {
-            this.Model(ExerciseBase.Model(this.Pacer.GetLevel()));
+            this.SetMaximum(ExerciseBase.Model(this.Pacer.GetLevel()));
             ((Stopwatch<TweenSettings>)this).Model().Duration(this.productSelector.Pick());
             ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
             ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());

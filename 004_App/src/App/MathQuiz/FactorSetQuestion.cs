@@ -24,7 +24,7 @@ namespace App.MathQuiz {
             used_combinations = new BoundedList<UnorderedPair>(7);
             range = new AdaptiveLevel(2, 0);
             // This starts with 4 choices shown. SetValue later resizes to 4, 5 or 6 by level.
-            Model(eilist_count[0]);
+            SetCorrectIndex(eilist_count[0]);
 
             int[] numbers = new int[5];
             factor_pairs = new UnorderedPair[5][];
@@ -49,7 +49,7 @@ namespace App.MathQuiz {
 
                 numbers[i] = number;
                 factor_pairs[i] = pairs;
-                Duration().Add(new CoreChoice(number.ToString()));
+                Choices().Add(new CoreChoice(number.ToString()));
             }
         }
 
@@ -93,7 +93,7 @@ namespace App.MathQuiz {
         }
 
         public override void SetValue(int diff) {
-            Model(eilist_count[range.GetLevel()]);
+            SetCorrectIndex(eilist_count[range.GetLevel()]);
             SetModel(this.GetAnswer());
         }
 

@@ -27,10 +27,10 @@ namespace App.MathQuiz
             this.minimum = 0;
             this.range = new AdaptiveLevel(this.maximum, this.minimum);
             this.repeated = new BoundedList<string>(6);
-            this.patterns = ActionPicker.Model(3);
-            this.Owner().Add(new ActionItem(StringTable.GreaterLabel(), this.patterns[GreaterIndex]));
-            this.Owner().Add(new ActionItem(StringTable.LessLabel(), this.patterns[LessIndex]));
-            this.patternSelector = new WeightedSelector(this.Owner().Count);
+            this.patterns = ActionPicker.PickPatterns(3);
+            this.Items().Add(new ActionItem(StringTable.GreaterLabel(), this.patterns[GreaterIndex]));
+            this.Items().Add(new ActionItem(StringTable.LessLabel(), this.patterns[LessIndex]));
+            this.patternSelector = new WeightedSelector(this.Items().Count);
         }
         public override void SetValue(int level)
         {

@@ -26,14 +26,14 @@ namespace App.MathQuiz
             this.Stage = 2;
             this.Tier = 0;
             this.Pacer = new AdaptiveLevel(this.Stage, this.Tier);
-            ((ChoiceGroup)this).Model(4f);
+            ((ChoiceGroup)this).SetMaximum(4f);
             this.repeated = new BoundedList<string>(10);
-            ((ChoiceGroup)this).Owner().Add(new Core2.Choice(StringTable.GreaterLabel(), GreaterChoice));
-            ((ChoiceGroup)this).Owner().Add(new Core2.Choice(StringTable.EqualLabel(), EqualChoice));
-            ((ChoiceGroup)this).Owner().Add(new Core2.Choice(StringTable.LessLabel(), LessChoice));
+            ((ChoiceGroup)this).Choices().Add(new Core2.Choice(StringTable.GreaterLabel(), GreaterChoice));
+            ((ChoiceGroup)this).Choices().Add(new Core2.Choice(StringTable.EqualLabel(), EqualChoice));
+            ((ChoiceGroup)this).Choices().Add(new Core2.Choice(StringTable.LessLabel(), LessChoice));
             // The weighted selector has one slot per choice, and its result is used as the index
             // of the correct choice.
-            this.choiceSelector = new WeightedSelector(((ChoiceGroup)this).Owner().Count);
+            this.choiceSelector = new WeightedSelector(((ChoiceGroup)this).Choices().Count);
         }
         public override void SetValue(int level)
         {
@@ -48,19 +48,19 @@ namespace App.MathQuiz
             {
                 generate = GenerateEasy;
                 ((Stopwatch<TweenSettings>)this).Model().Scale(10f);
-                ((ChoiceGroup)this).Model(4f);
+                ((ChoiceGroup)this).SetMaximum(4f);
             }
             else if (level == 1)
             {
                 generate = GenerateNormal;
                 ((Stopwatch<TweenSettings>)this).Model().Scale(7f);
-                ((ChoiceGroup)this).Model(4f);
+                ((ChoiceGroup)this).SetMaximum(4f);
             }
             else
             {
                 generate = GenerateNormal;
                 ((Stopwatch<TweenSettings>)this).Model().Scale(6f);
-                ((ChoiceGroup)this).Model(3f);
+                ((ChoiceGroup)this).SetMaximum(3f);
             }
             // The value set only on the first round halves the Scale value set for the level.
             if (this.FirstRun)

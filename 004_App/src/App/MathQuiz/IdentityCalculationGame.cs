@@ -307,7 +307,7 @@ namespace App.MathQuiz
             this.category = StringTable.vT();
             this.leafName = StringTable.vv();
             this.SetModel(new ChoiceAnswer());
-            this.Model(8);
+            this.SetCorrectIndex(8);
 
             // 問題数	
             int nQuestionCount = RandomUtil.GetRandom().Next(4, 5);
@@ -339,7 +339,7 @@ namespace App.MathQuiz
 
                 // Choice i holds the perimeter of _triangleSets[i], so the selector's index must
                 // keep both arrays in step.
-                this.Duration().Add(new Choice(n1.ToString()));
+                this.Choices().Add(new Choice(n1.ToString()));
 
             }
         }

@@ -31,7 +31,7 @@ namespace App.MathQuiz {
                 while (factors.Contains(random));
 
                 factors[i] = random;
-                ((ChoiceGroup)this).Owner().Add(new Choice(random.ToString(), i));
+                ((ChoiceGroup)this).Choices().Add(new Choice(random.ToString(), i));
             }
 
             SetModel(new TweenSettings());
@@ -40,7 +40,7 @@ namespace App.MathQuiz {
 
         public override void SetValue(int diff) {
             var key = new PairKey();
-            Model(ExerciseBase.Model(Pacer.GetLevel()));
+            SetMaximum(ExerciseBase.Model(Pacer.GetLevel()));
 
             var tween = ((Stopwatch<TweenSettings>)this).Model();
             tween.Duration(selector.Pick());

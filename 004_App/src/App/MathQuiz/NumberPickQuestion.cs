@@ -40,10 +40,10 @@ namespace App.MathQuiz {
 
                 eilist[i] = rand;
 
-                Duration().Add(new CoreChoice(rand.ToString()));
+                Choices().Add(new CoreChoice(rand.ToString()));
             }
 
-            base.Model(8);
+            base.SetCorrectIndex(8);
 
             random = new WeightedSelector(count_num);
             text_modes = new ShuffledCycle<TextMode>(new TextMode[0]);

@@ -30,16 +30,16 @@ namespace App.MathQuiz
 			category = StringTable.MultiplyDivideCategory();
 			leafName = StringTable.PatternQuizTitle();
 
-			Pattern[] Buttons = ActionPicker.Model(2);
+			Pattern[] Buttons = ActionPicker.PickPatterns(2);
 			CorrectButton = Buttons[0];
 			WrongButton = Buttons[1];
 
 			range = new AdaptiveLevel(maximum, minimum);
 
 			Selector = new WeightedSelector(2);
-			base.Model((IList<ActionItem>)new List<ActionItem>());
-			this.Owner().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenStart, CorrectButton));
-			this.Owner().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenEnd, WrongButton));
+			base.SetItems((IList<ActionItem>)new List<ActionItem>());
+			this.Items().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenStart, CorrectButton));
+			this.Items().Add(new ActionItem(ExpressionFormatter.GetInstance().betweenEnd, WrongButton));
 
 			// Remembers the last 5 task texts so recent tasks are not repeated.
 			RepeatProtect = new BoundedList<string>(5);

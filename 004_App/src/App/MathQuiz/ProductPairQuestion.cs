@@ -20,7 +20,7 @@ namespace App.MathQuiz {
             category = StringTable.TableCategory();
             leafName = StringTable.ProductPairTitle();
 
-            patterns = ActionPicker.Model(4);
+            patterns = ActionPicker.PickPatterns(4);
             numbers = new int[patterns.Length];
 
             // The values start as 0, which is never drawn, so Contains only rejects numbers
@@ -33,7 +33,7 @@ namespace App.MathQuiz {
                 while (numbers.Contains(random));
 
                 numbers[i] = random;
-                Owner().Add(new ActionItem(random.ToString(), patterns[i]));
+                Items().Add(new ActionItem(random.ToString(), patterns[i]));
             }
 
             selector = new WeightedSelector(numbers.Length);

@@ -32,7 +32,7 @@ namespace App.MathQuiz
 
 			foreach(int item in this.SMALL_MULTIPLES)
 			{
-				this.Duration().Add(new Core.Choice(item.ToString()));
+				this.Choices().Add(new Core.Choice(item.ToString()));
 			}
 			SuccessN1N2 = new BoundedList<RandomUtil.Pair<int, int>>(10);
 			this.SetModel(new ChoiceAnswer());

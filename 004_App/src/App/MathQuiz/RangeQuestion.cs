@@ -45,9 +45,9 @@ namespace App.MathQuiz
             RandomUtil.Shuffle(this.values);
             foreach (int value in this.values)
             {
-                this.Duration().Add(new Core.Choice(value.ToString()));
+                this.Choices().Add(new Core.Choice(value.ToString()));
             }
-            this.Model(8);
+            this.SetCorrectIndex(8);
             this.repeated = new BoundedList<int>(10);
             this.valueSelector = new WeightedSelector(5);
             this.SetModel(new ChoiceAnswer());

@@ -20,7 +20,7 @@ namespace App.MathQuiz
         {
             this.category = StringTable.SequenceCategory();
             this.leafName = StringTable.HundredsSequenceName();
-            this.patterns = ActionPicker.Model(4);
+            this.patterns = ActionPicker.PickPatterns(4);
             this.values = new int[this.patterns.Length];
             this.sortedValues = new int[this.values.Length];
             int index = 0;
@@ -36,7 +36,7 @@ namespace App.MathQuiz
             RandomUtil.Shuffle(this.values);
             for (int i = 0; i < this.values.Length; i++)
             {
-                this.Owner().Add(new ActionItem(this.values[i].ToString(), this.patterns[i]));
+                this.Items().Add(new ActionItem(this.values[i].ToString(), this.patterns[i]));
             }
             this.repeated = new BoundedList<int>(10);
             this.valueSelector = new WeightedSelector(this.values.Length);

@@ -40,13 +40,13 @@ namespace App.MathQuiz
             RandomUtil.Shuffle(this.values);
             for (int i = 0; i < this.values.Length; i++)
             {
-                ((ChoiceGroup)this).Owner().Add(new Choice(this.values[i].ToString(), i));
+                ((ChoiceGroup)this).Choices().Add(new Choice(this.values[i].ToString(), i));
             }
             this.repeated = new BoundedList<int>(10);
         }
         public override void SetValue(int level)
         {
-            this.Model(ExerciseBase.Model(this.Pacer.GetLevel()));
+            this.SetMaximum(ExerciseBase.Model(this.Pacer.GetLevel()));
             ((Stopwatch<TweenSettings>)this).Model().Duration(this.valueSelector.Pick());
             ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
             ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());

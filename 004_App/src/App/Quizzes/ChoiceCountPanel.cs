@@ -18,7 +18,7 @@ namespace App.Quizzes
             this.Category = StringTable.YF();
             this.Title2 = StringTable.Yf();
             this.Pacer = new AdaptiveLevel(this.Stage, this.Tier);
-            ((ChoiceGroup)this).Model(3);
+            ((ChoiceGroup)this).AssignValue(3);
             this.numberSelector = new WeightedSelector(3);
             this.numbers = new int[3];
             int num = 0;
@@ -33,7 +33,7 @@ namespace App.Quizzes
                 else
                 {
                     this.numbers[num] = num2;
-                    ((ChoiceGroup)this).Owner().Add(new Core2.Choice(num2.ToString(), num));
+                    ((ChoiceGroup)this).Choices().Add(new Core2.Choice(num2.ToString(), num));
                 }
                 num++;
             }
@@ -71,7 +71,7 @@ namespace App.Quizzes
             ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());
             ((Stopwatch<TweenSettings>)this).Model().Duration(index);
             ((Stopwatch<TweenSettings>)this).Model().Scale(this.ComputeWeight(p));
-            ((ChoiceGroup)this).Model(ExerciseBase.Model(p));
+            ((ChoiceGroup)this).SetMaximum(ExerciseBase.Model(p));
         }
 
         private TweenSettings CreateQuestion(int p)

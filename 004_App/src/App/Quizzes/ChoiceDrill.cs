@@ -33,10 +33,10 @@ namespace App.Quizzes
             for (int i = 0; i < this.numberArray.Length; i++)
             {
 
-                ((ChoiceGroup)this).Owner().Add(new Core2.Choice(this.numberArray[i].ToString(), i));
+                ((ChoiceGroup)this).Choices().Add(new Core2.Choice(this.numberArray[i].ToString(), i));
             }
             // One selector weight per choice, so Pick returns an index into numberArray.
-            typeSelector = new WeightedSelector(((ChoiceGroup)this).Owner().Count);
+            typeSelector = new WeightedSelector(((ChoiceGroup)this).Choices().Count);
         }
 
         public override void SetValue(int currentIndex)
@@ -48,7 +48,7 @@ namespace App.Quizzes
             ((Stopwatch<TweenSettings>)this).Model().Scale(ComputeWeight(currentIndex));
             ((Stopwatch<TweenSettings>)this).Model().Delay(Pool.Pick());
             ((Stopwatch<TweenSettings>)this).Model().Ease(Deck.Next());
-            this.Model(ExerciseBase.Model(currentIndex));
+            this.SetMaximum(ExerciseBase.Model(currentIndex));
         }
 
 

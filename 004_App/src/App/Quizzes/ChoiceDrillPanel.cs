@@ -21,7 +21,7 @@ namespace App.Quizzes
             this.maximum = 2;
             this.minimum = 1;
             this.range = new AdaptiveLevel(this.maximum, this.minimum);
-            base.Model(this.choiceCounts[this.range.GetLevel()]);
+            base.SetCorrectIndex(this.choiceCounts[this.range.GetLevel()]);
             this.numberSelector = new WeightedSelector(5);
             this.numbers = new List<int>(5);
             int num = 0;
@@ -37,7 +37,7 @@ namespace App.Quizzes
                 else
                 {
                     this.numbers.Add(num2);
-                    base.Duration().Add(new Core.Choice(num2.ToString()));
+                    base.Choices().Add(new Core.Choice(num2.ToString()));
                 }
                 num++;
             }
@@ -71,7 +71,7 @@ namespace App.Quizzes
             int index = this.numberSelector.Pick();
             this.SetModel(this.CreateQuestion(index));
             // Sets the choice count from the level after the question is built.
-            base.Model(this.choiceCounts[p]);
+            base.SetCorrectIndex(this.choiceCounts[p]);
         }
 
         private ChoiceAnswer CreateQuestion(int p)

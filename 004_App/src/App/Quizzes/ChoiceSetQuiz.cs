@@ -34,14 +34,14 @@ namespace App.Quizzes
             };
             // Two patterns are taken as a pair; index 0 marks a true statement and index 1 a false
             // one.
-            Core2.Pattern[] patterns = ActionPicker.Model(2);
+            Core2.Pattern[] patterns = ActionPicker.PickPatterns(2);
             correctAction = patterns[0];
             wrongAction = patterns[1];
             range = new Core2.AdaptiveLevel(maximum, minimum);
             modeSelector = new Core2.WeightedSelector(2);
-            Model(new List<Core2.ActionItem>());
-            Owner().Add(new Core2.ActionItem(Prompt(), correctAction));
-            Owner().Add(new Core2.ActionItem(Hint(), wrongAction));
+            SetItems(new List<Core2.ActionItem>());
+            Items().Add(new Core2.ActionItem(Prompt(), correctAction));
+            Items().Add(new Core2.ActionItem(Hint(), wrongAction));
             recentTexts = new Core2.BoundedList<string>(5);
         }
 

@@ -20,11 +20,11 @@ namespace App.Quizzes { /// <summary> 乗法・除法の式の正誤判定クラ
 	private Core2.BoundedList<string> history;
 	public ComparisonPuzzle() {
 		// Model(2) supplies the two patterns in correct, wrong order.
-		category = App.Strings.StringTable.xa(); leafName = App.Strings.StringTable.xB(); var patterns = Core2.ActionPicker.Model(2); correctPattern = patterns[0]; wrongPattern = patterns[1]; range = new Core2.AdaptiveLevel(maximum, minimum);
+		category = App.Strings.StringTable.xa(); leafName = App.Strings.StringTable.xB(); var patterns = Core2.ActionPicker.PickPatterns(2); correctPattern = patterns[0]; wrongPattern = patterns[1]; range = new Core2.AdaptiveLevel(maximum, minimum);
 		modeSelector = new Core2.WeightedSelector(2);
 		// The action list is replaced by an empty one before the two symbols are added.
-		Model(new System.Collections.Generic.List<Core2.ActionItem>());
-		Owner().Add(new Core2.ActionItem(GetTitle(), correctPattern)); Owner().Add(new Core2.ActionItem(GetHint(), wrongPattern));
+		SetItems(new System.Collections.Generic.List<Core2.ActionItem>());
+		Items().Add(new Core2.ActionItem(GetTitle(), correctPattern)); Items().Add(new Core2.ActionItem(GetHint(), wrongPattern));
 		history = new Core2.BoundedList<string>(5);
 	}
 	public override void SetValue(int level) {

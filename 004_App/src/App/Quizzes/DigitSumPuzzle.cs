@@ -31,7 +31,7 @@ namespace App.Quizzes { /// <summary> 和の数字の穴埋めクラス </summar
 					-1
 				};
 			}
-			var patterns = Core2.ActionPicker.Model(count);
+			var patterns = Core2.ActionPicker.PickPatterns(count);
 			for (var current = 0; current < count; current++) { while (true) {
 					var number = Core2.RandomUtil.GetRandom().Next(20, 100);
 					digitPairs[current][0] = number / 10;
@@ -44,7 +44,7 @@ namespace App.Quizzes { /// <summary> 和の数字の穴埋めクラス </summar
 					.Count() > 1) {
 						continue;
 					}
-				Owner().Add(new Core2.ActionItem(digitPairs[current][0].ToString() + digitPairs[current][1].ToString(), patterns[current])); break; }
+				Items().Add(new Core2.ActionItem(digitPairs[current][0].ToString() + digitPairs[current][1].ToString(), patterns[current])); break; }
 			}
 		}
 		public override void SetValue(int level) {
@@ -95,7 +95,7 @@ namespace App.Quizzes { /// <summary> 和の数字の穴埋めクラス </summar
 					text.Append('▢');
 				}
 			}
-			var content = new NumberWords.ActionContent(); content.Action(Owner()[pairIndex].Action()); content.Content(text.ToString()); SetModel(content);
+			var content = new NumberWords.ActionContent(); content.Action(Items()[pairIndex].Action()); content.Content(text.ToString()); SetModel(content);
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace App.Quizzes { /// <summary> 因数の組を求めるクラス </summar
 			// minimum and maximum are set before AdaptiveLevel is built, so the level range is 0
 			// to 2.
 			history = new Core2.BoundedList<Core2.FactorPair>(7); minimum = 0; maximum = 2; range = new Core2.AdaptiveLevel(maximum, minimum);
-			Model(levelValues[minimum]); var numbers = new int[5];
+			SetCorrectIndex(levelValues[minimum]); var numbers = new int[5];
 			pairTables = new Core2.FactorPair[5][]; tableSelector = new Core2.WeightedSelector(5);
 			int number = -1; int[] primeFactors = null; Core2.FactorPair[] pairs = null; var count = 0;
 			// Keeps drawing numbers from 10 to 144 until five different numbers each have at least
@@ -34,7 +34,7 @@ namespace App.Quizzes { /// <summary> 因数の組を求めるクラス </summar
 				if (pairs == null || pairs.Length < 2 || Array.IndexOf(numbers, number) != -1) {
 					continue;
 				}
-				numbers[count] = number; pairTables[count] = pairs; Duration().Add(new Core.Choice(number.ToString())); count++;
+				numbers[count] = number; pairTables[count] = pairs; Choices().Add(new Core.Choice(number.ToString())); count++;
 			}
 		}
 		/// <summary>
@@ -62,7 +62,7 @@ namespace App.Quizzes { /// <summary> 因数の組を求めるクラス </summar
 			}
 			return pairs.ToArray();
 		}
-		public override void SetValue(int level) { Model(levelValues[range.GetLevel()]); var answer = new NumberWords.ChoiceAnswer(); var attempts = 0;
+		public override void SetValue(int level) { SetCorrectIndex(levelValues[range.GetLevel()]); var answer = new NumberWords.ChoiceAnswer(); var attempts = 0;
 			answer.Index(tableSelector.Pick()); var pairs = pairTables[answer.Index()];
 			Core2.FactorPair pair;
 			do {

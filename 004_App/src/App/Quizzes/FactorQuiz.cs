@@ -27,14 +27,14 @@ namespace App.Quizzes
             minimum = 0;
             maximum = 2;
             range = new Core2.AdaptiveLevel(maximum, minimum);
-            Model(optionCounts[minimum]);
+            SetCorrectIndex(optionCounts[minimum]);
             factors = SourceNumbers();
             // Only products reachable from at least two source factors with a multiplier of 12 or
             // less, such as 10, 20 and 30. Five of them are taken at random once per instance.
             numbers = Enumerable.ToArray(Enumerable.Take(RandomUtil.ShuffledCopy(CommonMultiples(SourceNumbers())), 5));
             foreach (int number in numbers)
             {
-                Duration().Add(new Core.Choice(number.ToString()));
+                Choices().Add(new Core.Choice(number.ToString()));
             }
         }
 
@@ -75,7 +75,7 @@ namespace App.Quizzes
 
         public override void SetValue(int roundChoice)
         {
-            Model(optionCounts[minimum]);
+            SetCorrectIndex(optionCounts[minimum]);
             int index = 0;
             Core2.FactorPair pair = default(Core2.FactorPair);
             // Regenerates up to 20 times to avoid the last 7 pairs. index and pair are captured,

@@ -25,17 +25,17 @@ namespace App.Quizzes
             category = StringTable.xS();
             leafName = StringTable.xs();
             // Three patterns, matched index for index with the three numbers in randomArr.
-            patternArray = ActionPicker.Model(3);
+            patternArray = ActionPicker.PickPatterns(3);
             randomArr = new int[3];
             initNumbers();
             typeSum = new WeightedSelector(3);
             range = new AdaptiveLevel(maximum, minimum);
             ((Stopwatch<ActionContent>)this).SetTargetCount(10);
-            this.Model((IList<ActionItem>)new List<ActionItem>());
+            this.SetItems((IList<ActionItem>)new List<ActionItem>());
 
             for (int i = 0; i < 3; i++)
             {
-                this.Owner().Add(new ActionItem(this.randomArr[i].ToString(), this.patternArray[i]));
+                this.Items().Add(new ActionItem(this.randomArr[i].ToString(), this.patternArray[i]));
             }
             recordEnumMathEquationD = new BoundedList<TripleSplitKey>(10);
         }
@@ -268,13 +268,13 @@ namespace App.Quizzes
             selector = new WeightedSelector(numbers.Length);
             range = new AdaptiveLevel(maximum, minimum);
             ((Stopwatch<ChoiceAnswer>)this).SetTargetCount(20);
-            this.Model((IList<Core.Choice>)new List<Core.Choice>(numbers.Length));
+            this.SetChoices((IList<Core.Choice>)new List<Core.Choice>(numbers.Length));
             for (int i = 0; i < numbers.Length; i++)
             {
-                this.Duration().Add(new Core.Choice(numbers[i].ToString()));
+                this.Choices().Add(new Core.Choice(numbers[i].ToString()));
             }
             recentKeys = new List<SplitKey>(10);
-            base.Model(7);
+            base.SetCorrectIndex(7);
         }
 
         /// <summary>

@@ -18,8 +18,8 @@ namespace App.Quizzes
             this.Category = StringTable.xX();
             this.Title2 = StringTable.xx();
             this.kindSelector = new WeightedSelector(2);
-            ((ChoiceGroup)this).Owner().Add(new Core2.Choice(StringTable.Text329(), 0));
-            ((ChoiceGroup)this).Owner().Add(new Core2.Choice(StringTable.Text048(), 2));
+            ((ChoiceGroup)this).Choices().Add(new Core2.Choice(StringTable.Text329(), 0));
+            ((ChoiceGroup)this).Choices().Add(new Core2.Choice(StringTable.Text048(), 2));
         }
 
         public override void SetValue(int p)
@@ -42,7 +42,7 @@ namespace App.Quizzes
             ((Stopwatch<TweenSettings>)this).Model().Ease(this.Deck.Next());
             ((Stopwatch<TweenSettings>)this).Model().Scale(this.ComputeWeight(p));
             // The step count is set after the content so it follows the chosen level.
-            this.Model(ExerciseBase.StepCount(p));
+            this.SetMaximum(ExerciseBase.StepCount(p));
         }
 
         private TweenSettings CreateQuestion(int minOperand, int maxOperand, int maxSum, bool isAddition, int minDifference = 0)

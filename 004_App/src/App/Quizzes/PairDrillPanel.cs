@@ -57,7 +57,7 @@ namespace App.Quizzes
             this.lastSum = 0;
             for (int l = 0; l < this.numbers.Length; l++)
             {
-                ((ChoiceGroup)this).Owner().Add(new Core2.Choice(this.numbers[l].ToString(), l));
+                ((ChoiceGroup)this).Choices().Add(new Core2.Choice(this.numbers[l].ToString(), l));
             }
             this.numberSelector = new WeightedSelector(this.numbers.Length);
         }
@@ -75,7 +75,7 @@ namespace App.Quizzes
             ((Stopwatch<TweenSettings>)this).Model().Delay(this.Pool.Pick());
             ((Stopwatch<TweenSettings>)this).Model().Duration(num);
             ((Stopwatch<TweenSettings>)this).Model().Scale(this.ComputeWeight(p));
-            this.Model(ExerciseBase.Model(p));
+            this.SetMaximum(ExerciseBase.Model(p));
         }
 
         private TweenSettings CreateQuestion(int p)

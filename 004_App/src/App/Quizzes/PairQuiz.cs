@@ -31,11 +31,11 @@ namespace App.Quizzes
             greaterMode = 0;
             lessMode = 1;
             equalMode = 2;
-            ((ChoiceGroup)this).Owner().Add(new Core2.Choice(StringTable.Text1176(), greaterMode));
-            ((ChoiceGroup)this).Owner().Add(new Core2.Choice(StringTable.Text1177(), lessMode));
-            ((ChoiceGroup)this).Owner().Add(new Core2.Choice(StringTable.Text1178(), equalMode));
+            ((ChoiceGroup)this).Choices().Add(new Core2.Choice(StringTable.Text1176(), greaterMode));
+            ((ChoiceGroup)this).Choices().Add(new Core2.Choice(StringTable.Text1177(), lessMode));
+            ((ChoiceGroup)this).Choices().Add(new Core2.Choice(StringTable.Text1178(), equalMode));
             // One weight per answer choice, so the count must match the three choices added above.
-            modeSelector = new WeightedSelector(((ChoiceGroup)this).Owner().Count);
+            modeSelector = new WeightedSelector(((ChoiceGroup)this).Choices().Count);
             // Capacity 10 is the window of recent pairs that Remember keeps; the list never grows
             // past it.
             recentPairs = new List<NumberPair>(10);
@@ -56,7 +56,7 @@ namespace App.Quizzes
         public override void SetValue(int roundChoice)
         {
             SetModel(CreateSettings());
-            ((ChoiceGroup)this).Model(Game.ExerciseBase.Model(roundChoice));
+            ((ChoiceGroup)this).SetMaximum(Game.ExerciseBase.Model(roundChoice));
             ((Stopwatch<TweenSettings>)this).Model().Scale(ComputeWeight(roundChoice));
         }
 

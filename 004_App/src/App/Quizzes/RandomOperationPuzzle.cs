@@ -34,14 +34,14 @@ namespace App.Quizzes { /// <summary> 比較クラス </summary>
 		public RandomOperationPuzzle() {
 			// The three patterns come from one Model(3) call and are given in less, greater, equal
 			// order.
-			category = App.Strings.StringTable.XW(); leafName = App.Strings.StringTable.Xw(); range = new Core2.AdaptiveLevel(maximum, minimum); var patterns = Core2.ActionPicker.Model(3);
+			category = App.Strings.StringTable.XW(); leafName = App.Strings.StringTable.Xw(); range = new Core2.AdaptiveLevel(maximum, minimum); var patterns = Core2.ActionPicker.PickPatterns(3);
 			lessPattern = patterns[0]; greaterPattern = patterns[1]; equalPattern = patterns[2]; caseSelector = new Core2.WeightedSelector(3); history = new Core2.BoundedList<Core2.FactorPair>(10);
-			Owner().Add(new Core2.ActionItem(App.Strings.StringTable.LQ(), greaterPattern));
-			Owner().Add(new Core2.ActionItem(App.Strings.StringTable.Lq(), lessPattern));
-			Owner().Add(new Core2.ActionItem(App.Strings.StringTable.LR(), equalPattern));
+			Items().Add(new Core2.ActionItem(App.Strings.StringTable.LQ(), greaterPattern));
+			Items().Add(new Core2.ActionItem(App.Strings.StringTable.Lq(), lessPattern));
+			Items().Add(new Core2.ActionItem(App.Strings.StringTable.LR(), equalPattern));
 			// The choice buttons are shuffled once at construction, so their order stays fixed for
 			// the life of the instance.
-			Core2.RandomUtil.Shuffle(Owner());
+			Core2.RandomUtil.Shuffle(Items());
 		}
 		public override void SetValue(int level) {
 			if (level == 0) {

@@ -13,8 +13,8 @@ namespace App.Quizzes { /// <summary> 式の大小比較クラス </summary>
 		/// <summary> 問題文の構成を決めているインデックス </summary>
 		private readonly Core2.WeightedSelector layoutSelector;
 		public RangeSumPuzzle() {
-			Category = App.Strings.StringTable.xc(); Title2 = App.Strings.StringTable.xD(); Pacer = new Core2.AdaptiveLevel(Stage, Tier); ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.LQ(), 0)); ((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.LR(), 1));
-			((Core2.ChoiceGroup)this).Owner().Add(new Core2.Choice(App.Strings.StringTable.Lq(), 2)); leftLargerIndex = 0; rightLargerIndex = 2; relationSelector = new Core2.WeightedSelector(3);
+			Category = App.Strings.StringTable.xc(); Title2 = App.Strings.StringTable.xD(); Pacer = new Core2.AdaptiveLevel(Stage, Tier); ((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(App.Strings.StringTable.LQ(), 0)); ((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(App.Strings.StringTable.LR(), 1));
+			((Core2.ChoiceGroup)this).Choices().Add(new Core2.Choice(App.Strings.StringTable.Lq(), 2)); leftLargerIndex = 0; rightLargerIndex = 2; relationSelector = new Core2.WeightedSelector(3);
 			layoutSelector = new Core2.WeightedSelector(4);
 		}
 		/// <summary>
@@ -46,7 +46,7 @@ namespace App.Quizzes { /// <summary> 式の大小比較クラス </summary>
 			}
 			else {
 				AppendDifference(right, text);
-			} SetModel(new NumberWords.TweenSettings()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Content(text.ToString()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Duration(relation); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Ease(Deck.Next()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Delay(Pool.Pick()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(ComputeWeight(level)); Model(Game.ExerciseBase.Model(level)); }
+			} SetModel(new NumberWords.TweenSettings()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Content(text.ToString()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Duration(relation); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Ease(Deck.Next()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Delay(Pool.Pick()); ((NumberWords.Stopwatch<NumberWords.TweenSettings>)this).Model().Scale(ComputeWeight(level)); SetMaximum(Game.ExerciseBase.Model(level)); }
 		/// <summary>
 		/// Each addend is at least 1000, so total must be more than 2000, which the ranges above
 		/// ensure.

@@ -20,7 +20,7 @@ namespace App.Quizzes
             this.minimum = 1;
             this.recentQuestions = new BoundedList<string>(5);
             this.range = new AdaptiveLevel(base.HighestLevel(), base.InitialLevel());
-            base.Model(4);
+            base.SetCorrectIndex(4);
             this.numbers = new int[5];
             int num = 0;
             // Draws five distinct values from 2 to 9; a duplicate steps the index back so the slot
@@ -36,13 +36,13 @@ namespace App.Quizzes
                 }
                 else
                 {
-                    base.Duration().Add(new Core.Choice(this.numbers[num].ToString()));
+                    base.Choices().Add(new Core.Choice(this.numbers[num].ToString()));
                 }
                 num++;
             }
             // One weight per added choice, so picked indexes line up with both numbers and the
             // choices.
-            this.numberSelector = new WeightedSelector(base.Duration().Count);
+            this.numberSelector = new WeightedSelector(base.Choices().Count);
         }
 
         public override void SetValue(int p)

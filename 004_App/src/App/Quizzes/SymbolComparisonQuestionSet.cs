@@ -23,16 +23,16 @@ namespace App.Quizzes
 			category = StringTable.SymbolCategory();
 			leafName = StringTable.SymbolName();
 
-			Pattern[] patterns = ActionPicker.Model(2);
+			Pattern[] patterns = ActionPicker.PickPatterns(2);
 			truePattern = patterns[0];
 			falsePattern = patterns[1];
 
 			range = new AdaptiveLevel(maximum, minimum);
 			truthSelector = new WeightedSelector(2);
 
-			Model(new List<ActionItem>());
-			Owner().Add(new ActionItem(GetFirstLabel(), truePattern));
-			Owner().Add(new ActionItem(GetSecondLabel(), falsePattern));
+			SetItems(new List<ActionItem>());
+			Items().Add(new ActionItem(GetFirstLabel(), truePattern));
+			Items().Add(new ActionItem(GetSecondLabel(), falsePattern));
 		}
 
 		public override void SetValue(int level)

@@ -21,7 +21,7 @@ namespace App.Quizzes
             this.minimum = 0;
             this.range = new AdaptiveLevel(this.maximum, this.minimum);
             // Choice count grows with level: 5, 7 or 10.
-            base.Model(TablePairQuizPanel.ChoiceCounts[this.range.GetLevel()]);
+            base.SetCorrectIndex(TablePairQuizPanel.ChoiceCounts[this.range.GetLevel()]);
             int[] array = new[]
             {
                 2,
@@ -41,7 +41,7 @@ namespace App.Quizzes
             System.Array.Copy(array, 0, this.numbers, 0, this.numbers.Length);
             foreach (int num in this.numbers)
             {
-                base.Duration().Add(new Core.Choice(num.ToString()));
+                base.Choices().Add(new Core.Choice(num.ToString()));
             }
             var list = new List<int[]>();
             // Pairs j,k from 1 with sum at most 10, kept only if the sum is a chosen table.
@@ -67,7 +67,7 @@ namespace App.Quizzes
 
         public override void SetValue(int p)
         {
-            base.Model(TablePairQuizPanel.ChoiceCounts[this.range.GetLevel()]);
+            base.SetCorrectIndex(TablePairQuizPanel.ChoiceCounts[this.range.GetLevel()]);
             int num;
             do
             {

@@ -250,7 +250,7 @@ namespace App.Screens2
             this.gaugeOrigin = new Microsoft.Xna.Framework.Vector2(290, 0f);
 
             // 是否為滿分
-            this.isPerfect = (manager1.Attempts() == manager1.Value()) && (manager1.Attempts() > 0);
+            this.isPerfect = (manager1.Attempts() == manager1.Progress()) && (manager1.Attempts() > 0);
         }
 
         /// <summary>
@@ -315,7 +315,7 @@ namespace App.Screens2
             localErrorSize = Math.Min(TimeArea.Height / localTimeSize.Y, localErrorSize);
 
             // 決定目前使用分數的顯示字串
-            scoreText = string.Format(StringTable.aau(), info.Value(), info.Attempts());
+            scoreText = string.Format(StringTable.aau(), info.Progress(), info.Attempts());
 
             // 取得文字的描繪尺寸。
             var localCountSize = textRenderer.Measure(scoreText); // 得分
@@ -368,7 +368,7 @@ namespace App.Screens2
             {
                 // The fill fraction is Value / B, for example 3 / 4 = 0.75. With gauge height 506
                 // this fills 379.5 px over 1.5 × 0.75 = 1.125 s.
-                value = (float)information.Value() / information.Attempts();
+                value = (float)information.Progress() / information.Attempts();
             }
             else
             {
