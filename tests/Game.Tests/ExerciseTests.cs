@@ -87,7 +87,7 @@ namespace Game.Tests
         public void Balloon_RightPickCountsAWin_WrongPickOnlyAnAttempt()
         {
             var game = StartFirst<CoreBalloonSelector>();
-            // RaceScreen: a racer is right when Model.Owner().Content()[racer].IsCorrect().
+            // RaceScreen: a racer is right when Model.Model().Content()[racer].IsCorrect().
             var answers = ((Stopwatch<QuizContent>)game).Model().Content();
             Assert.Single(answers, a => a.IsCorrect());
             Assert.Contains(answers, a => !a.IsCorrect());
@@ -103,7 +103,7 @@ namespace Game.Tests
         public void Grid_RightRowCountsForThatPlayer_BothWrongOnlyAnAttempt()
         {
             var game = StartFirst<CoreGridSelector>();
-            // LevelScreen: row i is right when Owner().Content()[i].IsCorrect() (LevelData.Flags).
+            // LevelScreen: row i is right when Model().Content()[i].IsCorrect() (LevelData.Flags).
             var rows = ((Stopwatch<QuizContent>)game).Model().Content();
             Assert.Single(rows, r => r.IsCorrect());
             Assert.Contains(rows, r => !r.IsCorrect());
@@ -120,7 +120,7 @@ namespace Game.Tests
         public void Basket_DropInTargetBasketCountsAWin_OtherBasketOnlyAnAttempt()
         {
             var game = StartFirst<CoreBasketSelector>();
-            // GameScene: the item's target basket is Owner().Content(), baskets are Duration().
+            // GameScene: the item's target basket is Model().Index(), baskets are Choices().
             int baskets = game.Choices().Count;
             int target = ((Stopwatch<ChoiceAnswer>)game).Model().Index();
             Assert.InRange(target, 0, baskets - 1);
@@ -174,7 +174,7 @@ namespace Game.Tests
         public void Carrier_ItemInItsLaneCountsAWin_OtherLaneOnlyAnAttempt()
         {
             var game = StartFirst<ExerciseBase>();
-            // GameScreen2: the item's lane is TweenSettings.Duration(); lanes are ChoiceGroup.Owner().
+            // GameScreen2: the item's lane is TweenSettings.Duration(); lanes are ChoiceGroup.Choices().
             int right = ((Stopwatch<TweenSettings>)game).Model().Duration();
             var lanes = ((ChoiceGroup)game).Choices();
             Assert.Single(lanes, c => c.Index == right);

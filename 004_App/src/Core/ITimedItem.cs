@@ -19,7 +19,7 @@ namespace Core
 		#endregion
 		#region Methods
 		/// <summary>
-		/// Start, Pause, Resume and Stop drive IsRunning. Elapsed reports the time run so far.
+		/// Start, Pause, Resume and StartTimer drive IsRunning. Elapsed reports the time run so far.
 		/// </summary>
 		void Start();
 		ITimedItem Clone();

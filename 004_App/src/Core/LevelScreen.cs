@@ -1040,7 +1040,7 @@ namespace Core
             {
                 this.SnapshotLevel();
             }
-            // Model.Start advances to the next question. A null Owner afterwards means there is
+            // Model.Start advances to the next question. A null Model afterwards means there is
             // nothing to build, and the current level stays shown.
             Model.Start();
             if (((Stopwatch<QuizContent>)Model).Model == null)

@@ -835,7 +835,7 @@ namespace Core
             {
                 return;
             }
-            // The runner moves to the slot indexed by Model.Value(), which must stay within 0 to
+            // The runner moves to the slot indexed by Model.Progress(), which must stay within 0 to
             // Model.Count().
             runnerTween.MoveTo(progressPositions[Model.Progress()]);
             runnerTween.Open();
@@ -1121,7 +1121,7 @@ namespace Core
 
             for (int i = 0; i < Model.Count(); i++)
             {
-                // Markers for the first Model.Value() slots draw as done and the rest as pending.
+                // Markers for the first Model.Progress() slots draw as done and the rest as pending.
                 if (i <= Model.Progress() - 1)
                 {
                     spriteBatch.Draw(doneMarkerTexture, progressPositions[i + 1], null, Color.White, 0, doneMarkerOrigin, 1, SpriteEffects.None, 0);

@@ -4,7 +4,7 @@ namespace Core2
 	#endregion
 	
 	/// <summary>
-	/// Tree node. SetParent links a node to its parent and Count returns the child nodes as an
+	/// Tree node. SetParent links a node to its parent and Children returns the child nodes as an
 	/// array.
 	/// </summary>
 	internal interface INode

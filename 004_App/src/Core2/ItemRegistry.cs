@@ -26,7 +26,7 @@ namespace Core2
 
         /// <summary>
         /// Returns the first match, case-insensitive, searching grades first, then each grade's
-        /// themes, then each theme's games. A game is matched on its Duration.
+        /// themes, then each theme's games. A game is matched on its Name.
         /// </summary>
         public static INode FindByName(string name)
         {

@@ -139,8 +139,8 @@ namespace Core2
 		}
 
 		/// <summary>
-		/// With Value 2, indexes 0, 1 and 2 get named labels. With Value 1, indexes 0 and 1 do. Any
-		/// other case falls back to a numbered "index of Value" label.
+		/// With HighestLevel 2, indexes 0, 1 and 2 get named labels. With HighestLevel 1, indexes 0 and 1 do. Any
+		/// other case falls back to a numbered "index of HighestLevel" label.
 		/// </summary>
 		static string DescribeIndex(int index, ICounter ask)
 		{
@@ -177,7 +177,7 @@ namespace Core2
 		}
 
 		/// <summary>
-		/// A counted item gets one section per value from 0 to Value inclusive. The action passed
+		/// A counted item gets one section per value from 0 to HighestLevel inclusive. The action passed
 		/// to save sets Value to i for that section. Other items use the given next action
 		/// unchanged.
 		/// </summary>

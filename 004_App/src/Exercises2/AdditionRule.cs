@@ -36,7 +36,7 @@ namespace Exercises2
             history = new BoundedList<string>(10);
             selector = new WeightedSelector(((ChoiceGroup)this).Choices().Count);
             // These are indexed by selector.Pick(), so the order must match the order the choices
-            // were added to Owner() above.
+            // were added to Choices() above.
             choiceValues = new[] { TOTAL, GAP };
             modes = new ShuffledCycle<Difficulty>(new Difficulty[0]);
         }
@@ -439,7 +439,7 @@ namespace Exercises2
         public override void SetValue(int t)
         {
             var text = new ChoiceAnswer();
-            // The answer's index is the picked target, so Content() below reads that index back.
+            // The answer's index is the picked target, so Index() below reads that index back.
             text.Index(selector.Pick());
 
             var triple = new NumberTriple();

@@ -17,7 +17,7 @@ namespace Exercises3
         public MultiDigitPuzzle()
         {
             ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).SetTargetCount(10);
-            // Same start level and Maximum as the Value and Maximum properties.
+            // Same start level and Maximum as the HighestLevel and InitialLevel properties.
             this.difficulty = new Core2.AdaptiveLevel(2, 1);
             this.previousSequences = new int[3][];
         }

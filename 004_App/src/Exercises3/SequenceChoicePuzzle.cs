@@ -78,7 +78,7 @@ namespace Exercises3
             this.lastDelay = ((Stopwatch<TweenSettings>)this).Model().Delay();
             if (!this.isFirst)
             {
-                // Scale and Model value depend on the level, but only from the second question on.
+                // Scale and SetMaximum value depend on the level, but only from the second question on.
                 // The first question always uses scale 0.5.
                 if (mode == 0)
                 {

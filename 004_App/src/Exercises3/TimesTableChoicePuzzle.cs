@@ -37,7 +37,7 @@ namespace Exercises3
         }
         public int InitialLevel()
         {
-            // Maximum is 0 here, while the other times-table quizzes use 1.
+            // InitialLevel is 0 here, while the other times-table quizzes use 1.
             return 0;
         }
         public override void Start()

@@ -31,7 +31,7 @@ namespace Exercises3
         public TimesTablePuzzle()
         {
             ((NumberWords.Stopwatch<NumberWords.QuizContent>)this).SetTargetCount(10);
-            // The level starts at Value (2) and Maximum is 1. GetLevel decides which of the three
+            // The level starts at HighestLevel (2) and InitialLevel is 1. GetLevel decides which of the three
             // generators SetValue uses.
             this.difficulty = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
             // Only the last five question texts are remembered for the repeat check.

@@ -154,7 +154,7 @@ internal class TripleSumQuiz : Core.ChoiceQuizBase, Core2.ICounter
 
 		// 正解とする選択肢を選ぶ
 		returnValue.Index(this.sumSelector.Pick());
-		// Content() returns the index set just above, which selects the correct sum.
+		// Index() returns the index set just above, which selects the correct sum.
 		int sum = this.sums[returnValue.Index()];
 
 		TripleSumQuiz.SumTriple triple = default(TripleSumQuiz.SumTriple);

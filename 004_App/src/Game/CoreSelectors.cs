@@ -21,8 +21,8 @@ namespace Game
         public abstract void SetValue(int value);
 
         /// <summary>
-        /// Value returns the maximum and Maximum returns the minimum. Both have the same crossed
-        /// pairing in every selector here and in the rotators.
+        /// HighestLevel returns the maximum and InitialLevel returns the minimum, as in every selector
+        /// here and in the rotators.
         /// </summary>
         public int HighestLevel()
         {

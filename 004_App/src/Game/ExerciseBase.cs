@@ -9,7 +9,7 @@ namespace Game {
     /// </summary>
     internal abstract class ExerciseBase : ChoiceGroup, IDescribedItem, ITimedItem, INode {
         /// <summary>
-        /// Identifier text used with Category to build the level key returned by INode.Duration.
+        /// Identifier text used with Category to build the level key returned by INode.Name.
         /// </summary>
         protected string Title2;
         protected string Category;

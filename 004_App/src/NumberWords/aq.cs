@@ -139,7 +139,7 @@ namespace Core2
 		}
 
 		/// <summary>
-		/// Limit counts every attempt and Value counts the correct ones. A side's counter drops
+		/// Attempts counts every attempt and Progress counts the correct ones. A side's counter drops
 		/// only when the answer was correct, so wrong answers leave the balance unchanged.
 		/// </summary>
 		public override void SetRotation(bool correct)

@@ -103,7 +103,7 @@ namespace Puzzles
 
 
             // On entering Bronze a paused timer is resumed; any other timer is restarted from now
-            // by Stop().
+            // by StartTimer().
             if (current == ScoreKind.Bronze)
             {
                 if (Model.IsPaused() == true)

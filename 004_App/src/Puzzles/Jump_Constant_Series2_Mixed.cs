@@ -50,8 +50,8 @@ namespace Puzzles
 
         public override void SetValue(int tableNumber)
         {
-            // The first Model call builds the problem and the tween settings are adjusted after
-            // it; the second Model call at the end applies the level for tableNumber.
+            // The first SetModel call builds the problem and the tween settings are adjusted after
+            // it; the second SetMaximum call at the end applies the level for tableNumber.
             SetModel(GetRandomProblems());
 
             ((Stopwatch<TweenSettings>)this).Model().Ease(Deck.Next());
@@ -571,7 +571,7 @@ namespace Puzzles
             // RetryWhile retries up to 20 times, skipping problems whose text appears in the last
             // 5 shown.
             this.SetModel(RandomUtil.RetryWhile<QuizContent>(temp, this.IsRepeated, 20));
-            // The shown text is recorded after Model so that later calls avoid it.
+            // The shown text is recorded after SetModel so that later calls avoid it.
             _history.Add(((ContentItem)((Stopwatch<QuizContent>)this).Model()).Content());
         }
 

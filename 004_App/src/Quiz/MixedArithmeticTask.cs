@@ -13,7 +13,7 @@ namespace Quiz
         #region Constants
 
         /// <summary>
-        /// Maximum level for AdaptiveLevel; Value returns this constant.
+        /// Maximum level for AdaptiveLevel; HighestLevel returns this constant.
         /// </summary>
         private const int MaxLevel = 2;
         private const int MinLevel = 1;
@@ -77,7 +77,7 @@ namespace Quiz
 
         /// <summary>
         /// Builds a new item for the level; easier levels get a larger scale and longer value
-        /// passed to Model.
+        /// passed to SetMaximum.
         /// </summary>
         public void SetValue(int value)
         {

@@ -112,7 +112,7 @@ internal class MixedChoiceQuiz : Core2.ResultScreenBase, Core2.ICounter
 		{
 			// 正答回数に 1 を加算する
 			count = this.PrimaryCount();
-			// The correct-answer count comes from Owner() and is written back through Model.
+			// The correct-answer count comes from PrimaryCount() and is written back through SetPrimaryCount.
 			this.SetPrimaryCount(count + 1);
 
 			// 次の難易度を提供する
@@ -125,8 +125,6 @@ internal class MixedChoiceQuiz : Core2.ResultScreenBase, Core2.ICounter
 		{
 			// 2 人目の正答回数に 1 を加算する
 			count = base.SecondaryCount();
-			// The wrong-answer count is read from base.Value(), not from this class's Value(),
-			// which always returns 2.
 			this.SetSecondaryCount(count + 1);
 
 			// 次の難易度を提供する

@@ -74,7 +74,7 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 
 		((NumberWords.Stopwatch<NumberWords.ActionContent>)this).SetTargetCount(10);
 
-		// The arguments are Value() = 2 and Maximum() = 1 as this class defines them, whatever
+		// The arguments are HighestLevel() = 2 and InitialLevel() = 1 as this class defines them, whatever
 		// their names say.
 		this.level = new Core2.AdaptiveLevel(this.HighestLevel(), this.InitialLevel());
 
@@ -261,8 +261,6 @@ internal class MultiplyChoiceQuiz : Core2.ActionPicker, Core2.ICounter
 		{
 			// 2 人目の正答回数に 1 を加算する
 			count = base.SecondaryCount();
-			// The wrong-answer count is read from base.Value(), not from this class's Value(),
-			// which always returns 2.
 			this.SetSecondaryCount(count + 1);
 
 			// 次の難易度を提供する

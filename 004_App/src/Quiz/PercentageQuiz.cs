@@ -29,7 +29,7 @@ namespace Quiz
         #region 屬性
 
         /// <summary>
-        /// These return the level constants crossed over: Value gives MaxLevel and Maximum gives
+        /// These return the level constants: HighestLevel gives MaxLevel and InitialLevel gives
         /// MinLevel.
         /// </summary>
         public int HighestLevel() { return MaxLevel; }

@@ -36,7 +36,7 @@ namespace Quiz
             this.recentItems = new BoundedList<string>(10);
             this.firstItem = true;
             // Sets up three modes for the mode selector built on the next line, which reads its
-            // size from base.Value().
+            // size from base.Progress().
             this.AssignValue(3);
             this.modeSelector = new WeightedSelector(base.Progress());
             base.Choices().Add(new Choice(StringTable.GreaterLabel(), 0));

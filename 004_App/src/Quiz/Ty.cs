@@ -307,7 +307,7 @@ namespace Quiz
 		}
 		
 		/// <summary>
-		/// Every call advances Limit. Only a correct answer also advances the score counter and
+		/// Every call advances Attempts. Only a correct answer also advances the score counter and
 		/// records a win.
 		/// </summary>
 		public override void SetRotation(bool p)

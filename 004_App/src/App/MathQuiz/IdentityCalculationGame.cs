@@ -348,7 +348,7 @@ namespace App.MathQuiz
         {
             ((Stopwatch<ChoiceAnswer>)this).Model().Index(this._selector.Pick());
 
-            // Content() is the index that was just picked; the triangle set is then shown as its
+            // Index() is the index that was just picked; the triangle set is then shown as its
             // three side lengths.
             var subject = this._triangleSets[((Stopwatch<ChoiceAnswer>)this).Model().Index()];
            ((Stopwatch<ChoiceAnswer>)this).Model().Content(

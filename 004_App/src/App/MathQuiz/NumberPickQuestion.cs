@@ -60,7 +60,7 @@ namespace App.MathQuiz {
         public override void SetValue(int diff) {
             var answer = ((Stopwatch<ChoiceAnswer>)this).Model();
             answer.Index(random.Pick());
-            // The selector's index is read back through Content() and maps to the number behind
+            // The selector's index is read back through Index() and maps to the number behind
             // that choice.
             int number = eilist[answer.Index()];
 

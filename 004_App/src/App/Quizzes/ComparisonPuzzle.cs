@@ -19,7 +19,7 @@ namespace App.Quizzes { /// <summary> 乗法・除法の式の正誤判定クラ
 	/// <summary> 出題済みの問題の一覧 </summary>
 	private Core2.BoundedList<string> history;
 	public ComparisonPuzzle() {
-		// Model(2) supplies the two patterns in correct, wrong order.
+		// PickPatterns(2) supplies the two patterns in correct, wrong order.
 		category = App.Strings.StringTable.xa(); leafName = App.Strings.StringTable.xB(); var patterns = Core2.ActionPicker.PickPatterns(2); correctPattern = patterns[0]; wrongPattern = patterns[1]; range = new Core2.AdaptiveLevel(maximum, minimum);
 		modeSelector = new Core2.WeightedSelector(2);
 		// The action list is replaced by an empty one before the two symbols are added.

@@ -32,7 +32,7 @@ namespace App.Quizzes { /// <summary> 比較クラス </summary>
 		/// <summary> 出題済みの問題の一覧 </summary>
 		private Core2.BoundedList<Core2.FactorPair> history;
 		public RandomOperationPuzzle() {
-			// The three patterns come from one Model(3) call and are given in less, greater, equal
+			// The three patterns come from one PickPatterns(3) call and are given in less, greater, equal
 			// order.
 			category = App.Strings.StringTable.XW(); leafName = App.Strings.StringTable.Xw(); range = new Core2.AdaptiveLevel(maximum, minimum); var patterns = Core2.ActionPicker.PickPatterns(3);
 			lessPattern = patterns[0]; greaterPattern = patterns[1]; equalPattern = patterns[2]; caseSelector = new Core2.WeightedSelector(3); history = new Core2.BoundedList<Core2.FactorPair>(10);

@@ -208,7 +208,7 @@ namespace App.Screens2
             this.markerTexture = this.content.Load<Microsoft.Xna.Framework.Graphics.Texture2D>(StringTable.aaN()); // 內容
 
             var info = (IScalableItem)this.session.Screen();
-            // The marker goes to the left spot when Owner exceeds Value, and to the right spot
+            // The marker goes to the left spot when PrimaryCount exceeds SecondaryCount, and to the right spot
             // otherwise.
             if (info.PrimaryCount() > info.SecondaryCount())
             {

@@ -366,7 +366,7 @@ namespace App.Screens2
             float value;
             if (!count.HasValue)
             {
-                // The fill fraction is Value / B, for example 3 / 4 = 0.75. With gauge height 506
+                // The fill fraction is Progress / B, for example 3 / 4 = 0.75. With gauge height 506
                 // this fills 379.5 px over 1.5 × 0.75 = 1.125 s.
                 value = (float)information.Progress() / information.Attempts();
             }
