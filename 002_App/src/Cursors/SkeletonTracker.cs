@@ -70,7 +70,7 @@ namespace App.Cursors
         private readonly SkeletonDepthComparer depthComparer;
         private volatile bool isDisposed;
         private DateTime saveRequestedAt;
-        private j session;
+        private Session session;
         private CaptureMode captureMode;
 
         public string Title()
@@ -231,7 +231,7 @@ namespace App.Cursors
             this.rootSkeleton = new TrackedSkeleton(new Skeleton());
             this.depthComparer = new SkeletonDepthComparer();
             this.isDisposed = false;
-            this.session = new j();
+            this.session = new Session();
         }
 
         private void ReleaseSensor()

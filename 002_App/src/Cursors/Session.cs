@@ -3,7 +3,7 @@ namespace App.Cursors
     /// <summary>
     /// Named nowhere else: SkeletonTracker only creates one and keeps it.
     /// </summary>
-    internal class j
+    internal class Session
     {
     }
 }
