@@ -129,10 +129,10 @@ namespace BodyTracking
             return diff >= this.raiseCooldown;
         }
 
-        private A.JointReading ReadJoint(Body body, JointType jointType)
+        private JointReading ReadJoint(Body body, JointType jointType)
         {
             Joint joint = body.Joints[jointType];
-            return new A.JointReading
+            return new JointReading
             {
                 IsTracked = (joint.TrackingState == TrackingState.Tracked),
                 PositionY = joint.Position.Y

@@ -1,4 +1,4 @@
-namespace A
+namespace BodyTracking
 {
     /// <summary>
     /// Whether a joint is tracked and its height, as ArmRaiseDetector2.ReadJoint reads it.
