@@ -63,30 +63,30 @@ namespace App.Quizzes
 
             data.Content().Add(new Answer(key.ToString(), true));
 
-            // ToDigits puts the leading digit first: arrs[0] is the tens digit and arrs[1] the
+            // ToDigits puts the leading digit first: digits[0] is the tens digit and digits[1] the
             // ones digit, e.g. 47 gives 4 and 7.
-            int[] arrs = RandomUtil.ToDigits((long)key);
+            int[] digits = RandomUtil.ToDigits((long)key);
             int sumCount = RandomUtil.GetRandom().Next(4, 6);
 
-            List<int> DISC = new List<int>(sumCount);
+            List<int> usedValues = new List<int>(sumCount);
 
-            DISC.Add(key);
+            usedValues.Add(key);
 
             // Wrong options built from a digit, such as 14 for 40, or for 13 the value 30.
             if (key > 20 && key % 10 == 0)
             {
-                int num = 10 + arrs[0];
+                int num = 10 + digits[0];
 
-                DISC.Add(num);
+                usedValues.Add(num);
 
                 data.Content().Add(new Answer(num.ToString(), false));
             }
             else if (key > 10 && key < 20)
             {
 
-                int num = (arrs[1]) * 10;
+                int num = (digits[1]) * 10;
 
-                DISC.Add(num);
+                usedValues.Add(num);
 
                 data.Content().Add(new Answer(num.ToString(), false));
             }
@@ -95,18 +95,18 @@ namespace App.Quizzes
             {
                 // Candidates built from the digits, e.g. 47 gives 17, 74 and 40. A candidate is
                 // added only when it is in range, new and not the key.
-                int[] iqrRandom = new int[] { 10 + arrs[1], (arrs[1]) * 10 + arrs[0], (arrs[0]) * 10 };
+                int[] digitCandidates = new int[] { 10 + digits[1], (digits[1]) * 10 + digits[0], (digits[0]) * 10 };
 
-                RandomUtil.Shuffle<int>(iqrRandom);
+                RandomUtil.Shuffle<int>(digitCandidates);
 
-                for (int i = 0; i < iqrRandom.Length; i++)
+                for (int i = 0; i < digitCandidates.Length; i++)
                 {
-                    if (DISC.Count == sumCount) { break; }
-                    if (iqrRandom[i] >= minNum && iqrRandom[i] < maxNum && iqrRandom[i] != key && !DISC.Contains(iqrRandom[i]))
+                    if (usedValues.Count == sumCount) { break; }
+                    if (digitCandidates[i] >= minNum && digitCandidates[i] < maxNum && digitCandidates[i] != key && !usedValues.Contains(digitCandidates[i]))
                     {
-                        DISC.Add(iqrRandom[i]);
+                        usedValues.Add(digitCandidates[i]);
 
-                        data.Content().Add(new Answer(iqrRandom[i].ToString(), false));
+                        data.Content().Add(new Answer(digitCandidates[i].ToString(), false));
                     }
                 }
             }
@@ -120,17 +120,17 @@ namespace App.Quizzes
 
                 if (key >= 10 && maxNum > 10)
                 {
-                    int randomBase1 = RandomUtil.GetRandom().Next(0, 10);//0-9
+                    int onesDigit = RandomUtil.GetRandom().Next(0, 10);//0-9
                     // Keeps distractors near the key, with the same leading digit picked by
-                    // arrs[0].
-                    randomNum = arrs[0] * 10 + randomBase1;
+                    // digits[0].
+                    randomNum = digits[0] * 10 + onesDigit;
                 }
                 else
                 { randomNum = RandomUtil.GetRandom().Next(0, 10); }
 
-                if (randomNum >= minNum && randomNum < maxNum && !DISC.Contains(randomNum))
+                if (randomNum >= minNum && randomNum < maxNum && !usedValues.Contains(randomNum))
                 {
-                    DISC.Add(randomNum);
+                    usedValues.Add(randomNum);
 
                     data.Content().Add(new Answer(randomNum.ToString(), false));
                 }
