@@ -312,19 +312,7 @@ internal class SumPuzzle : Core2.ChoiceGroup
 	{
 		int total = this.PickTotal(p, q);
 
-		// 記録にない繰り上がりのない組が残っているか調べる
-		bool hasFresh = false;
-		for (int i = 10; i < total; i++)
-		{
-			SumPuzzle.UnorderedPair candidate;
-			candidate.First = i;
-			candidate.Second = total - i;
-			if (!this.recent.Contains(candidate) && !Core2.RandomUtil.HasCarry(candidate.First, candidate.Second))
-			{
-				hasFresh = true;
-				break;
-			}
-		}
+		bool hasFresh = this.HasFreshPair(total, 1, total - 1);
 
 		SumPuzzle.UnorderedPair returnValue;
 		do
@@ -347,6 +335,24 @@ internal class SumPuzzle : Core2.ChoiceGroup
 	}
 
 	/// <summary>
+	/// 記録にない繰り上がりのない組が残っているか調べる。最初の数は 10 から last まで step ずつ
+	/// </summary>
+	private bool HasFreshPair(int total, int step, int last)
+	{
+		for (int first = 10; first <= last; first += step)
+		{
+			SumPuzzle.UnorderedPair candidate;
+			candidate.First = first;
+			candidate.Second = total - first;
+			if (!this.recent.Contains(candidate) && !Core2.RandomUtil.HasCarry(candidate.First, candidate.Second))
+			{
+				return true;
+			}
+		}
+		return false;
+	}
+
+	/// <summary>
 	/// 何十と残りの数の繰り上がりのない式を作る
 	/// </summary>
 	/// <param name="p">選択肢の識別子</param>
@@ -358,19 +364,7 @@ internal class SumPuzzle : Core2.ChoiceGroup
 		// 和の十の位の数
 		int tens = total / 10;
 
-		// 記録にない組が残っているか調べる
-		bool hasFresh = false;
-		for (int i = 1; i <= tens; i++)
-		{
-			SumPuzzle.UnorderedPair candidate;
-			candidate.First = i * 10;
-			candidate.Second = total - candidate.First;
-			if (!this.recent.Contains(candidate) && !Core2.RandomUtil.HasCarry(candidate.First, candidate.Second))
-			{
-				hasFresh = true;
-				break;
-			}
-		}
+		bool hasFresh = this.HasFreshPair(total, 10, tens * 10);
 
 		SumPuzzle.UnorderedPair returnValue;
 		do
