@@ -55,7 +55,7 @@ internal class KinectOverlay : Exercises.GameComponent, ILevelController, global
           // Set before the background save starts so later Run calls do not start a second save.
           isStarted = true;
           global::Core2.TaskRunner.QueueWithState(SaveImage, new object[] {
-            owner.colorData,
+            owner.colorData.Clone(),
             owner.colorFrameDescription
           });
         }
@@ -79,13 +79,13 @@ internal class KinectOverlay : Exercises.GameComponent, ILevelController, global
             PixelFormat.Format32bppArgb
           );
 
-        // Copies four bytes per pixel straight into the bitmap, forcing the fourth byte of each
-        // pixel to 0xFF.
+        // Copies the R, G, B bytes of each pixel into the bitmap's B, G, R order, forcing the
+        // fourth byte of each pixel to 0xFF.
         Parallel.For(0, pixels.Length / 4, i => {
           int colorImagePixel = i * 4;
-          Marshal.WriteByte(bitmapData.Scan0, colorImagePixel + 0, pixels[colorImagePixel + 0]);
+          Marshal.WriteByte(bitmapData.Scan0, colorImagePixel + 0, pixels[colorImagePixel + 2]);
           Marshal.WriteByte(bitmapData.Scan0, colorImagePixel + 1, pixels[colorImagePixel + 1]);
-          Marshal.WriteByte(bitmapData.Scan0, colorImagePixel + 2, pixels[colorImagePixel + 2]);
+          Marshal.WriteByte(bitmapData.Scan0, colorImagePixel + 2, pixels[colorImagePixel + 0]);
           Marshal.WriteByte(bitmapData.Scan0, colorImagePixel + 3, 0xFF);
         });
 

@@ -21,12 +21,15 @@ namespace Game.Tests
         public void DigitOptions_TwoDigitNumber_OnlyTheNumberIsRight()
         {
             var drill = new App.Quizzes.DigitOptionDrill();
+            var puzzle = new Puzzles.DigitPuzzle();
             var run = Task.Run(() =>
             {
                 for (int round = 0; round < 20; round++)
                 {
                     drill.SetValue(2);
                     Assert.Single(((Stopwatch<QuizContent>)drill).Model().Content(), a => a.IsCorrect());
+                    puzzle.SetValue(2);
+                    Assert.Single(((Stopwatch<QuizContent>)puzzle).Model().Content(), a => a.IsCorrect());
                 }
             });
             Assert.True(run.Wait(TimeSpan.FromSeconds(5)), "no question within 5 s");
@@ -41,17 +44,37 @@ namespace Game.Tests
             MethodInfo tens = typeof(App.Quizzes.PairQuiz).GetMethod("TensPair", Private);
             var sumPuzzle = new Exercises3.SumPuzzle();
             MethodInfo puzzleTwoDigit = typeof(Exercises3.SumPuzzle).GetMethod("CreateTwoDigitPair", Private);
+            var pairSum = new Puzzles.PairSumPuzzle();
+            MethodInfo pairSumTwoDigit = typeof(Puzzles.PairSumPuzzle).GetMethod("GetAverageSmallerProblem", Private);
+            MethodInfo pairSumTens = typeof(Puzzles.PairSumPuzzle).GetMethod("GetAverageGreaterProblem", Private);
             // Mode 2 keeps the total: 20 splits carry-free only as 10+10 and 20+0, 30 only as 10+20.
             var run = Task.Run(() =>
             {
-                for (int i = 0; i < 3; i++) tens.Invoke(pairQuiz, new object[] { 2, 20 });
+                for (int i = 0; i < 3; i++)
+                {
+                    tens.Invoke(pairQuiz, new object[] { 2, 20 });
+                    pairSumTens.Invoke(pairSum, new object[] { 2, 20 });
+                }
                 for (int i = 0; i < 2; i++)
                 {
                     twoDigit.Invoke(pairQuiz, new object[] { 2, 30 });
                     puzzleTwoDigit.Invoke(sumPuzzle, new object[] { 2, 30 });
+                    pairSumTwoDigit.Invoke(pairSum, new object[] { 2, 30 });
                 }
             });
             Assert.True(run.Wait(TimeSpan.FromSeconds(5)), "no pair within 5 s");
+        }
+
+        /// <summary>The starting level has two fractions: a question each round, also once both texts of a value are recent.</summary>
+        [Fact]
+        public void Ratio_TwoFractionLevel_KeepsGivingQuestions()
+        {
+            var quiz = new Quiz.RatioQuiz();
+            var run = Task.Run(() =>
+            {
+                for (int round = 0; round < 100; round++) quiz.Start();
+            });
+            Assert.True(run.Wait(TimeSpan.FromSeconds(5)), "no question within 5 s");
         }
 
         /// <summary>A sum of all nines, with only three distractors in range, gives four options.</summary>

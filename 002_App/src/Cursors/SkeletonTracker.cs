@@ -911,9 +911,9 @@ namespace App.Cursors
                     if (ad.colorPixels != null)
                     {
                         this.isStarted = true;
-                        // The live colour buffer is passed by reference, so the writer reads
-                        // whatever the next colour frame has written into it by then.
-                        TaskRunner.QueueWithState(new Action<object>(this.WriteBitmap), new object[] { ad.colorPixels, ColorImageFormat.RgbResolution640x480Fps30 });
+                        // A copy of the colour buffer is passed, so the next colour frame can't
+                        // write into it while the writer reads it.
+                        TaskRunner.QueueWithState(new Action<object>(this.WriteBitmap), new object[] { ad.colorPixels.Clone(), ColorImageFormat.RgbResolution640x480Fps30 });
                     }
                 }
             }

@@ -397,8 +397,8 @@ namespace Exercises
 
         private void DrawForward (GameTime gameTime)
         {
-            // Both pages are tinted with the outgoing color, so the page sliding in fades out
-            // along with the one leaving; incomingColor is not used while drawing.
+            // The page leaving is tinted with the outgoing color and the page sliding in with the
+            // incoming one, so one fades out while the other fades in.
             Color color = outgoingColor * opacity;
             Vector2 offset;
             offset.Y = 0f;
@@ -420,7 +420,7 @@ namespace Exercises
                 foreach (TexturedSprite sprite in pageSprites[currentPage + 1])
                 {
                     sprite.SetPosition(offset);
-                    sprite.SetTint(color);
+                    sprite.SetTint(incomingColor * opacity);
                     sprite.Tally(gameTime);
                 }
             }
@@ -446,7 +446,7 @@ namespace Exercises
                 foreach (TexturedSprite sprite in pageSprites[currentPage - 1])
                 {
                     sprite.SetPosition(offset);
-                    sprite.SetTint(color);
+                    sprite.SetTint(incomingColor * opacity);
                     sprite.Tally(gameTime);
                 }
             }
@@ -760,7 +760,7 @@ namespace Exercises
             }
 
             // Example: three 300-px items need 300*3 + 20*2 = 940 px. Sprites are placed with a
-            // stride of maxWidth, and a 20 px gap is added only from the third item on.
+            // stride of maxWidth plus a 20 px gap.
             Int32 totalWidth = maxWidth * items.Length + 20 * (items.Length - 1);
             Int32 totalHeight = maxHeight;
             Int32 left = bounds.X + (bounds.Width - totalWidth) / 2;
@@ -770,7 +770,7 @@ namespace Exercises
             {
                 // Every sprite is resized by Reload before the maxima are taken, but the first
                 // maxima start from sprite 0's size before its reload.
-                sprites[i].SetX(left + maxWidth * i + 20 * (i > 1 ? i - 1 : 0));
+                sprites[i].SetX(left + maxWidth * i + 20 * i);
                 sprites[i].SetY(top);
             }
         }
@@ -833,7 +833,7 @@ namespace Exercises
 
             for (Int32 w = 0; w < 3; w++)
             {
-                sprites[w].SetX(left + maxWidth * w + 20 * (w > 1 ? w - 1 : 0));
+                sprites[w].SetX(left + maxWidth * w + 20 * w);
                 sprites[w].SetY(top);
             }
 
@@ -842,7 +842,7 @@ namespace Exercises
 
             for (Int32 w = 3; w < 5; w++)
             {
-                sprites[w].SetX(left + maxWidth * (w - 3) + 20 * (w > 1 ? w - 4 : 0));
+                sprites[w].SetX(left + maxWidth * (w - 3) + 20 * (w - 3));
                 sprites[w].SetY(top + maxHeight + 20);
             }
         }

@@ -124,7 +124,7 @@ namespace Core2
 					objectiveNext = factory();
 				}
 				while (objectiveNext.Position == Layout.Stacked);
-				m_IsLeft = false;
+				m_IsLeft = true;
 			}
 			else if (m_RN > 0)
 			{
@@ -133,7 +133,7 @@ namespace Core2
 					objectiveNext = factory();
 				}
 				while (objectiveNext.Position == Layout.Wide);
-				m_IsLeft = true;
+				m_IsLeft = false;
 			}
 			return objectiveNext;
 		}

@@ -326,14 +326,17 @@ namespace Puzzles
         {
             int target = GetTargetSum(type, problemToAdd);
 
+            bool hasFresh = HasFreshPair(target, 1, target - 1);
+
             NumberPair retVal = default(NumberPair);
 
             do
             {
-                // This requires target > 10; all targets here are at least 20.
+                // This requires target > 10; all targets here are at least 20. A recent pair is
+                // drawn again only while a fresh one remains.
                 retVal.First = RandomUtil.GetRandom().Next(10, target);
                 retVal.Second = target - retVal.First;
-            } while (_previousProblems.Contains(retVal) || RandomUtil.HasCarry(retVal.First, retVal.Second));
+            } while ((hasFresh && _previousProblems.Contains(retVal)) || RandomUtil.HasCarry(retVal.First, retVal.Second));
 
             _previousProblems.Add(retVal);
 
@@ -353,13 +356,15 @@ namespace Puzzles
             // 50.
             int maxStatement = target / 10;
 
+            bool hasFresh = HasFreshPair(target, 10, maxStatement * 10);
+
             NumberPair retVal = default(NumberPair);
 
             do
             {
                 retVal.First = RandomUtil.GetRandom().Next(1, maxStatement + 1) * 10;
                 retVal.Second = target - retVal.First;
-            } while (_previousProblems.Contains(retVal) || RandomUtil.HasCarry(retVal.First, retVal.Second));
+            } while ((hasFresh && _previousProblems.Contains(retVal)) || RandomUtil.HasCarry(retVal.First, retVal.Second));
 
             _previousProblems.Add(retVal);
 
@@ -369,6 +374,23 @@ namespace Puzzles
             }
 
             return retVal;
+        }
+
+        /// <summary>
+        /// Whether a carry-free pair for target that is not in the history is left, the first
+        /// number running from 10 to last in steps of step.
+        /// </summary>
+        private bool HasFreshPair(int target, int step, int last)
+        {
+            for (int first = 10; first <= last; first += step)
+            {
+                NumberPair candidate = new NumberPair { First = first, Second = target - first };
+                if (!_previousProblems.Contains(candidate) && !RandomUtil.HasCarry(candidate.First, candidate.Second))
+                {
+                    return true;
+                }
+            }
+            return false;
         }
     }
 
@@ -642,8 +664,8 @@ namespace Puzzles
 
             if (requestedDigitSum >= 20)
             {
-                // For 47 the candidates are 17, 74 and 40. Each is added as a correct answer only
-                // if it lies in the level range and is not already used.
+                // For 47 the candidates are 17, 74 and 40. Each is added as a wrong answer only if
+                // it lies in the level range and is not already used.
                 int[] sequence0 = {10 + digitSum[1], digitSum[1] * 10 + digitSum[0], digitSum[0] * 10};
                 RandomUtil.Shuffle<int>(sequence0);
 
@@ -653,7 +675,7 @@ namespace Puzzles
                         sequence0[i] != requestedDigitSum && !usedNumbers.Contains(sequence0[i]))
                     {
                         usedNumbers.Add(sequence0[i]);
-                        problems.Content().Add(new Answer(sequence0[i].ToString(), true));
+                        problems.Content().Add(new Answer(sequence0[i].ToString(), false));
                     }
                 }
             }

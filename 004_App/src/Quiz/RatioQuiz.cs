@@ -84,12 +84,11 @@ namespace Quiz
         private NumberWords.ChoiceAnswer CreateQuestion(Core2.Fraction[] fracs)
         {
             NumberWords.ChoiceAnswer gd = new NumberWords.ChoiceAnswer();
-            // The answer index is fixed before the loop, and only the fraction changes between
-            // retries.
-            gd.Index(selector.Pick());
-
+            // The answer index and the fraction are both drawn again on each retry, so a value
+            // whose texts are all recent gives way to another.
             do
             {
+                gd.Index(selector.Pick());
                 int value = numbers[gd.Index()];
                 Core2.Fraction frac = RandomUtil.RandomElement<Core2.Fraction>(fracs);
                 // Every numerator is 1, so the division is exact. For 1/4 with value 7, other is
